@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace CalleDor.Forms
+{
+    partial class ConfirmDialog : Form
+    {
+        public ConfirmDialog()
+        {
+            this.b = null;
+            this.a();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace CalleDor.Forms
+{
+    partial class HelpDialog : Form
+    {
+        public HelpDialog()
+        {
+            this.b = null;
+            this.a();
+        }
+    }
+}

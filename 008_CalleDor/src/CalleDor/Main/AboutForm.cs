@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace CalleDor.Main
+{
+	internal partial class AboutForm : Form
+	{
+		public AboutForm()
+		{
+			this.components = null;
+			this.InitializeComponent();
+        }
+    }
+}

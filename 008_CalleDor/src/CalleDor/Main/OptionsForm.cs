@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace CalleDor.Main
+{
+	internal partial class OptionsForm : Form
+	{
+		public OptionsForm()
+		{
+			this.components = null;
+			this.InitializeComponent();
+		}
+	}
+}

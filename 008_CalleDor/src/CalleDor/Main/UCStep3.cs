@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace CalleDor.Main
+{
+	internal class UCStep3 : UserControl
+	{
+		public void InitSimple()
+		{
+		}
+	}
+}

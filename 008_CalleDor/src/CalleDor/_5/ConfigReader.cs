@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+using CalleDor._5;
+
+namespace CalleDor._5
+{
+    class ConfigReader
+    {
+        public static string ConfigPath;
+    }
+}

@@ -1,0 +1,8 @@
+using CalleDor._5;
+
+namespace CalleDor._5
+{
+    class GeneralFuncs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using DotNetBarLM;
+
+namespace CalleDor._5
+{
+    class UpdateFuncs
+    {
+        internal static string UpdateUrl;
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace CalleDor._5
+{
+    class VideoControl : UserControl
+    {
+    }
+}

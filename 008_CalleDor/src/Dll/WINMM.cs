@@ -1,0 +1,7 @@
+namespace Dll
+{
+    class WINMM
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Alnonix.Controls
+{
+  /// <summary>
+  /// Tells the pop-up tip whether it acts as an ordinary tooltip or a scrolling tip.
+  /// </summary>
+  internal enum UsageEnum {
+    ToolTip,
+    ScrollTip
+  }
+}
