@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Data;
 using NpgsqlTypes;
-using IxreTro = BelteLin.Classes;
 using DorviNia.Windows;
 using System.IO;
 using System.Threading;
@@ -89,7 +88,7 @@ namespace DorviNia
         /// </summary>
         private void GameTypeSelection_GameTypeChanged(object sender, RoutedEventArgs e)
         {
-            if (this.GameTypeSelection.SelectedGameType == GameTypeSelection.GameType.Holdem)
+            if (this.GameTypeSelection.SelectedGameType == GameType.Holdem)
             {
                 this.GameSelection.Visibility = Visibility.Visible;
                 this.TourneySelection.Visibility = Visibility.Hidden;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using BelteLin;
 using Visifire.Commons;
 using Visifire.Charts;
-using HoldemVision;
 using ZaltaVex.Licensing.v3;
 using HoldemHand;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using Npgsql;
-using Microsoft.Windows.Controls;
 
 namespace DorviNia
 {
@@ -50,12 +49,12 @@ namespace DorviNia
         {
             get { return PlayersComboBox; }
         }
-        public Microsoft.Windows.Controls.DatePicker StartDate
+        public DatePicker StartDate
         {
             get { return StartDatePicker; }
         }
 
-        public Microsoft.Windows.Controls.DatePicker EndDate
+        public DatePicker EndDate
         {
             get { return EndDatePicker; }
         }

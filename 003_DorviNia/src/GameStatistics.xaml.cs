@@ -17,7 +17,6 @@ using DorviNia.Windows;
 using BelteLin;
 using Npgsql;
 
-using DorviNia.Controls;
 using System.IO;
 
 namespace DorviNia
@@ -343,8 +342,8 @@ namespace DorviNia
         private void ReplayWinningHandsAtShowdown(Object args)
         {
             Tuple<string, int> tuple = (Tuple<string, int>)args;
-            string query = tuple.Item1;
-            int handStrength = tuple.Item2;
+            string query = tuple.First;
+            int handStrength = tuple.Second;
 
             // Show the "Getting Hands" window
             RetrievingHands notificationWin = null;
@@ -958,8 +957,8 @@ namespace DorviNia
         private void ReplayLosingHandsAtShowdown(Object args)
         {
             Tuple<string, int> tuple = (Tuple<string, int>)args;
-            string query = tuple.Item1;
-            int handStrength = tuple.Item2;
+            string query = tuple.First;
+            int handStrength = tuple.Second;
 
             // Show the "Getting Hands" window
             RetrievingHands notificationWin = null;

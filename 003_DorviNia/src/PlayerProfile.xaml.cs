@@ -170,7 +170,7 @@ namespace DorviNia
 
         private void DoAsyncQuery(String sqlCommand, HistogramAndPieChart chartContainer)
         {
-            QueryParams qp;
+            QueryParams qp = new QueryParams();
 
             qp.connectionString = connectionString;
             qp.sqlCommand = sqlCommand;

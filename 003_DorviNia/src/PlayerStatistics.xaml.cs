@@ -120,7 +120,7 @@ namespace DorviNia
         {
             // Switching between cash and tournament shows the matching selector and sets the
             // gameType that BuildFilter branches on.
-            if (GameTypeSelection.SelectedGameType == GameTypeSelection.GameType.Cash)
+            if (GameTypeSelection.SelectedGameType == GameType.Holdem)
             {
                 GameSelection.Visibility = Visibility.Visible;
                 TourneyPlayerSelection.Visibility = Visibility.Collapsed;

@@ -19,7 +19,6 @@ using Visifire.Commons;
 
 using System.Windows.Threading;
 using BelteLin;
-using IxreTro = Model;
 
 using DorviNia.Windows;
 
@@ -165,14 +164,14 @@ namespace DorviNia {
         /// BuildFilter and the query conversion behave.
         /// </summary>
         private void GameTypeSelection_GameTypeChanged(object sender, RoutedEventArgs e) {
-            if (GameTypeSelection.SelectedGameType == Model.GameType.Holdem) {
+            if (GameTypeSelection.SelectedGameType == GameType.Holdem) {
                 GameSelection.Visibility = Visibility.Visible;
                 TourneySelection.Visibility = Visibility.Hidden;
-                gameType = Model.GameType.Holdem;
+                gameType = GameType.Holdem;
             } else {
                 GameSelection.Visibility = Visibility.Hidden;
                 TourneySelection.Visibility = Visibility.Visible;
-                gameType = Model.GameType.HoldemTournament;
+                gameType = GameType.HoldemTournament;
             }
         }
 
@@ -189,7 +188,7 @@ namespace DorviNia {
                 // rather than the current controls.
                 sql = sql.Replace("{%Filter%}", BuildFilter());
 
-                if (gameType == Model.GameType.HoldemTournament) {
+                if (gameType == GameType.HoldemTournament) {
                     // The tournament conversion is applied after the filter is substituted, so it
                     // rewrites the filter text as well.
                     sql = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sql);
@@ -472,7 +471,7 @@ namespace DorviNia {
             // SQL, whatever the user's culture.
             IFormatProvider formatProvider = new System.Globalization.CultureInfo("en-US");
 
-            if (gameType == Model.GameType.Holdem) {
+            if (gameType == GameType.Holdem) {
 
                 if (GameSelection.GameStakes.SelectedIndex > 0) {
                     ComboBoxItem selectedGame = (ComboBoxItem)GameSelection.GameStakes.SelectedItem;

@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using BelteLin;
-using HoldemVision;
 
 namespace DorviNia
 {

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Dynamic;
 using IxreTro;
 using System.Data.SqlClient;
-using System.Data.SQLite;
 
 
 namespace IxreTro

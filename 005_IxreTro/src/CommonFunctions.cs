@@ -169,6 +169,11 @@ namespace IxreTro
         /// search starts from the last FirstSearch instead of the first. If FirstSearch is absent,
         /// the result is empty.
         /// </summary>
+        public static string GetBetween(string Line, string FirstSearch, string LastSearch)
+        {
+            return GetBetween(Line, FirstSearch, LastSearch, false);
+        }
+
         public static string GetBetween(string Line, string FirstSearch, string LastSearch, bool UseLastIndex)
         {
             try
@@ -577,7 +582,7 @@ namespace IxreTro
         {
             // The subfolder is added under the path that ApplicationData returns. The folder is
             // created when it is missing, so callers can always write into it.
-            string AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Roaming\BelteLin");
+            string AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Roaming", "BelteLin");
             if (!Directory.Exists(AppDataPath))
                 Directory.CreateDirectory(AppDataPath);
             return AppDataPath;

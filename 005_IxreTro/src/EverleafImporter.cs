@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Xml;
-using System.Data.SQLite;
 using System.Globalization;
 
 namespace IxreTro

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Data.SQLite;
 using System.Threading;
 using System.Globalization;
 using System.Linq;

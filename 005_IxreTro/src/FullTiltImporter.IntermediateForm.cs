@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Threading;
-using System.Data.SQLite;
 
 namespace IxreTro
 {

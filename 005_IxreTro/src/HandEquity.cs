@@ -1036,7 +1036,7 @@ namespace IxreTro
 
 		//////////////////////////////////////////////////////////////////////////////
 		/* Returns the value of handtype portion of hand value. */
-		private static uint HANDTYPE_VALUE(HandTypes ht) { return ((uint)(ht))<<24;}
+		private static uint HANDTYPE_VALUE(Calculator.HandTypes ht) { return ((uint)(ht))<<24;}
 
 
 		//////////////////////////////////////////////////////////////////////////////

@@ -190,7 +190,7 @@ namespace IxreTro
 
                     // The first block is checked once: if the first game number is larger than the
                     // second, the file lists hands newest first.
-                    if (counter == 0 && !invertedOrder && HandSplitText == IxreTro.Parsers.PokerStars.HandSplitText)
+                    if (counter == 0 && !invertedOrder && HandSplitText == IxreTro.Parsers.PokerStars.string_HandSplitText)
                     {
                         try
                         {
@@ -300,7 +300,7 @@ namespace IxreTro
                 {
                     try
                     {
-                        System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection("Data Source=" + Filename + ";Version=3;");
+                        Mono.Data.Sqlite.SqliteConnection con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Filename + ";Version=3;");
                         con.Open();
                         StringBuilder xmlDump = new StringBuilder();
                         xmlDump.Append("\n\n----PRIMA.DAT----\n\n");
@@ -347,7 +347,7 @@ namespace IxreTro
                             SQL = "Select * from HandHistory " + AndHandIDNotIn + " order by handid asc";
                         else
                             SQL = "Select * from HandHistory " + AndHandIDNotIn + " order by handid desc limit 100";
-                        using (var AH = new System.Data.SQLite.SQLiteDataAdapter(SQL, con)) using (var HandsUpdater = new System.Data.SQLite.SQLiteCommandBuilder(AH)) AH.Fill(dtHand);
+                        using (var AH = new Mono.Data.Sqlite.SqliteDataAdapter(SQL, con)) using (var HandsUpdater = new Mono.Data.Sqlite.SqliteCommandBuilder(AH)) AH.Fill(dtHand);
                         con.Close();
                         string xtn;
                         // 2000 or more rows are written to numbered work files of 2000 hands each
@@ -422,7 +422,7 @@ namespace IxreTro
                     // The database is copied to the work folder and read there, so the live client
                     // file is not opened.
                     System.IO.File.Copy(Filename, System.IO.Path.Combine(CommonFunctions.AppDataImportingWorkFolderPath(), System.IO.Path.GetFileName(Filename)), true);
-                    System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection("Data Source=" + System.IO.Path.Combine(CommonFunctions.AppDataImportingWorkFolderPath(), System.IO.Path.GetFileName(Filename)) + ";Version=3;");
+                    Mono.Data.Sqlite.SqliteConnection con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(CommonFunctions.AppDataImportingWorkFolderPath(), System.IO.Path.GetFileName(Filename)) + ";Version=3;");
                     try
                     {
                         StringBuilder sb = new System.Text.StringBuilder();
@@ -440,7 +440,7 @@ namespace IxreTro
                                 try
                                 {
                                     con.Open();
-                                    System.Data.SQLite.SQLiteCommand cmdHandTime = new System.Data.SQLite.SQLiteCommand("select Max(endedatyear*10000000000+endedatmonth*100000000+endedatday*1000000+endedathour*10000+endedatminute*100+endedatsecond) from Hand", con);
+                                    Mono.Data.Sqlite.SqliteCommand cmdHandTime = new Mono.Data.Sqlite.SqliteCommand("select Max(endedatyear*10000000000+endedatmonth*100000000+endedatday*1000000+endedathour*10000+endedatminute*100+endedatsecond) from Hand", con);
                                     lastOnGameHandGrabbed = Convert.ToInt64(cmdHandTime.ExecuteScalar());
                                     // On the first auto-import the newest hand time is moved back
                                     // by 300, and the query subtracts a further 400, so recent
@@ -460,7 +460,7 @@ namespace IxreTro
                             // such a number does not give a fixed amount of time.
                             SQL = "Select cast(id as varchar) as handID,hand.* from hand where endedatyear*10000000000+endedatmonth*100000000+endedatday*1000000+endedathour*10000+endedatminute*100+endedatsecond > " + (lastOnGameHandGrabbed - 400).ToString() + " order by endedatyear*10000000000+endedatmonth*100000000+endedatday*1000000+endedathour*10000+endedatminute*100+endedatsecond asc";
                         }
-                        using (var AH = new System.Data.SQLite.SQLiteDataAdapter(SQL, con)) using (var HandsUpdater = new System.Data.SQLite.SQLiteCommandBuilder(AH)) AH.Fill(dtHand);
+                        using (var AH = new Mono.Data.Sqlite.SqliteDataAdapter(SQL, con)) using (var HandsUpdater = new Mono.Data.Sqlite.SqliteCommandBuilder(AH)) AH.Fill(dtHand);
                         con.Close();
                         List<int> skippedIds = new List<int>();
                         if (autoImport)
@@ -596,13 +596,13 @@ namespace IxreTro
                 int DealerPlayerChairNo = int.Parse(DR["DealerPosition"].ToString());
                 string tableid = DR["TableID"].ToString();
 
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection("Data Source=" + Filename + ";Version=3;");
+                Mono.Data.Sqlite.SqliteConnection con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Filename + ";Version=3;");
                 con.Open();
                 string TableName = "";
                 int CurGame = 0;
                 bool isOmahaHiLoTable = false;
                 System.Data.DataTable dtTable = new System.Data.DataTable();
-                using (var AT = new System.Data.SQLite.SQLiteDataAdapter("Select Name,GameType,IsHiLoTable from PokerTable where (gametype = 0 or gametype = 1) and ID = '" + tableid.Replace("'", "''") + "'", con)) using (var TablesUpdater = new System.Data.SQLite.SQLiteCommandBuilder(AT)) AT.Fill(dtTable);
+                using (var AT = new Mono.Data.Sqlite.SqliteDataAdapter("Select Name,GameType,IsHiLoTable from PokerTable where (gametype = 0 or gametype = 1) and ID = '" + tableid.Replace("'", "''") + "'", con)) using (var TablesUpdater = new Mono.Data.Sqlite.SqliteCommandBuilder(AT)) AT.Fill(dtTable);
                 try
                 {
                     TableName = dtTable.Rows[0][0].ToString();
@@ -619,10 +619,10 @@ namespace IxreTro
 
                 string handID = DR["handID"].ToString();
                 System.Data.DataTable dtLimits = new System.Data.DataTable();
-                using (var cmdLimits = new System.Data.SQLite.SQLiteCommand("SELECT l.lowLimit,l.highLimit,l.isPotLimit,l.isNoLimit,t.id IS NOT NULL FROM LimitInfo AS l LEFT OUTER JOIN Hand AS h on(l.tableID=h.tableID) LEFT OUTER JOIN Tournament AS t on(h.sessionID=t.sessionID)  WHERE h.id= @handID", con))
+                using (var cmdLimits = new Mono.Data.Sqlite.SqliteCommand("SELECT l.lowLimit,l.highLimit,l.isPotLimit,l.isNoLimit,t.id IS NOT NULL FROM LimitInfo AS l LEFT OUTER JOIN Hand AS h on(l.tableID=h.tableID) LEFT OUTER JOIN Tournament AS t on(h.sessionID=t.sessionID)  WHERE h.id= @handID", con))
                 {
                     cmdLimits.Parameters.AddWithValue("@handID", handID);
-                    using (var AL = new System.Data.SQLite.SQLiteDataAdapter(cmdLimits)) using (var LimitsUpdater = new System.Data.SQLite.SQLiteCommandBuilder(AL)) AL.Fill(dtLimits);
+                    using (var AL = new Mono.Data.Sqlite.SqliteDataAdapter(cmdLimits)) using (var LimitsUpdater = new Mono.Data.Sqlite.SqliteCommandBuilder(AL)) AL.Fill(dtLimits);
                 }
                 System.Data.DataRow Limits = dtLimits.Rows[0];
                 int mylowLimit = int.Parse(Limits[0].ToString());
@@ -652,10 +652,10 @@ namespace IxreTro
                 // The tournament query is added only for ids starting with "T", so the ninth
                 // result table exists only for those hands.
                 if (handID.ToUpper().StartsWith("T")) strTournament = "select * from tournamenthand TH, tournament T where T.id = TH.tournamentid and TH.handid = @handID";
-                using (var cmdActions = new System.Data.SQLite.SQLiteCommand("SELECT * from Action WHERE handid= @handID and Phase=0 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=1 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=2 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=3 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=4 ORDER BY Counter ASC; SELECT * from Player WHERE handid= @handID; SELECT * from CommunityCard WHERE handid= @handID ORDER BY counter ASC LIMIT 5; SELECT * from PlayerCard WHERE handid= @handID and cardisshown = 1 ORDER BY playername ASC, Round ASC, cardValue DESC, cardColor ASC; " + strTournament + "", con))
+                using (var cmdActions = new Mono.Data.Sqlite.SqliteCommand("SELECT * from Action WHERE handid= @handID and Phase=0 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=1 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=2 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=3 ORDER BY Counter ASC; SELECT * from Action WHERE handid= @handID and Phase=4 ORDER BY Counter ASC; SELECT * from Player WHERE handid= @handID; SELECT * from CommunityCard WHERE handid= @handID ORDER BY counter ASC LIMIT 5; SELECT * from PlayerCard WHERE handid= @handID and cardisshown = 1 ORDER BY playername ASC, Round ASC, cardValue DESC, cardColor ASC; " + strTournament + "", con))
                 {
                     cmdActions.Parameters.AddWithValue("@handID", handID);
-                    using (var APDR = new System.Data.SQLite.SQLiteDataAdapter(cmdActions)) using (var ActionsUpdater = new System.Data.SQLite.SQLiteCommandBuilder(APDR)) APDR.Fill(ds);
+                    using (var APDR = new Mono.Data.Sqlite.SqliteDataAdapter(cmdActions)) using (var ActionsUpdater = new Mono.Data.Sqlite.SqliteCommandBuilder(APDR)) APDR.Fill(ds);
                 }
                 con.Close();
                 System.Data.DataTable dtActions = ds.Tables[0];
@@ -1209,7 +1209,7 @@ namespace IxreTro
         // For merge tournaments 
         private void UpdateTourneyList(Hand NewHand)
         {
-            if (NewHand.TourneyNumber != "" && NewHand.SiteID == (int)EnumPokerSites.Merge
+            if (NewHand.TourneyNumber != "" && NewHand.SiteID == (int)Parsers.SitesType.Merge
                 && tourneyList.TourneyList.ContainsKey(NewHand.SiteID.ToString() + "0" + NewHand.TourneyNumber))
             {
                 // Tourney keys are the site id, a literal "0" and the tourney number, so site 2

@@ -54,6 +54,18 @@ namespace IxreTro
 
         public MergeImporter(string Hand, string Filename, int Version) : base(Hand, Filename, Version) { }
 
+        protected override string Import()
+        {
+            if (Hand.Contains("<game id=")) return ProcessXmlHand();
+            if (Hand.Contains("MERGE_GAME #")) return ProcessPTExportHandV6();
+            return ProcessPTExportHand();
+        }
+
+        private string ProcessXmlHand()
+        {
+            return "SKIP_HAND";
+        }
+
         private string ProcessPTExportHandV6()
         {
             bool AddedReturnedUncalled = false;
@@ -1341,7 +1353,7 @@ namespace IxreTro
                 // The field size is the total chips in play divided by this tourney's cached
                 // starting stack, rounded to the nearest integer. For example, 9000 total chips
                 // with a 1500 starting stack gives 6 players.
-                HD.TourneySize = Convert.ToInt32(TotalStackSize / TourneyStartingStackSizes[HD.TourneyNumber]);
+                HD.TourneySize = System.Convert.ToInt32(TotalStackSize / TourneyStartingStackSizes[HD.TourneyNumber]);
             }
             else
             {
@@ -1363,7 +1375,7 @@ namespace IxreTro
                             // hands of the same tourney divide by it directly. This cache is
                             // static, so it is shared by every importer instance in the process.
                             TourneyStartingStackSizes[HD.TourneyNumber] = playerStackSizes[HeroName];
-                            HD.TourneySize = Convert.ToInt32(TotalStackSize / playerStackSizes[HeroName]);
+                            HD.TourneySize = System.Convert.ToInt32(TotalStackSize / playerStackSizes[HeroName]);
                             isGuess = true;
                         }
                     }
@@ -1371,7 +1383,7 @@ namespace IxreTro
 
                 // The 1500-chip fallback only ever raises TourneySize, never lowers it. A size
                 // already set higher by earlier code is kept.
-                if (!isGuess && Convert.ToInt32(TotalStackSize / 1500) > HD.TourneySize)
+                if (!isGuess && System.Convert.ToInt32(TotalStackSize / 1500) > HD.TourneySize)
                 {
                     // With speed 3, the fallback divides by 1000 instead of 1500. A single
                     // six-seat table with 3-minute levels is forced to 6 players.
@@ -1380,10 +1392,10 @@ namespace IxreTro
                         if (HD.MaxTableSeats == 6 && HD.TourneyTables == 1 && is3minuteLevels)
                             HD.TourneySize = 6;
                         else
-                            HD.TourneySize = Convert.ToInt32(TotalStackSize / 1000);
+                            HD.TourneySize = System.Convert.ToInt32(TotalStackSize / 1000);
                     }
                     else
-                        HD.TourneySize = Convert.ToInt32(TotalStackSize / 1500);
+                        HD.TourneySize = System.Convert.ToInt32(TotalStackSize / 1500);
                     // Table count is inferred from field size alone: more than 20 players gives 3
                     // tables, 11 to 20 gives 2, and smaller fields keep the current value.
                     if (HD.TourneySize > 20)
@@ -1438,7 +1450,7 @@ namespace IxreTro
             // current count is lower. A MaxTableSeats of 0 here would throw a divide-by-zero
             // error.
             if (HD.TourneySize / HD.MaxTableSeats > HD.TourneyTables)
-                HD.TourneyTables = Convert.ToInt32(HD.TourneySize / HD.MaxTableSeats) + 1;
+                HD.TourneyTables = System.Convert.ToInt32(HD.TourneySize / HD.MaxTableSeats) + 1;
 
             Dictionary<string, int> newTourneyFinishes = CommonFunctions.GetCalculatedFinishes(playerStackSizes, playerPutInThisHand, playerWinnings);
             if (newTourneyFinishes.Count > 0)

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using System.Data.SQLite;
 using System.Globalization;
 using System.Threading;
 using System.IO;
 
 namespace IxreTro
 {
-    public class OnGameImporter
+    public partial class OnGameImporter
     {
         public static string SiteName { get { return "On Game"; } }
         public static Int32 SiteID { get { return 9; } }

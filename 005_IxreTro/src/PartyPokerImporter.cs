@@ -1,16 +1,12 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using System.Data.SQLite;
 
-using HoldemHand;
 
 namespace IxreTro
 {
     public partial class PartyPokerImporter
     {
-        public static decimal[,] PokerFest2Events;
-        static DateTime RakeFreeStart, RakeFreeEnd, RakeFreeStart2, RakeFreeEnd2, Sep19Update, Jan2013Update;
         public static string SiteName { get { return "Party Poker"; } }
         public static int SiteID { get { return 0; } }
         public static string SiteShortName { get { return "PP"; } }

@@ -120,9 +120,9 @@ namespace IxreTro
                     // With no known size, the field is estimated as total chips divided by 4000,
                     // rounded by Convert.ToInt32 to the nearest value with ties to even. Example:
                     // 9 players at 1500 chips is 13500/4000 = 3.375, which gives 3.
-                    if (Convert.ToInt32(TotalStackSize / 4000) > HD.TourneySize)
+                    if (System.Convert.ToInt32(TotalStackSize / 4000) > HD.TourneySize)
                     {
-                        HD.TourneySize = Convert.ToInt32(TotalStackSize / 4000);
+                        HD.TourneySize = System.Convert.ToInt32(TotalStackSize / 4000);
                         // More than 20 estimated players means 3 tables, and more than 10 means 2.
                         // Otherwise the default of 1 set above stays.
                         if (HD.TourneySize > 20)

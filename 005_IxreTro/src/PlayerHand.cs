@@ -1,6 +1,4 @@
 using System.Data;
-using HandEnumerators;
-using Cards=HandEvaluator.Cards;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -216,8 +216,9 @@ namespace IxreTro
     public enum SubSiteType
     {
         /// <summary>
-        /// Starts at 1, so a default SubSiteType field is 0, which is not a named member.
+        /// Starts at 1; the unset value 0 goes by the four names its callers use.
         /// </summary>
+        Unspecified = 0, Unknown = 0, Undefined = 0, NotSet = 0,
         DotCom = 1, DotFr = 2, DotIt = 3, DotBe = 4, DotDe = 5, DotEs = 6, DotDk = 7, DotEe = 8
     }
     /// <summary>

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Security;
 using System.Globalization;
 using System.Xml;
-using System.Data.SQLite;
 
 namespace IxreTro
 {

@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using DorviNia.Common;
 using HoldemHand;
 using NpgsqlTypes;
 using Visifire.Charts;

@@ -232,7 +232,7 @@ namespace IxreTro.Parsers
             {
                 // The first dealt card both starts preflop and ends the blind section; looping
                 // hands the line to ProcessStateHoleCards.
-                SetStreet(StreetType.Preflop);
+                SetStreet(StreetType.Preflop, "");
                 AddState(ParsingState.ProcessedBlinds);
                 LoopCurrentLine();
             }
