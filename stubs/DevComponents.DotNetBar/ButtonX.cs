@@ -27,5 +27,8 @@ namespace DevComponents.DotNetBar
     public partial class LabelX : Label
     {
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public bool WordWrap { get; set; }
+        public StringAlignment TextLineAlignment { get; set; }
+        public Color SingleLineColor { get; set; }
     }
 }

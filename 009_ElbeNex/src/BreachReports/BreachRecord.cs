@@ -101,7 +101,7 @@ group by turkrem, h, s.pikac, s.pikatha, h.tourneyconfigcode, xxstr, ccc order b
 
             var ll = new List<BreachRecord>();
             var db = new Database.DatabaseConnection();
-            Npgsql.NpgsqlDataReader r = db.WobGVmdBXL(q);
+            Npgsql.NpgsqlDataReader r = db.ExecuteReader(q);
 
             while (r.Read())
             {
@@ -143,7 +143,7 @@ group by turkrem, h, s.pikac, s.pikatha, h.tourneyconfigcode, xxstr, ccc order b
                 ll[i] = temp;
             }
             r.Close();
-            db.VuBGifcNt2();
+            db.CloseConnection();
             return ll;
         }
     }

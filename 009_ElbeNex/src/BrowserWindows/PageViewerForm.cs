@@ -91,13 +91,13 @@ namespace BrowserWindows
         internal void ShowHand(string text, string detail, bool flag)
         {
             resultPanel.Show();
-            resultPanel.XCQwT0etIc(text, detail, flag);
+            resultPanel.ShowHand(text, detail, flag);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PageViewerForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            resultPanel.zL6wNtyBZS();
+            resultPanel.ClearHand();
         }
     }
 }

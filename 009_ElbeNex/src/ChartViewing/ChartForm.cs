@@ -94,7 +94,7 @@ namespace ChartViewing
             components = null;
             // Stop is only reached if nothing below throws, so an exception leaves the tracker
             // started.
-            AQYISNNRfTlV9JFTxqk.SessionTracker.Start();
+            Sessions.SessionTracker.Start();
             this.InitializeComponent();
             string title;
             // True means a trend over all time, and _year only picks between two titles. False
@@ -171,7 +171,7 @@ namespace ChartViewing
             //draw graph 
             this.zedGraphControl1.AxisChange();
 
-            AQYISNNRfTlV9JFTxqk.SessionTracker.Stop();
+            Sessions.SessionTracker.Stop();
 
         }
 

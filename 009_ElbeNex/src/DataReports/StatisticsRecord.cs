@@ -62,6 +62,7 @@ namespace DataReports
         public int Group2Total;
         public int Group2Positive;
         public int Group3Total;
+        public int Subgroup1Total;
         public int Subgroup1Positive;
         public int Subgroup1Count;
         public int Subgroup2Total;
@@ -452,7 +453,7 @@ namespace DataReports
             {
                 // An NpgsqlException with code "20505" is thrown again. Any other NpgsqlException
                 // returns the partly filled record without its rates.
-                if (npgsqlError.Code == "20505")
+                if ((npgsqlError as PostgresException)?.SqlState == "20505")
                 {
                     throw npgsqlError;
                 }
@@ -663,7 +664,7 @@ namespace DataReports
                 records.Add(record);
             }
             reader.Close();
-            connection.Close();
+            connection.CloseConnection();
             return records;
         }
 
@@ -1034,7 +1035,7 @@ namespace DataReports
                 }
             }
             reader.Close();
-            connection.Close();
+            connection.CloseConnection();
             return records;
         }
 

@@ -7,8 +7,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using ZaltaVex.Licensing.v3;
-using sf6vQKZZaxlon7W1EEg;
-using aLOhPhZRBAliupP76Qa;
 using Registration;
 using BrowserWindows;
 using UpdateCheck;
@@ -534,7 +532,7 @@ Link to support:  <a href=""http://www.forum.example/viewtopic.php?f=54&t=46#p11
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckForUpdates(object sender, DoWorkEventArgs e)
         {
-            if (UpdateChecker.IsUpdateAvailable("http://updates.example/UpdateVersion_Lbo", true))
+            if (UpdateChecker.ShouldNotifyUpdate("http://updates.example/UpdateVersion_Lbo", true))
             {
                 if (MessageBox.Show(@"New version is available. Run auto update?", "Info", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {

@@ -12,7 +12,7 @@ namespace ElbeNex {
 
         internal void CheckForUpdate() {
             Cursor = Cursors.WaitCursor;
-            bool hasNewVersion = UpdateChecker.IsNewVersionAvailable("https://updates.example/omaha", false);
+            bool hasNewVersion = UpdateChecker.ShouldNotifyUpdate("https://updates.example/omaha", false);
             Cursor = Cursors.Default;
             if (hasNewVersion) {
                 if (MessageBox.Show("There is a new version of ElbeNex.\nDo you want to update now?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes) {
@@ -81,13 +81,13 @@ namespace ElbeNex {
             // Processes pending messages so the new text shows before setData runs.
             System.Windows.Forms.Application.DoEvents();
             // Data is reloaded only when modeComboBox is not at index 0.
-            if (modeComboBox.SelectedIndex != 0) setData();
+            if (modeComboBox.SelectedIndex != 0) ShowSelectedSituation();
         }
 
         private void OnSourceClick(object sender, EventArgs e) {
             if (sourceDialog.ShowDialog() == DialogResult.OK) {
                 UpdateTitle();
-                setData();
+                ShowSelectedSituation();
             }
         }
 

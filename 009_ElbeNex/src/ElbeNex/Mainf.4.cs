@@ -15,7 +15,7 @@ namespace ElbeNex
             currentVersion = 500;
             startupLabel = Localization.StringTable.Get(545224);
             licenseValidator = new vYVHLOZrWdehgyebvdP.LicenseValidator(false);
-            protectionMonitor = new ofagpNZYl22TJKWq1SD.ModeDialog(true);
+            protectionMonitor = new ModeDialog(true);
         }
         #endregion
     }

@@ -142,8 +142,8 @@ namespace ElbeNex
     /// </summary>
     internal static void LoadLeakHistory()
     {
-      StatsPanel.Instance.StatsGrid.ResultsGrid.Rows.Clear();
-      Catalog.Current.LeakView.ResultsGrid.Rows.Clear();
+      StatsPanel.Instance.StatsGrid.RecordGrid.Rows.Clear();
+      Catalog.Current.LeakView.RecordGrid.Rows.Clear();
       if (File.Exists(LHfile))
       {
         StreamReader reader = new StreamReader(LHfile);
@@ -215,12 +215,12 @@ namespace ElbeNex
               // OMAHA lines, 5 and 6 otherwise. A line with fewer fields throws here.
               if ((values[14] is DateTime) && (values[15] is DateTime))
               {
-                StatsPanel.Instance.StatsGrid.ResultsGrid.Rows.Add(values.ToArray());
+                StatsPanel.Instance.StatsGrid.RecordGrid.Rows.Add(values.ToArray());
               }
             }
             else if ((values[5] is DateTime) && (values[6] is DateTime))
             {
-              Catalog.Current.LeakView.ResultsGrid.Rows.Add(values.ToArray());
+              Catalog.Current.LeakView.RecordGrid.Rows.Add(values.ToArray());
             }
           }
         }
@@ -230,7 +230,7 @@ namespace ElbeNex
 
     public void CloseZalvoTra()
     {
-      Catalog.Current.LeakView.CloseAnalysis();
+      Catalog.Current.LeakView.Close();
     }
 
     internal string GetSituationText(int index)
@@ -242,7 +242,7 @@ namespace ElbeNex
     {
       // The button's Tag holds a 1-based table number that indexes the link list.
       int tableNumber = Convert.ToInt16(((Button)sender).Tag.ToString());
-      OpenUrl(this.luxaPHQUAF[tableNumber - 1]);
+      OpenUrl(this.tableLinks[tableNumber - 1]);
     }
 
     private void HandleReferenceWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -262,7 +262,7 @@ namespace ElbeNex
         // Items are numbered from 1, so combo index i matches report section i + 1.
         string item = (i + 1).ToString() + ". " + section.Title;
         this.modeComboBox.Items.Add(item);
-        this.nTqmwg0D5H.Add(item);
+        this.situationNames.Add(item);
       }
       Logger.Log("Finish process of populate cbSituation");
       try
@@ -298,7 +298,7 @@ namespace ElbeNex
           nameLabel.BackColor = Color.Transparent;
           valueLabel.BackColor = Color.Transparent;
           differenceLabel.BackColor = Color.Transparent;
-          nameLabel.Font = this.yWgC2MMJaw.Font;
+          nameLabel.Font = this.handsGrid.Font;
           valueLabel.Font = nameLabel.Font;
           differenceLabel.Font = nameLabel.Font;
           nameLabel.Size = new Size(0x37, this.handsGrid.Rows[index].Cells[0].Size.Height - 4);
@@ -324,7 +324,7 @@ namespace ElbeNex
       }
       catch (Exception exception)
       {
-        ErrorLogger.HandleException(exception, "UCHome.HomeAfterVersionUpdate");
+        ErrorLogger.Log(exception, "UCHome.HomeAfterVersionUpdate");
       }
     }
 

@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using ElbeNex.Properties;
+using ResultViews;
  
  
 namespace ElbeNex
@@ -149,7 +150,7 @@ namespace ElbeNex
 			this.contextMenuItem.Name = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540506);
 			this.contextMenuItem.Size = new Size(99, 22);
 			this.contextMenuItem.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540546);
-			this.backgroundWorker.DoWork += new DoWorkEventHandler(this.RunBackgroundWork);
+			this.backgroundWorker.DoWork += new DoWorkEventHandler(this.HandleReferenceWorkerDoWork);
 			this.licenseLabel.Cursor = Cursors.Hand;
 			this.licenseLabel.Font = new Font(Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540560), 8f, FontStyle.Bold);
 			this.licenseLabel.ForeColor = Color.Red;
@@ -209,7 +210,7 @@ namespace ElbeNex
 			this.actionButton3.Tag = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540658);
 			this.actionButton3.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540664);
 			this.actionButton3.Visible = false;
-			this.actionButton3.Click += new EventHandler(this.OnActionButtonClick);
+			this.actionButton3.Click += new EventHandler(this.OnRefreshRequested);
 			this.actionButton2.AccessibleRole = AccessibleRole.PushButton;
 			this.actionButton2.BackColor = Color.Khaki;
 			this.actionButton2.ColorTable = eButtonColor.Office2007WithBackground;
@@ -220,7 +221,7 @@ namespace ElbeNex
 			this.actionButton2.Tag = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540736);
 			this.actionButton2.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540742);
 			this.actionButton2.Visible = false;
-			this.actionButton2.Click += new EventHandler(this.OnActionButtonClick);
+			this.actionButton2.Click += new EventHandler(this.OnRefreshRequested);
 			this.actionButton1.AccessibleRole = AccessibleRole.PushButton;
 			this.actionButton1.BackColor = Color.Khaki;
 			this.actionButton1.ColorTable = eButtonColor.Office2007WithBackground;
@@ -231,7 +232,7 @@ namespace ElbeNex
 			this.actionButton1.Tag = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540808);
 			this.actionButton1.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540814);
 			this.actionButton1.Visible = false;
-			this.actionButton1.Click += new EventHandler(this.OnActionButtonClick);
+			this.actionButton1.Click += new EventHandler(this.OnRefreshRequested);
 			this.resultGroupPanel.CanvasColor = SystemColors.Control;
 			this.resultGroupPanel.ColorSchemeStyle = eDotNetBarStyle.Office2007;
 			this.resultGroupPanel.Controls.Add(this.resultView);

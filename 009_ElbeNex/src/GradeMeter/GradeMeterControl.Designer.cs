@@ -440,7 +440,7 @@ namespace GradeMeter
         private System.Drawing.Color colorLight = System.Drawing.Color.FromArgb(253, 254, 255);
         private bool _inverted = false;
         private int _x_range = 100;
-        private System.Collections.Generic.List<r7PbjIZmbZ4YHPLieD9.MarkerPoint> _draw_rects = new System.Collections.Generic.List<r7PbjIZmbZ4YHPLieD9.MarkerPoint>();
-        private r7PbjIZmbZ4YHPLieD9.MarkerPoint last_rect = null;
+        private System.Collections.Generic.List<MarkerPoint> _draw_rects = new System.Collections.Generic.List<MarkerPoint>();
+        private MarkerPoint last_rect = null;
     }
 }

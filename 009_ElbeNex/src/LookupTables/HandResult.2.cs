@@ -98,8 +98,8 @@ namespace LookupTables
         public string GetTableId() { return path; }
         public void SetTableId(string value) { path = value; }
 
-        public bool GetIsShowdown() { return EM3YCASE5x; }
-        public void SetIsShowdown(bool value) { EM3YCASE5x = value; }
+        public bool GetIsShowdown() { return flag; }
+        public void SetIsShowdown(bool value) { flag = value; }
 
         public string GetPlayerId() { return category; }
         public void SetPlayerId(string value) { category = value; }
@@ -131,7 +131,7 @@ namespace LookupTables
 
         public string TurnCardint { get { return content; } set { content = value; } }
         public string RiverCardint { get { return riverCard; } set { riverCard = value; } }
-        public string PreFlopPlayerActionType_ID { get { return t3RY0Sfoo1; } set { t3RY0Sfoo1 = value; } }
+        public string PreFlopPlayerActionType_ID { get { return turnCard; } set { turnCard = value; } }
 
         public string GetStreet() { return street; }
         public void SetStreet(string value) { street = value; }
@@ -146,7 +146,7 @@ namespace LookupTables
         public string PreFlopPlayerActionType { get { return preFlopPlayerActionType; } set { preFlopPlayerActionType = value; } }
         public string FlopplayerActionType { get { return color; } set { color = value; } }
         public string TurnplayerActionType { get { return format; } set { format = value; } }
-        public string RiverplayerActionType { get { return VDxY6HIOLC; } set { VDxY6HIOLC = value; } }
+        public string RiverplayerActionType { get { return details; } set { details = value; } }
 
         public double GetAmount() { return amount; }
         public void SetAmount(double value) { amount = value; }
@@ -209,9 +209,9 @@ namespace LookupTables
                 Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(41194)
             });
             query = query.Replace(Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(41364), "");
-            NpgsqlDataReader reader = connection.WobGVmdBXL(query);
+            NpgsqlDataReader reader = connection.ExecuteReader(query);
             reader.Read();
-            return abi8jXKpwx(reader);
+            return FromReader(reader);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace LookupTables
             pokerHand.PokerGame = hands[Localization.Strings.Get(41662)].ToString();
             pokerHand.SetChipStack((hands[Localization.Strings.Get(41684)].ToString()));
             pokerHand.SetSeatNumber(hands[Localization.Strings.Get(41712)].ToString());
-            pokerHand.SetHandRank(hands[Localization.Strings.Get(41740)].ToString());
+            pokerHand.SetRank(hands[Localization.Strings.Get(41740)].ToString());
             pokerHand.SetSuit(hands[Localization.Strings.Get(41768)].ToString());
             pokerHand.FlopCard1int = hands[Localization.Strings.Get(41796)].ToString();
             pokerHand.SetTableSize(hands[Localization.Strings.Get(41824)].ToString());

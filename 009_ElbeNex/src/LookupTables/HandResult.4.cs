@@ -195,7 +195,7 @@ namespace LookupTables {
 							);
 			List<HandResult> results =
 					new List<HandResult>();
-			NpgsqlDataReader reader = connection.WobGVmdBXL(query);
+			NpgsqlDataReader reader = connection.ExecuteReader(query);
 			try {
 				while (reader.Read()) {
 						if (DatabaseConnection.StopRequested) {
@@ -209,11 +209,11 @@ namespace LookupTables {
 								NetAmountWon);
 				 	}
 			} catch(NpgsqlException ex) {
-				if (ex.Code != Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(52806)
+				if ((ex as PostgresException)?.SqlState != Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(52806)
 					) throw ex;
 			}
 			reader.Close();
-			connection.VuBGifcNt2();
+			connection.CloseConnection();
 			NormalizeHands(results);
 			return results;
 		}
@@ -286,13 +286,13 @@ namespace LookupTables {
 				if (Registration.RegistrationState.GetDemoMode() == false)
 				query = query.Replace(Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(68602), ""
 							);
-			NpgsqlDataReader reader = connection.WobGVmdBXL(query);
+			NpgsqlDataReader reader = connection.ExecuteReader(query);
 			while (reader.Read()) {
 				HandResult hand = FromReader(reader);
 				results.Add(hand);
 			}
 			reader.Close();
-			connection.VuBGifcNt2();
+			connection.CloseConnection();
 			NormalizeHands(results);
 			return results;
 		}

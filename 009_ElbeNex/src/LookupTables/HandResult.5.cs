@@ -152,7 +152,7 @@ namespace LookupTables
             r.Close();
             conn.CloseConnection();
 
-            hand(list);
+            NormalizeHands(list);
 
             return list;
         }
@@ -268,7 +268,7 @@ namespace LookupTables
             r.Close();
             conn.CloseConnection();
 
-            hand(list);
+            NormalizeHands(list);
 
             return list;
         }

@@ -149,7 +149,7 @@ namespace LookupTables
             if (!Registration.RegistrationState.GetDemoMode()) query = query.Replace("DEMO_FILTER", "");
 
             Database.DatabaseConnection connection = new Database.DatabaseConnection();
-            NpgsqlDataReader reader = connection.WobGVmdBXL(query);
+            NpgsqlDataReader reader = connection.ExecuteReader(query);
 
 
             Hashtable seen = new Hashtable();
@@ -188,7 +188,7 @@ namespace LookupTables
                     {
                         result.PokerHand_ID = reader["Hand ID"].ToString();
                         result.HandTimeStamp = reader["End Date/Time"].ToString();
-                        result.mixL8v74hw = Convert.ToDouble(reader["Board"].ToString());
+                        result.HandAmount = Convert.ToDouble(reader["Board"].ToString());
                         node.Entries.Add(result);
                     }
                 }
@@ -201,7 +201,7 @@ namespace LookupTables
             }
 
             reader.Close();
-            connection.VuBGifcNt2();
+            connection.CloseConnection();
 
             return nodes;
         }

@@ -9,6 +9,7 @@ using Reporting;
 using Storage;
 using LookupTables;
 using Registration;
+using Sessions;
 namespace OptionGrid
 {
     internal partial class HandFilterControl : UserControl
@@ -117,17 +118,17 @@ namespace OptionGrid
                 Image actionimage = null;
                 // These four images are built as defaults but each one is rebuilt inside the loop
                 // for every hand before it is used.
-                Image HandSituationGraphic = HandResult.CreateCardImage(new string[] { Localization.Strings.Get(170734) });
-                Image Flopimage = HandResult.CreateCardImage(new string[] { Localization.Strings.Get(170742), Localization.Strings.Get(170748), Localization.Strings.Get(170754) });
-                Image Turnimage = HandResult.CreateCardImage(new string[] { Localization.Strings.Get(170760), Localization.Strings.Get(170766) });
-                Image Riverimage = HandResult.CreateCardImage(new string[] { Localization.Strings.Get(170772) });
+                Image HandSituationGraphic = HandResult.GetHandImage(new string[] { Localization.Strings.Get(170734) });
+                Image Flopimage = HandResult.GetHandImage(new string[] { Localization.Strings.Get(170742), Localization.Strings.Get(170748), Localization.Strings.Get(170754) });
+                Image Turnimage = HandResult.GetHandImage(new string[] { Localization.Strings.Get(170760), Localization.Strings.Get(170766) });
+                Image Riverimage = HandResult.GetHandImage(new string[] { Localization.Strings.Get(170772) });
                 foreach (HandResult hand in entries)
                 {
-                    actionimage = HandResult.CreateCardImage(new string[] { hand.GetChipStack(), hand.GetSeatNumber(), hand.GetRank(), hand.GetSuit() });
-                    HandSituationGraphic = HandResult.CreateCardImage(new string[] { hand.GetBoard(), hand.GetRange() });
-                    Flopimage = HandResult.CreateCardImage(new string[] { hand.FlopCard1int, hand.GetTableSize(), hand.GetThirdFlopCard() });
-                    Turnimage = HandResult.CreateCardImage(new string[] { hand.TurnCardint });
-                    Riverimage = HandResult.CreateCardImage(new string[] { hand.RiverCardint });
+                    actionimage = HandResult.GetHandImage(new string[] { hand.GetChipStack(), hand.GetSeatNumber(), hand.GetRank(), hand.GetSuit() });
+                    HandSituationGraphic = HandResult.GetHandImage(new string[] { hand.GetBoard(), hand.GetRange() });
+                    Flopimage = HandResult.GetHandImage(new string[] { hand.FlopCard1int, hand.GetTableSize(), hand.GetDealerSeat() });
+                    Turnimage = HandResult.GetHandImage(new string[] { hand.TurnCardint });
+                    Riverimage = HandResult.GetHandImage(new string[] { hand.RiverCardint });
 
                     // NetAmountWon is stored in hundredths, so 1250 shows as 12.5; dividing it by
                     // BigBlind gives the result in big blinds. EquityPct is in tenths and the
@@ -361,7 +362,7 @@ namespace OptionGrid
                     double average = totalCovered * 100 / totalHands;
                     LevelRecord levelRecord = new LevelRecord(level, totalRatio, average);
                     LevelRecord.SaveRecord(levelRecord, rows, useFirstSource, record);
-                    UCStep1.Instance.UpdateStep(false, 6);
+                    UCStep1.Instance.RefreshStep(false, 6);
                 }
             }
             catch (Exception ex)
@@ -451,7 +452,7 @@ namespace OptionGrid
                     double average = totalCovered * 100 / totalHands;
                     LevelRecord levelRecord = new LevelRecord(level, totalRatio, average);
                     LevelRecord.SaveRecord(levelRecord, rows, useFirstSource, record);
-                    UCStep1.Instance.UpdateStep(false, 6);
+                    UCStep1.Instance.RefreshStep(false, 6);
                 }
             }
             catch (Exception ex)

@@ -13,6 +13,7 @@ namespace Options {
 		internal bool IsLocked;
 		internal bool IsArchived;
 		internal double Limit;
+		internal double DefaultLimit;
 		internal double Ratio;
 		internal int Capacity;
 		internal double Threshold;

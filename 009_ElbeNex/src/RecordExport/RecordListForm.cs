@@ -5,11 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ChartViewing;
-using HcxaBCICYjsUJj4ylm;
 using ElbeNex;
 using Localization;
-using ofagpNZYl22TJKWq1SD;
-using V88FbMC9GX3bx2i8Xq;
 
 namespace RecordExport
 {
@@ -25,13 +22,13 @@ namespace RecordExport
 
 		public DataGridView RecordGrid;
 
-		private aLOhPhZRBAliupP76Qa.HostControl closeButton;
+		private ElbeNex.HostControl closeButton;
 
-		private aLOhPhZRBAliupP76Qa.HostControl chartButton;
+		private ElbeNex.HostControl chartButton;
 
-		private aLOhPhZRBAliupP76Qa.HostControl deleteSelectedButton;
+		private ElbeNex.HostControl deleteSelectedButton;
 
-		private aLOhPhZRBAliupP76Qa.HostControl clearAllButton;
+		private ElbeNex.HostControl clearAllButton;
 
 		private DataGridViewTextBoxColumn column1;
 
@@ -327,19 +324,19 @@ namespace RecordExport
 			ModeDialog modeDialog;
 			List<string[]> list;
 			ChartForm chartForm;
-			if (filterDialog.xctTKUe6RV)
+			if (filterDialog.ByMode)
 			{
 				modeDialog = new ModeDialog(false);
 				if (modeDialog.ShowDialog() != DialogResult.OK)
 				{
 					return;
 				}
-				list = GetFilteredRows(!modeDialog.JKuDEbYbLe);
+				list = GetFilteredRows(!modeDialog.filter);
 				if (list.Count > 0)
 				{
 					// The chart opens only when filtering left at least one row; otherwise the
 					// form keeps focus and an error box is shown.
-					chartForm = new ChartForm(list, true, modeDialog.JKuDEbYbLe ? UmnBl9NowZL9VDBifPl.AkAcWh3SMH(546218) : "");
+					chartForm = new ChartForm(list, true, modeDialog.filter ? UmnBl9NowZL9VDBifPl.AkAcWh3SMH(546218) : "");
 					chartForm.Show();
 					Close();
 				}
@@ -356,7 +353,7 @@ namespace RecordExport
 				GameSelectDialog gameSelectDialog = new GameSelectDialog(list2);
 				if (gameSelectDialog.ShowDialog() == DialogResult.OK)
 				{
-					chartForm = new ChartForm(GetRowsByName(gameSelectDialog.GvLnr2xTkO), false, gameSelectDialog.GvLnr2xTkO);
+					chartForm = new ChartForm(GetRowsByName(gameSelectDialog.SelectedName), false, gameSelectDialog.SelectedName);
 					chartForm.Show();
 					Close();
 				}
@@ -413,10 +410,10 @@ namespace RecordExport
 			DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
 			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(RecordListForm));
 			RecordGrid = new DataGridView();
-			clearAllButton = new aLOhPhZRBAliupP76Qa.HostControl();
-			deleteSelectedButton = new aLOhPhZRBAliupP76Qa.HostControl();
-			chartButton = new aLOhPhZRBAliupP76Qa.HostControl();
-			closeButton = new aLOhPhZRBAliupP76Qa.HostControl();
+			clearAllButton = new ElbeNex.HostControl();
+			deleteSelectedButton = new ElbeNex.HostControl();
+			chartButton = new ElbeNex.HostControl();
+			closeButton = new ElbeNex.HostControl();
 			column1 = new DataGridViewTextBoxColumn();
 			column2 = new DataGridViewTextBoxColumn();
 			column3 = new DataGridViewTextBoxColumn();

@@ -404,7 +404,7 @@ namespace ReferenceData
             catch (System.Exception)
             {
             }
-            connection.Close();
+            connection.CloseConnection();
             return results;
         }
 

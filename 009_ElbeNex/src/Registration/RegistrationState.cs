@@ -14,7 +14,7 @@ namespace Registration
         static bool registered = false;
         static bool expired = false;
         public static string ProductName;
-        public static string StatusMessage;
+        public static string ProductVersion;
         public static string TrialMessage;
         public static string PurchaseUrl;
         public static string ActivationUrl;

@@ -4,14 +4,13 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Capture;
-using CustomControls;
 using DesignTimeSupport;
 using ErrorHandling;
 using GradeMeter;
 using ElbeNex;
 using Registration;
 using Utilities;
+using StatsViewer;
 
 namespace StatViews {
     /// <summary>
@@ -20,7 +19,7 @@ namespace StatViews {
     /// refers to the same area in categoryAreas, categoryPlayers, the gradePicture controls, the
     /// category names and allStatPreviews.
     /// </summary>
-    internal class StatTableView : UserControl {
+    internal partial class StatTableView : UserControl {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.PictureBox iconPicture;
         private System.Windows.Forms.PictureBox smallIconPicture;
@@ -131,7 +130,7 @@ namespace StatViews {
                 // Exceptions whose text contains this marker are not reported; the startup label
                 // is still set.
                 if (!ex.ToString().Contains("prLKzwRC7v6KZrP4"))
-                    ErrorLogger.Report(ex, "");
+                    ErrorLogger.Log(ex, "");
             }
 
             currentInstance = this;
@@ -195,14 +194,14 @@ namespace StatViews {
                 double percent = 0;
                 foreach (GradeMeterControl os in allStatPreviews[i])
                 {
-                    if (os.Model.isEmptyStats)
+                    if (os.Model.IsEnabled)
                         continue;
 
-                    percent += os.Model.VPIP;
+                    percent += os.Model.Factor;
                     // An invalid control still adds to the grade but is not listed as a player.
                     if (os.IsInvalid)
                         continue;
-                    string name = os.Model.playerName;
+                    string name = os.Model.Title;
                     // Null or empty names are left out of the list, but they have already been
                     // counted in the grade.
                     if (name != null && !name.Equals(""))

@@ -8,7 +8,7 @@ namespace StatsViewer {
     internal partial class StatsPanel : System.Windows.Forms.UserControl {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal void LoadStats(bool silent, bool useFilter, bool hasPlayerName, bool asHero, bool reducedMode, DateTime fromDate, DateTime toDate, string filterText, int minHands, string playerFilter, string playerName, global::kZVOMQNtMOGHtLlfwdy.BreachRecord breachRecord, List<List<object[]>> savedStatsArray, aG4yePNhN71GrPscuxZ.ProfileRecord savedProfile, bool showSaved) {
+        internal void LoadStats(bool silent, bool useFilter, bool hasPlayerName, bool asHero, bool reducedMode, DateTime fromDate, DateTime toDate, string filterText, int minHands, string playerFilter, string playerName, global::BreachReports.BreachRecord breachRecord, List<List<object[]>> savedStatsArray, Stats.ProfileRecord savedProfile, bool showSaved) {
 
             global::ElbeNex.Logger.Log("[STATS] LoadStatsControl");  // DEBUG LINE
             // Numbers are formatted here and parsed back from grid text, so both must use the same
@@ -20,10 +20,10 @@ namespace StatsViewer {
             udk3soIqso = true;
 
             try {  // udk3soIqso must be set to false before any return statement executes
-                List<iwlKhdZzHdy4mU2lPms.StatisticsRecord> records = new List<iwlKhdZzHdy4mU2lPms.StatisticsRecord>();
+                List<DataReports.StatisticsRecord> records = new List<DataReports.StatisticsRecord>();
                 if (!showSaved) {  // true if displaying saved stats
                     try {
-                        records = iwlKhdZzHdy4mU2lPms.StatisticsRecord.LoadRecordsBetween(global::Registration.RegistrationState.Registered, useFilter, global::Registration.RegistrationState.GetExpired(), asHero, reducedMode, fromDate, toDate, filterText, minHands, playerFilter);
+                        records = DataReports.StatisticsRecord.LoadRecordsBetween(global::Registration.RegistrationState.Registered, useFilter, global::Registration.RegistrationState.GetExpired(), asHero, reducedMode, fromDate, toDate, filterText, minHands, playerFilter);
                     } catch (Exception ex) {
                         // Cleared before rethrowing, because the outer catch logs the error and
                         // the method still reaches the final reset.
@@ -36,7 +36,7 @@ namespace StatsViewer {
                         global::ElbeNex.Logger.Log("[STATS] LoadStatsControl -> no hands found");
                         // Focus moves to the panel so the sorting combobox does not keep it.
                         Focus();  // to prevent focus on combobox
-                        if (!silent) global::oKwgTnZpnV4gTY5ejDd.n3R3uUZkYCePTmoKMrV.X4dkQ8j3WJ();
+                        if (!silent) MessageBox.Show("No hands found.");
                         return;
                     }
                 }
@@ -53,7 +53,7 @@ namespace StatsViewer {
 
                 YkdjxeEbjj.BorderStyle = BorderStyle.None;
 
-                global::aLOhPhZRBAliupP76Qa.HostControl hostControl = nTijSoZAiq;
+                global::ElbeNex.HostControl hostControl = nTijSoZAiq;
                 DevComponents.DotNetBar.PanelEx panel = yPhjGpy6fg;
                 zegjCKyOud.Visible = ((System.Windows.Forms.Control)panel).Visible = hostControl.Visible = true;
                 g1o3u7LbRp = asHero;  // for using analysis role (hero vs ally)
@@ -88,7 +88,7 @@ namespace StatsViewer {
                     // many.
                     if (!showSaved && records.Count < pos + 1) continue;  // if no hands for one of the positions
 
-                    iwlKhdZzHdy4mU2lPms.StatisticsRecord record = showSaved ? null : records[pos];
+                    DataReports.StatisticsRecord record = showSaved ? null : records[pos];
                     int count = showSaved ? savedProfile.Games : record.TotalCount;  // number of hands in position
 
                     List<object[]> statRows = showSaved ? savedStatsArray[pos] : record.BuildNamedValues(true);
@@ -97,7 +97,7 @@ namespace StatsViewer {
                         string statName = statRows[i][0].ToString();
                         // The config key is the stat name plus the position label, for example
                         // "VPIP" at pos 0 gives "VPIP-BTN".
-                        global::Olt1o4ZLfyFSpXLKlrj.ConfigEntry entry = entries[statName + "-" + positions[pos]] as global::Olt1o4ZLfyFSpXLKlrj.ConfigEntry;
+                        global::ConfigModels.ConfigEntry entry = entries[statName + "-" + positions[pos]] as global::ConfigModels.ConfigEntry;
                         entry.Factor = (float)statRows[i][1];
                         jEj3CB1mTV(entry, asHero);
 
@@ -269,15 +269,15 @@ namespace StatsViewer {
                     object[] row = new object[28];
                     row[0] = (playerName == null ? "N/A" : playerName);
                     row[1] = roleTag;
-                    int col = 2; iwlKhdZzHdy4mU2lPms.StatisticsRecord current;
+                    int col = 2; DataReports.StatisticsRecord current;
 
-                    foreach (iwlKhdZzHdy4mU2lPms.StatisticsRecord item in records) {  // num hands in order of positions
+                    foreach (DataReports.StatisticsRecord item in records) {  // num hands in order of positions
                         // Column placement depends on the record count. Fewer than six records
                         // shift every later column to the left.
                         current = item; row[col++] = current.TotalCount.ToString();
                     }
 
-                    foreach (iwlKhdZzHdy4mU2lPms.StatisticsRecord item in records) {
+                    foreach (DataReports.StatisticsRecord item in records) {
                         current = item; row[col++] = "w:" + current.AverageValue.ToString();
                     }
 
@@ -293,7 +293,7 @@ namespace StatsViewer {
                     StatsGrid.RecordGrid.Rows.Insert(0, row);
                     StatsGrid.SaveRecords();
 
-                    aG4yePNhN71GrPscuxZ.ProfileRecord profile = new aG4yePNhN71GrPscuxZ.ProfileRecord();
+                    Stats.ProfileRecord profile = new Stats.ProfileRecord();
                     profile.Power = Math.Round(marginTotal, 2);
                     profile.Title = global::Utilities.DateTextHelpers.CurrentTimestamp();
                     // Wins and Losses store the locked and visible counts, matching what a saved
@@ -306,9 +306,9 @@ namespace StatsViewer {
                     profile.StatInfos = BuildTableOptions(orderedByPosition);
                     profile.Games = handTotal;
                     profile.Ratio = averageTotal;
-                    global::aG4yePNhN71GrPscuxZ.ProfileRecord.WriteProfile(profile, false, g1o3u7LbRp, reducedMode, breachRecord);
+                    global::Stats.ProfileRecord.WriteProfile(profile, false, g1o3u7LbRp, reducedMode, breachRecord);
 
-                    global::ElbeNex.UCStep1.fZMr7FTBDE.fGIoI65r2C(false, 3);
+                    global::ElbeNex.UCStep1.Instance.RefreshStep(false, 3);
                 }
 
                 // Previews the first BTN meter, which after sorting is the locked meter with the
@@ -324,7 +324,7 @@ namespace StatsViewer {
                 dNbjqSNnLT.SelectedIndex = 0;
                 dNbjqSNnLT.SelectedIndexChanged += RJV3v2fwwe;
 
-            } catch (Exception ex) { global::muyxGDZuuu6XMM7rAxG.ErrorLogger.pHcpIrN2ko(ex, "LoadStatsControl"); }
+            } catch (Exception ex) { global::ErrorHandling.ErrorLogger.Log(ex, "LoadStatsControl"); }
 
             global::ElbeNex.Logger.Log("[STATS] LoadStatsControl end");  // DEBUG LINE
             udk3soIqso = false;
@@ -380,11 +380,11 @@ namespace StatsViewer {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static List<iwlKhdZzHdy4mU2lPms.StatisticsRecord> LoadStoredRecords(string playerName, bool asHero) {
-            List<iwlKhdZzHdy4mU2lPms.StatisticsRecord> records = new List<iwlKhdZzHdy4mU2lPms.StatisticsRecord>();
-            iwlKhdZzHdy4mU2lPms.StatisticsRecord record;
+        internal static List<DataReports.StatisticsRecord> LoadStoredRecords(string playerName, bool asHero) {
+            List<DataReports.StatisticsRecord> records = new List<DataReports.StatisticsRecord>();
+            DataReports.StatisticsRecord record;
             foreach (DataGridViewRow row in Instance.StatsGrid.RecordGrid.Rows) {
-                record = new iwlKhdZzHdy4mU2lPms.StatisticsRecord();
+                record = new DataReports.StatisticsRecord();
                 // The grid's blank new-row placeholder has no name or role, and is skipped before
                 // any cell is parsed.
                 if (row.Cells[0].Value == null && row.Cells[1].Value == null)  // for the invisible row
@@ -431,12 +431,12 @@ namespace StatsViewer {
                     else if (offset == 19) record.RateQ = value;
                     else if (offset == 20) record.RateR = value;
                     else if (offset == 21) record.RateS = value;
-                    else if (offset == 22) record.OrcxtIU8mu = value;
-                    else if (offset == 23) record.j3rx0CNRAR = value;
+                    else if (offset == 22) record.RateT = value;
+                    else if (offset == 23) record.RateU = value;
                     else if (offset == 24) record.RateV = value;
                     else if (offset == 25) record.RateW = value;
                     else if (offset == 26) record.RateX = value;
-                    else if (offset == 27) record.a4Uxer15q8 = value;
+                    else if (offset == 27) record.RateY = value;
                     else if (offset == 28) record.RateAa = value;
                     else if (offset == 29) record.RateAb = value;
                     else if (offset == 30) record.RateAc = value;
@@ -447,8 +447,8 @@ namespace StatsViewer {
             // Rows sharing a ReportDate are dropped, keeping the first one met in grid order. New
             // analyses are inserted at the top, so the newest row of a date is the one kept.
             List<DateTime> seenDates = new List<DateTime>();
-            List<iwlKhdZzHdy4mU2lPms.StatisticsRecord> duplicates = new List<iwlKhdZzHdy4mU2lPms.StatisticsRecord>();
-            foreach (iwlKhdZzHdy4mU2lPms.StatisticsRecord item in records) {
+            List<DataReports.StatisticsRecord> duplicates = new List<DataReports.StatisticsRecord>();
+            foreach (DataReports.StatisticsRecord item in records) {
                 record = item;
                 if (seenDates.Contains(record.ReportDate))
                     duplicates.Add(record);
@@ -468,7 +468,7 @@ namespace StatsViewer {
                 }
                 if (min == i)
                     continue;
-                iwlKhdZzHdy4mU2lPms.StatisticsRecord swap = records[i];
+                DataReports.StatisticsRecord swap = records[i];
                 records[i] = records[min];
                 records[min] = swap;
             }
@@ -479,7 +479,7 @@ namespace StatsViewer {
         private List<global::Options.TableOptions> BuildTableOptions(List<List<global::GradeMeter.GradeMeterControl>> orderedStatPreviewsPos) {
 
             List<global::Options.TableOptions> options = new List<global::Options.TableOptions>();
-            global::Olt1o4ZLfyFSpXLKlrj.ConfigEntry entry; global::Options.TableOptions option;
+            global::ConfigModels.ConfigEntry entry; global::Options.TableOptions option;
             foreach (List<global::GradeMeter.GradeMeterControl> group in orderedStatPreviewsPos) {
                 foreach (global::GradeMeter.GradeMeterControl meter in group) {
                     entry = meter.Model;  // statPreview

@@ -30,18 +30,18 @@ namespace UpdateCheck {
                     continue;
                 }
                 UpdateInfo toSend = new UpdateInfo();
-                toSend.GpQvqAEhKx = node.ChildNodes[0].InnerText.ToLower().Equals(Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(683386));
+                toSend.IsAvailable = node.ChildNodes[0].InnerText.ToLower().Equals(Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(683386));
 
-                if (!toSend.GpQvqAEhKx)
+                if (!toSend.IsAvailable)
                 {
                     continue;
                 }
-                toSend.oQWvcYTNx7 = node.ChildNodes[1].InnerText;
-                toSend.vOOvOatD5r = BaseUrl + toSend.oQWvcYTNx7;
-                toSend.IeFvX3CXDF = productName;
-                toSend.AdvvISe305 = node.ChildNodes[2].InnerText;
+                toSend.FileName = node.ChildNodes[1].InnerText;
+                toSend.FullPath = BaseUrl + toSend.FileName;
+                toSend.ProductKey = productName;
+                toSend.Version = node.ChildNodes[2].InnerText;
                 int cv = -1;
-                if (int.TryParse(toSend.AdvvISe305, out cv))
+                if (int.TryParse(toSend.Version, out cv))
                 {
                     if (cv > ElbeNex.Mainf.currentVersion)
                         return toSend;

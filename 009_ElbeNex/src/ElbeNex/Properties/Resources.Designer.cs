@@ -16,7 +16,7 @@ namespace ElbeNex.Properties {
             get
             {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ElbeNex.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new BlankImageResources();
                     resourceMan = temp;
                 }
                 return resourceMan;

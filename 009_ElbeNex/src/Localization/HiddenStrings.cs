@@ -1,0 +1,19 @@
+// Hidden-string accessors the code calls (their table is not part of the sources): each returns a
+// placeholder built from the id; no decoder and no plain text.
+namespace Localization
+{
+    internal static class Strings
+    {
+        internal static string Get(int id) { return "[str:" + id + "]"; }
+    }
+
+    internal static class StringTable
+    {
+        internal static string Get(int id) { return "[str:" + id + "]"; }
+    }
+
+    internal static class UmnBl9NowZL9VDBifPl
+    {
+        internal static string AkAcWh3SMH(int id) { return "[str:" + id + "]"; }
+    }
+}

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using ConfigModels;
+using DesignTimeSupport;
+using GradeMeter;
+using Registration;
+using StatViews;
+using Xunit;
+
+namespace Tests.ElbeNex
+{
+    [Collection("ElbeNex")]
+    public class StatTableTests
+    {
+        // A made-up stats row: per seat area, (name, value, no-data, invalid).
+        static List<List<GradeMeterControl>> Row()
+        {
+            object[][][] areas =
+            {
+                new[] { new object[] { "Ann", 30.0, false, false }, new object[] { "Bob", 20.0, false, false }, new object[] { "Cid", 0.0, true, false } },
+                new[] { new object[] { "Dan", 40.0, false, true } },
+                new[] { new object[] { "Eve", 10.0, false, false } },
+                new object[0][], new object[0][], new object[0][]
+            };
+            List<List<GradeMeterControl>> row = new List<List<GradeMeterControl>>();
+            foreach (object[][] area in areas)
+            {
+                List<GradeMeterControl> meters = new List<GradeMeterControl>();
+                foreach (object[] stat in area)
+                {
+                    GradeMeterControl meter = new GradeMeterControl(new ConfigEntry { Title = (string)stat[0], Factor = (double)stat[1], IsEnabled = (bool)stat[2] });
+                    meter.IsInvalid = (bool)stat[3];
+                    meters.Add(meter);
+                }
+                row.Add(meters);
+            }
+            return row;
+        }
+
+        static StatTableView Shown(out Form host)
+        {
+            DesignModeHelper.DesignModeEnabled = true;
+            StatTableView view = new StatTableView();
+            host = Ui.Host(view);
+            return view;
+        }
+
+        [Fact]
+        public void UnregisteredCopiesGradeOnlyTheFirstTwoAreas()
+        {
+            RegistrationState.Registered = false;
+            StatTableView view = Shown(out Form host);
+            view.UpdateCategoryCounts(Row());
+            Assert.True(Ui.Get<PictureBox>(view, "gradePicture0").Visible);
+            Assert.True(Ui.Get<PictureBox>(view, "gradePicture1").Visible);
+            Assert.False(Ui.Get<PictureBox>(view, "gradePicture2").Visible);
+            Assert.False(Ui.Get<PictureBox>(view, "gradePicture3").Visible);
+            host.Dispose();
+        }
+
+        [Fact]
+        public void AreasListValidPlayersWithData()
+        {
+            RegistrationState.Registered = true;
+            try
+            {
+                StatTableView view = Shown(out Form host);
+                view.UpdateCategoryCounts(Row());
+                List<string>[] players = Ui.Get<List<string>[]>(view, "categoryPlayers");
+                Assert.Equal(new[] { "Ann", "Bob" }, players[0]);
+                Assert.Empty(players[1]);
+                Assert.Equal(new[] { "Eve" }, players[2]);
+                Assert.True(Ui.Get<PictureBox>(view, "gradePicture2").Visible);
+                Assert.False(Ui.Get<PictureBox>(view, "gradePicture3").Visible);
+                host.Dispose();
+            }
+            finally { RegistrationState.Registered = false; }
+        }
+    }
+}
