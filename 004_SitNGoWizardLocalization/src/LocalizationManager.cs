@@ -866,10 +866,10 @@ namespace SitNGoWizard.Localization
             // restarts from the start of the changed line. Tokens that resolve to the "{key}"
             // fallback are left in place. For example, "Hi {MainForm.Title}" becomes "Hi "
             // followed by the Title text.
-            while (0 <= (nLast = strReturn.Substring(nLast).IndexOf(TOKEN_START)) && 
-                nLast < strReturn.IndexOf(TOKEN_END))
+            while (0 <= (nLast = strReturn.IndexOf(TOKEN_START, nLast)) && 
+                nLast < strReturn.IndexOf(TOKEN_END, nLast))
             {
-                int nEnd = strReturn.IndexOf(TOKEN_END);
+                int nEnd = strReturn.IndexOf(TOKEN_END, nLast);
                 string key = strReturn.Substring(nLast + TOKEN_START.Length, nEnd - nLast - TOKEN_START.Length);
                 string[] keys = key.Split('.');
                 if (2 == keys.Length)

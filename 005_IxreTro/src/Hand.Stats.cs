@@ -102,6 +102,12 @@ namespace IxreTro
                     case "TourneyWinnings":
                         get(name).StatedTourneyWinnings += amount;
                         continue;
+                    case "TourneyWinningsAndFinished":
+                        PlayerHand pw = get(name);
+                        pw.StatedTourneyWinnings += amount;
+                        pw.StatedTourneyFinishPosition = Int(line.Cards);
+                        pw.StatedTourneyOverForPlayer = true;
+                        continue;
                     case "TourneyICMWinnings":
                         get(name).StatedTourneyICMWinnings += amount;
                         continue;
@@ -173,8 +179,7 @@ namespace IxreTro
                     ph.CalledFourBetPreflop = line.Action == "Calls";
                     ph.RaisedFourBetPreflop = line.Action == "Raises";
                 }
-                if (street == 0 && ph.LimpPreflop && preflopRaises > 0 && line.Action != "Raises" || street == 0 && ph.LimpPreflop && line.Action == "Raises")
-                    ph.LimpReraised = true;
+                if (street == 0 && ph.LimpPreflop && preflopRaises > 0) ph.LimpReraised = true;
 
                 string letter = line.Action == "Folds" ? "F" : line.Action == "Checks" ? "X" : line.Action == "Calls" ? "C" : line.Action == "Bets" ? "B" : "R";
                 ph.StreetActions[street] = (ph.StreetActions[street] ?? "") + letter;

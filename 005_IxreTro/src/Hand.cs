@@ -350,6 +350,8 @@ namespace IxreTro
                     line.Amount = Dec(e.GetAttribute("SeatNumber"));
                     line.Cards = e.GetAttribute("StackSize");
                 }
+                // Summary lines that carry both the prize and the place keep the place in Cards.
+                if (line.Action == "TourneyWinningsAndFinished") line.Cards = e.GetAttribute("Position");
                 Lines.Add(line);
             }
             ReadLines();
@@ -383,11 +385,6 @@ namespace IxreTro
         public PlayerHand this[int index]
         {
             get { return player[index]; }
-        }
-
-        public PlayerHand this[string PlayerName]
-        {
-            get { return player.Find(p => p.PlayerName == PlayerName); }
         }
     }
 }

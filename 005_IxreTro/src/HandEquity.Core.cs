@@ -15,7 +15,7 @@ namespace IxreTro
             RankTen = 8, RankJack = 9, RankQueen = 10, RankKing = 11, RankAce = 12;
         public const int Clubs = 0, Diamonds = 1, Hearts = 2, Spades = 3;
         public const int CLUB_OFFSET = 13 * Clubs, DIAMOND_OFFSET = 13 * Diamonds, HEART_OFFSET = 13 * Hearts, SPADE_OFFSET = 13 * Spades;
-        public const int HANDTYPE_SHIFT = 24, TOP_CARD_SHIFT = 16, SECOND_CARD_SHIFT = 12, THIRD_CARD_SHIFT = 8, CARD_WIDTH = 4;
+        public const int TOP_CARD_SHIFT = 16, SECOND_CARD_SHIFT = 12, THIRD_CARD_SHIFT = 8, CARD_WIDTH = 4;
         public const uint CARD_MASK = 0x0F;
         /// <summary>Band starts of HandEnumerator's MadeHandValue, which HandEnumerator compares them with.</summary>
         public const int HANDTYPE_VALUE_STRAIGHT = 80, HANDTYPE_VALUE_FLUSH = 100;
@@ -138,11 +138,6 @@ namespace IxreTro
                     uint used = (1u << (int)((pairs >> TOP_CARD_SHIFT) & CARD_MASK)) | (1u << (int)((pairs >> SECOND_CARD_SHIFT) & CARD_MASK));
                     return HANDTYPE_VALUE(Calculator.HandTypes.TwoPair) + pairs + ((uint)topCardTable[ranks ^ used] << THIRD_CARD_SHIFT);
             }
-        }
-
-        public static uint Evaluate(ulong cards)
-        {
-            return Evaluate(cards, Calculator.BitCount(cards));
         }
 
         /// <summary>

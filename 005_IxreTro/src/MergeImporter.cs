@@ -57,13 +57,105 @@ namespace IxreTro
         protected override string Import()
         {
             if (Hand.Contains("<game id=")) return ProcessXmlHand();
-            if (Hand.Contains("MERGE_GAME #")) return ProcessPTExportHandV6();
+            if (Hand.Contains("Merge Game #")) return ProcessPTExportHandV6();
             return ProcessPTExportHand();
         }
 
+        /// <summary>
+        /// The XML form: a description element (type, stakes) before the game element, whose
+        /// players (seat, nickname, balance) are referred to by seat in the events of each round
+        /// (BLINDS, PREFLOP, POSTFLOP, POSTTURN, POSTRIVER ...); event amounts are what the action
+        /// adds; cards elements give the hole and community cards; winner elements the pots,
+        /// uncalled="true" marking a bet handed back.
+        /// </summary>
         private string ProcessXmlHand()
         {
-            return "SKIP_HAND";
+            HD.SiteName = "Merge";
+            HD.RealMoney = true;
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            string description = Hand.Contains("<description ") ? Hand.Substring(Hand.IndexOf("<description ")) : "";
+            if (description != "") description = description.Substring(0, description.IndexOf(">") + 1).TrimEnd('>').TrimEnd('/') + "/>";
+            int end = Hand.IndexOf("</game>");
+            if (end < 0) return "SKIP_HAND";
+            doc.LoadXml("<hand>" + description + Hand.Substring(Hand.IndexOf("<game id="), end + 7 - Hand.IndexOf("<game id=")) + "</hand>");
+            System.Xml.XmlNode header = doc.SelectSingleNode("hand/description");
+            if (header != null) ProccessFileHeader(header);
+            System.Xml.XmlElement game = (System.Xml.XmlElement)doc.SelectSingleNode("hand/game");
+            if (game.GetAttribute("realmoney") == "false") return "INVALID_GAME";
+            HD.GameNumber = game.GetAttribute("id").Replace("-", "");
+            HD.HandDate = GetStartDateFromSerial(game.GetAttribute("starttime"));
+            if (HD.TableName == null) HD.TableName = game.GetAttribute("data").Split('|').Length > 1 ? game.GetAttribute("data").Split('|')[1] : "";
+            Dictionary<string, string> names = new Dictionary<string, string>();
+            System.Xml.XmlElement players = (System.Xml.XmlElement)game.SelectSingleNode("players");
+            foreach (System.Xml.XmlElement p in players.SelectNodes("player"))
+            {
+                PlayerSeat seat = new PlayerSeat();
+                seat.PlayerName = p.GetAttribute("nickname");
+                seat.SeatNumber = int.Parse(p.GetAttribute("seat")) + 1;
+                seat.StackSize = decimal.Parse(p.GetAttribute("balance").Replace("$", "").Replace(",", ""), CultureInfo.InvariantCulture);
+                names[p.GetAttribute("seat")] = seat.PlayerName;
+                playersAtSeats[seat.SeatNumber] = seat;
+                playerStackSizes[seat.PlayerName] = seat.StackSize;
+                playerPutInThisHand[seat.PlayerName] = 0;
+                playerPutInThisStreet[seat.PlayerName] = 0;
+                TotalStackSize += seat.StackSize;
+                if (seat.SeatNumber > MaxSeatNumber) MaxSeatNumber = seat.SeatNumber;
+                HandLines.Add(new HandLine(seat.PlayerName, "Seat", seat.SeatNumber, seat.StackSize.ToString(CultureInfo.InvariantCulture)));
+            }
+            if (players.GetAttribute("dealer") != "") HD.ButtonSeat = int.Parse(players.GetAttribute("dealer")) + 1;
+            Dictionary<string, string> boards = new Dictionary<string, string> { { "POSTFLOP", "DealingFlop" }, { "POSTTURN", "DealingTurn" }, { "POSTRIVER", "DealingRiver" } };
+            Dictionary<string, string> actions = new Dictionary<string, string> { { "SMALL_BLIND", "PostedSB" }, { "BIG_BLIND", "PostedBB" }, { "INITIAL_BLIND", "PostedBlind" },
+                { "DEAD_BLIND", "PostedDead" }, { "ANTE", "PostedAnte" }, { "FOLD", "Folds" }, { "CHECK", "Checks" }, { "CALL", "Calls" }, { "BET", "Bets" }, { "RAISE", "Raises" }, { "ALL_IN", "Raises" } };
+            string board = "";
+            foreach (System.Xml.XmlElement round in game.SelectNodes("round"))
+            {
+                string id = round.GetAttribute("id");
+                if (id == "PREFLOP") HandLines.Add(new HandLine("", "DealingDownCards", 0, ""));
+                if (boards.ContainsKey(id)) ZeroOutPlayerPutIn();
+                foreach (System.Xml.XmlElement e in round.ChildNodes.OfType<System.Xml.XmlElement>())
+                {
+                    string name = names.ContainsKey(e.GetAttribute("player")) ? names[e.GetAttribute("player")] : "";
+                    decimal amount = e.GetAttribute("amount") == "" ? 0 : decimal.Parse(e.GetAttribute("amount"), CultureInfo.InvariantCulture);
+                    if (e.Name == "cards")
+                    {
+                        string cards = e.GetAttribute("cards").Replace(",", "").Replace("10", "T");
+                        if (e.GetAttribute("type") == "HOLE" && name != "")
+                        {
+                            HeroName = name;
+                            HandLines.Add(new HandLine(name, "HeroCards", 0, cards));
+                        }
+                        else if (e.GetAttribute("type") == "SHOWN" && name != "") HandLines.Add(new HandLine(name, "Shows", 0, cards));
+                        else if (e.GetAttribute("type") == "COMMUNITY" && boards.ContainsKey(id))
+                        {
+                            HandLines.Add(new HandLine("", boards[id], 0, id == "POSTFLOP" ? cards : cards.Substring(board.Length)));
+                            board = cards;
+                        }
+                    }
+                    else if (e.Name == "event" && actions.ContainsKey(e.GetAttribute("type")))
+                    {
+                        string type = e.GetAttribute("type");
+                        if (type == "ALL_IN" && amount + playerPutInThisStreet[name] <= LastBetValue) type = "CALL";
+                        if (type == "RAISE" || type == "BET" || type == "ALL_IN" || type == "BIG_BLIND") IncreaseBet(amount + playerPutInThisStreet[name], name);
+                        else if (type == "CALL") CallBet(amount + playerPutInThisStreet[name], name);
+                        if (amount > 0 && type != "ANTE" && type != "DEAD_BLIND") playerPutInThisStreet[name] += amount;
+                        playerPutInThisHand[name] += amount;
+                        HandLines.Add(new HandLine(name, actions[type], amount, ""));
+                    }
+                    else if (e.Name == "winner")
+                    {
+                        bool returned = e.GetAttribute("uncalled") == "true";
+                        if (!returned) playerWinnings[name] = (playerWinnings.ContainsKey(name) ? playerWinnings[name] : 0) + amount;
+                        HandLines.Add(new HandLine(name, returned ? "Returned" : "Wins", amount, ""));
+                    }
+                }
+            }
+            if (HD.IsTourney)
+            {
+                CheckTourneyFinishes();
+                CheckRebuys();
+            }
+            HD.MaxTableSeats = MaxSeatNumber <= 2 ? 2 : MaxSeatNumber <= 6 ? 6 : 10;
+            return null;
         }
 
         private string ProcessPTExportHandV6()

@@ -1,8 +1,94 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace IxreTro
 {
     // Importers the dispatch in SiteParsers calls; written from their callers.
+    /// <summary>
+    /// Collects one hand's details and lines for the importers below: amounts are what each
+    /// action adds, and a bet nobody called is handed back as a Returned line.
+    /// </summary>
+    internal class HandBuilder
+    {
+        public HandDetails HD;
+        public List<HandLine> Lines = new List<HandLine>();
+        private Dictionary<string, decimal> street = new Dictionary<string, decimal>();
+        private static readonly System.Globalization.CultureInfo us = System.Globalization.CultureInfo.InvariantCulture;
+
+        public HandBuilder(string site)
+        {
+            HD.SiteName = site;
+            HD.IsRealMoney = true;
+            HD.Currency = CurrencyType.Currency_USD;
+        }
+
+        public static decimal Money(string text)
+        {
+            return decimal.Parse(text.Replace("$", "").Replace("€", "").Replace("£", "").Replace(",", "").Replace("[", "").Replace("]", "").Trim(), us);
+        }
+
+        private decimal In(string name)
+        {
+            return street.ContainsKey(name) ? street[name] : 0;
+        }
+
+        public void Seat(string name, int seat, decimal stack)
+        {
+            Lines.Add(new HandLine(name, "Seat", seat, stack.ToString(us)));
+        }
+
+        public void Line(string name, string action, decimal amount, string cards)
+        {
+            if (action == "Calls" || action == "Bets" || action == "Raises" || action == "PostedSB" || action == "PostedBB" || action == "PostedBlind")
+                street[name] = In(name) + amount;
+            Lines.Add(new HandLine(name, action, amount, cards));
+        }
+
+        /// <summary>A raise given as the player's new total on the street.</summary>
+        public void RaiseTo(string name, decimal total)
+        {
+            Line(name, "Raises", total - In(name), "");
+        }
+
+        /// <summary>An all-in or other amount that is a call, bet or raise by what it adds.</summary>
+        public void Wager(string name, decimal amount)
+        {
+            decimal top = street.Count == 0 ? 0 : street.Values.Max();
+            Line(name, In(name) + amount <= top ? "Calls" : top == 0 ? "Bets" : "Raises", amount, "");
+        }
+
+        public void Board(string action, string cards)
+        {
+            ReturnUncalled();
+            street.Clear();
+            Lines.Add(new HandLine("", action, 0, cards));
+        }
+
+        /// <summary>False where the site's win amounts already hold the uncalled part.</summary>
+        public bool ReturnsUncalled = true;
+
+        private void ReturnUncalled()
+        {
+            if (street.Count == 0 || !ReturnsUncalled) return;
+            decimal top = street.Values.Max();
+            decimal second = street.Values.OrderByDescending(v => v).Skip(1).DefaultIfEmpty(0).First();
+            if (top > second)
+            {
+                string bettor = street.First(kv => kv.Value == top).Key;
+                Lines.Add(new HandLine(bettor, "Returned", top - second, ""));
+                street[bettor] = second;
+            }
+        }
+
+        public string Xml()
+        {
+            ReturnUncalled();
+            HandDetailSection section = new HandDetailSection();
+            IxreTro.Hand.ToHandDetailsSection(HD, ref section, 0);
+            return IxreTro.Hand.ToXml(section, Lines);
+        }
+    }
+
     public static class PacificImporter
     {
         public static string SiteName { get { return "Pacific"; } }
@@ -10,7 +96,70 @@ namespace IxreTro
         public static string SiteShortName { get { return "PAC"; } }
         public static string HandSplitText { get { return "***** Pacific Hand History for Game||***** Cassava Hand History ||Snap Poker Hand History ||***** 888poker Hand History ||***** LuckyAcePoker.com Hand History ||***** LotosPoker Hand History ||***** 888Poker NJ Hand History for Game||***** WSOP.com Hand History for Game"; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, " for Game ", " "); }
-        public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
+
+        /// <summary>
+        /// The 888 text form: "$0.05/$0.10 Blinds No Limit Holdem - *** 05 03 2010 21:07:33",
+        /// "Table Name 6 Max (Real Money)", "Seat 1: Name ( $10 )", "Name posts small blind [$0.05]",
+        /// "** Dealing flop ** [ 2c, 7d, 9h ]", actions with the added amount in brackets,
+        /// "Name collected [ $0.65 ]".
+        /// </summary>
+        public static string ProcessHand(string Hand, string Filename)
+        {
+            HandBuilder b = new HandBuilder(SiteName);
+            if (Hand.Contains("€")) b.HD.Currency = CurrencyType.Currency_Euro;
+            foreach (string raw in Hand.Replace("\r", "").Split('\n'))
+            {
+                string line = raw.Trim();
+                string amount = CommonFunctions.GetBetween(line, "[", "]");
+                if (line.Contains(" Hand History for Game ")) b.HD.GameNumber = GetGameNumber(line, Filename);
+                else if (line.Contains(" Blinds ") && line.Contains(" - *** "))
+                {
+                    string[] blinds = line.Substring(0, line.IndexOf(" Blinds ")).Split('/');
+                    b.HD.SmallBlindAmount = HandBuilder.Money(blinds[0]);
+                    b.HD.BigBlindAmount = HandBuilder.Money(blinds[1]);
+                    b.HD.ThePokerGameType = line.Contains("No Limit") ? PokerGameType.NLHoldem : line.Contains("Pot Limit") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
+                    b.HD.ThePokerGame = line.Contains("Omaha Hi/Lo") ? PokerGame.OmahaHiLo : line.Contains("Omaha") ? PokerGame.Omaha : PokerGame.TexasHoldem;
+                    b.HD.HandDate = System.DateTime.ParseExact(CommonFunctions.GetBetween(line, " - *** ", "", true), "dd MM yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                }
+                else if (line.StartsWith("Tournament #")) { b.HD.IsTourney = true; b.HD.TourneyNumber = CommonFunctions.GetBetween(line + " ", "Tournament #", " "); }
+                else if (line.StartsWith("Table "))
+                {
+                    if (line.Contains("(Play Money)")) return "INVALID_GAME";
+                    string table = CommonFunctions.GetBetween(line, "Table ", " (");
+                    foreach (int seats in new[] { 10, 9, 6, 2 })
+                        if (table.EndsWith(" " + seats + " Max")) { b.HD.MaxTableSeats = seats; table = table.Substring(0, table.Length - (" " + seats + " Max").Length); }
+                    b.HD.TableName = table;
+                }
+                else if (line.StartsWith("Seat ") && line.EndsWith(" is the button")) b.HD.ButtonSeat = int.Parse(CommonFunctions.GetBetween(line, "Seat ", " is"));
+                else if (line.StartsWith("Seat ") && line.Contains(": "))
+                    b.Seat(CommonFunctions.GetBetween(line, ": ", " ( "), int.Parse(CommonFunctions.GetBetween(line, "Seat ", ":")), HandBuilder.Money(CommonFunctions.GetBetween(line, "( ", " )", true)));
+                else if (line == "** Dealing down cards **") b.Lines.Add(new HandLine("", "DealingDownCards", 0, ""));
+                else if (line.StartsWith("** Dealing "))
+                    b.Board(line.StartsWith("** Dealing flop") ? "DealingFlop" : line.StartsWith("** Dealing turn") ? "DealingTurn" : "DealingRiver", amount.Replace(",", "").Replace(" ", ""));
+                else if (line.StartsWith("Dealt to ")) b.Line(CommonFunctions.GetBetween(line, "Dealt to ", " ["), "HeroCards", 0, amount.Replace(",", "").Replace(" ", ""));
+                else
+                {
+                    string[][] verbs = { new[] { " posts small blind", "PostedSB" }, new[] { " posts big blind", "PostedBB" }, new[] { " posts dead blind", "PostedDead" },
+                        new[] { " posts ante", "PostedAnte" }, new[] { " folds", "Folds" }, new[] { " checks", "Checks" }, new[] { " calls ", "Calls" },
+                        new[] { " bets ", "Bets" }, new[] { " raises ", "Raises" }, new[] { " is all-In", "" }, new[] { " shows ", "Shows" },
+                        new[] { " mucks ", "Mucks" }, new[] { " collected ", "Wins" } };
+                    foreach (string[] verb in verbs)
+                    {
+                        int at = line.IndexOf(verb[0]);
+                        if (at <= 0) continue;
+                        string name = line.Substring(0, at);
+                        if (verb[1] == "") b.Wager(name, HandBuilder.Money(amount));
+                        else if (verb[1] == "Shows" || verb[1] == "Mucks") b.Line(name, verb[1], 0, amount.Replace(",", "").Replace(" ", ""));
+                        else b.Line(name, verb[1], amount == "" ? 0 : HandBuilder.Money(amount), "");
+                        break;
+                    }
+                }
+            }
+            if (string.IsNullOrEmpty(b.HD.GameNumber)) return "SKIP_HAND";
+            return b.Xml();
+        }
+
+        /// <summary>Stand-in: the summary layout is not known here, so every summary is skipped.</summary>
         public static string ProcessCassavaSummary(string Hand, string Filename) { return "SKIP_HAND"; }
     }
 
@@ -21,7 +170,155 @@ namespace IxreTro
         public static string SiteShortName { get { return "IPN"; } }
         public static string HandSplitText { get { return "<game gamecode||GAME #"; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "gamecode=\"", "\""); }
-        public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
+
+        /// <summary>
+        /// The XML form: the session's general part (gametype "Holdem NL $0.05/$0.10", tablename,
+        /// currency) and one game element with its players and rounds; action types 0 fold,
+        /// 1 small blind, 2 big blind, 3 call, 4 check, 5 bet, 7 all-in, 15 ante, 23 raise, each
+        /// sum the amount added; cards as suit and rank ("HA D10"); a player's win holds all he
+        /// took back, an uncalled bet included.
+        /// </summary>
+        public static string ProcessHand(string Hand, string Filename)
+        {
+            int start = Hand.IndexOf("<game gamecode"), end = Hand.IndexOf("</game>");
+            if (start < 0 || end < start) return "SKIP_HAND";
+            HandBuilder b = new HandBuilder(SiteName);
+            b.ReturnsUncalled = false;
+            System.Xml.XmlDocument game = new System.Xml.XmlDocument();
+            try
+            {
+                game.LoadXml(Hand.Substring(start, end + 7 - start));
+                string head = Hand.Substring(0, start);
+                string gametype = CommonFunctions.GetBetween(head, "<gametype>", "</gametype>");
+                if (head.Contains("<mode>play</mode>") || head.Contains("<mode>fun</mode>")) return "INVALID_GAME";
+                b.HD.TableName = CommonFunctions.GetBetween(head, "<tablename>", "</tablename>");
+                if (CommonFunctions.GetBetween(head, "<currency>", "</currency>") == "EUR") b.HD.Currency = CurrencyType.Currency_Euro;
+                b.HD.ThePokerGame = gametype.Contains("Omaha Hi-Lo") ? PokerGame.OmahaHiLo : gametype.Contains("Omaha") ? PokerGame.Omaha : PokerGame.TexasHoldem;
+                b.HD.ThePokerGameType = gametype.Contains(" NL") ? PokerGameType.NLHoldem : gametype.Contains(" PL") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
+                string[] blinds = gametype.Substring(gametype.LastIndexOf(' ') + 1).Split('/');
+                b.HD.SmallBlindAmount = HandBuilder.Money(blinds[0]);
+                b.HD.BigBlindAmount = HandBuilder.Money(blinds[1]);
+                System.Xml.XmlElement g = game.DocumentElement;
+                b.HD.GameNumber = g.GetAttribute("gamecode");
+                b.HD.HandDate = System.DateTime.ParseExact(g.SelectSingleNode("general/startdate").InnerText, "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                List<KeyValuePair<string, decimal>> wins = new List<KeyValuePair<string, decimal>>();
+                foreach (System.Xml.XmlElement p in g.SelectNodes("general/players/player"))
+                {
+                    int seat = int.Parse(p.GetAttribute("seat"));
+                    b.Seat(p.GetAttribute("name"), seat, HandBuilder.Money(p.GetAttribute("chips")));
+                    if (p.GetAttribute("dealer") == "1") b.HD.ButtonSeat = seat;
+                    decimal win = p.GetAttribute("win") == "" ? 0 : HandBuilder.Money(p.GetAttribute("win"));
+                    if (win > 0) wins.Add(new KeyValuePair<string, decimal>(p.GetAttribute("name"), win));
+                }
+                string[] boards = { "", "DealingDownCards", "DealingFlop", "DealingTurn", "DealingRiver" };
+                foreach (System.Xml.XmlElement round in g.SelectNodes("round"))
+                {
+                    int no = int.Parse(round.GetAttribute("no"));
+                    if (no == 1) b.Lines.Add(new HandLine("", boards[1], 0, ""));
+                    foreach (System.Xml.XmlElement e in round.ChildNodes.OfType<System.Xml.XmlElement>())
+                    {
+                        if (e.Name == "cards")
+                        {
+                            string cards = string.Join("", e.InnerText.Split(' ').Where(c => c.Length > 1).Select(c => c.Substring(1).Replace("10", "T") + c.Substring(0, 1).ToLower()).ToArray());
+                            if (e.GetAttribute("type") == "Pocket") { if (cards != "") b.Line(e.GetAttribute("player"), "HeroCards", 0, cards); }
+                            else if (no >= 2) b.Board(boards[no], cards);
+                            continue;
+                        }
+                        string name = e.GetAttribute("player");
+                        decimal sum = e.GetAttribute("sum") == "" ? 0 : HandBuilder.Money(e.GetAttribute("sum"));
+                        switch (e.GetAttribute("type"))
+                        {
+                            case "0": b.Line(name, "Folds", 0, ""); break;
+                            case "1": b.Line(name, "PostedSB", sum, ""); break;
+                            case "2": b.Line(name, "PostedBB", sum, ""); break;
+                            case "3": b.Line(name, "Calls", sum, ""); break;
+                            case "4": b.Line(name, "Checks", 0, ""); break;
+                            case "5": b.Line(name, "Bets", sum, ""); break;
+                            case "23": b.Line(name, "Raises", sum, ""); break;
+                            case "7": b.Wager(name, sum); break;
+                            case "15": b.Line(name, "PostedAnte", sum, ""); break;
+                        }
+                    }
+                }
+                foreach (KeyValuePair<string, decimal> win in wins) b.Lines.Add(new HandLine(win.Key, "Wins", win.Value, ""));
+            }
+            catch (System.Exception)
+            {
+                return "Parsing Error";
+            }
+            return b.Xml();
+        }
+    }
+
+    /// <summary>
+    /// The plain text hand most of the smaller sites write: a header line with "Game #number",
+    /// the stakes ("$0.05/$0.10"), the limit (NL/No Limit, PL/Pot Limit, else limit) and the
+    /// date ("2010/03/05 21:07:33"), seat lines "Seat 1: Name ($10)", "Seat 1 is the button" or
+    /// "Dealer: Seat 1", "Dealt to Name [Ah Kd]", street markers with the board in brackets and
+    /// action lines "Name: folds / checks / calls $x / bets $x / raises [$x] to $y / posts small
+    /// blind $x / shows [..] / wins $x" (the colon may be left out).
+    /// </summary>
+    internal static class TextHand
+    {
+        static readonly System.Text.RegularExpressions.Regex Amount = new System.Text.RegularExpressions.Regex(@"[$€£]?\d[\d,]*(\.\d+)?");
+        static readonly System.Text.RegularExpressions.Regex Date = new System.Text.RegularExpressions.Regex(@"(\d{4})[/-](\d{1,2})[/-](\d{1,2})\D+(\d{1,2}):(\d{2}):(\d{2})");
+        static readonly string[][] Verbs = { new[] { " posts small blind", "PostedSB" }, new[] { " posts the small blind", "PostedSB" },
+            new[] { " posts big blind", "PostedBB" }, new[] { " posts the big blind", "PostedBB" }, new[] { " posts dead blind", "PostedDead" },
+            new[] { " posts ante", "PostedAnte" }, new[] { " folds", "Folds" }, new[] { " checks", "Checks" }, new[] { " calls", "Calls" },
+            new[] { " bets", "Bets" }, new[] { " raises", "Raises" }, new[] { " is all-in", "" }, new[] { " shows", "Shows" },
+            new[] { " mucks", "Mucks" }, new[] { " wins", "Wins" }, new[] { " collected", "Wins" }, new[] { " collects", "Wins" } };
+
+        public static string Parse(string site, string Hand)
+        {
+            HandBuilder b = new HandBuilder(site);
+            if (Hand.Contains("€")) b.HD.Currency = CurrencyType.Currency_Euro;
+            foreach (string raw in Hand.Replace("\r", "").Split('\n'))
+            {
+                string line = raw.Trim();
+                string cards = CommonFunctions.GetBetween(line, "[", "]", true).Replace(",", "").Replace(" ", "");
+                string upper = line.ToUpper();
+                if (line == "") continue;
+                if (string.IsNullOrEmpty(b.HD.GameNumber) && line.Contains("Game #"))
+                {
+                    b.HD.GameNumber = new string(line.Substring(line.IndexOf("Game #") + 6).TakeWhile(char.IsDigit).ToArray());
+                    System.Text.RegularExpressions.Match stakes = new System.Text.RegularExpressions.Regex(@"([$€£]?[\d.]+)/([$€£]?[\d.]+)").Match(line);
+                    b.HD.SmallBlindAmount = HandBuilder.Money(stakes.Groups[1].Value);
+                    b.HD.BigBlindAmount = HandBuilder.Money(stakes.Groups[2].Value);
+                    b.HD.ThePokerGameType = line.Contains(" NL") || line.Contains("No Limit") ? PokerGameType.NLHoldem : line.Contains(" PL") || line.Contains("Pot Limit") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
+                    b.HD.ThePokerGame = upper.Contains("OMAHA H") ? PokerGame.OmahaHiLo : upper.Contains("OMAHA") ? PokerGame.Omaha : PokerGame.TexasHoldem;
+                    System.Text.RegularExpressions.Match d = Date.Match(line);
+                    if (d.Success) b.HD.HandDate = new System.DateTime(int.Parse(d.Groups[1].Value), int.Parse(d.Groups[2].Value), int.Parse(d.Groups[3].Value), int.Parse(d.Groups[4].Value), int.Parse(d.Groups[5].Value), int.Parse(d.Groups[6].Value));
+                }
+                else if (line.StartsWith("Table")) b.HD.TableName = line.Substring(5).TrimStart(':', ' ').Split(new[] { " (", " - " }, System.StringSplitOptions.None)[0].Trim('\'', '"');
+                else if (line.EndsWith(" is the button") || line.StartsWith("Dealer: Seat ")) b.HD.ButtonSeat = int.Parse(new string(line.Substring(line.IndexOf("Seat ") + 5).TakeWhile(char.IsDigit).ToArray()));
+                else if (line.StartsWith("Seat ") && line.Contains(": ") && line.Contains(" ("))
+                    b.Seat(CommonFunctions.GetBetween(line, ": ", " ("), int.Parse(CommonFunctions.GetBetween(line, "Seat ", ":")), HandBuilder.Money(Amount.Match(line.Substring(line.LastIndexOf(" ("))).Value));
+                else if (upper.Contains("HOLE CARDS") || upper.Contains("POCKET CARDS")) b.Lines.Add(new HandLine("", "DealingDownCards", 0, ""));
+                else if (line.StartsWith("Dealt to ")) b.Line(CommonFunctions.GetBetween(line, "Dealt to ", " [").TrimEnd(':'), "HeroCards", 0, cards);
+                else if ((upper.Contains("FLOP") || upper.Contains("TURN") || upper.Contains("RIVER")) && line.Contains("[") && !line.Contains(": "))
+                    b.Board(upper.Contains("FLOP") ? "DealingFlop" : upper.Contains("TURN") ? "DealingTurn" : "DealingRiver",
+                        upper.Contains("FLOP") ? cards : cards.Substring(System.Math.Max(0, cards.Length - 2)));
+                else
+                {
+                    string l = line.Replace(": ", " ");
+                    foreach (string[] verb in Verbs)
+                    {
+                        int at = l.IndexOf(verb[0]);
+                        if (at <= 0) continue;
+                        string name = l.Substring(0, at);
+                        System.Text.RegularExpressions.MatchCollection amounts = Amount.Matches(l.Substring(at + verb[0].Length));
+                        decimal amount = amounts.Count == 0 ? 0 : HandBuilder.Money(amounts[amounts.Count - 1].Value);
+                        if (verb[1] == "Shows" || verb[1] == "Mucks") b.Line(name, verb[1], 0, cards);
+                        else if (verb[1] == "") b.Wager(name, amount);
+                        else if (verb[1] == "Raises" && l.Contains(" to ")) b.RaiseTo(name, amount);
+                        else b.Line(name, verb[1], amount, "");
+                        break;
+                    }
+                }
+            }
+            if (string.IsNullOrEmpty(b.HD.GameNumber)) return "SKIP_HAND";
+            return b.Xml();
+        }
     }
 
     public static class CryptoImporter
@@ -31,7 +328,8 @@ namespace IxreTro
         public static string SiteShortName { get { return "CRY"; } }
         public static string HandSplitText { get { return "Game #"; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "Game #", ":"); }
-        public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
+        /// <summary>"Game #n: Hold'em NL ($0.05/$0.10) - 2010/03/05 21:07:33" and "----- HOLE CARDS -----" / "----- FLOP ----- [..]" sections, in the TextHand form.</summary>
+        public static string ProcessHand(string Hand, string Filename) { return TextHand.Parse(SiteName, Hand); }
     }
 
     public static class EntractionImporter
@@ -41,7 +339,8 @@ namespace IxreTro
         public static string SiteShortName { get { return "ENT"; } }
         public static string HandSplitText { get { return "Game #"; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "Game #", " "); }
-        public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
+        /// <summary>"Game #n - $0.05/$0.10 NL Texas Hold'em - 2010-03-05 21:07:33", "Dealer: Seat 1", "Players: n", "Flop [..]" and a closing "Game ended" line, in the TextHand form.</summary>
+        public static string ProcessHand(string Hand, string Filename) { return TextHand.Parse(SiteName, Hand); }
     }
 
     public static class DraculaImporter
@@ -51,7 +350,8 @@ namespace IxreTro
         public static string SiteShortName { get { return "DRA"; } }
         public static string HandSplitText { get { return "DraculaHoldem Game"; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "Game #", ":"); }
-        public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
+        /// <summary>"DraculaHoldem Game #n: Hold'em No Limit ($0.05/$0.10) - 2010/03/05 21:07:33" and "*** FLOP *** [..]" markers, in the TextHand form.</summary>
+        public static string ProcessHand(string Hand, string Filename) { return TextHand.Parse(SiteName, Hand); }
     }
 
     public static class BossImporter
@@ -61,6 +361,7 @@ namespace IxreTro
         public static string SiteShortName { get { return "BOS"; } }
         public static string HandSplitText { get { return "<HISTORY ID="; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "<HISTORY ID=\"", "\""); }
+        /// <summary>Stand-in: the &lt;HISTORY ID= layouts are not known here, so every such hand is skipped.</summary>
         public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
         public static string ProcessHandVersion2(string Hand, string Filename, out List<HandLine> handLines, out HandDetailSection handDetailSection)
         {
@@ -72,7 +373,7 @@ namespace IxreTro
     {
         /// <summary>
         /// The old text form, as Hands writes it from an Ongame .DB: a header ("Texas Hold'em
-        /// $0.05-$0.10 NL (real money)", "Table ", "Hand #", "Started At "), the seats, then
+        /// $0.05-0.10 NL (real money)", "Table ", "Hand #", "Started At "), the seats, then
         /// ANTES/BLINDS, PRE-FLOP, FLOP/TURN/RIVER [ board cards .. ] sections whose actions are
         /// joined by ", ", and SHOWDOWN with "shows [ .. ]" and "wins $x." lines.
         /// </summary>
@@ -98,7 +399,7 @@ namespace IxreTro
                     {
                         hd.ThePokerGame = line.StartsWith("Texas") ? PokerGame.TexasHoldem : line.Contains(" HiLo ") ? PokerGame.OmahaHiLo : PokerGame.Omaha;
                         hd.ThePokerGameType = line.Contains(" NL") ? PokerGameType.NLHoldem : line.Contains(" PL") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
-                        string[] blinds = CommonFunctions.GetBetween(line, "$", " ").Split(new[] { "-$" }, System.StringSplitOptions.None);
+                        string[] blinds = CommonFunctions.GetBetween(line, "$", " ").Split('-');
                         hd.SmallBlindAmount = money(blinds[0]);
                         hd.BigBlindAmount = money(blinds[1]);
                     }

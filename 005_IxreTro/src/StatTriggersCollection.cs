@@ -43,7 +43,7 @@ namespace IxreTro
             StatTriggers st = new StatTriggers();
             // Same path as the write in CreateDefaultFile. Renaming the file or folder in only one
             // of the two places would make this read a different file from the one just written.
-            st.InitializeFromFile(CommonFunctions.ApplicationPath() + @"\Config\NL6Max.StatTrigger");
+            st.InitializeFromFile(Path.Combine(CommonFunctions.ApplicationPath(), "Config", "NL6Max.StatTrigger"));
             // The field and the property refer to the same list at this point, because the setter
             // above only stored the new list in this field.
             statTriggerFiles.Add(st);
@@ -756,7 +756,7 @@ namespace IxreTro
             // Config folder does not exist, because it does not create folders. The one-argument
             // overload writes UTF-8 without a byte order mark. The text here is plain ASCII, so
             // the bytes are the same either way.
-            File.WriteAllText(CommonFunctions.ApplicationPath() + @"\Config\NL6Max.StatTrigger", DefaultFile);
+            File.WriteAllText(Path.Combine(CommonFunctions.ApplicationPath(), "Config", "NL6Max.StatTrigger"), DefaultFile);
         }
     }
 }

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using System.IO;
-using BradeBex.General;
-using BradeBex.Localization;
+using SitNGoWizard.General;
+using SitNGoWizard.Localization;
 
-namespace BradeBex.OpponentModel
+namespace SitNGoWizard.OpponentModel
 {
     /// <summary>
     /// User-edited rule-based model kept as XML. It also carries the hand range survey state: the

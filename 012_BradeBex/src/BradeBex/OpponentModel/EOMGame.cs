@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using BradeBex.General.Interfaces;
+using SitNGoWizard.General.Interfaces;
 
-namespace BradeBex.OpponentModel
+namespace SitNGoWizard.OpponentModel
 {
     /// <summary>
     /// Game snapshot reduced to what the empirical model keys on: blinds, ante, hero, and each

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using BradeBex.General.Interfaces;
+using SitNGoWizard.General.Interfaces;
 
-namespace BradeBex.OpponentModel
+namespace SitNGoWizard.OpponentModel
 {
     /// <summary>
     /// Reduced player snapshot for empirical model lookups: stack, posted amount, first bet and

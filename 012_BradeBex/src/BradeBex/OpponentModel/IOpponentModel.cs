@@ -1,7 +1,7 @@
-using BradeBex.General;
-using BradeBex.General.Interfaces;
+using SitNGoWizard.General;
+using SitNGoWizard.General.Interfaces;
 
-namespace BradeBex.OpponentModel
+namespace SitNGoWizard.OpponentModel
 {
     /// <summary>
     /// A model maps a game and a player's index within it to a single estimated hand range value.

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using BradeBex.General;
-using BradeBex.Localization;
+using SitNGoWizard.General;
+using SitNGoWizard.Localization;
 
-namespace BradeBex.OpponentModel
+namespace SitNGoWizard.OpponentModel
 {
     public class OpponentModelManager
     {

@@ -1,0 +1,71 @@
+using System.IO;
+using System.Linq;
+using IxreTro;
+using Xunit;
+
+namespace Tests.IxreTro
+{
+    public class SiteTests
+    {
+        static Hand Parse(string file) => new Hand(File.ReadAllText(ImportTests.Data(Path.Combine("sites", file))), file);
+
+        // Every file holds the same hand in its site's words: Anna (button, Ah Kd) raises to 0.30,
+        // Bert folds his small blind, Carl calls from the big blind, checks the 2c 7d 9h flop and
+        // folds to Anna's 0.40 bet, which comes back to her.
+        [Theory]
+        [InlineData("stars.txt", 2)]
+        [InlineData("fulltilt.txt", 1)]
+        [InlineData("party.txt", 0)]
+        [InlineData("absolute.txt", 5)]
+        [InlineData("ultimatebet.txt", 8)]
+        [InlineData("cake.txt", 17)]
+        [InlineData("pkr.txt", 20)]
+        [InlineData("everleaf.txt", 21)]
+        [InlineData("winamax.txt", 22)]
+        [InlineData("bodog.txt", 7)]
+        [InlineData("betfair.txt", 14)]
+        [InlineData("ongame.txt", 9)]
+        [InlineData("wpn.txt", 24)]
+        [InlineData("merge.txt", 19)]
+        [InlineData("generic.txt", 18)]
+        [InlineData("prima.txt", 3)]
+        [InlineData("pacific.txt", 12)]
+        [InlineData("ipoker.xml", 4)]
+        [InlineData("barriere.txt", 23)]
+        [InlineData("merge.xml", 19)]
+        [InlineData("everest.xml", 10)]
+        [InlineData("boss.txt", 18)]
+        [InlineData("crypto.txt", 6)]
+        [InlineData("entraction.txt", 16)]
+        [InlineData("dracula.txt", 15)]
+        public void ParseHand_reads_players_amounts_and_cards(string file, int siteID)
+        {
+            Hand hand = Parse(file);
+            Assert.True(hand.IsHandSuccessfullyImported, hand.StandardizedHandString);
+            Assert.Equal(siteID, hand.SiteID);
+            Assert.Equal(0.10m, hand.BigBlindAmount);
+            Assert.Equal(new[] { "Anna", "Bert", "Carl" }, hand.Players.Player.Select(p => p.PlayerName.Substring(0, 1) + p.PlayerName.Substring(1).ToLower()).ToArray());
+            Assert.Equal(new[] { 10m, 10m, 10m }, hand.Players.Player.Select(p => p.StackSize).ToArray());
+            PlayerHand anna = hand.Players[0];
+            Assert.Equal("AhKd", anna.DealtCards.ToString().Replace(" ", ""));
+            Assert.Equal(0.35m, anna.NetAmountWon);
+            Assert.Equal(-0.05m, hand.Players[1].NetAmountWon);
+            Assert.Equal(-0.30m, hand.Players[2].NetAmountWon);
+            Assert.Equal("2c7d9h", hand.FlopCards.ToString());
+            Assert.Equal("RB", anna.PreflopAction + anna.FlopAction);
+        }
+    
+        [Fact]
+        public void A_tourney_summary_gives_the_places_and_prizes_of_its_tourney()
+        {
+            Hands hands = new Hands(ImportTests.Data(Path.Combine("sites", "fulltilt_summary.txt")), false);
+            Hand summary = hands[0];
+            Assert.True(summary.IsTourneySummary);
+            Assert.Equal(new System.DateTime(2010, 3, 5, 21, 40, 0), summary.TourneySummaryEndTime);
+            Tourney tourney = hands.TourneyList.TourneyList["10123456789"];
+            Assert.Equal(500, tourney.Buyin);
+            Assert.Equal(new[] { 1, 2, 3 }, new[] { "Anna", "Carl", "Bert" }.Select(p => tourney.TourneyPlayers[p].StatedFinishPosition).ToArray());
+            Assert.Equal(1050, tourney.TourneyPlayers["Anna"].StatedWinnings);
+        }
+    }
+}
