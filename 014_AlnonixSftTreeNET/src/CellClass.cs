@@ -14,7 +14,7 @@ namespace Alnonix.SftTreeNET {
 	/// </summary>
 	[TypeDescriptionProvider(typeof(CellTypeDescriptorProvider))]
 	[Description("An instance of the CellClass class describes one individual cell in a SftTree/NET control.")]
-	public class CellClass: CellBaseClass, IPartOwner, IOwningControl, IOwningControlBase {
+	public partial class CellClass: CellBaseClass, IPartOwner, IOwningControl, IOwningControlBase {
 
 		internal bool m_fFake = false;
 		private int m_ColIndex = -1;
@@ -85,7 +85,7 @@ namespace Alnonix.SftTreeNET {
 				}
 				return OwningControl.OrientationDefault;
 			}
-			return Orientation;
+			return (OrientationEnum)Orientation;
 		}
 		bool IPartOwner.GetEnabled() {
 			return GetEnabled();
@@ -1400,7 +1400,7 @@ namespace Alnonix.SftTreeNET {
 			return size;
 		}
 		internal bool StrategyRoutine_ExpandCollapseButton(StrategyClass strat, Rectangle rTreeLineArea, int oneWidth, int vCenter) {
-			if(OwningControl.ShowExpandCollapseButtons == ButtonVisibilityStyleEnum.Never) {
+			if(OwningControl.ShowExpandCollapseButtons == ShowExpandCollapseButtonsEnum.Never) {
 				return false;
 			}
 			if(OwningItem.ExpandCollapseButton == ExpandCollapseButtonStyleEnum.Hide) {

@@ -269,7 +269,7 @@ namespace Alnonix.SftTreeNET
 		internal bool StrategyRoutine(StrategyClass strat)
 		{
 			// Painting, mouse handling and dimension calculation share this routine...
-			if(strat.reason==StrategyReasonEnum.paint)
+			if(strat.reason==StrategyReasonEnum.Paint)
 			{
 				// It's a paint event...
 				if(ItemUsage==UsageLocationEnum.items)
@@ -486,7 +486,7 @@ namespace Alnonix.SftTreeNET
 				strat.rDimensions.Height=pLocation.Y-ClientRectangle.Y;
 				return(true);
 			}
-			else if(strat.reason==StrategyReasonEnum.mousedown||strat.reason==StrategyReasonEnum.mousedblclick)
+			else if(strat.reason==StrategyReasonEnum.MouseDown||strat.reason==StrategyReasonEnum.MouseDoubleClick)
 			{
 				// The empty-area click is raised at most once for each strategy pass.
 				if(!strat.MouseEventHandled) // Event might occur several times along the way if mouse buttons are held down - don't want to get overloaded
@@ -500,7 +500,7 @@ namespace Alnonix.SftTreeNET
 					}
 				}
 			}
-			else if(strat.reason==StrategyReasonEnum.mouseup)
+			else if(strat.reason==StrategyReasonEnum.MouseUp)
 			{
 				if(!strat.MouseEventHandled) // Event might occur several times along the way if mouse buttons are held down - don't want to get overloaded
 				{
@@ -513,7 +513,7 @@ namespace Alnonix.SftTreeNET
 					}
 				}
 			}
-			else if(strat.reason==StrategyReasonEnum.mousemove)
+			else if(strat.reason==StrategyReasonEnum.MouseMove)
 			{
 				// Remove old hover stuff - if there were any item objects, they'd have snagged any
 				// item remaining to the Handled clause earlier - So if we get here, it means that

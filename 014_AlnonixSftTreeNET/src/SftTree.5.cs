@@ -405,7 +405,7 @@ namespace Alnonix.SftTreeNET
 		}
 
 		[Category("Layout")]
-		[DefaultValue(VAlignmentEnum.Middle)]
+		[DefaultValue(VAlignmentEnum.Center)]
 		[SavePropsAttribute()]
 		[Description("The default vertical alignment for parts within cells in the item area.")]
 		public VAlignmentEnum VAlignDefault

@@ -1066,12 +1066,12 @@ namespace Alnonix.SftTreeNET
 			SelectionStyleEnum EffSelStyle = this.SelectionStyle;
 			// A cell or item not held in an item collection cannot take part in ranges, so the
 			// click falls back to single selection and the modifier keys are ignored.
-			if(cell != null && cell.OwningItem.UsageLocation != ItemUsageLocationEnum.InItemCollection)
+			if(cell != null && cell.OwningItem.UsageLocation != UsageLocationEnum.items)
 			{
 				EffSelStyle = SelectionStyleEnum.SingleCell;
 				fCtrlKey = fShiftKey = false;
 			}
-			else if(item != null && item.UsageLocation != ItemUsageLocationEnum.InItemCollection)
+			else if(item != null && item.UsageLocation != UsageLocationEnum.items)
 			{
 				EffSelStyle = SelectionStyleEnum.SingleItem;
 				fCtrlKey = fShiftKey = false;

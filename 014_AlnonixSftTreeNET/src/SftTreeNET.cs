@@ -13,7 +13,7 @@ namespace Alnonix.SftTreeNET {
 	using Alnonix.SftTreeNET.Properties;
 	using Alnonix;
 	using Alnonix.Controls;
-	using Alnonix.Utilities;
+	// (using Alnonix.Utilities: nothing of that namespace is used)
 
 
 	[
@@ -337,8 +337,8 @@ namespace Alnonix.SftTreeNET {
 			m_FooterLeft.Partner = m_FooterRight;
 			m_FooterRight.Partner = m_FooterLeft;
 
-			m_ToolTip = new ToolTipClass(this, UsageEnum.child);
-			m_ScrollTip = new ToolTipClass(this, UsageEnum.hidden);
+			m_ToolTip = new ToolTipClass(this, UsageEnum.ToolTip);
+			m_ScrollTip = new ToolTipClass(this, UsageEnum.ScrollTip);
 
 			m_sbVert = new Alnonix.Controls.VScrollBar(this);
 

@@ -1,0 +1,41 @@
+using System.Drawing;
+using Alnonix.Controls;
+using Alnonix.SftTreeNET;
+using Xunit;
+
+namespace Tests.AlnonixSftTreeNET
+{
+	[Collection("Alnonix")]
+	public class CellTests
+	{
+		[Fact]
+		public void CellTextIsItsFirstTextPart()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.Columns.Count = 2;
+			CellClass cell = tree.ItemCollection.Add(new[] { "a", "b" }).Cells[1];
+			Assert.Equal("b", cell.Text);
+			cell.Parts.Insert(0, new ImagePartClass(new Bitmap(8, 8)));
+			cell.Text = "c";
+			Assert.Equal(2, cell.Parts.Count);
+			Assert.Equal("c", ((TextPartClass)cell.Parts[1]).Text);
+		}
+
+		[Fact]
+		public void HierarchyCellWidthGrowsOneIndentPerLevel()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.Columns.Count = 2;
+			ItemClass a = tree.ItemCollection.Add(new[] { "same", "same" });
+			ItemClass a1 = a.Add(new[] { "same", "same" });
+			using (Graphics g = tree.CreateGraphics()) {
+				Size top = a.Cells[0].BestDimensions(g, 1000);
+				Size child = a1.Cells[0].BestDimensions(g, 1000);
+				Assert.Equal(tree.Dimensions.LevelIndent, child.Width - top.Width);
+				// Column 1 shows no hierarchy, so the level adds nothing there.
+				Assert.Equal(a.Cells[1].BestDimensions(g, 1000), a1.Cells[1].BestDimensions(g, 1000));
+				Assert.True(top.Width > a.Cells[1].BestDimensions(g, 1000).Width);
+			}
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using Alnonix.Controls;
+using Alnonix.SftTreeNET;
+using Xunit;
+
+namespace Tests.AlnonixSftTreeNET
+{
+	[Collection("Alnonix")]
+	public class ItemTests
+	{
+		[Fact]
+		public void ConstructionIsRefusedWithoutLicence()
+		{
+			Assert.Throws<LicenseException>(() => new SftTree());
+			Assert.Throws<LicenseException>(() => TreeBehindLicence.Create().UsePermitted(true, true));
+		}
+
+		[Fact]
+		public void AddExpandCollapseRemoveChangesVisibleRows()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			ItemClass a = tree.ItemCollection.Add("a");
+			ItemClass b = tree.ItemCollection.Add("b");
+			ItemClass a1 = a.Add("a1");
+			a1.Add("a11");
+			// New items start expanded.
+			Assert.Equal(4, tree.TotalItems);
+			Assert.Equal(4, tree.VisibleItems);
+
+			a.Collapse(CollapseStyleEnum.All);
+			Assert.Equal(2, tree.VisibleItems);
+			Assert.Equal(1, b.VisibleIndex);
+			Assert.False(a1.Expanded);
+
+			a.Expand(ExpandStyleEnum.DirectOnly);
+			Assert.Equal(3, tree.VisibleItems);
+			Assert.Equal(2, b.VisibleIndex);
+
+			a.Collapse(CollapseStyleEnum.All);
+			a.Expand(ExpandStyleEnum.All);
+			Assert.Equal(4, tree.VisibleItems);
+
+			a1.Remove();
+			Assert.Equal(2, tree.TotalItems);
+			Assert.Same(b, a.NextVisible);
+		}
+
+		[Fact]
+		public void ExpandAndRemoveRaiseTheirEvents()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			ItemClass a = tree.ItemCollection.Add("a");
+			ItemClass a1 = a.Add("a1");
+			a.Collapse(CollapseStyleEnum.All);
+			var seen = new List<string>();
+			tree.ItemExpanded += (s, e) => seen.Add("expanded " + e.Item.Cells[0].Text);
+			tree.ItemCollapsed += (s, e) => seen.Add("collapsed " + e.Item.Cells[0].Text);
+			tree.ItemRemoved += (s, e) => seen.Add("removed " + e.Item.Cells[0].Text);
+			a.Expand(ExpandStyleEnum.Simple);
+			a.Collapse(CollapseStyleEnum.All);
+			a1.Remove();
+			Assert.Equal(new[] { "expanded a", "collapsed a", "removed a1" }, seen);
+		}
+	}
+}
