@@ -44,6 +44,9 @@ namespace AppConfiguration
 
         public static bool IsTestMode;
 
+        // Set with IsExtended from the licence: true for a trial licence.
+        public static bool IsTrial;
+
         private static string schemaName;
 
         private static bool isRunning;
@@ -82,12 +85,11 @@ namespace AppConfiguration
             isExtended = false;
             isCompact = false;
             AppDirectory = Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location);
-            // Plain concatenation with a backslash ties these paths to Windows separators.
-            ConfigFilePath = AppDirectory + "\\Connections.xml";
-            ManifestFilePath = AppDirectory + "\\Databases.xml";
-            PackageFilePath = AppDirectory + "\\hhFileConversion.xml";
-            ResourceFilePath = AppDirectory + "\\reloadFile.xml";
-            StateFilePath = AppDirectory + "\\storedParameters.xml";
+            ConfigFilePath = Path.Combine(AppDirectory, "Connections.xml");
+            ManifestFilePath = Path.Combine(AppDirectory, "Databases.xml");
+            PackageFilePath = Path.Combine(AppDirectory, "hhFileConversion.xml");
+            ResourceFilePath = Path.Combine(AppDirectory, "reloadFile.xml");
+            StateFilePath = Path.Combine(AppDirectory, "storedParameters.xml");
             // Logging starts enabled and both layout flags start false until something sets them.
             isRunning = false;
         }

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BelteLin;
-using f_in_box__lib;
 using System.Windows.Forms;
-using wvN7FWwxr4lCa8s4J8c;
+using Database = DataAccess2.PostgresGateway;
 using Npgsql;
 using StatisticsReports;
 using PokerHistory;
@@ -15,6 +14,8 @@ namespace DataAccess
 {
     class ReportRecord
     {
+        // Set to stop LoadReports between hands; it clears it when it returns.
+        public static bool AbortRequested;
         public string ReportCode;
         public string ReportName;
         public int MinCount;
@@ -89,11 +90,11 @@ namespace DataAccess
                 }
                    
             }
-            catch (NpgsqlException ex)
+            catch (PostgresException ex)
             {
                 // SQLSTATE 42P01 (undefined table) is swallowed, returning whatever rows were
                 // read; any other database error is rethrown.
-                if (ex.Code != "42P01")
+                if (ex.SqlState != "42P01")
                     throw ex;
             }
             try
@@ -103,7 +104,7 @@ namespace DataAccess
                 foreach (ReportRecord returnValue in reports)
                 {
                     //Se comprueba que no haya habido un suicidio
-                    if (Database.AbortRequested == true)
+                    if (ReportRecord.AbortRequested == true)
                     {
                         throw new Exception("AbortThread");
                     }
@@ -120,9 +121,9 @@ namespace DataAccess
                        
                 }
             }
-            catch (NpgsqlException ex)
+            catch (PostgresException ex)
             {
-                if (ex.Code != "42P01")
+                if (ex.SqlState != "42P01")
                     throw new Exception();
             }
             catch (Exception ex)
@@ -134,7 +135,7 @@ namespace DataAccess
             }
 
             // The abort flag is cleared even after a normal run so the next load starts fresh.
-            Database.AbortRequested = false;
+            ReportRecord.AbortRequested = false;
             if (AppSettings.LoggingEnabled)
             {
                 ErrorLogger.LogInformation("Listo para salir.");

@@ -7,6 +7,7 @@ using System.IO;
 using CalleDor._;
 using Ui.Controls;
 using ChartViews;
+using Filters;
 
 namespace ExportTool
 {
@@ -300,7 +301,7 @@ namespace ExportTool
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager( typeof( ExportForm ) );
+            ComponentResourceManager resources = new global::CalleDor._5Limit.Properties.PlaceholderResourceManager( typeof( ExportForm ) );
             resultGrid = new DataGridView();
             column1 = new DataGridViewTextBoxColumn();
             column2 = new DataGridViewTextBoxColumn();

@@ -13,7 +13,7 @@ namespace HandHistoryViews
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle12 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle13 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(HandHistoryControl));
+            System.ComponentModel.ComponentResourceManager resources = new global::CalleDor._5Limit.Properties.PlaceholderResourceManager(typeof(HandHistoryControl));
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle4 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle5 = new System.Windows.Forms.DataGridViewCellStyle();
@@ -594,7 +594,7 @@ namespace HandHistoryViews
             this.PlayerComboBox.Name = "PlayerComboBox";
             this.PlayerComboBox.Size = new System.Drawing.Size(100, 21);
             this.PlayerComboBox.TabIndex = 3;
-            this.PlayerComboBox.SelectedIndexChanged += new System.EventHandler(this.HandleComboSelectionChanged);
+            this.PlayerComboBox.SelectedIndexChanged += new System.EventHandler(this.HandleFilterChanged);
             // 
             // ModeComboBox
             // 
@@ -607,7 +607,7 @@ namespace HandHistoryViews
             this.ModeComboBox.Name = "ModeComboBox";
             this.ModeComboBox.Size = new System.Drawing.Size(100, 21);
             this.ModeComboBox.TabIndex = 2;
-            this.ModeComboBox.SelectedIndexChanged += new System.EventHandler(this.HandleComboSelectionChanged);
+            this.ModeComboBox.SelectedIndexChanged += new System.EventHandler(this.HandleFilterChanged);
             // 
             // sixthCaptionLabel
             // 

@@ -21,17 +21,17 @@ namespace HandHistoryViews {
 
             // Removing here keeps any subscription made during InitializeComponent from firing
             // while BuildBoard assigns index 0.
-            this.wGQIVElof9.SelectedIndexChanged -= OnFilterChanged;
+            this.ModeComboBox.SelectedIndexChanged -= OnFilterChanged;
             this.PlayerComboBox.SelectedIndexChanged -= OnFilterChanged;
         }
 
         public void BuildBoard() {
             // Indices are set before subscribing so the initial selection does not raise
             // OnFilterChanged.
-            wGQIVElof9.SelectedIndex = 0;
+            ModeComboBox.SelectedIndex = 0;
             PlayerComboBox.SelectedIndex = 0;
 
-            wGQIVElof9.SelectedIndexChanged += OnFilterChanged;
+            ModeComboBox.SelectedIndexChanged += OnFilterChanged;
             PlayerComboBox.SelectedIndexChanged += OnFilterChanged;
 
             for (int column = 0; column < handGrid.Columns.Count; column++) {
@@ -72,14 +72,14 @@ namespace HandHistoryViews {
                     button.MouseEnter += OnSeatMouseEnter;
                     button.MouseLeave += OnSeatMouseLeave;
                     button.MouseDown += OnSeatMouseUp;
-                    button.MouseUp += OnSeatMouseReleased;
-                    button.MouseClick += OnSeatMouseClick;
+                    button.MouseUp += OnSeatMouseDown;
+                    button.MouseClick += OnSeatClick;
                     
                     PlayerButtonTag tag = new PlayerButtonTag(handName);
                     tag.Key = PlayerButtonTag.GetKey(handName);
                     // The lists are appended in the same order, so one index refers to the same
                     // cell in each.
-                    rchIckkDIF.Add(tag);
+                    playerTags.Add(tag);
                     cellKeys.Add(tag.Key);
                     cellTexts.Add(handName);
  

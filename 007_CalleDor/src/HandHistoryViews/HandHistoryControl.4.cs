@@ -166,10 +166,10 @@ namespace HandHistoryViews
             // The cell's HandKey limits the loaded hands to the clicked cell.
             Statistics.PlayerButtonTag w = ((e as Widgets.PlayerButton).Tag as Statistics.PlayerButtonTag);
 
-            List<PokerHistory.PokerHandRecord> hands = PokerHistory.PokerHandRecord.LoadFilteredHands(kameg1ETnA.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
+            List<PokerHistory.PokerHandRecord> hands = PokerHistory.PokerHandRecord.LoadFilteredHands(RadioOtherGames.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
                                 RadioSitAndGoGames.Checked, RadioSpinGames.Checked, RadioTurboGames.Checked, RadioHoldemGames.Checked,
                                 RadioOmahaGames.Checked, RadioAllHands.Checked, RadioBreakEvenHands.Checked, RadioLosingHands.Checked,
-                                RadioWinningHands.Checked, w.HandKey, wGQIVElof9.Text.Equals("USD"), PlayerComboBox.Text);
+                                RadioWinningHands.Checked, w.HandKey, ModeComboBox.Text.Equals("USD"), PlayerComboBox.Text);
 
             handGrid.EnableHeadersVisualStyles = false;
             handGrid.Rows.Clear();
@@ -362,19 +362,19 @@ namespace HandHistoryViews
                 // stacking a second amount line onto each cell.
                 ResetCells();
 
-                List<PokerHistory.PokerHandRecord> e = PokerHistory.PokerHandRecord.LoadPositionHands(kameg1ETnA.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
+                List<PokerHistory.PokerHandRecord> e = PokerHistory.PokerHandRecord.LoadPositionHands(RadioOtherGames.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
                                 RadioSitAndGoGames.Checked, RadioSpinGames.Checked, RadioTurboGames.Checked, RadioHoldemGames.Checked,
                                 RadioOmahaGames.Checked, RadioAllHands.Checked, false, RadioBreakEvenHands.Checked, false,
-                                RadioLosingHands.Checked, false, RadioWinningHands.Checked, false, wGQIVElof9.Text.Equals("USD"),
+                                RadioLosingHands.Checked, false, RadioWinningHands.Checked, false, ModeComboBox.Text.Equals("USD"),
                                 PlayerComboBox.Text, false);
 
                 // The second load passes the hand-result flags in pairs and ends with true, while
                 // the first passes false for every second flag. Both result lists are merged
                 // before the totals are built.
-                e.AddRange(PokerHistory.PokerHandRecord.LoadPositionHands(kameg1ETnA.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
+                e.AddRange(PokerHistory.PokerHandRecord.LoadPositionHands(RadioOtherGames.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
                                 RadioSitAndGoGames.Checked, RadioSpinGames.Checked, RadioTurboGames.Checked, RadioHoldemGames.Checked,
                                 RadioOmahaGames.Checked, RadioAllHands.Checked, RadioAllHands.Checked, RadioBreakEvenHands.Checked, RadioBreakEvenHands.Checked,
-                                RadioLosingHands.Checked, RadioLosingHands.Checked, RadioWinningHands.Checked, RadioWinningHands.Checked, wGQIVElof9.Text.Equals("USD"),
+                                RadioLosingHands.Checked, RadioLosingHands.Checked, RadioWinningHands.Checked, RadioWinningHands.Checked, ModeComboBox.Text.Equals("USD"),
                                 PlayerComboBox.Text, true));
 
 

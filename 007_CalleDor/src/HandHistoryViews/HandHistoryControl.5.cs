@@ -5,14 +5,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using AppConfiguration;
 using Diagnostics2;
-using gA5DNQ0ZHsot1O9II3;
 using BelteLin;
 using Localization;
 using PokerHistory;
-using qxnk33wbUq8Nm03FLjC;
+using CalleDor._;
 using Statistics;
 using Widgets;
-using yLg9vWwRMCXxCuD9g6F;
 
 namespace HandHistoryViews
 {
@@ -37,10 +35,10 @@ namespace HandHistoryViews
                 // The hand-type radios are unchecked here, before their Checked values are read as
                 // arguments to the query below.
                 ClearHandTypeFilters();
-                Pype3Vmsag();
+                ResetCells();
 
                 List<PokerHandRecord> hands = PokerHandRecord.LoadPositionHands(
-                    kameg1ETnA.Checked,
+                    RadioOtherGames.Checked,
                     RadioCashGames.Checked,
                     RadioTournamentGames.Checked,
                     RadioSitAndGoGames.Checked,
@@ -56,7 +54,7 @@ namespace HandHistoryViews
                     false,
                     RadioWinningHands.Checked,
                     false,
-                    wGQIVElof9.Text.Equals(StringTable.a4hP92QMpn(91102)),
+                    ModeComboBox.Text.Equals(StringTable.a4hP92QMpn(91102)),
                     PlayerComboBox.Text,
                     false);
 
@@ -66,7 +64,7 @@ namespace HandHistoryViews
                 {
                     cell.BackColor = Color.White;
                     cell.ForeColor = Color.Black;
-                    cell.LCFDv7Smvb = false;
+                    cell.IsSelected = false;
                     cell.Refresh();
                 }
 
@@ -75,7 +73,7 @@ namespace HandHistoryViews
 
                 foreach (PokerHandRecord hand in hands)
                 {
-                    string key = hand.fra6TxreS7();
+                    string key = hand.GetHandKey();
                     // NetAmountWon is divided by 100, so 1250 becomes 12.50.
                     double netWon = double.Parse(hand.NetAmountWon) / 100d;
 
@@ -85,7 +83,7 @@ namespace HandHistoryViews
                     if (cellIndex != -1)
                     {
                         PlayerButtonTag cellTag = cellLabels[cellIndex].Tag as PlayerButtonTag;
-                        cellTag.OHg3336eV7.Add(hand);
+                        cellTag.Hands.Add(hand);
                     }
 
                     // Layout of values: [0] is the hand count, [1] is the net total, and [2] is
@@ -136,8 +134,8 @@ namespace HandHistoryViews
                     cell.BackColor = net > 0d ? Color.FromArgb(170, 215, 189) : Color.FromArgb(247, 143, 143);
 
                     PlayerButtonTag cellTag = cell.Tag as PlayerButtonTag;
-                    cellTag.mPZ36G1WsB = net;
-                    cellTag.GsR3bsHHqi = count;
+                    cellTag.Total = net;
+                    cellTag.HandCount = count;
 
                     // The absolute amount is appended below the existing text, so the sign shows
                     // only through the colour.
@@ -148,7 +146,7 @@ namespace HandHistoryViews
                 }
 
                 loadingIndicator.Visible = false;
-                eSFeFV24q1(handCount, totalWon, positionWon, 0d, 0d);
+                UpdateTotals(handCount, totalWon, positionWon, 0d, 0d);
             }
             catch (Exception exep)
             {
@@ -164,7 +162,7 @@ namespace HandHistoryViews
             if (DesignModeChecker.FKus9E3fJc(this))
                 return;
 
-            if (this.Visible && CklIoeswXx)
+            if (this.Visible && isInitializing)
             {
                 // Lets pending paint messages run so the control draws before the blocking load
                 // starts.
@@ -172,7 +170,7 @@ namespace HandHistoryViews
                 RefreshHands();
                 // The flag is cleared after the first visible load, so later showings do not
                 // reload.
-                CklIoeswXx = false;
+                isInitializing = false;
             }
         }
 
@@ -200,7 +198,7 @@ namespace HandHistoryViews
             RadioHoldemGames.Checked = false;
             RadioSpinGames.Checked = false;
             RadioOmahaGames.Checked = false;
-            kameg1ETnA.Checked = false;
+            RadioOtherGames.Checked = false;
             RadioSitAndGoGames.Checked = false;
             RadioTournamentGames.Checked = false;
             RadioTurboGames.Checked = false;
@@ -266,7 +264,7 @@ namespace HandHistoryViews
         {
             HelpViewer viewer = new HelpViewer();
             viewer.Show();
-            viewer.O4bFC8ZUcE(StringTable.a4hP92QMpn(91162), StringTable.a4hP92QMpn(91258), false);
+            viewer.ShowContent(StringTable.a4hP92QMpn(91162), StringTable.a4hP92QMpn(91258), false);
         }
 
         #endregion

@@ -27,10 +27,10 @@ namespace HandHistoryViews
         private DataGridViewTextBoxColumn valueColumn;
         private DataGridViewImageColumn flagIconColumn;
         private DataGridViewTextBoxColumn typeColumn;
-        private DataGridViewImageColumn markerIconColumn;
+        private DataGridViewImageColumn typeIconColumn;
         private DataGridViewTextBoxColumn unitColumn;
         private DataGridViewImageColumn warningIconColumn;
-        private DataGridViewTextBoxColumn minimumColumn;
+        private DataGridViewTextBoxColumn resultColumn;
         private DataGridViewTextBoxColumn maximumColumn;
         private DataGridViewTextBoxColumn defaultColumn;
         private DataGridViewTextBoxColumn extraColumn;
@@ -40,14 +40,14 @@ namespace HandHistoryViews
         private DataGridViewTextBoxColumn groupColumn;
         private DataGridViewTextBoxColumn commentColumn;
         private DataGridViewTextBoxColumn lengthColumn;
-        private DataGridViewImageColumn actionIconColumn;
+        private DataGridViewImageColumn liveIconColumn;
         private DataGridViewTextBoxColumn keyColumn;
         private Splitter divider;
         private SplitContainer detailSplit;
         private Panel leftPanel;
         private Panel rightPanel;
         private GroupPanel optionsGroup;
-        private RadioButton RadioAllGames;
+        private RadioButton RadioOtherGames;
         private RadioButton RadioTournamentGames;
         private RadioButton RadioCashGames;
         private IHandGrid handGrid;
@@ -67,7 +67,7 @@ namespace HandHistoryViews
         private RadioButton RadioBreakEvenHands;
         private Panel comboPanel;
         private ComboBox PlayerComboBox;
-        private ComboBox filterComboBox;
+        private ComboBox ModeComboBox;
         private Label sixthCaptionLabel;
         private Label seventhCaptionLabel;
         private Label eighthCaptionLabel;
@@ -92,14 +92,14 @@ namespace HandHistoryViews
         private Label footerLabelSeven;
         private Label footerLabelEight;
         private Label footerLabelNine;
-        private List<PlayerButtonTag> playerTags;
-        private List<string> cellKeys;
-        private List<string> cellTexts;
-        private List<PlayerButton> cellLabels;
+        private List<PlayerButtonTag> playerTags = new List<PlayerButtonTag>();
+        private List<string> cellKeys = new List<string>();
+        private List<string> cellTexts = new List<string>();
+        private List<PlayerButton> cellLabels = new List<PlayerButton>();
         private List<PokerHandRecord> cellInfos;
         private int selectedCount;
         private bool isLoaded;
-        private bool isInitializing;
+        private bool isInitializing = true;
 
         /// <summary>
         /// Keeps the JIT from inlining this override, so it always appears as its own frame in

@@ -4,7 +4,7 @@ using AppConfiguration;
 using Localization;
 using Npgsql;
 using StatisticsReports;
-using wvN7FWwxr4lCa8s4J8c;
+using Database = DataAccess2.PostgresGateway;
 
 namespace PlayerStatistics
 {
@@ -55,7 +55,7 @@ namespace PlayerStatistics
 
             // When this setting is false, every double quote is removed, so the quoted identifiers
             // go into the query unquoted.
-            if (!AppSettings.SgdG1X7dec())
+            if (!AppSettings.IsRunning)
                 SQLString = SQLString.Replace("\"", "");
 
             // Only "MTTs" and "Midstakes" replace the [type] placeholder. Any other gameType
@@ -72,7 +72,7 @@ namespace PlayerStatistics
 
             List<PlayerRecord> returnList = new List<PlayerRecord>();
             Database LB = new Database();
-            NpgsqlDataReader dr = LB.S4U34bjvgr(SQLString);
+            NpgsqlDataReader dr = LB.ExecuteReader(SQLString);
 
             while (dr.Read())
             {
@@ -119,7 +119,7 @@ namespace PlayerStatistics
             }
 
             dr.Close();
-            LB.A0a3YP274K();
+            LB.CloseConnection();
 
             return returnList;
         }

@@ -6,7 +6,7 @@ using CalleDor._5Limit.Properties;
 using Localization;
 using Npgsql;
 using StatisticsReports;
-using wvN7FWwxr4lCa8s4J8c;
+using Database = DataAccess2.PostgresGateway;
 
 namespace PokerHistory
 {
@@ -432,7 +432,7 @@ namespace PokerHistory
             Database sql = new Database();
             string dmlq = StringTable.a4hP92QMpn(251348) + GetOwner() + StringTable.a4hP92QMpn(253246) + GetOwner() + StringTable.a4hP92QMpn(253288) + GetSessionId() + StringTable.a4hP92QMpn(253334) + PokerHand_ID + StringTable.a4hP92QMpn(253380);
             dmlq = dmlq.Replace(StringTable.a4hP92QMpn(253550), "");
-            var reader = sql.S4U34bjvgr(dmlq);
+            var reader = sql.ExecuteReader(dmlq);
             reader.Read();
             var hh = ReadHand(reader);
             return hh;
@@ -518,13 +518,13 @@ namespace PokerHistory
                                   StringTable.a4hP92QMpn(259694) + vill + StringTable.a4hP92QMpn(259702) + dateqry + StringTable.a4hP92QMpn(259708);
             sqlStatement = sqlStatement.Replace(StringTable.a4hP92QMpn(259770), "");
             List<PokerHandRecord> allHands = new List<PokerHandRecord>();
-            var reader = sql.S4U34bjvgr(sqlStatement);
+            var reader = sql.ExecuteReader(sqlStatement);
             while (reader.Read())
             {
                 allHands.Add(ReadHand(reader));
             }
             reader.Close();
-            sql.A0a3YP274K();
+            sql.CloseConnection();
             ResolveActionCodes(allHands);
             return allHands;
         }
@@ -544,7 +544,7 @@ namespace PokerHistory
                       StringTable.a4hP92QMpn(259906) + x.GetRiverKey() +
                       StringTable.a4hP92QMpn(259912) + x.GetTurnKey() +
                       StringTable.a4hP92QMpn(259918);
-                reader = sql.S4U34bjvgr(qry);
+                reader = sql.ExecuteReader(qry);
                 while (reader.Read())
                 {
                     var action = reader["Action"].ToString();
@@ -636,7 +636,7 @@ namespace PokerHistory
             try
             {
                 reader.Close();
-                sql.A0a3YP274K();
+                sql.CloseConnection();
             }
             catch (Exception ex) { }
         }
@@ -673,7 +673,7 @@ namespace PokerHistory
                                   StringTable.a4hP92QMpn(265190) + equitydatesstring + StringTable.a4hP92QMpn(265198) + dateqry + StringTable.a4hP92QMpn(265204);
             sqlStatement = sqlStatement.Replace(StringTable.a4hP92QMpn(265266), "");
             List<PokerHandRecord> allHands = new List<PokerHandRecord>();
-            var reader = sql.S4U34bjvgr(sqlStatement);
+            var reader = sql.ExecuteReader(sqlStatement);
             try
             {
                 while (reader.Read())
@@ -683,12 +683,12 @@ namespace PokerHistory
                     totalWon += double.Parse(reader["NetAmountWon"].ToString());
                 }
             }
-            catch (NpgsqlException ex)
+            catch (PostgresException ex)
             {
-                if (ex.Code != StringTable.a4hP92QMpn(265294)) throw ex;
+                if (ex.SqlState != StringTable.a4hP92QMpn(265294)) throw ex;
             }
             reader.Close();
-            sql.A0a3YP274K();
+            sql.CloseConnection();
             ResolveActionCodes(allHands);
             return allHands;
         }
@@ -731,8 +731,8 @@ namespace PokerHistory
             string users = StringTable.a4hP92QMpn(285730) + heroText + StringTable.a4hP92QMpn(287726) + AppSettings.SchemaName + StringTable.a4hP92QMpn(288000) + gameFilter + StringTable.a4hP92QMpn(288134) +
                            (AppSettings.IsExtended && !AppSettings.IsCompact ? StringTable.a4hP92QMpn(288140) + PerformanceRecord.DefaultLimit : "") +
                            StringTable.a4hP92QMpn(288176) + betPm + StringTable.a4hP92QMpn(288194) + (hero ?? "").Replace("'", "''") + StringTable.a4hP92QMpn(288254) + fact + StringTable.a4hP92QMpn(288260);
-            users = !AppSettings.SgdG1X7dec() ? users.Replace(StringTable.a4hP92QMpn(288322), "") : users;
-            var reader = sql.S4U34bjvgr(users);
+            users = !AppSettings.IsRunning ? users.Replace(StringTable.a4hP92QMpn(288322), "") : users;
+            var reader = sql.ExecuteReader(users);
             while (reader.Read())
             {
                 PokerHandRecord hn = ReadHand(reader);
@@ -748,7 +748,7 @@ namespace PokerHistory
                 rtn.Add(hn);
             }
             reader.Close();
-            sql.A0a3YP274K();
+            sql.CloseConnection();
             ResolveActionCodes(rtn);
             return rtn;
         }
@@ -791,8 +791,8 @@ namespace PokerHistory
             string users = StringTable.a4hP92QMpn(309066) + heroText + StringTable.a4hP92QMpn(310156) + AppSettings.SchemaName + StringTable.a4hP92QMpn(310178) + gameFilter + StringTable.a4hP92QMpn(310312) +
                            (AppSettings.IsExtended && !AppSettings.IsCompact ? StringTable.a4hP92QMpn(310318) + PerformanceRecord.DefaultLimit : "") +
                            StringTable.a4hP92QMpn(310354) + betPm + StringTable.a4hP92QMpn(310374) + fact;
-            users = !AppSettings.SgdG1X7dec() ? users.Replace(StringTable.a4hP92QMpn(310382), "") : users;
-            var reader = sql.S4U34bjvgr(users);
+            users = !AppSettings.IsRunning ? users.Replace(StringTable.a4hP92QMpn(310382), "") : users;
+            var reader = sql.ExecuteReader(users);
             while (reader.Read())
             {
                 PokerHandRecord hn = new PokerHandRecord();
@@ -815,7 +815,7 @@ namespace PokerHistory
                 rtn.Add(hn);
             }
             reader.Close();
-            sql.A0a3YP274K();
+            sql.CloseConnection();
             return rtn;
         }
         internal static List<PokerHandRecord> LoadResultsWithLossCount(string prvctgry, string hero, int agt, ref int losingSessions)
@@ -849,10 +849,10 @@ namespace PokerHistory
             else if (hero == StringTable.a4hP92QMpn(311566))
                 sqlText += StringTable.a4hP92QMpn(312182);
             sqlText = sqlText + StringTable.a4hP92QMpn(312380) + actionQry + StringTable.a4hP92QMpn(312394);
-            if (!AppSettings.SgdG1X7dec())
+            if (!AppSettings.IsRunning)
                 sqlText = sqlText.Replace(StringTable.a4hP92QMpn(312584), "");
             Database sql = new Database();
-            var reader = sql.S4U34bjvgr(sqlText);
+            var reader = sql.ExecuteReader(sqlText);
             List<PokerHandRecord> users = new List<PokerHandRecord>();
             losingSessions = 0;
             while (reader.Read())
@@ -870,8 +870,28 @@ namespace PokerHistory
                 {
                 }
             }
-            sql.A0a3YP274K();
+            sql.CloseConnection();
             return users;
+        }
+
+        /// <summary>
+        /// The starting-hand grid cell of the first two hole cards (1..52: suit = (card-1)/13, card%13 gives
+        /// 1 = ace, 0 = king, 2..12 = two..queen): high rank, low rank, and for non-pairs the suffix of the
+        /// grid's upper half when suited, of its lower half when not.
+        /// </summary>
+        public string GetHandKey()
+        {
+            int a = int.Parse(GetHoleCardOne()), b = int.Parse(GetHoleCardTwo());
+            int ra = RankIndex(a), rb = RankIndex(b);
+            string name = Statistics.PlayerButtonTag.Ranks[Math.Max(ra, rb)] + Statistics.PlayerButtonTag.Ranks[Math.Min(ra, rb)];
+            if (ra != rb) name += (a - 1) / 13 == (b - 1) / 13 ? StringTable.Get(14954) : StringTable.Get(14948);
+            return Statistics.PlayerButtonTag.GetKey(name);
+        }
+
+        private static int RankIndex(int card)
+        {
+            int r = card % 13;
+            return r == 1 ? 12 : r == 0 ? 11 : r - 2;
         }
 
         public static void LoadCardImages()

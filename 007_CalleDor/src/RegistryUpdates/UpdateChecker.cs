@@ -24,9 +24,8 @@ namespace RegistryUpdates
             // parses.
             document.XmlResolver = null;
 
-            // UpdateFolder is joined with a backslash here, but FullPath below adds the file name
-            // with no separator.
-            document.Load(UpdateFolder + "\\UpdatesInfo.xml");
+            // FullPath below adds the file name to UpdateFolder with no separator.
+            document.Load(System.IO.Path.Combine(UpdateFolder, "UpdatesInfo.xml"));
             XmlNodeList products = document.GetElementsByTagName("Product");
             foreach (XmlNode product in products)
             {

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using AppConfiguration;
 using Localization;
 using Logging;
-using wvN7FWwxr4lCa8s4J8c;
+using Database = DataAccess2.PostgresGateway;
 
 namespace StatisticsReports
 {
@@ -355,7 +355,7 @@ namespace StatisticsReports
             {
                 limit = -1;
             }
-            string query = PerformanceRecord.BuildSelectQuery(AppSettings.get_SchemaName(), limit, alternateOrder, filter, restricted);
+            string query = PerformanceRecord.BuildSelectQuery(AppSettings.SchemaName, limit, alternateOrder, filter, restricted);
             if (!noDateRange)
             {
                 string dateClause = StringTable.a4hP92QMpn(314024) + string.Format(StringTable.a4hP92QMpn(314114), untilDate) + StringTable.a4hP92QMpn(314164) + string.Format(StringTable.a4hP92QMpn(314258), sinceDate) + StringTable.a4hP92QMpn(314308);
@@ -373,7 +373,7 @@ namespace StatisticsReports
             {
                 query = query.Replace(StringTable.a4hP92QMpn(314540), StringTable.a4hP92QMpn(314578));
             }
-            bool optionDisabled = !AppSettings.SgdG1X7dec();
+            bool optionDisabled = !AppSettings.IsRunning;
             if (optionDisabled)
             {
                 query = query.Replace(StringTable.a4hP92QMpn(314616), "");
@@ -391,7 +391,7 @@ namespace StatisticsReports
         {
             List<PerformanceRecord> records = new List<PerformanceRecord>();
             Database database = new Database();
-            NpgsqlDataReader reader = database.S4U34bjvgr(query);
+            NpgsqlDataReader reader = database.ExecuteReader(query);
             while (reader.Read())
             {
                 PerformanceRecord record = new PerformanceRecord();
@@ -449,7 +449,7 @@ namespace StatisticsReports
                 records.Add(record);
             }
             reader.Close();
-            database.A0a3YP274K();
+            database.CloseConnection();
             Hashtable groups = new Hashtable();
             foreach (object obj in records)
             {
@@ -748,9 +748,9 @@ namespace StatisticsReports
                 PerformanceRecord.ComputeRates(record);
                 result = record;
             }
-            catch (NpgsqlException npgsqlError)
+            catch (PostgresException npgsqlError)
             {
-                if (npgsqlError.Code == StringTable.a4hP92QMpn(318200))
+                if (npgsqlError.SqlState == StringTable.a4hP92QMpn(318200))
                 {
                     throw npgsqlError;
                 }
@@ -934,7 +934,7 @@ namespace StatisticsReports
         public static List<PerformanceRecord> ExecuteQuery(string query)
         {
             Database database = new Database();
-            NpgsqlDataReader npgsqlDataReader = database.S4U34bjvgr(query);
+            NpgsqlDataReader npgsqlDataReader = database.ExecuteReader(query);
             List<PerformanceRecord> list = new List<PerformanceRecord>();
             while (npgsqlDataReader.Read())
             {
@@ -946,7 +946,7 @@ namespace StatisticsReports
                 list.Add(record);
             }
             npgsqlDataReader.Close();
-            database.A0a3YP274K();
+            database.CloseConnection();
             return list;
         }
 
@@ -959,7 +959,7 @@ namespace StatisticsReports
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string BuildSelectQuery(string schema, int limit, bool alternateOrder, string filter, bool restricted)
         {
-            return StringTable.a4hP92QMpn(321688) + schema + StringTable.a4hP92QMpn(334064) + ((filter != null) ? (StringTable.a4hP92QMpn(334284) + filter + StringTable.a4hP92QMpn(334330)) : "") + StringTable.a4hP92QMpn(334336) + (!(!AppSettings.get_IsExtended() || AppSettings.get_IsCompact()) ? (StringTable.a4hP92QMpn(334342) + PerformanceRecord.DefaultLimit) : "") + StringTable.a4hP92QMpn(334378) + (alternateOrder ? StringTable.a4hP92QMpn(334514) : StringTable.a4hP92QMpn(334486)) + StringTable.a4hP92QMpn(334540) + ((limit == -1) ? "" : (StringTable.a4hP92QMpn(334630) + limit)) + StringTable.a4hP92QMpn(334646);
+            return StringTable.a4hP92QMpn(321688) + schema + StringTable.a4hP92QMpn(334064) + ((filter != null) ? (StringTable.a4hP92QMpn(334284) + filter + StringTable.a4hP92QMpn(334330)) : "") + StringTable.a4hP92QMpn(334336) + (!(!AppSettings.IsExtended || AppSettings.IsCompact) ? (StringTable.a4hP92QMpn(334342) + PerformanceRecord.DefaultLimit) : "") + StringTable.a4hP92QMpn(334378) + (alternateOrder ? StringTable.a4hP92QMpn(334514) : StringTable.a4hP92QMpn(334486)) + StringTable.a4hP92QMpn(334540) + ((limit == -1) ? "" : (StringTable.a4hP92QMpn(334630) + limit)) + StringTable.a4hP92QMpn(334646);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -976,7 +976,7 @@ namespace StatisticsReports
             {
                 limit = -1;
             }
-            string query = PerformanceRecord.BuildPaddedQuery(AppSettings.get_SchemaName(), limit, !AppSettings.get_IsExtended() || AppSettings.get_IsCompact(), alternateOrder, filter);
+            string query = PerformanceRecord.BuildPaddedQuery(AppSettings.SchemaName, limit, !AppSettings.IsExtended || AppSettings.IsCompact, alternateOrder, filter);
             if (!noDateRange)
             {
                 string dateClause = StringTable.a4hP92QMpn(347316) + string.Format(StringTable.a4hP92QMpn(347406), untilDate) + StringTable.a4hP92QMpn(347456) + string.Format(StringTable.a4hP92QMpn(347550), sinceDate) + StringTable.a4hP92QMpn(347600);
@@ -994,7 +994,7 @@ namespace StatisticsReports
             {
                 query = query.Replace(StringTable.a4hP92QMpn(347854), StringTable.a4hP92QMpn(347884));
             }
-            if (!AppSettings.SgdG1X7dec())
+            if (!AppSettings.IsRunning)
             {
                 query = query.Replace(StringTable.a4hP92QMpn(347962), "");
             }
@@ -1032,7 +1032,7 @@ namespace StatisticsReports
         public static List<PerformanceRecord> LoadTolerantRecords(string query)
         {
             Database database = new Database();
-            NpgsqlDataReader npgsqlDataReader = database.S4U34bjvgr(query);
+            NpgsqlDataReader npgsqlDataReader = database.ExecuteReader(query);
             List<PerformanceRecord> list = new List<PerformanceRecord>();
             while (npgsqlDataReader.Read())
             {
@@ -1280,7 +1280,7 @@ namespace StatisticsReports
                 }
             }
             npgsqlDataReader.Close();
-            database.A0a3YP274K();
+            database.CloseConnection();
             return list;
         }
 
@@ -1351,7 +1351,7 @@ namespace StatisticsReports
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string BuildBaseQuery()
         {
-            return StringTable.a4hP92QMpn(357792) + AppSettings.get_SchemaName() + StringTable.a4hP92QMpn(368916);
+            return StringTable.a4hP92QMpn(357792) + AppSettings.SchemaName + StringTable.a4hP92QMpn(368916);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -44,7 +44,7 @@ namespace ZalvoTraLimit
         private void InitializeComponent()
         {
 			this.components = new global::System.ComponentModel.Container();
-			global::System.ComponentModel.ComponentResourceManager tabCatalog = new global::System.ComponentModel.ComponentResourceManager(typeof(global::ZalvoTraLimit.MainForm));
+			global::System.ComponentModel.ComponentResourceManager tabCatalog = new global::CalleDor._5Limit.Properties.PlaceholderResourceManager(typeof(global::ZalvoTraLimit.MainForm));
 			this.bubbleBar1 = new global::DevComponents.DotNetBar.BubbleBar();
 			this.bubbleBarTab1 = new global::DevComponents.DotNetBar.BubbleBarTab(this.components);
 			this.bubbleButton1 = new global::DevComponents.DotNetBar.BubbleButton();

@@ -62,8 +62,8 @@ namespace umcnknwu8RviURxOkLE {
         private int headerLeft;
         private int headerTop;
         private bool gridFullyPainted;
-        public static VO1MJmJQgKoNSYoanp.FilterDialog PathDialog = new VO1MJmJQgKoNSYoanp.FilterDialog();
-        private UJkbCTCPf4Fkhm35uH.CriteriaDialog criteriaDialog;
+        public static Filters.FilterDialog PathDialog = new Filters.FilterDialog();
+        private Filters.CriteriaDialog criteriaDialog;
         private bool hasResults;
         private bool isBusy;
         private bool useAlternateData;
@@ -88,7 +88,7 @@ namespace umcnknwu8RviURxOkLE {
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle4 = new System.Windows.Forms.DataGridViewCellStyle();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ResultsView));
+            System.ComponentModel.ComponentResourceManager resources = new global::CalleDor._5Limit.Properties.PlaceholderResourceManager(typeof(ResultsView));
             this.mainSplitContainer = new System.Windows.Forms.SplitContainer();
             this.percentPanel = new DevComponents.DotNetBar.Controls.GroupPanel();
             this.lowerSidePanel = new DevComponents.DotNetBar.Controls.GroupPanel();
@@ -817,7 +817,7 @@ namespace umcnknwu8RviURxOkLE {
             headerLeft = -1;
             headerTop = -1;
             gridFullyPainted = false;
-            criteriaDialog = new UJkbCTCPf4Fkhm35uH.CriteriaDialog();
+            criteriaDialog = new Filters.CriteriaDialog();
             hasResults = false;
             isBusy = false;
             useAlternateData = true;
@@ -1360,7 +1360,7 @@ namespace umcnknwu8RviURxOkLE {
         private void statsGrid_Paint(object sender, PaintEventArgs e) {
 
             // The designer check skips drawing, since the grid has no data at design time.
-            if(gA5DNQ0ZHsot1O9II3.DesignModeChecker.FKus9E3fJc(this)) {
+            if(Diagnostics2.DesignModeChecker.FKus9E3fJc(this)) {
             } else {
 
                 Rectangle unusedBounds = new Rectangle();
@@ -1874,11 +1874,11 @@ namespace umcnknwu8RviURxOkLE {
             if(AppConfiguration.AppSettings.ExportFolder == "") {
 
                 string folder =
-                    mqDqBd7uxltbeOMwdO.KeyEntryDialog.wi2L5bx2c();
+                    CalleDor._.KeyEntryDialog.PromptFolder();
 
                 if(folder != "") {
 
-                    mqDqBd7uxltbeOMwdO.KeyEntryDialog.AxToDQonB(folder);
+                    CalleDor._.KeyEntryDialog.SetFolder(folder);
 
                     CalleDor._.Mainf_Limit.SaveDatabaseConfig();
                 }
@@ -1900,17 +1900,17 @@ namespace umcnknwu8RviURxOkLE {
 
             if(criteriaDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
 
-                choosePlayer = criteriaDialog.Txs8BWbkPQ;
+                choosePlayer = criteriaDialog.PerPlayer;
 
-                from = criteriaDialog.HsX8Ygyx0o;
+                from = criteriaDialog.DateFrom;
 
-                to = criteriaDialog.plC84Td6xX;
+                to = criteriaDialog.DateTo;
 
-                includeAll = criteriaDialog.wXk82ONsuO;
+                includeAll = criteriaDialog.CurrentWeekSelected;
 
-                filter = criteriaDialog.sr68NCLVLc;
+                filter = criteriaDialog.FlopTypes;
 
-                limit = criteriaDialog.dg28ACllHT;
+                limit = criteriaDialog.Limit;
             } else {
                 return;
             }
@@ -1924,7 +1924,7 @@ namespace umcnknwu8RviURxOkLE {
             if(choosePlayer == false) {
 
                 if(PathDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                    reverseOrder = PathDialog.CSU8MLw8a9;
+                    reverseOrder = PathDialog.IsGuest;
                 } else {
                     return;
                 }
@@ -1932,7 +1932,7 @@ namespace umcnknwu8RviURxOkLE {
 
                 this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
-                HMtw7PqqlbDuHDQSM9.FileSelectionDialog selection = new HMtw7PqqlbDuHDQSM9.FileSelectionDialog(
+                Filters.FileSelectionDialog selection = new Filters.FileSelectionDialog(
                     PlayerStatistics.PlayerRecord.LoadPlayers(includeAll, from, to, filter, limit));
 
                 this.Cursor = System.Windows.Forms.Cursors.Default;
@@ -1942,11 +1942,11 @@ namespace umcnknwu8RviURxOkLE {
                 if(selection.IsDisposed || selection.ShowDialog() != DialogResult.OK)
                     return;
 
-                details = selection.BXQNbO15l.Details;
+                details = selection.SelectedPlayer.Details;
 
-                baseName = selection.BXQNbO15l.BaseName;
+                baseName = selection.SelectedPlayer.BaseName;
 
-                reverseOrder = selection.BXQNbO15l.IsGuest;
+                reverseOrder = selection.SelectedPlayer.IsGuest;
             }
 
             // The worker only shows the loading form and pumps messages until isBusy becomes
@@ -2013,7 +2013,7 @@ namespace umcnknwu8RviURxOkLE {
 
                     this.Focus();
 
-                    uqXOqWwDPV6trK5aEK3.EmptyResultNotifier.MIjfTe3krv();
+                    CalleDor._.EmptyResultNotifier.Show();
                 } else {
 
                     bool previousMode = useAlternateData;
@@ -2079,8 +2079,8 @@ namespace umcnknwu8RviURxOkLE {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void busyWorker_DoWork(object sender, DoWorkEventArgs e) {
 
-            RmBtRMaBQQuMBALXDV.LoadingForm loading =
-                new RmBtRMaBQQuMBALXDV.LoadingForm(false);
+            Progress.LoadingForm loading =
+                new Progress.LoadingForm(false);
 
             Point origin =
                 this.PointToScreen(this.Location);
@@ -2091,7 +2091,7 @@ namespace umcnknwu8RviURxOkLE {
                   origin.Y + (this.Height / 2) - (loading.Height / 2));
 
             // The chosen table order is passed through to the loading form as the worker argument.
-            loading.E88nTLjJJ6((bool)e.Argument);
+            loading.SetBusy((bool)e.Argument);
 
             loading.Show();
 
@@ -2685,7 +2685,7 @@ namespace umcnknwu8RviURxOkLE {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public VO1MJmJQgKoNSYoanp.FilterDialog GetPathDialog() {
+        public Filters.FilterDialog GetPathDialog() {
             return PathDialog;
         }
 
@@ -2740,9 +2740,9 @@ namespace umcnknwu8RviURxOkLE {
             else if((sender as Button).Text.Equals(
                 "RockPokerDB Compliance Panel Error")) {
 
-                yLg9vWwRMCXxCuD9g6F.HelpViewer viewer = new yLg9vWwRMCXxCuD9g6F.HelpViewer();
+                CalleDor._.HelpViewer viewer = new CalleDor._.HelpViewer();
                 viewer.Show();
-                viewer.O4bFC8ZUcE(
+                viewer.ShowContent(
                     "r0Fr85R7u3w",
                     "https://www.youtube.com/watch?v=r0Fr85R7u3w", false);
 

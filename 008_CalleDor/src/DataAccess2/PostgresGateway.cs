@@ -90,9 +90,9 @@ namespace DataAccess2
 		{
 			// Assumes ActiveCommand was set by an earlier ExecuteReader call; before that it is
 			// null.
-			ActiveCommand.Connection.ClearPool();
+			NpgsqlConnection.ClearPool(ActiveCommand.Connection);
 			ActiveCommand.Cancel();
-			ActiveCommand.Connection.ClearPool();
+			NpgsqlConnection.ClearPool(ActiveCommand.Connection);
 			ActiveCommand.Connection.Dispose();
 			// The new connection has no connection string, so the command is left unusable until a
 			// new ExecuteReader sets a fresh command.
@@ -158,7 +158,7 @@ namespace DataAccess2
 								Logger.Log(ex2.ToString());
 							}
 							Logger.Log(StringTable.Get(1221898));
-							Connection.ClearPool();
+							NpgsqlConnection.ClearPool(Connection);
 							Logger.Log(StringTable.Get(1221928));
 							break;
 						case 1:

@@ -442,10 +442,10 @@ namespace HandHistoryStats
                 if ((tableType = filterRadioA.Checked ? 9 : filterRadioB.Checked ? 10 :
                     filterRadioC.Checked ? 11 : filterRadioD.Checked ? 12 : 0) != 0)
                 {
-                    WkhFcBRuvdef9EED7ke.NetworkLeakScanner scanner = new
-                        WkhFcBRuvdef9EED7ke.NetworkLeakScanner(tableType, netTotal, averageWinPercent);
+                    NetworkLeakScanner scanner = new
+                        NetworkLeakScanner(tableType, netTotal, averageWinPercent);
                     scanner.HandCount = handCount;
-                    WkhFcBRuvdef9EED7ke.NetworkLeakScanner.ShowAlerts(scanner,
+                    NetworkLeakScanner.ShowAlerts(scanner,
                         alertRows, allSelected, filter);
                     // Only a single interactive run updates the activity log; batch runs from
                     // ApplyFilterSelection skip it.

@@ -31,10 +31,10 @@ namespace HandHistoryStats
                 ResetPlayerLabels();
 
                 var data=PokerHandHistory.PokerHand.LoadSeatResults(range,anyHandRadio.Checked,allPlayersRadio.Checked,registeredAllRadio.Checked,
-                    QSRaco6jFN.Checked,fullRingRadio.Checked,shortHandedRadio.Checked,X6var26AJM.Checked,
+                    playerGroupRadio.Checked,fullRingRadio.Checked,shortHandedRadio.Checked,tableSizeRadio.Checked,
                     sixMaxRadio.Checked,filterRadioA.Checked,false,
-                    NgvaBhkWN1.Checked,false,filterRadioC.Checked,
-                    false,SCmai3JnHA.Checked,false,
+                    filterRadioB.Checked,false,filterRadioC.Checked,
+                    false,filterRadioD.Checked,false,
                     spaces,t,s,from,to,false);
 
                 // All tiles are reset first, because only players with data are recoloured below.
@@ -114,7 +114,7 @@ namespace HandHistoryStats
                     // The setting chooses between average win percent and net amount. For example,
                     // d[3]=1.1 over d[0]=2 hands shows 100*1.1/2 = 55.0. The zero-count check
                     // stops a division by zero.
-                    hl.Text = hl.Text + Environment.NewLine + (Config.AppSettings.Ki46Nj1ivS ? ((int)d[0] == 0 ? 0 : Math.Round((100 * d[3] / (int)d[0]), 1)) + StringLookup.StringTable.FYqtlkQS2E(406722) : Math.Round(d[1], 2).ToString(StringLookup.StringTable.FYqtlkQS2E(406708)));
+                    hl.Text = hl.Text + Environment.NewLine + (Config.AppSettings.ShowWinPercent ? ((int)d[0] == 0 ? 0 : Math.Round((100 * d[3] / (int)d[0]), 1)) + StringLookup.StringTable.FYqtlkQS2E(406722) : Math.Round(d[1], 2).ToString(StringLookup.StringTable.FYqtlkQS2E(406708)));
                     sm += d[1];
                     sum2 += d[2];
                     
@@ -135,16 +135,16 @@ namespace HandHistoryStats
 
               // The first checked radio in this order wins. A result of 0 means no view is
               // selected, and the scanner is skipped.
-              int selectedIndex = allPlayersRadio.Checked ? 1 : registeredAllRadio.Checked ? 2 : QSRaco6jFN.Checked ? 3 : fullRingRadio.Checked ? 4 :
-                      shortHandedRadio.Checked ? 5 : anyHandRadio.Checked ? 6 : X6var26AJM.Checked ? 7 : sixMaxRadio.Checked ? 8 : 0;
+              int selectedIndex = allPlayersRadio.Checked ? 1 : registeredAllRadio.Checked ? 2 : playerGroupRadio.Checked ? 3 : fullRingRadio.Checked ? 4 :
+                      shortHandedRadio.Checked ? 5 : anyHandRadio.Checked ? 6 : tableSizeRadio.Checked ? 7 : sixMaxRadio.Checked ? 8 : 0;
               if (selectedIndex != 0)
               {
                   NetworkLeakScanner tileStatisticsPanel = new NetworkLeakScanner(selectedIndex, sm, Ev);
-                  tileStatisticsPanel.hCJLcupqMW = totalHands;
-                  NetworkLeakScanner.uE6LaMFEfy(tileStatisticsPanel, tileData, spaces, range);
+                  tileStatisticsPanel.HandCount = totalHands;
+                  NetworkLeakScanner.ShowAlerts(tileStatisticsPanel, tileData, spaces, range);
                   // Activity is logged only when b is false.
                   if (!b)
-                      Config.AppSettings.ActivityLog.ynHXUUDaGu(false, 6);
+                      Config.AppSettings.ActivityLog.Update(false, 6);
               }
           
 
@@ -156,7 +156,7 @@ namespace HandHistoryStats
                 // The cursor is restored here and again after the catch. A failed load still
                 // reports the error and leaves the locale restored.
                 this.Cursor = Cursors.Default;
-                Diagnostics2.ErrorReporter.ErLgUkH4HS(ex, StringLookup.StringTable.FYqtlkQS2E(406740));
+                Diagnostics2.ErrorReporter.Report(ex, StringLookup.StringTable.FYqtlkQS2E(406740));
                 
             }
 			
@@ -170,7 +170,7 @@ namespace HandHistoryStats
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleDeferredLoad(object sender, System.EventArgs e)
         {
-            if (DesignTimeGuard.jNgmjh79rB(this))
+            if (DesignTimeGuard.IsDesignTime(this))
                 return;
 
             // The deferred load runs once. It waits until the panel is visible and a refresh is
@@ -204,20 +204,20 @@ namespace HandHistoryStats
         private void ClearTypeFilters()
         {
             filterRadioA.Checked = false;
-            SCmai3JnHA.Checked = false;
+            filterRadioD.Checked = false;
             filterRadioC.Checked = false;
-            NgvaBhkWN1.Checked = false;
+            filterRadioB.Checked = false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearViewRadios()
         {
             allPlayersRadio.Checked = false;
-            X6var26AJM.Checked = false;
+            tableSizeRadio.Checked = false;
             fullRingRadio.Checked = false;
             sixMaxRadio.Checked = false;
             anyHandRadio.Checked = false;
-            QSRaco6jFN.Checked = false;
+            playerGroupRadio.Checked = false;
             registeredAllRadio.Checked = false;
             shortHandedRadio.Checked = false;
         }
@@ -227,7 +227,7 @@ namespace HandHistoryStats
         {
             if (filterCombo.SelectedIndex == 2)
             {
-                CustomRangeDialog g = new CustomRangeDialog(ReportFilter.XGpFNJNTpR(dateRangeDialog.Sa0nWNFKhK,dateRangeDialog.JCynEA4hp4,dateRangeDialog.Qlun2tDNJg,dateRangeDialog.soYnjVH8X0,dateRangeDialog.zyinAL76jq,dateRangeDialog.oirn0ocgLU));
+                CustomRangeDialog g = new CustomRangeDialog(ReportFilter.Create(dateRangeDialog.UseDateRange,dateRangeDialog.StartDate,dateRangeDialog.EndDate,dateRangeDialog.PeriodName,dateRangeDialog.ForHero,dateRangeDialog.Tables));
                 if (g.IsDisposed || g.ShowDialog() != DialogResult.OK)
                 {
                     // The handler is detached while the old index is put back, so the reset does
@@ -237,7 +237,7 @@ namespace HandHistoryStats
                     filterCombo.SelectedIndexChanged += new EventHandler(HandleRangeSelectionChanged);
                     return;
                 }
-                customFilter = g.XoRS4b8M16;
+                customFilter = g.Filter;
             }
             else
                 customFilter = null;
@@ -256,7 +256,7 @@ namespace HandHistoryStats
                 ClearStatistics();
             else
             {
-                MutrTpBx0Y();
+                ApplyHandFilter();
             }
         }
 
@@ -296,7 +296,7 @@ namespace HandHistoryStats
             {
                 ClearTypeFilters();
                 (sender as RadioButton).Checked = true;
-                MutrTpBx0Y();
+                ApplyHandFilter();
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -312,7 +312,7 @@ namespace HandHistoryStats
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ResetDateRange()
         {
-            dateRangeDialog.R2Us7EMi6P();
+            dateRangeDialog.Reset();
             ApplyDateRange();
         }
 
@@ -320,20 +320,20 @@ namespace HandHistoryStats
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyDateRange()
         {
-            if (dateRangeDialog.Sa0nWNFKhK)
+            if (dateRangeDialog.UseDateRange)
             {
                 // Choosing all dates uses a fixed early start and an end of tomorrow, so hands
                 // played today fall inside the range.
                 rangeStart = new DateTime(1970, 1, 10);
                 rangeEnd = DateTime.Today.AddDays(1);
-                rangeLabel.Text = dateRangeDialog.l8qn8EMSxc;
+                rangeLabel.Text = dateRangeDialog.RangeText;
                 
             }
             else
             {
-                rangeStart = dateRangeDialog.JCynEA4hp4;
-                rangeEnd = dateRangeDialog.Qlun2tDNJg;
-                rangeLabel.Text = dateRangeDialog.l8qn8EMSxc;
+                rangeStart = dateRangeDialog.StartDate;
+                rangeEnd = dateRangeDialog.EndDate;
+                rangeLabel.Text = dateRangeDialog.RangeText;
             }
             int l = rangeLabel.Text.Length;
             // The font shrinks as the label grows: 7pt under 30 characters, 6.5pt for 30 to 39,
@@ -347,7 +347,7 @@ namespace HandHistoryStats
         {
             BrowserForm r = new BrowserForm();
             r.Show();
-            r.pHugkYwGvJ(StringLookup.StringTable.FYqtlkQS2E(406780),StringLookup.StringTable.FYqtlkQS2E(406876),false);
+            r.LoadPage(StringLookup.StringTable.FYqtlkQS2E(406780),StringLookup.StringTable.FYqtlkQS2E(406876),false);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleNoOp(object sender, EventArgs e)

@@ -121,6 +121,7 @@ namespace Imaging
 
         static public Bitmap CaptureWindowRect(IntPtr hWnd, int x,int y, int width,int height)
         {
+            if (!NativeUser.IsWindows) return NativeUser.CopyFromScreen(hWnd, x, y, width, height);
             IntPtr src = NativeUser.GetDC(hWnd);
 
             // Create device context        

@@ -503,7 +503,7 @@ namespace PatchToolkit
 /// </summary>
 public static void WriteMissingFiles()
         {
-            string text = LicenseState.LicenseManager.ada73vDJxE + StringLookup.StringTable.FYqtlkQS2E(15330);
+            string text = LicenseState.LicenseManager.AppPath + StringLookup.StringTable.FYqtlkQS2E(15330);
             // The loop counts from 1, so every access uses i - 1. The bound comes from
             // PatchLineGroup while names come from PatchFileNameGroup; both hold 52 entries.
             for (int i = 1; i <= PatchResources.PatchLineGroup.Length; i++)
@@ -519,7 +519,7 @@ public static void WriteMissingFiles()
                         PatchResources.PatchLineGroup[i - 1]);
                 }
             }
-            text = LicenseState.LicenseManager.ada73vDJxE + StringLookup.StringTable.FYqtlkQS2E(15398);
+            text = LicenseState.LicenseManager.AppPath + StringLookup.StringTable.FYqtlkQS2E(15398);
             // Bound from MirrorSnippetGroup and paths from BackupFileLabelGroup; both hold four
             // entries.
             for (int j = 1; j <= PatchResources.MirrorSnippetGroup.Length; j++)
@@ -550,7 +550,7 @@ public static void WriteMissingFiles()
                     File.WriteAllText(path, PatchResources.MirrorSnippetGroup[j - 1]);
                 }
             }
-            text = LicenseState.LicenseManager.ada73vDJxE + StringLookup.StringTable.FYqtlkQS2E(15464);
+            text = LicenseState.LicenseManager.AppPath + StringLookup.StringTable.FYqtlkQS2E(15464);
             // Counted from 1 like the loops above. Contents come from ServiceFileGroupA and names
             // from ServiceFileGroupB, by the same index.
             for (int k = 1; k <= PatchResources.ServiceFileGroupA.Length; k++)

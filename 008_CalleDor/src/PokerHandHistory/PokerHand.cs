@@ -134,7 +134,7 @@ namespace PokerHandHistory
         }
         internal static List<PokerHand> LoadHandsByIds(List<string> ids)
         {
-            Logger.AC2wn4Esah("GetHandsById start");
+            Logger.Log("GetHandsById start");
             List<PokerHand> playLoadArray = new List<PokerHand>();
             try
             {
@@ -144,13 +144,13 @@ namespace PokerHandHistory
                     idsSel += EscapeSql(s) + ",";
                 }
                 idsSel = idsSel.Substring(0, idsSel.Length - 1);//чтобы убрать последню запятую - записываем в строчку все id разделив их запятыми
-                string query = "SELECT *, \"ApolloData\".\"Position\" as \"PositionType_ID\"  FROM \"PokerHandPlayer\", \"ApolloData\"  WHERE \"PokerHandPlayer\".\"PokerHandPlayer_ID\" = \"ApolloData\".\"PokerHandPlayer_ID\" and \"PokerHandPlayer\".\"PokerHand_ID\" IN (" + idsSel + Lookup(273894) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(273922);
-                if (!LicenseState.LicenseManager.FLO7pcSQG4())
+                string query = "SELECT *, \"ApolloData\".\"Position\" as \"PositionType_ID\"  FROM \"PokerHandPlayer\", \"ApolloData\"  WHERE \"PokerHandPlayer\".\"PokerHandPlayer_ID\" = \"ApolloData\".\"PokerHandPlayer_ID\" and \"PokerHandPlayer\".\"PokerHand_ID\" IN (" + idsSel + Lookup(273894) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(273922);
+                if (!LicenseState.LicenseManager.UsesPostgres())
                     query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
                 PostgresGateway v = new PostgresGateway();
-                Logger.AC2wn4Esah("Executing query: ");
-                Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
-                Logger.AC2wn4Esah("Query executed.");
+                Logger.Log("Executing query: ");
+                Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
+                Logger.Log("Query executed.");
                 while (result.Read())
                 {
                     PokerHand data = ReadHand(result);
@@ -172,7 +172,7 @@ namespace PokerHandHistory
             PostgresGateway v = new PostgresGateway();
             string query = Lookup(274092) + EscapeSql(GetPlayerName()) + Lookup(275990) + EscapeSql(GetPlayerName()) + Lookup(276032) + GetTableName() + Lookup(276078) + EscapeSql(PokerHand_ID) + Lookup(276124);
             query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             PokerHand data = new PokerHand();
             result.Read();
             data = ReadHand(result);
@@ -242,13 +242,13 @@ namespace PokerHandHistory
             PostgresGateway v = new PostgresGateway();
             string t = Lookup(277264) + String.Format(Lookup(277354), start) + Lookup(277404) + String.Format(Lookup(277498), end) + Lookup(277548);
             string winningsFilter = rem ? (showWinnings ? Lookup(277896) : Lookup(277802)) : Lookup(277706);
-            string query = Lookup(280346) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(282218)
-                + LicenseState.LicenseManager.x5J7YKSIPQ().ToLower().Replace(Lookup(282232), Lookup(282242)) + Lookup(282254) + EscapeSql(n) + Lookup(282300)
-                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.AjZ7rLoWbv() ? Lookup(282544) : "")
+            string query = Lookup(280346) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(282218)
+                + LicenseState.LicenseManager.GetPlayerQuery().ToLower().Replace(Lookup(282232), Lookup(282242)) + Lookup(282254) + EscapeSql(n) + Lookup(282300)
+                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.IsFullVersion() ? Lookup(282544) : "")
                 + Lookup(282584) + winningsFilter + Lookup(282592) + t + Lookup(282598);
             query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
             List<PokerHand> playLoadArray = new List<PokerHand>();
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             while (result.Read())
             {
                 playLoadArray.Add(ReadHand(result));
@@ -435,7 +435,7 @@ namespace PokerHandHistory
 
             string withQuery = "";
             if (!rem)
-                withQuery = (o != null && o.WkTFv5jEr1 || o == null && filterByPosFlop) ? (showWinnings ? Lookup(284586) : Lookup(284492)) : Lookup(284398);
+                withQuery = (o != null && o.IsHero || o == null && filterByPosFlop) ? (showWinnings ? Lookup(284586) : Lookup(284492)) : Lookup(284398);
             else
                 withQuery = "";
 
@@ -448,7 +448,7 @@ namespace PokerHandHistory
                 pactionQuery = " and " + "SUBSTRING(\"FirstActionInFlop\", 1, 1)='3' ";
             else if (heroAction.Equals("FirstIsRaisePos"))
                 pactionQuery = " and " + "SUBSTRING(\"FirstActionInFlop\", 1, 1)='3'";
-            pactionQuery += o == null ? "" : " and \"Apollodata\".\"PositionType_ID\"=" + o.jMQFt0mtBe + " ";
+            pactionQuery += o == null ? "" : " and \"Apollodata\".\"PositionType_ID\"=" + o.PositionId + " ";
             netam = 0;
             string actionQuery = "";
             if (actionName != null)
@@ -459,12 +459,12 @@ namespace PokerHandHistory
                 else if (actionName == Lookup(285260)) actionQuery = Lookup(285416);
                 else if (actionName == Lookup(285270)) actionQuery = Lookup(285552);
             }
-            string query = Lookup(285594) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(287406) + pactionQuery + Lookup(287540)
-                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.AjZ7rLoWbv() ? Lookup(287664) : "")
+            string query = Lookup(285594) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(287406) + pactionQuery + Lookup(287540)
+                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.IsFullVersion() ? Lookup(287664) : "")
                 + Lookup(287704) + actionQuery + Lookup(287758) + EscapeSql(u) + Lookup(287822) + withQuery + Lookup(287830) + hvQuery + Lookup(287836);
             query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
             List<PokerHand> playLoadArray = new List<PokerHand>();
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             try
             {
 
@@ -477,9 +477,9 @@ namespace PokerHandHistory
                     playLoadArray.Add(datum);
                     netam = netam + Double.Parse(datum.NetAmountWon);
                 }
-            }catch (Npgsql.NpgsqlException ex)
+            }catch (Npgsql.PostgresException ex)
             {
-                if (ex.Code != "57014") //query cancelation is expected
+                if (ex.SqlState != "57014") //query cancelation is expected
                     throw ex;
             }
 
@@ -527,13 +527,13 @@ namespace PokerHandHistory
                 handName = Lookup(301856);
             else if (actionId.Equals(Lookup(301976)))
                 handName = Lookup(301986);
-            String query = Lookup(302106) + queryAddon + Lookup(303270) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(303670) + handName + Lookup(303804)
-                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.AjZ7rLoWbv() ? Lookup(303810) : "")
+            String query = Lookup(302106) + queryAddon + Lookup(303270) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(303670) + handName + Lookup(303804)
+                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.IsFullVersion() ? Lookup(303810) : "")
                 + Lookup(303850) + postFlopQuery + Lookup(303868) + ps2 + Lookup(303928) + myHand + Lookup(303934);
-            if (!LicenseState.LicenseManager.FLO7pcSQG4())
+            if (!LicenseState.LicenseManager.UsesPostgres())
                 query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
             PostgresGateway v = new PostgresGateway();
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             while (result.Read())
             {
                 PokerHand data = ReadHand(result);
@@ -573,22 +573,22 @@ namespace PokerHandHistory
             string heroHandsfQuery = "";
             if (cb || lr || sc)
                 heroHandsfQuery = Lookup(317560);
-            string heroFilter = (position != null && position.WkTFv5jEr1 || position == null && isp) ? (os ? Lookup(317916) : Lookup(317822)) : Lookup(317726);
+            string heroFilter = (position != null && position.IsHero || position == null && isp) ? (os ? Lookup(317916) : Lookup(317822)) : Lookup(317726);
             string positionQuery = "";
             if (actionId.Equals(Lookup(318010))) positionQuery = Lookup(318032);
             else if (actionId.Equals(Lookup(318164))) positionQuery = Lookup(318186);
             else if (actionId.Equals(Lookup(318306))) positionQuery = Lookup(318326);
             else if (actionId.Equals(Lookup(318446))) positionQuery = Lookup(318458);
             else if (actionId.Equals(Lookup(318578))) positionQuery = Lookup(318588);
-            positionQuery += position == null ? "" : " and \"Apollodata\".\"PositionType_ID\"=" + position.jMQFt0mtBe + " ";
+            positionQuery += position == null ? "" : " and \"Apollodata\".\"PositionType_ID\"=" + position.PositionId + " ";
             string hfhQuery = Lookup(318768) + String.Format(Lookup(318860), startDate) + Lookup(318910) + String.Format(Lookup(319004), endDate) + Lookup(319054);
             PostgresGateway v = new PostgresGateway();
-            string query = Lookup(319112) + heroHandsfQuery + Lookup(320276) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(320676) + positionQuery + Lookup(320694)
-                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.AjZ7rLoWbv() ? Lookup(320700) : "")
+            string query = Lookup(319112) + heroHandsfQuery + Lookup(320276) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(320676) + positionQuery + Lookup(320694)
+                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.IsFullVersion() ? Lookup(320700) : "")
                 + Lookup(320740) + postFlopQuery + Lookup(320758) + ps + Lookup(320818) + heroFilter + hfhQuery + Lookup(320824);
-            if (!LicenseState.LicenseManager.FLO7pcSQG4())
+            if (!LicenseState.LicenseManager.UsesPostgres())
                 query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             while (result.Read())
             {
                 PokerHand data = ReadHand(result);
@@ -632,7 +632,7 @@ namespace PokerHandHistory
                 heroHandsfQuery += Lookup(334560);
             else if (fr || hfr || fcr || pf || isf || ifc || ps || isp || osc || isbb)
                 heroHandsfQuery += Lookup(334726);
-            string heroFilter = (pos != null && pos.WkTFv5jEr1 || pos == null && osbb) ? (ess ? Lookup(335048) : Lookup(334954)) : Lookup(334858);
+            string heroFilter = (pos != null && pos.IsHero || pos == null && osbb) ? (ess ? Lookup(335048) : Lookup(334954)) : Lookup(334858);
             string pokHQuery = Lookup(335142) + String.Format(Lookup(335234), startDate) + Lookup(335284) + String.Format(Lookup(335378), endDate) + Lookup(335428);
             string positionQuery = "";
             if (rFlags.Equals(Lookup(335486))) positionQuery = Lookup(335508);
@@ -640,14 +640,14 @@ namespace PokerHandHistory
             else if (rFlags.Equals(Lookup(335818))) positionQuery = Lookup(335838);
             else if (rFlags.Equals(Lookup(335976))) positionQuery = Lookup(335988);
             else if (rFlags.Equals(Lookup(336126))) positionQuery = Lookup(336136);
-            positionQuery += pos == null ? "" : Lookup(336274) + pos.jMQFt0mtBe + Lookup(336326);
+            positionQuery += pos == null ? "" : Lookup(336274) + pos.PositionId + Lookup(336326);
             PostgresGateway v = new PostgresGateway();
-            string query = Lookup(336334) + heroHandsfQuery + Lookup(336730) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(336752) + positionQuery + Lookup(336770)
-                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.AjZ7rLoWbv() ? Lookup(336776) : "")
+            string query = Lookup(336334) + heroHandsfQuery + Lookup(336730) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(336752) + positionQuery + Lookup(336770)
+                + (LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.IsFullVersion() ? Lookup(336776) : "")
                 + Lookup(336816) + postFlopQuery + Lookup(336836) + heroFilter + pokHQuery;
-            if (!LicenseState.LicenseManager.FLO7pcSQG4())
+            if (!LicenseState.LicenseManager.UsesPostgres())
                 query = query.Replace(Lookup(336844), "");
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             while (result.Read())
             {
                 PokerHand data = new PokerHand();
@@ -687,15 +687,15 @@ namespace PokerHandHistory
             else if (filter.Equals("200-249")) betPercentageQuery = " and BetPercent >= 200 and BetPercent <= 249 ";
             else if (filter.Equals("250-299")) betPercentageQuery = " and BetPercent >= 250 and BetPercent <= 299 ";
             else if (filter.Equals(Lookup(337428))) betPercentageQuery = Lookup(337438);
-            betPercentageQuery += pos == null ? "" : " and \"ApolloData\".\"PositionType_ID\"=" + pos.jMQFt0mtBe + " ";
+            betPercentageQuery += pos == null ? "" : " and \"ApolloData\".\"PositionType_ID\"=" + pos.PositionId + " ";
             string timeStamp = "";
             if (!ignoreDates)
             {
                 timeStamp = timeStamp + Lookup(337578) + String.Format(Lookup(337668), startDate) + Lookup(337718) + String.Format(Lookup(337812), endDate) + Lookup(337862);
             }
-            string query = Lookup(337920) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(338556);
+            string query = Lookup(337920) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(338556);
             if (!isAll)
-                query = Lookup(338618) + LicenseState.LicenseManager.x5J7YKSIPQ() + Lookup(339220);
+                query = Lookup(338618) + LicenseState.LicenseManager.GetPlayerQuery() + Lookup(339220);
             if (orderBy != null)
             {
                 if (orderBy == Lookup(339282))
@@ -708,17 +708,17 @@ namespace PokerHandHistory
                     query = query + Lookup(340330) + resultNumber.ToString() + Lookup(340440);
             }
             string resultFilter = Lookup(340588)
-                + ((pos != null && pos.WkTFv5jEr1 || pos == null && filterByPosition) ? (showWinnings ? Lookup(340788) : Lookup(340770)) : Lookup(340750))
+                + ((pos != null && pos.IsHero || pos == null && filterByPosition) ? (showWinnings ? Lookup(340788) : Lookup(340770)) : Lookup(340750))
                 + Lookup(340806);
-            query += LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.AjZ7rLoWbv() ? Lookup(340812) : "";
+            query += LicenseState.LicenseManager.Registered && !LicenseState.LicenseManager.IsFullVersion() ? Lookup(340812) : "";
             if (isAll)
                 query = query + resultFilter + Lookup(340850) + betPercentageQuery + Lookup(340864) + timeStamp + Lookup(340870);
             else
                 query = query + resultFilter + Lookup(341138) + postFilter + Lookup(341184) + betPercentageQuery + Lookup(341200) + timeStamp + Lookup(341206);
-            if (!LicenseState.LicenseManager.FLO7pcSQG4())
+            if (!LicenseState.LicenseManager.UsesPostgres())
                 query = query.Replace(Lookup(341318), "");
             PostgresGateway v = new PostgresGateway();
-            Npgsql.NpgsqlDataReader result = v.ui8taui5wx(query);
+            Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             List<PokerHand> playLoadArray = new List<PokerHand>();
             while (result.Read())
             {
@@ -761,7 +761,7 @@ namespace PokerHandHistory
                     double amount = Double.Parse(allHands[j].NetAmountWon);
                     double perH = allHands[pos].handCount == 0 ? 0 : Math.Round((double)(allHands[pos].winPercent * 100) / allHands[pos].handCount, 2);
                     double amountH = Double.Parse(allHands[pos].NetAmountWon);
-                    if (Config.AppSettings.Ki46Nj1ivS ? percentage < perH : amount < amountH)
+                    if (Config.AppSettings.ShowWinPercent ? percentage < perH : amount < amountH)
                         pos = j;
                 }
                 if (pos != i)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using umcnknwu8RviURxOkLE;
 
 namespace CalleDor._
 {
@@ -20,7 +21,7 @@ namespace CalleDor._
             System.Windows.Forms.DataGridViewCellStyle style7 = new System.Windows.Forms.DataGridViewCellStyle() ;
             System.Windows.Forms.DataGridViewCellStyle style8 = new System.Windows.Forms.DataGridViewCellStyle() ;
             System.Windows.Forms.DataGridViewCellStyle style9 = new System.Windows.Forms.DataGridViewCellStyle() ;
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CalleDor._.Mainf_Limit)) ;
+            System.ComponentModel.ComponentResourceManager resources = new global::CalleDor._5Limit.Properties.PlaceholderResourceManager(typeof(CalleDor._.Mainf_Limit)) ;
             this.contextMenuGrid = new System.Windows.Forms.ContextMenuStrip(this.components) ;
             this.findMenuItem = new System.Windows.Forms.ToolStripMenuItem() ;
             this.workerScan = new System.ComponentModel.BackgroundWorker() ;
@@ -165,7 +166,7 @@ namespace CalleDor._
             this.findMenuItem.Text = "Find";
             this.findMenuItem.Click += new System.EventHandler(this.OnFindMenuClick) ;
             // workerScan
-            this.workerScan.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnScanWork) ;
+            this.workerScan.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnWorkerDoWork) ;
             // labelFilter
             this.labelFilter.Cursor = System.Windows.Forms.Cursors.Hand;
             this.labelFilter.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold) ;
@@ -177,7 +178,7 @@ namespace CalleDor._
             this.labelFilter.Text = "SOUND OFF";
             this.labelFilter.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.labelFilter.Visible = false;
-            this.labelFilter.Click += new System.EventHandler(this.OnSoundLabelClick) ;
+            this.labelFilter.Click += new System.EventHandler(this.OkLbl_backClick) ;
             // toolTip
             this.toolTip.AutomaticDelay = 1000;
             this.toolTip.AutoPopDelay = 1000;
@@ -487,7 +488,7 @@ namespace CalleDor._
             this.filterComboBox.Size = new System.Drawing.Size(222, 21) ;
             this.filterComboBox.TabIndex = 21;
             this.filterComboBox.Visible = false;
-            this.filterComboBox.SelectedIndexChanged += new System.EventHandler(this.OnFilterComboBoxChanged) ;
+            this.filterComboBox.SelectedIndexChanged += new System.EventHandler(this.OnFilterTextChanged) ;
             // stepTitleLabel
             this.stepTitleLabel.BackColor = System.Drawing.Color.Transparent;
             this.stepTitleLabel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
@@ -1128,7 +1129,7 @@ namespace CalleDor._
             this.stepButton9.Pressed = false;
             this.stepButton9.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton9.TabIndex = 64;
-            this.stepButton9.Tag = "emails";
+            this.stepButton9.Tag = "9";
             this.stepButton9.Text = "FREE STUFF";
             this.stepButton9.UseVisualStyleBackColor = true;
             this.stepButton9.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1139,7 +1140,7 @@ namespace CalleDor._
             this.stepButton1.Pressed = false;
             this.stepButton1.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton1.TabIndex = 56;
-            this.stepButton1.Tag = "help";
+            this.stepButton1.Tag = "1";
             this.stepButton1.Text = "HELP";
             this.stepButton1.UseVisualStyleBackColor = true;
             this.stepButton1.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1151,7 +1152,7 @@ namespace CalleDor._
             this.stepButton8.Pressed = false;
             this.stepButton8.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton8.TabIndex = 63;
-            this.stepButton8.Tag = "events";
+            this.stepButton8.Tag = "8";
             this.stepButton8.Text = "EVENTS";
             this.stepButton8.UseVisualStyleBackColor = true;
             this.stepButton8.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1162,7 +1163,7 @@ namespace CalleDor._
             this.stepButton7.Pressed = false;
             this.stepButton7.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton7.TabIndex = 61;
-            this.stepButton7.Tag = "blogs";
+            this.stepButton7.Tag = "6";
             this.stepButton7.Text = "BLOGS";
             this.stepButton7.UseVisualStyleBackColor = true;
             this.stepButton7.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1174,7 +1175,7 @@ namespace CalleDor._
             this.stepButton6.Pressed = false;
             this.stepButton6.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton6.TabIndex = 62;
-            this.stepButton6.Tag = "contact";
+            this.stepButton6.Tag = "7";
             this.stepButton6.Text = "CONTACT";
             this.stepButton6.UseVisualStyleBackColor = true;
             this.stepButton6.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1185,7 +1186,7 @@ namespace CalleDor._
             this.stepButton5.Pressed = false;
             this.stepButton5.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton5.TabIndex = 60;
-            this.stepButton5.Tag = "Trial";
+            this.stepButton5.Tag = "5";
             this.stepButton5.Text = "DEMO";
             this.stepButton5.UseVisualStyleBackColor = true;
             this.stepButton5.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1196,7 +1197,7 @@ namespace CalleDor._
             this.stepButton4.Pressed = false;
             this.stepButton4.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton4.TabIndex = 59;
-            this.stepButton4.Tag = "charts";
+            this.stepButton4.Tag = "4";
             this.stepButton4.Text = "CHARTS";
             this.stepButton4.UseVisualStyleBackColor = true;
             this.stepButton4.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1207,7 +1208,7 @@ namespace CalleDor._
             this.stepButton3.Pressed = false;
             this.stepButton3.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton3.TabIndex = 58;
-            this.stepButton3.Tag = "upgrade";
+            this.stepButton3.Tag = "3";
             this.stepButton3.Text = "UPGRADE";
             this.stepButton3.UseVisualStyleBackColor = true;
             this.stepButton3.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1218,7 +1219,7 @@ namespace CalleDor._
             this.stepButton2.Pressed = false;
             this.stepButton2.Size = new System.Drawing.Size(85, 45) ;
             this.stepButton2.TabIndex = 57;
-            this.stepButton2.Tag = "home";
+            this.stepButton2.Tag = "2";
             this.stepButton2.Text = "HOME";
             this.stepButton2.UseVisualStyleBackColor = true;
             this.stepButton2.Click += new System.EventHandler(this.OnStepButtonClick) ;
@@ -1334,7 +1335,7 @@ namespace CalleDor._
             this.limitEditN.Size = new System.Drawing.Size(264, 35);
             this.limitEditN.TabIndex = 0x11;
             this.limitEditN.UseVisualStyleBackColor = true;
-            this.limitEditN.Click += new System.EventHandler(this.OnSavedHandButtonClick);
+            this.limitEditN.Click += new System.EventHandler(this.OnAdviceLinkClick);
             // limitEditO
             this.limitEditO.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold);
             this.limitEditO.Location = new System.Drawing.Point(4, 163);
@@ -1343,7 +1344,7 @@ namespace CalleDor._
             this.limitEditO.Size = new System.Drawing.Size(264, 35);
             this.limitEditO.TabIndex = 0x12;
             this.limitEditO.UseVisualStyleBackColor = true;
-            this.limitEditO.Click += new System.EventHandler(this.OnSavedHandButtonClick);
+            this.limitEditO.Click += new System.EventHandler(this.OnAdviceLinkClick);
             // reportPanel
             this.reportPanel.Location = new System.Drawing.Point(0, 0) ;
             this.reportPanel.Name = "VtfiPp2Of0";
@@ -1403,7 +1404,7 @@ namespace CalleDor._
             this.Controls.Add(this.pictureBoxLogoA) ;
             this.Name = "empty";
             this.Size = new System.Drawing.Size(950, 730) ;
-            this.Load += new System.EventHandler(this.Mainf_Limit_Load) ;
+            this.Load += new System.EventHandler(this.OnEmptyEventHandled) ;
             this.contextMenuGrid.ResumeLayout(false) ;
             this.infoPanel.ResumeLayout(false) ;
             this.groupPanelActions.ResumeLayout(false) ;

@@ -15,6 +15,7 @@ using ErrorLogger = Logging.ErrorLogger;
 using ErrorReporter = Diagnostics2.ErrorReporter;
 using TextExtractor = Parsing.TextExtractor;
 using PerformanceRecord = StatisticsReports.PerformanceRecord;
+using Progress;
 
 namespace CalleDor._{
 	public partial class Mainf_Limit : UserControl {
@@ -25,7 +26,7 @@ namespace CalleDor._{
 				string configPath;
 				// A non-null tester path replaces the settings file in the application directory.
 				if(HEMConfigPathForTester == null) {
-					configPath = File.ReadAllText(AppSettings.AppDirectory + "LbConfig.xml");
+					configPath = File.ReadAllText(Path.Combine(AppSettings.AppDirectory, "LbConfig.xml"));
 				} else {
 					configPath = File.ReadAllText(HEMConfigPathForTester);
 				}
@@ -156,9 +157,9 @@ namespace CalleDor._{
 			try {
 				try {
 					if(allTime)
-						records = PerformanceRecord.LoadAll(AppSettings.IsExtended, AppSettings.IsCompact, is6Max, allTime, playerNameFilter, handsFilter, flagFilter);
+						records = PerformanceRecord.LoadAllRecords(AppSettings.IsExtended, AppSettings.IsCompact, is6Max, allTime, playerNameFilter, handsFilter, flagFilter);
 					else
-						records = PerformanceRecord.LoadRange(AppSettings.IsExtended, AppSettings.IsCompact, is6Max, startDate, endDate, playerNameFilter, handsFilter, flagFilter);
+						records = PerformanceRecord.LoadRecords(AppSettings.IsExtended, AppSettings.IsCompact, is6Max, startDate, endDate, playerNameFilter, handsFilter, flagFilter);
 				} catch(Exception ex) {
 					// Clears the busy flag before rethrowing so the WaitWhileBusy loop can end.
 					// The outer catch then reports the exception.
@@ -223,7 +224,7 @@ namespace CalleDor._{
 						countColumnIndex = 5;
 						statusColumnIndex = 9;
 						dateColumnIndex = 10;
-						kgmO0rRewc = 11;
+						extraColumnIndex = 11;
 						userColumnIndex = 12;
 						mailColumnIndex = 13;
 						pfrCaption = "PFR";
@@ -232,7 +233,7 @@ namespace CalleDor._{
 						countColumnIndex = 7;
 						statusColumnIndex = 14;
 						dateColumnIndex = 15;
-						kgmO0rRewc = 16;
+						extraColumnIndex = 16;
 						userColumnIndex = 17;
 						mailColumnIndex = 18;
 						pfrCaption = "PFR%";
@@ -264,7 +265,7 @@ namespace CalleDor._{
 				// Infinity if thirdCount is non-zero. Example: 3 / 12 = 0.25, shown as "0.25".
 				float vpipf = (float)thirdCount / (float)totalRows;
 				string pfrvalue = Math.Round(vpipf, 2).ToString();
-				EygkEOrtsd.Text = pfrvalue;
+				FourthCountLabel.Text = pfrvalue;
 
 				var rows = new List<string>();
 

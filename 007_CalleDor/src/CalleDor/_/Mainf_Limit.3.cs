@@ -16,6 +16,7 @@ using AppConfiguration;
 using Diagnostics2;
 using Logging;
 using Parsing;
+using Database = DataAccess2.PostgresGateway;
 
 namespace CalleDor._
 {
@@ -33,7 +34,7 @@ namespace CalleDor._
             return pl;
         Database dbconn = new Database();
         string chkQuery = "select query from player where id=" + parsedPlayerID;
-        NpgsqlDataReader npgsqlDataReader = dbconn.run_npgsqlDataReader(chkQuery);
+        NpgsqlDataReader npgsqlDataReader = dbconn.ExecuteReader(chkQuery);
         string flag_oldNew = "";
         // If several rows match, the last one's value wins.
         while (npgsqlDataReader.Read())
@@ -41,7 +42,7 @@ namespace CalleDor._
             flag_oldNew = npgsqlDataReader["query"].ToString();
         }
         npgsqlDataReader.Close();
-        dbconn.close();
+        dbconn.CloseConnection();
         // Only an exact, case-sensitive "NEW" loads subqueries. Any other value, or no row, gives
         // an empty list.
         if (flag_oldNew.Equals("NEW"))
@@ -49,13 +50,13 @@ namespace CalleDor._
             ErrorLogger.name_s("New Structure");
             Database dbconn1 = new Database();
             string relatedQuery = "select subquery from query_detail where id=" + parsedPlayerID;
-            NpgsqlDataReader npgsqlDataReader1 = dbconn1.run_npgsqlDataReader(relatedQuery);
+            NpgsqlDataReader npgsqlDataReader1 = dbconn1.ExecuteReader(relatedQuery);
             while (npgsqlDataReader1.Read())
             {
                 pl.Add(npgsqlDataReader1["subquery"].ToString());
             }
             npgsqlDataReader1.Close();
-            dbconn1.close();
+            dbconn1.CloseConnection();
         }
         else
             ErrorLogger.name_s("Old Structure");
@@ -141,7 +142,7 @@ namespace CalleDor._
           if ((cells2.Value.ToString() == str2 ? 0 : ((string) this.ResultsGrid.Rows[o.RowIndex].Cells[1].Value != "" ? 1 : 0)) != 0)
           {
             float num1 = (float) Convert.ToDouble(this.ResultsGrid.Rows[o.RowIndex].Cells[1].Value);
-            float ScH = (float) Convert.ToDouble(this.ResultsGrid.Rows[o.RowIndex].Cells[this.kgmO0rRewc].Value);
+            float ScH = (float) Convert.ToDouble(this.ResultsGrid.Rows[o.RowIndex].Cells[this.extraColumnIndex].Value);
             float ScL = (float) Convert.ToDouble(this.ResultsGrid.Rows[o.RowIndex].Cells[this.userColumnIndex].Value);
             string SMult = this.ResultsGrid.Rows[o.RowIndex].Cells[this.mailColumnIndex].Value.ToString();
             int num2 = Mainf_Limit.score(num1, ScH, ScL, SMult);
@@ -535,7 +536,7 @@ namespace CalleDor._
       PrintPreviewDialog printPreviewDialog = new PrintPreviewDialog();
       PrintDocument printDocument = new PrintDocument();
       printDocument.BeginPrint += new PrintEventHandler(this.OnBeginPrint);
-      printDocument.PrintPage += new PrintPageEventHandler(this.MrekQWYg4g);
+      printDocument.PrintPage += new PrintPageEventHandler(this.OnPrintPage);
       printPreviewDialog.Document = printDocument;
       printPreviewDialog.Show();
     }

@@ -14,6 +14,7 @@ using Logging;
 using PlayerStatistics;
 using RegistryUpdates;
 using Ui.Controls;
+using Filters;
 
 namespace CalleDor._
 {

@@ -9,6 +9,8 @@ namespace CalleDor._
 	using System.Runtime.InteropServices;
 	using System.Windows.Forms;
 	using Glass;
+	using Filters;
+	using umcnknwu8RviURxOkLE;
 	public partial class Mainf_Limit : UserControl
 	{
 		private IContainer components;
@@ -23,7 +25,7 @@ namespace CalleDor._
 
 		private DevComponents.DotNetBar.Controls.GroupPanel optionsPanel;
 
-		private Label labelCaption;
+		private Label FourthCountLabel;
 
 		private Label ThirdCountLabel;
 
@@ -35,7 +37,7 @@ namespace CalleDor._
 
 		private Label labelSize;
 
-		private Label labelInfo;
+		private Label labelAction;
 
 		private Label labelKind;
 
@@ -49,7 +51,7 @@ namespace CalleDor._
 
 		private ContextMenuStrip contextMenuGrid;
 
-		private ToolStripMenuItem gridMenuItem;
+		private ToolStripMenuItem findMenuItem;
 
 		private DevComponents.DotNetBar.Controls.GroupPanel infoPanel;
 

@@ -10,17 +10,18 @@ namespace CalleDor._
 	using System.Windows.Forms;
 	using Microsoft.Win32;
 	using AppConfiguration;
+	using Filters;
 	
 	public partial class Mainf_Limit : UserControl
 	{
 		public Mainf_Limit()
 		{
-			DataGrid = null;
+			textValueD = null;
 			
 			// Each entry is one semicolon-separated record of six fields. The "rivereqfrm" record
 			// appears three times, differing only in the fifth field, so entries are not unique by
 			// name.
-			openTableFormsStr = new string[] {
+			pathsPrimary = new string[] {
 				"playeridfrm;1;125;917;1;0",
 				"playerhistoryfrm;2;125;917;1;0",
 				"preflopp_foldfrm;3;125;917;1;0",
@@ -32,7 +33,7 @@ namespace CalleDor._
 				"rc/prfrm_2;7;125;917;3;0"
 			};
 			
-			// This array, movieTitles and openTableFormsStr each hold nine entries. Index 0 goes
+			// This array, movieTitles and pathsPrimary each hold nine entries. Index 0 goes
 			// with step 1 (see the LoadMovie call and stepTitleLabel below), so adding a step
 			// means extending all three in the same order.
 			moviePaths = new string[] {
@@ -59,11 +60,11 @@ namespace CalleDor._
 				Localization.StringTable.GetString(449860) + Environment.NewLine + Environment.NewLine + Localization.StringTable.GetString(450268)
 			};
 			
-			opprDeltaText = Localization.StringTable.GetString(450734);
+			textValueA = Localization.StringTable.GetString(450734);
 			
-			openPrmFoldDeltaText = Localization.StringTable.GetString(450816);
+			textValueB = Localization.StringTable.GetString(450816);
 			
-			practiceUrl = "https://www.vendor.example/practice";
+			textValueC = "https://www.vendor.example/practice";
 			
 			ColumnNames = new List<string>(new string[] {
 				Localization.StringTable.GetString(451008),
@@ -71,11 +72,11 @@ namespace CalleDor._
 				Localization.StringTable.GetString(451028)
 			});
 			
-			licenseDialog = new LicenseDialog();
+			licenseStore = new LicenseDialog();
 			license = null;
-			LicenseCheckRequest = new ZaltaVex.Licensing.v3.LicenseValidationRequestInfo();
+			licenseRequest = new ZaltaVex.Licensing.v3.LicenseValidationRequestInfo();
 			
-			mainSettings = new SettingsStore();
+			settingsStore = new SettingsStore();
 			
 			reportCompleted = false;
 			
@@ -85,7 +86,7 @@ namespace CalleDor._
 			
 			UseAlternateColumns = true;
 
-			IsNodesAnalysisTestMode = false;
+			isVisibleA = false;
 			isSorting		= false;
 			isVerified		= true;
 			isBusy		= false;
@@ -96,29 +97,29 @@ namespace CalleDor._
 
 			statusColumnIndex = 9;
 			dateColumnIndex = 10;
-			ButtonLicenseInfoId = 11;
+			extraColumnIndex = 11;
 			userColumnIndex = 12;
 			mailColumnIndex = 13;
-			ButtonRestartId = 18;
+			countH = 18;
 			
 			// Background colours keyed to preflop round-1 outcomes: green for fold, pale yellow
 			// for raise, pink for zero.
-			PreFrip_Rd1_Fold_N_BackColor = System.Drawing.Color.FromArgb(210, 255, 210);
-			PreFrip_Rd1_Raise_BackColor = System.Drawing.Color.FromArgb(255, 255, 232);
-			PreFrip_Rd1_Zero_BackColor = System.Drawing.Color.FromArgb(255, 213, 213);
+			colorPrimary = System.Drawing.Color.FromArgb(210, 255, 210);
+			amberColor = System.Drawing.Color.FromArgb(255, 255, 232);
+			colorAccent = System.Drawing.Color.FromArgb(255, 213, 213);
 
 			isPopulating = false;
 		
 			HelpForm = new ExportTool.ExportForm();
-			RdToProcessName = "preflopf";
-			preFrFilt = new System.Collections.ArrayList();
-			flopFrFilt = new System.Collections.ArrayList();
-			NodesCount = 0;
-			numOfPlayers = 0;
-			itemCount = 0;
-			PreflopValid = false;
-			FlopValid = false;
-			lastIndex = 0;
+			formatText = "preflopf";
+			itemsA = new System.Collections.ArrayList();
+			itemsB = new System.Collections.ArrayList();
+			indexA = 0;
+			indexB = 0;
+			indexC = 0;
+			isRunning = false;
+			isCancelled = false;
+			totalCount = 0;
 			
 			helpUrls = new string[] {
 				Localization.StringTable.GetString(451072),
@@ -128,12 +129,12 @@ namespace CalleDor._
 				Localization.StringTable.GetString(451518)
 			};
 			
-			extraSettings = new SettingsStore();
-			retryCount = 0;
+			activeSettings = new SettingsStore();
+			depthLevel = 0;
 			registrationForm = new UpgradeDialog();
 			skipAutoLoad = false;
 			currentStep = 1;
-			defaultText = Localization.StringTable.GetString(451634);
+			nameFilter = Localization.StringTable.GetString(451634);
 			movieFileName = "";
 			movieFolder = "";
 			advicesVisible = false;
@@ -168,10 +169,10 @@ namespace CalleDor._
 			{
 				rsKey1.SetValue("firstCall", true);
 				
-				licenseDialog.ShowDialog();
+				licenseStore.ShowDialog();
 				
-				if(licenseDialog.DialogResult == DialogResult.Yes)
-					OpenBrowser(practiceUrl);
+				if(licenseStore.DialogResult == DialogResult.Yes)
+					OpenBrowser(textValueC);
 			}
 		}
 		
@@ -188,14 +189,14 @@ namespace CalleDor._
 
 			this.DoubleBuffered = true;
 			
-			movieListPanel.MainView = this;
+			movieListPanel.parentReport = this;
 			
 			System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
 			
 			//defalt tags
 			
-			preflopFBtn.Tag = "";
-			tcEndBtn.Tag = "";
+			limitEditO.Tag = "";
+			limitEditN.Tag = "";
 			
 			//form layouting
 			
@@ -211,9 +212,9 @@ namespace CalleDor._
 			
 			infoPanel.Top = 60;
 			
-			innerPanel.Top = outerPanel.Top + 5;
-			innerPanel.Left = outerPanel.Left + 5;
-			innerPanel.Width = outerPanel.Width;
+			groupPanelHeader.Top = infoPanel.Top + 5;
+			groupPanelHeader.Left = infoPanel.Left + 5;
+			groupPanelHeader.Width = infoPanel.Width;
 			
 			
 			stepButton1.Text = Localization.StringTable.GetString(453836) + Environment.NewLine + Localization.StringTable.GetString(453852);
@@ -238,12 +239,12 @@ namespace CalleDor._
 
 			}
 			
-			carouselLbl.BackColor = Color.Transparent;
+			subtitleLabel.BackColor = Color.Transparent;
 			stepTitleLabel.BackColor = Color.Transparent;
 			
 			
 			IsOK = LoadMovie(null, moviePaths[0], 1, 0);
-			stepButton1.On = true;
+			stepButton1.Pressed = true;
 			
 			
 			// Only the first eight titles go through String.Format, which turns each {0} into a
@@ -257,8 +258,8 @@ namespace CalleDor._
 			
 			stepTitleLabel.Text = movieTitles[0];
 			
-			baseMonitorPicBox.Show();
-			baseMonitorPicBox.Text = Localization.StringTable.GetString(454242);
+			backdropBox.Show();
+			backdropBox.Text = Localization.StringTable.GetString(454242);
 		
 
 			AppSettings.IsTraceEnabled = false;
@@ -270,7 +271,7 @@ namespace CalleDor._
 				rsKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Localization.StringTable.GetString(454332));
 			}
 
-			// Pumps pending messages so baseMonitorPicBox and its text paint before licence
+			// Pumps pending messages so backdropBox and its text paint before licence
 			// validation blocks the UI thread.
 			Application.DoEvents();
 
@@ -302,30 +303,30 @@ namespace CalleDor._
 				}
 			}
 			
-			baseMonitorPicBox.Hide();
-			baseMonitorPicBox.Text = Localization.StringTable.GetString(454924);
+			backdropBox.Hide();
+			backdropBox.Text = Localization.StringTable.GetString(454924);
 			
 
-			movieListPanel.SetProgress(0, 0);
+			movieListPanel.UpdateDetailPanel(0, 0);
 
 			Logging.ErrorLogger.AddLog(AppSettings.IsExtended.ToString() + " " + AppSettings.IsCompact.ToString());
 			RefreshStepButtonsState();
 
-			movieListPanel.ShowDetails(false);
+			movieListPanel.SetBusyPanelVisible(false);
 			
-			baseMonitorPicBox.Visible = !AppSettings.IsCompact;
+			backdropBox.Visible = !AppSettings.IsCompact;
 			activationPanel.Visible = AppSettings.IsExtended;
 			
 			helpPanel.Visible = true;
 			
 			if (AppSettings.IsExtended && !AppSettings.IsCompact)
-				baseMonitorPicBox.Text = Localization.StringTable.GetString(454958);
+				backdropBox.Text = Localization.StringTable.GetString(454958);
 			
 			LoadDatabaseConfig();
 			PokerHistory.PokerHandRecord.LoadCardImages();
-			reportPanel.Initialize();
+			reportPanel.AddStatColumns();
 			previewPanel.Initialize();
-			licensePanel.Initialize();
+			licensePanel.BuildBoard();
 			
 			Logging.ErrorLogger.AddLog(Localization.StringTable.GetString(455024));
 			
@@ -337,13 +338,13 @@ namespace CalleDor._
 			// form.
 			HelpForm = new ExportTool.ExportForm();
 			
-			movieListPanel.Initialize(this);
+			movieListPanel.PrepareSummaryWindow(this);
 			
-			HelpForm.SetGrids(true, movieListPanel.exportForm.resultGrid);
+			HelpForm.SetGrids(true, movieListPanel.summaryWindow.resultGrid);
 			
 			RefreshResultsGrid();
 			
-			DefaultFilter.Filters = new FilterDialog[] {ExportOptions, movieListPanel.GetFilter()};
+			DefaultFilter.Filters = new FilterDialog[] {ExportOptions, movieListPanel.GetPathDialog()};
 			
 			// Splits LHfile into its folder and bare file name for later use.
 			FileInfo HistoryFile = new FileInfo(LHfile);
@@ -355,9 +356,9 @@ namespace CalleDor._
 			
 			// RunWorkerAsync throws if the worker is already running, so it is started only when
 			// idle.
-			if (!loadWorker.IsBusy)
+			if (!workerLoad.IsBusy)
 			{
-				loadWorker.RunWorkerAsync();
+				workerLoad.RunWorkerAsync();
 			}
 			
 			Logging.ErrorLogger.AddLog(Localization.StringTable.GetString(455092));
@@ -372,7 +373,7 @@ namespace CalleDor._
 			
 			BusyState.End();
 
-			MenuFadeOutWorker.RunWorkerAsync();
+			workerScan.RunWorkerAsync();
 			
 		}
 		
@@ -382,15 +383,15 @@ namespace CalleDor._
 		/// </summary>
 		public void RefreshStepButtonsState()
 		{
-			stepButton1.SideEnabled(true);
-			stepButton2.SideEnabled(true);
-			stepButton3.SideEnabled(true);
-			stepButton4.SideEnabled(true);
-			stepButton5.SideEnabled(AppSettings.IsExtended);
-			stepButton7.SideEnabled(AppSettings.IsExtended);
-			stepButton6.SideEnabled(AppSettings.IsExtended);
-			stepButton8.SideEnabled(AppSettings.IsExtended);
-			stepButton9.SideEnabled(AppSettings.IsExtended);
+			stepButton1.SetAppearanceEnabled(true);
+			stepButton2.SetAppearanceEnabled(true);
+			stepButton3.SetAppearanceEnabled(true);
+			stepButton4.SetAppearanceEnabled(true);
+			stepButton5.SetAppearanceEnabled(AppSettings.IsExtended);
+			stepButton7.SetAppearanceEnabled(AppSettings.IsExtended);
+			stepButton6.SetAppearanceEnabled(AppSettings.IsExtended);
+			stepButton8.SetAppearanceEnabled(AppSettings.IsExtended);
+			stepButton9.SetAppearanceEnabled(AppSettings.IsExtended);
 
 			stepButton1.Enabled = true;
 			stepButton2.Enabled = true;

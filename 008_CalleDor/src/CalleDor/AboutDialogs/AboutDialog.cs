@@ -99,6 +99,9 @@ namespace CalleDor.AboutDialogs
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        internal string GetResultText() { return label1.Text; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ShowAboutDialog()
         {
             // The dialog is modal and not disposed after it closes.

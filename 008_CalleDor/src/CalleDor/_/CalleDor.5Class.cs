@@ -143,7 +143,7 @@ namespace CalleDor._
 
 					BrowserWindow = new BrowserForm();
 					BrowserWindow.Show();
-					BrowserWindow.pHugkYwGvJ(url, null, true);
+					BrowserWindow.LoadPage(url, null, true);
 				}
 				else
 				{
@@ -152,13 +152,13 @@ namespace CalleDor._
 					if (normalWindow)
 					{
 						BrowserWindow = new BrowserForm();
-						BrowserWindow.N2Tg6XGDrm.Navigate(address);
+						BrowserWindow.Browser.Navigate(address);
 						BrowserWindow.Show();
 					}
 					else
 					{
 						BrowserWindow = new BrowserForm();
-						BrowserWindow.N2Tg6XGDrm.Navigate(address);
+						BrowserWindow.Browser.Navigate(address);
 						BrowserWindow.Show();
 						BrowserWindow.WindowState = FormWindowState.Maximized;
 					}
@@ -176,9 +176,9 @@ namespace CalleDor._
 		}
 		private void OnSettingsClick(object sender, EventArgs e)
 		{
-			LYYAD4Tswx = new AboutDialog();
+			activeAboutDialog = new CalleDor.AboutDialogs.AboutDialog();
 
-			if (LYYAD4Tswx.ShowDialog() == DialogResult.OK)
+			if (activeAboutDialog.ShowDialog() == DialogResult.OK)
 			{
 				return;
 			}
@@ -191,8 +191,8 @@ namespace CalleDor._
 		/// </summary>
 		internal static void LoadReport()
 		{
-			Scheduler.Clock.aQnUJVHtCw.I63u1MNxmS.Rows.Clear();
-			PreviewSurface.Reporter.ReportWindow.I63u1MNxmS.Rows.Clear();
+			Scheduler.Clock.Window.Grid.Rows.Clear();
+			PreviewSurface.Reporter.ReportWindow.Grid.Rows.Clear();
 
 			if (File.Exists(LHfile))
 			{
@@ -225,7 +225,7 @@ namespace CalleDor._
 						}
 						else
 						{
-							if (i == 0 && !strArray[0].StartsWith(StringLookup.StringTable.FYqtlkQS2E(256420) + LicenseState.LicenseManager.x5J7YKSIPQ().Replace(StringLookup.StringTable.FYqtlkQS2E(256442), StringLookup.StringTable.FYqtlkQS2E(256448))))
+							if (i == 0 && !strArray[0].StartsWith(StringLookup.StringTable.FYqtlkQS2E(256420) + LicenseState.LicenseManager.GetPlayerQuery().Replace(StringLookup.StringTable.FYqtlkQS2E(256442), StringLookup.StringTable.FYqtlkQS2E(256448))))
 							{
 								fields = null;
 								break;
@@ -261,12 +261,12 @@ namespace CalleDor._
 							// Rows go in only when both date columns parsed as dates. A row with
 							// fewer fields than these indexes throws here.
 							if (values[14] is DateTime && values[15] is DateTime)
-								Scheduler.Clock.aQnUJVHtCw.I63u1MNxmS.Rows.Add(values.ToArray());
+								Scheduler.Clock.Window.Grid.Rows.Add(values.ToArray());
 						}
 						else
 						{
 							if (values[5] is DateTime && values[6] is DateTime)
-								PreviewSurface.Reporter.ReportWindow.I63u1MNxmS.Rows.Add(values.ToArray());
+								PreviewSurface.Reporter.ReportWindow.Grid.Rows.Add(values.ToArray());
 						}
 					}
 				}
@@ -276,13 +276,13 @@ namespace CalleDor._
 				reader.Close();
 
 				// Sorting runs after every row is in so each grid shows its newest entries first.
-				PreviewSurface.Reporter.ReportWindow.I63u1MNxmS.Sort(PreviewSurface.Reporter.ReportWindow.I63u1MNxmS.Columns[StringLookup.StringTable.FYqtlkQS2E(256454)], System.ComponentModel.ListSortDirection.Descending);
-				Scheduler.Clock.aQnUJVHtCw.I63u1MNxmS.Sort(Scheduler.Clock.aQnUJVHtCw.I63u1MNxmS.Columns[StringLookup.StringTable.FYqtlkQS2E(256468)], System.ComponentModel.ListSortDirection.Descending);
+				PreviewSurface.Reporter.ReportWindow.Grid.Sort(PreviewSurface.Reporter.ReportWindow.Grid.Columns[StringLookup.StringTable.FYqtlkQS2E(256454)], System.ComponentModel.ListSortDirection.Descending);
+				Scheduler.Clock.Window.Grid.Sort(Scheduler.Clock.Window.Grid.Columns[StringLookup.StringTable.FYqtlkQS2E(256468)], System.ComponentModel.ListSortDirection.Descending);
 			}
 		}
 		public void CloseZalvoTra()
 		{
-			PreviewSurface.Reporter.ReportWindow.YHtSNPw4cv();
+			PreviewSurface.Reporter.ReportWindow.Close();
 		}
 		internal string GetOptionName(int index)
 		{
@@ -300,11 +300,11 @@ namespace CalleDor._
 			{
 				try
 				{
-					PatchToolkit.PatchResources.i6RbbupXv7();
+					PatchToolkit.PatchResources.WriteMissingFiles();
 				}
 				catch (Exception ex)
 				{
-					Diagnostics2.ErrorReporter.dQKgCpXDut(ex);
+					Diagnostics2.ErrorReporter.Handle(ex);
 				}
 			}
 		}
@@ -323,7 +323,7 @@ namespace CalleDor._
 			{
 				optionsComboBox.Items.Add(page);
 			}
-			Logger.AC2wn4Esah(StringLookup.StringTable.FYqtlkQS2E(256482));
+			Logger.Log(StringLookup.StringTable.FYqtlkQS2E(256482));
 			try
 			{
 				detailsGrid.Rows.Clear();
@@ -379,7 +379,7 @@ namespace CalleDor._
 			}
 			catch (Exception ex)
 			{
-				Diagnostics2.ErrorReporter.ErLgUkH4HS(ex, StringLookup.StringTable.FYqtlkQS2E(256636));
+				Diagnostics2.ErrorReporter.Report(ex, StringLookup.StringTable.FYqtlkQS2E(256636));
 			}
 		}
 		private void RefreshSelection()
@@ -407,7 +407,7 @@ namespace CalleDor._
 				bool both = driveComboBox.Text.ToLower().Equals(StringLookup.StringTable.FYqtlkQS2E(256724));
 				// With the "both" choice the flag from fileScanner selects which one of the two
 				// sides is shown.
-				ShowResults(false, fileScanner, reportSettings.soYnjVH8X0, selected, first || (both && fileScanner.WkTFv5jEr1), reportSettings.oirn0ocgLU, second || both && !fileScanner.WkTFv5jEr1, reportSettings.Sa0nWNFKhK, reportSettings.JCynEA4hp4, reportSettings.Qlun2tDNJg);
+				ShowResults(false, fileScanner, reportSettings.PeriodName, selected, first || (both && fileScanner.IsHero), reportSettings.Tables, second || both && !fileScanner.IsHero, reportSettings.UseDateRange, reportSettings.StartDate, reportSettings.EndDate);
 			}
 		}
 		#endregion
@@ -426,7 +426,7 @@ namespace CalleDor._
 			for (index = 1; index <= loopTo; index++)
 			{
 				optionsComboBox.SelectedIndex = index;
-				Config.AppSettings.ActivityLog.LQWXRfYp8B(StringLookup.StringTable.FYqtlkQS2E(256750) + optionsComboBox.Items[index].ToString() + StringLookup.StringTable.FYqtlkQS2E(256808));
+				Config.AppSettings.ActivityLog.Write(StringLookup.StringTable.FYqtlkQS2E(256750) + optionsComboBox.Items[index].ToString() + StringLookup.StringTable.FYqtlkQS2E(256808));
 				ShowResults(true, filter, range, index, first, second, !first, third, from, to);
 			}
 			optionsComboBox.SelectedIndex = 0;

@@ -11,7 +11,8 @@ using StringLookup;
 using Formatting;
 using Diagnostics2;
 using LicenseState;
-using About;
+using CalleDor.Main;
+using CalleDor.AboutDialogs;
 using PokerHandHistory;
 using DataAccess2;
 using Startup;
@@ -66,8 +67,8 @@ namespace CalleDor._
 
                 foreach (Control ctrl in summaryPanel.Controls)
                 {
-                    if (ctrl is Label)
-                        (ctrl as Label).BackColor = System.Drawing.Color.Transparent;
+                    if (ctrl is System.Windows.Forms.Label)
+                        (ctrl as System.Windows.Forms.Label).BackColor = System.Drawing.Color.Transparent;
                 }
                 txAdvice.BackColor = Color.Transparent;
                 lblAdviceTitle.BackColor = Color.Transparent;

@@ -15,7 +15,8 @@ using ZaltaVex.Licensing.v3;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using System.Globalization;
-using About;
+using CalleDor.Main;
+using CalleDor.AboutDialogs;
 using Config;
 using Diagnostics2;
 using Formatting;
@@ -368,7 +369,7 @@ namespace CalleDor._
             sOut[7] = StringTable.Get(252678);
             sOut[8] = "";
             // Slot 9 joins two translated texts with a blank line between them.
-            sOut[9] = ConfigReader.Translate(StringTable.Get(253062)) + System.Environment.NewLine + System.Environment.NewLine + ConfigReader.Translate(StringTable.Get(253074));
+            sOut[9] = Formatting.ConfigReader.Translate(StringTable.Get(253062)) + System.Environment.NewLine + System.Environment.NewLine + Formatting.ConfigReader.Translate(StringTable.Get(253074));
             return sOut;
         }
         #endregion Messages To User
@@ -408,7 +409,7 @@ namespace CalleDor._
 
             // The stored value holds the user name, the company name and the key in that order,
             // each ended by a separator looked up from the string table.
-            string keyData = ConfigReader.ReadValue(LicenseState.LicenseManager.KeyFilePath, ConfigReader.SerialKeyTag);
+            string keyData = Formatting.ConfigReader.ReadValue(LicenseState.LicenseManager.KeyFilePath, Formatting.ConfigReader.SerialKeyTag);
             string UserName;
             string CompanyName;
             // With no separator the whole value is taken as the user name.

@@ -122,11 +122,11 @@ namespace CalleDor._5
 
 		internal void ApplyLanguage()
 		{
-			biggestLeaksPictureBox.Image = ((ConfigReader.GetLanguage() != Languages.French) ? ((ConfigReader.GetLanguage() != Languages.Italian) ? ((ConfigReader.GetLanguage() != Languages.Russian) ? ((ConfigReader.GetLanguage() != Languages.Spanish) ? ((ConfigReader.GetLanguage() != Languages.German) ? ((ConfigReader.GetLanguage() != Languages.Dutch) ? Resources.biggestLeaks1 : Resources.biggestLeaks_DUTCH) : Resources.biggestLeaks_GERMAN) : Resources.biggestLeaks_SPN) : Resources.biggestLeaks_RSN) : Resources.biggestLeaks_ITA) : Resources.biggestLeaks_FRA);
-			leaksTitleLabel.Text = ConfigReader.Translate(StringTable.Get(6924));
-			addFilterButton.Text = ConfigReader.Translate(StringTable.Get(6936));
-			winratesLabel.Text = ConfigReader.Translate(StringTable.Get(6948));
-			overallLabel.Text = ConfigReader.Translate(StringTable.Get(6960));
+			biggestLeaksPictureBox.Image = ((Formatting.ConfigReader.GetLanguage() != Languages.French) ? ((Formatting.ConfigReader.GetLanguage() != Languages.Italian) ? ((Formatting.ConfigReader.GetLanguage() != Languages.Russian) ? ((Formatting.ConfigReader.GetLanguage() != Languages.Spanish) ? ((Formatting.ConfigReader.GetLanguage() != Languages.German) ? ((Formatting.ConfigReader.GetLanguage() != Languages.Dutch) ? Resources.biggestLeaks1 : Resources.biggestLeaks_DUTCH) : Resources.biggestLeaks_GERMAN) : Resources.biggestLeaks_SPN) : Resources.biggestLeaks_RSN) : Resources.biggestLeaks_ITA) : Resources.biggestLeaks_FRA);
+			leaksTitleLabel.Text = Formatting.ConfigReader.Translate(StringTable.Get(6924));
+			addFilterButton.Text = Formatting.ConfigReader.Translate(StringTable.Get(6936));
+			winratesLabel.Text = Formatting.ConfigReader.Translate(StringTable.Get(6948));
+			overallLabel.Text = Formatting.ConfigReader.Translate(StringTable.Get(6960));
 			// Null arguments re-run the selection handler so the current category rebuilds after
 			// the language changes.
 			categoryComboBox_SelectedIndexChanged(null, null);
@@ -781,7 +781,7 @@ namespace CalleDor._5
 		{
 			Logger.Log(StringTable.Get(7032));
 			int totalFilters = 19;
-			loadingLabel.Text = ConfigReader.Translate(StringTable.Get(7076)) + StringTable.Get(7088) + sender.ToString() + StringTable.Get(7096);
+			loadingLabel.Text = Formatting.ConfigReader.Translate(StringTable.Get(7076)) + StringTable.Get(7088) + sender.ToString() + StringTable.Get(7096);
 			// Only during LoadFilters is each progress line also written to the activity log.
 			if (IamLoading)
 			{
@@ -994,7 +994,7 @@ namespace CalleDor._5
 		private string BuildReplayXml(PokerHand hand)
 		{
 			List<ActionRecord> list = ActionRecord.LoadForHand(hand.PokerHand_ID);
-			string text = new Hand(hand.lookupKey, string.Empty).StandardizedHandString;
+			string text = new IxreTro.Hand(hand.lookupKey, string.Empty).StandardizedHandString;
 			string replacementAction = "";
 			foreach (ActionRecord item in list)
 			{
@@ -1319,7 +1319,7 @@ namespace CalleDor._5
 			}
 			else if (num6 >= 60.0 && num6 <= 100.0)
 			{
-				image = Resources.grade_circled_a_pt_res;
+				image = Resources.grade_circled_b_pt_res;
 			}
 			else if (num6 >= 50.0 && num6 <= 100.0)
 			{

@@ -9,7 +9,7 @@ namespace CalleDor._5Limit.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal partial class Resources {
         
         /// <summary>
         /// Holds the manager once it has been created, so each later lookup reuses it instead of
@@ -38,7 +38,7 @@ namespace CalleDor._5Limit.Properties {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     // The base name must match the embedded resource name. If it differs, the
                     // lookups below throw MissingManifestResourceException.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("CalleDor._5Limit.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new PlaceholderResourceManager(typeof(Resources));
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -125,7 +125,7 @@ namespace CalleDor._5.Step_1.Simple
             allLeaks.AddRange(ProcessLeakScanner.getLeaks(false,showAllIfNoLeak,site));
 
             allLeaks.AddRange(FileLeakScanner.getLeaks(showAllIfNoLeak,site));
-            allLeaks.AddRange(StepInfo.LoadStageDetails(showAllIfNoLeak,site));
+            allLeaks.AddRange(Poker.Analysis.StepInfo.LoadStageDetails(showAllIfNoLeak,site));
             allLeaks.AddRange(NetworkLeakScanner.getLeaks(showAllIfNoLeak,site));
             allLeaks.AddRange(MemoryLeakScanner.getLeaks(showAllIfNoLeak,site));
             allLeaks.AddRange(FilterExporter.BuildLeaks(showAllIfNoLeak,site));
