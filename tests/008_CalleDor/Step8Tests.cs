@@ -31,7 +31,7 @@ namespace Tests.CalleDor5
                 + "</str451620><str451620 str451634='2022-06-01'>" + StoreTests.Rounds(StoreTests.Filter("a", -2, "1,2"), StoreTests.Filter("b", -1, "3"))
                 + "</str451620></report>");
             var (f, s) = Shown();
-            Assert.Single(Priv.Get<Control>(s, "replayerPanel").Controls.OfType<Replayer.UCReplayer>());
+            Assert.Single(Priv.Get<Control>(s, "replayerPanel").Controls.OfType<global::Replayer.UCReplayer>());
             s.LoadSavedFilters();
             Panel results = Priv.Get<Panel>(s, "filterResultsContainer");
             Assert.Equal(2, results.Controls.Count); // the newest run

@@ -40,7 +40,7 @@ namespace Tests.ElbeNex
             leaks.Rows.Add("stale");
             Mainf.LoadLeakHistory();
             Assert.Equal(0, leaks.Rows.Count);
-            Assert.Equal(0, StatsPanel.Instance.StatsGrid.RecordGrid.Rows.Count);
+            Assert.Equal(0, StatsViewer.StatsPanel.Instance.StatsGrid.RecordGrid.Rows.Count);
         }
 
         [Fact]
