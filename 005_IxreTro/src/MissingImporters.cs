@@ -159,8 +159,58 @@ namespace IxreTro
             return b.Xml();
         }
 
-        /// <summary>Stand-in: the summary layout is not known here, so every summary is skipped.</summary>
-        public static string ProcessCassavaSummary(string Hand, string Filename) { return "SKIP_HAND"; }
+        /// <summary>
+        /// The tournament summary: "***** Cassava Tournament Summary *****", "Tournament ID: n",
+        /// "Buy-In: $5 + $0.50", the game ("No Limit Holdem"), "Players: n", "Tournament started:"
+        /// and "Tournament ended:" dates ("2010/03/05 21:00:00" or "05 03 2010 21:00:00") and one
+        /// line a place, best first: "1: Name, $10.50" (or "1st: Name"), the prize left out where
+        /// there is none. Gives a summary HandDetails with TourneyFinished and TourneyWinnings lines.
+        /// </summary>
+        public static string ProcessCassavaSummary(string Hand, string Filename)
+        {
+            System.Globalization.CultureInfo us = System.Globalization.CultureInfo.InvariantCulture;
+            string[] formats = { "yyyy/MM/dd HH:mm:ss", "dd MM yyyy HH:mm:ss" };
+            System.Text.RegularExpressions.Regex place = new System.Text.RegularExpressions.Regex(@"^(\d+)(?:st|nd|rd|th)?:\s*(.+?)(?:,\s*([$€£][\d,.]+))?$");
+            HandDetailSection hd = new HandDetailSection();
+            List<HandLine> lines = new List<HandLine>();
+            hd.SiteName = SiteName;
+            hd.IsSummary = hd.IsTourney = hd.RealMoney = true;
+            hd.Currency = hd.TourneyCurrency = Hand.Contains("€") ? CurrencyType.Currency_Euro : CurrencyType.Currency_USD;
+            try
+            {
+                foreach (string raw in Hand.Replace("\r", "").Split('\n'))
+                {
+                    string line = raw.Trim();
+                    System.Text.RegularExpressions.Match m = place.Match(line);
+                    if (line.StartsWith("Tournament ID: ")) hd.TourneyNumber = line.Substring(15).Trim();
+                    else if (line.StartsWith("Buy-In: "))
+                    {
+                        string[] parts = line.Substring(8).Split('+');
+                        hd.TourneyBuyin = HandBuilder.Money(parts[0]);
+                        if (parts.Length > 1) hd.TourneyEntryFee = HandBuilder.Money(parts[1]);
+                    }
+                    else if (line.StartsWith("Players: ")) hd.TourneySize = int.Parse(line.Substring(9));
+                    else if (line.StartsWith("Tournament started: ")) hd.HandDate = System.DateTime.ParseExact(line.Substring(20), formats, us, System.Globalization.DateTimeStyles.None);
+                    else if (line.StartsWith("Tournament ended: ")) hd.LastTourneyHandDate = System.DateTime.ParseExact(line.Substring(18), formats, us, System.Globalization.DateTimeStyles.None);
+                    else if (line.Contains("Holdem") || line.Contains("Omaha"))
+                    {
+                        hd.ThePokerGameType = line.Contains("No Limit") ? PokerGameType.NLHoldem : line.Contains("Pot Limit") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
+                        hd.ThePokerGame = line.Contains("Omaha Hi/Lo") ? PokerGame.OmahaHiLo : line.Contains("Omaha") ? PokerGame.Omaha : PokerGame.TexasHoldem;
+                    }
+                    else if (m.Success)
+                    {
+                        lines.Add(new HandLine(m.Groups[2].Value, "TourneyFinished", int.Parse(m.Groups[1].Value), ""));
+                        lines.Add(new HandLine(m.Groups[2].Value, "TourneyWinnings", m.Groups[3].Success ? HandBuilder.Money(m.Groups[3].Value) : 0, ""));
+                    }
+                }
+            }
+            catch (System.Exception)
+            {
+                return "Parsing Error";
+            }
+            if (string.IsNullOrEmpty(hd.TourneyNumber) || lines.Count == 0) return "SKIP_HAND";
+            return IxreTro.Hand.ToXml(hd, lines);
+        }
     }
 
     public static class IPokerImporter
@@ -361,8 +411,112 @@ namespace IxreTro
         public static string SiteShortName { get { return "BOS"; } }
         public static string HandSplitText { get { return "<HISTORY ID="; } }
         public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "<HISTORY ID=\"", "\""); }
-        /// <summary>Stand-in: the &lt;HISTORY ID= layouts are not known here, so every such hand is skipped.</summary>
-        public static string ProcessHand(string Hand, string Filename) { return "SKIP_HAND"; }
+
+        /// <summary>A card LINK 0..51: rank by the rest of 13 (0 = deuce), suit by the thirteens in c, d, h, s order; any other LINK is a hidden card.</summary>
+        private static string Cards(System.Xml.XmlElement e)
+        {
+            string cards = "";
+            foreach (System.Xml.XmlElement c in e.SelectNodes("CARD"))
+            {
+                int link;
+                if (int.TryParse(c.GetAttribute("LINK"), out link) && link >= 0 && link < 52)
+                    cards += "23456789TJQKA"[link % 13].ToString() + "cdhs"[link / 13];
+            }
+            return cards;
+        }
+
+        /// <summary>
+        /// The XML form, one &lt;HISTORY ID=".." TABLE GAME (GAME_THM, GAME_OMA, GAME_OMA8) GAMETYPE
+        /// GAMEKIND TABLECURRENCY LIMIT (NL, PL, FL) STAKES="0.05/0.10" DATE (unix seconds)
+        /// TABLETOURNEYID&gt; per hand, a file being &lt;ROOT&gt; around them: &lt;PLAYER NAME SEAT AMOUNT
+        /// STATE&gt;, then ACTION elements in order (HAND_BLINDS with KIND HAND_SB/HAND_BB, HAND_ANTE,
+        /// HAND_DEAL with its CARD LINKs, ACTION_FOLD/CHECK/CALL/BET/RAISE/ALLIN with VALUE, the
+        /// amount added, and HAND_BOARD with VALUE BOARD_FLOP/TURN/RIVER) and a SHOWDOWN whose
+        /// RESULT PLAYER WIN holds the pot won and the cards shown. The button is dealt last.
+        /// </summary>
+        public static string ProcessHand(string Hand, string Filename)
+        {
+            int start = Hand.IndexOf("<HISTORY ID="), end = Hand.IndexOf("</HISTORY>");
+            if (start < 0 || end < start) return "SKIP_HAND";
+            HandBuilder b = new HandBuilder(SiteName);
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            try
+            {
+                doc.LoadXml(Hand.Substring(start, end + 10 - start));
+                System.Xml.XmlElement h = doc.DocumentElement;
+                string game = h.GetAttribute("GAME");
+                if (h.GetAttribute("GAMETYPE") != "" && h.GetAttribute("GAMETYPE") != "GAMETYPE_REAL") return "INVALID_GAME";
+                if (game == "GAME_THM") b.HD.ThePokerGame = PokerGame.TexasHoldem;
+                else if (game == "GAME_OMA") b.HD.ThePokerGame = PokerGame.Omaha;
+                else if (game == "GAME_OMA8") b.HD.ThePokerGame = PokerGame.OmahaHiLo;
+                else return "INVALID_GAME";
+                string limit = h.GetAttribute("LIMIT");
+                b.HD.ThePokerGameType = limit == "NL" ? PokerGameType.NLHoldem : limit == "PL" ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
+                string[] stakes = h.GetAttribute("STAKES").Split('/');
+                b.HD.SmallBlindAmount = HandBuilder.Money(stakes[0]);
+                b.HD.BigBlindAmount = HandBuilder.Money(stakes[1]);
+                b.HD.GameNumber = h.GetAttribute("ID");
+                b.HD.TableName = h.GetAttribute("TABLE");
+                b.HD.HandDate = new System.DateTime(1970, 1, 1).AddSeconds(long.Parse(h.GetAttribute("DATE")));
+                string currency = h.GetAttribute("TABLECURRENCY");
+                b.HD.Currency = currency == "EUR" ? CurrencyType.Currency_Euro : currency == "GBP" ? CurrencyType.Currency_GBP : currency == "SEK" ? CurrencyType.Currency_SEK : CurrencyType.Currency_USD;
+                if (h.GetAttribute("TABLETOURNEYID") != "") { b.HD.IsTourney = true; b.HD.TourneyNumber = h.GetAttribute("TABLETOURNEYID"); }
+                Dictionary<string, int> seats = new Dictionary<string, int>();
+                System.Xml.XmlNodeList players = h.SelectNodes("PLAYER");
+                b.HD.MaxTableSeats = players.Count;
+                foreach (System.Xml.XmlElement p in players)
+                {
+                    if (p.GetAttribute("STATE") != "" && p.GetAttribute("STATE") != "STATE_PLAYING") continue;
+                    seats[p.GetAttribute("NAME")] = int.Parse(p.GetAttribute("SEAT"));
+                    b.Seat(p.GetAttribute("NAME"), seats[p.GetAttribute("NAME")], HandBuilder.Money(p.GetAttribute("AMOUNT")));
+                }
+                bool dealt = false;
+                foreach (System.Xml.XmlElement e in h.ChildNodes.OfType<System.Xml.XmlElement>())
+                {
+                    string name = e.GetAttribute("PLAYER"), type = e.GetAttribute("TYPE");
+                    decimal value = 0;
+                    decimal.TryParse(e.GetAttribute("VALUE"), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out value);
+                    if (e.Name == "SHOWDOWN")
+                        foreach (System.Xml.XmlElement r in e.SelectNodes("RESULT"))
+                        {
+                            string shown = Cards(r);
+                            decimal win = r.GetAttribute("WIN") == "" ? 0 : HandBuilder.Money(r.GetAttribute("WIN"));
+                            if (shown != "") b.Line(r.GetAttribute("PLAYER"), "Shows", 0, shown);
+                            if (win > 0) b.Line(r.GetAttribute("PLAYER"), "Wins", win, "");
+                        }
+                    else if (e.Name != "ACTION") continue;
+                    else if (type == "HAND_BLINDS")
+                        b.Line(name, e.GetAttribute("KIND") == "HAND_SB" ? "PostedSB" : e.GetAttribute("KIND") == "HAND_BB" ? "PostedBB" : "PostedBlind", value, "");
+                    else if (type == "HAND_ANTE") b.Line(name, "PostedAnte", value, "");
+                    else if (type == "HAND_DEAL")
+                    {
+                        if (!dealt) b.Lines.Add(new HandLine("", "DealingDownCards", 0, ""));
+                        dealt = true;
+                        if (seats.ContainsKey(name)) b.HD.ButtonSeat = seats[name];
+                        if (Cards(e) != "") b.Line(name, "HeroCards", 0, Cards(e));
+                    }
+                    else if (type == "HAND_BOARD")
+                    {
+                        string board = Cards(e);
+                        b.Board(e.GetAttribute("VALUE") == "BOARD_FLOP" ? "DealingFlop" : e.GetAttribute("VALUE") == "BOARD_TURN" ? "DealingTurn" : "DealingRiver",
+                            e.GetAttribute("VALUE") == "BOARD_FLOP" ? board : board.Substring(System.Math.Max(0, board.Length - 2)));
+                    }
+                    else if (type == "ACTION_FOLD") b.Line(name, "Folds", 0, "");
+                    else if (type == "ACTION_CHECK") b.Line(name, "Checks", 0, "");
+                    else if (type == "ACTION_CALL") b.Line(name, "Calls", value, "");
+                    else if (type == "ACTION_BET") b.Line(name, "Bets", value, "");
+                    else if (type == "ACTION_RAISE") b.Line(name, "Raises", value, "");
+                    else if (type == "ACTION_ALLIN") b.Wager(name, value);
+                }
+            }
+            catch (System.Exception)
+            {
+                return "Parsing Error";
+            }
+            if (string.IsNullOrEmpty(b.HD.GameNumber) || b.Lines.Count == 0) return "SKIP_HAND";
+            return b.Xml();
+        }
+
         public static string ProcessHandVersion2(string Hand, string Filename, out List<HandLine> handLines, out HandDetailSection handDetailSection)
         {
             return IxreTro.Hand.ToVersion2(ProcessHand(Hand, Filename), out handLines, out handDetailSection);
