@@ -13,7 +13,6 @@ namespace Alnonix.SftTreeNET {
 	using Alnonix.SftTreeNET.Properties;
 	using Alnonix;
 	using Alnonix.Controls;
-	// (using Alnonix.Utilities: nothing of that namespace is used)
 
 
 	[

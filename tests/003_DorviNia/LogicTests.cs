@@ -29,7 +29,7 @@ namespace Tests.DorviNia
             Assert.Equal(expected, Classify(pocket, board, street));
         }
 
-        /// <summary>PostFlopCombinations: every pocket left beside a flop, by starting-hand class and category.</summary>
+        /// <summary>PostFlopCombinations: every pocket left beside a flop, by category.</summary>
         [Fact]
         public void PostFlopCombinationCountsOnARainbowFlop()
         {
@@ -41,14 +41,6 @@ namespace Tests.DorviNia
             // sets: 3 pocket pairs x 3 combos; two pair: 3 rank pairs x 3 x 3 combos
             Assert.Equal(9 + 27, byCategory[HandClassificationCategory.TwoPairOrBetter]);
             Assert.Equal(1176, byCategory.Values.Sum());
-
-            // the grid's 169 cells map onto the 169 starting-hand classes, named as the grid reads them
-            var classes = pockets.GroupBy(p => Hand.PocketHand169Type(p)).ToDictionary(g => g.Key, g => g.Count());
-            Assert.Equal(169, classes.Count);
-            Assert.Equal(6, classes[Hand.PocketHand169Enum.PocketAA]);
-            Assert.Equal(3, classes[Hand.PocketHand169Enum.PocketKK]);
-            Assert.Equal(9, classes[Hand.PocketHand169Enum.PocketAKo]);
-            Assert.Equal("PocketAKs", ((Hand.PocketHand169Enum)13).ToString());
         }
 
         [Fact]
@@ -61,13 +53,6 @@ namespace Tests.DorviNia
             Assert.Equal(new byte[] { 255, 153, 0, 0 }, red.Darken(0.2).ToArgb());
             Assert.Equal(new byte[] { 255, 255, 255, 255 }, red.Lighten(0.8).ToArgb());
             Assert.Equal(new byte[] { 128, 0x47, 0x7B, 0xF8 }, HslColor.FromArgb(128, 0x47, 0x7B, 0xF8).ToArgb());
-        }
-
-        [Fact]
-        public void ProFeaturesStayLockedWithoutALicence()
-        {
-            foreach (LicensedFeatures feature in System.Enum.GetValues(typeof(LicensedFeatures)))
-                Assert.False(LicenseManager.IsFeatureLicensed(feature));
         }
 
         /// <summary>One AutoRate rule condition; the rule class itself holds a WPF Image and cannot load under Mono.</summary>

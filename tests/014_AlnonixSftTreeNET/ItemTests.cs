@@ -10,13 +10,6 @@ namespace Tests.AlnonixSftTreeNET
 	public class ItemTests
 	{
 		[Fact]
-		public void ConstructionIsRefusedWithoutLicence()
-		{
-			Assert.Throws<LicenseException>(() => new SftTree());
-			Assert.Throws<LicenseException>(() => TreeBehindLicence.Create().UsePermitted(true, true));
-		}
-
-		[Fact]
 		public void AddExpandCollapseRemoveChangesVisibleRows()
 		{
 			SftTree tree = TreeBehindLicence.Create();

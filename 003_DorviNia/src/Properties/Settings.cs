@@ -20,7 +20,7 @@ namespace DorviNia.Properties
         [UserScopedSetting, DefaultSettingValue("")]
         public string Password { get { return (string)this["Password"]; } set { this["Password"] = value; } }
 
-        [UserScopedSetting, DefaultSettingValue("holdemmanager")]
+        [UserScopedSetting, DefaultSettingValue("beltelin")]
         public string Database { get { return (string)this["Database"]; } set { this["Database"] = value; } }
     }
 }

@@ -17,3 +17,13 @@ namespace Localization
         internal static string AkAcWh3SMH(int id) { return "[str:" + id + "]"; }
     }
 }
+
+namespace oKwgTnZpnV4gTY5ejDd
+{
+    // The obfuscated message helper the stats panel calls; its text is not in the sources, so it shows a
+    // placeholder built from its name.
+    internal static class n3R3uUZkYCePTmoKMrV
+    {
+        internal static void X4dkQ8j3WJ() { System.Windows.Forms.MessageBox.Show("[msg:X4dkQ8j3WJ]"); }
+    }
+}

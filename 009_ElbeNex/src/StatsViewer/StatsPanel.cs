@@ -36,7 +36,7 @@ namespace StatsViewer {
                         global::ElbeNex.Logger.Log("[STATS] LoadStatsControl -> no hands found");
                         // Focus moves to the panel so the sorting combobox does not keep it.
                         Focus();  // to prevent focus on combobox
-                        if (!silent) MessageBox.Show("No hands found.");
+                        if (!silent) global::oKwgTnZpnV4gTY5ejDd.n3R3uUZkYCePTmoKMrV.X4dkQ8j3WJ();
                         return;
                     }
                 }
