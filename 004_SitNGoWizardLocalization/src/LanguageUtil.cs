@@ -27,9 +27,10 @@ namespace SitNGoWizard.Localization
         {
             get
             {
-                // Climbs from a specific culture to its neutral parent, so en-US yields "en".
+                // Climbs from a specific culture to its neutral parent, so en-US yields "en"; the invariant
+                // culture is its own parent and ends the climb.
                 CultureInfo ci = CultureInfo.CurrentCulture;
-                while (ci.Parent != null && !(ci.IsNeutralCulture))
+                while (ci.Parent != null && !ci.Parent.Equals(ci) && !(ci.IsNeutralCulture))
                     ci = ci.Parent;
                 return ci.TwoLetterISOLanguageName;
             }

@@ -87,5 +87,19 @@ namespace Tests.SitNGoWizardLocalization
                 File.Delete(dst);
             }
         }
+
+        [Fact]
+        public void CurrentLanguageName_climbs_to_the_neutral_culture_and_stops_at_the_invariant_one()
+        {
+            var saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-AT");
+                Assert.Equal("de", LanguageUtil.CurrentLanguageName);
+                System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                Assert.Equal("iv", LanguageUtil.CurrentLanguageName);
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = saved; }
+        }
     }
 }

@@ -1,6 +1,6 @@
-using BradeBex.Localization;
+using SitNGoWizard.Localization;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     /// <summary>
     /// Each property carries its English label as the attribute's DefaultValue. The properties keep

@@ -10,18 +10,18 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Xsl;
-using BradeBex.General;
-using BradeBex.Localization;
-using BradeBex.Poker;
-using BradeBex.UI;
+using SitNGoWizard.General;
+using SitNGoWizard.Localization;
+using SitNGoWizard.Poker;
+using SitNGoWizard.UI;
 using log4net;
 using log4net.Config;
 
 using System.Linq;
 
-using Action = BradeBex.Poker.Action;
+using Action = SitNGoWizard.Action;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
    public class BradeBexControl : UserControl, ILocalizable, IMainForm
    {
@@ -33,7 +33,7 @@ namespace BradeBex
       private XslCompiledTransform _homePageTransform;
       private AppOptions _appOptions;
       private IPokerSiteManager _pokerSiteManager;
-      private static BradeBex.UI.CustomOpponentModelForm _customOpponentModelForm;
+      private static SitNGoWizard.UI.CustomOpponentModelForm _customOpponentModelForm;
       private bool _loggingOn;
       private int _currentGameIndex;
       private List<Tournament> _tournaments;
@@ -122,8 +122,8 @@ namespace BradeBex
             _pokerSiteManager = new PokerSiteManager(_appOptions);
             System.Console.WriteLine( "before LocalizationManager");
             // register any assemblies that contain localizable strings.
-            LocalizationManager.Instance.RegisterAssembly(System.Reflection.Assembly.GetAssembly(typeof(BradeBex.UI.LocalizedStringEditor)));
-            LocalizationManager.Instance.RegisterAssembly(System.Reflection.Assembly.GetAssembly(typeof(BradeBex.OpponentModel.OpponentModelManager)));
+            LocalizationManager.Instance.RegisterAssembly(System.Reflection.Assembly.GetAssembly(typeof(SitNGoWizard.UI.LocalizedStringEditor)));
+            LocalizationManager.Instance.RegisterAssembly(System.Reflection.Assembly.GetAssembly(typeof(SitNGoWizard.OpponentModel.OpponentModelManager)));
             LocalizationManager.Instance.RegisterLocalizableItem(CommonStrings.Instance);
             LocalizationManager.Instance.RegisterLocalizableItem(CopyToClipboardOptionsStrings.Instance);
             LocalizationManager.Instance.RegisterLocalizableItem(TitleBarStrings.Instance);
@@ -146,7 +146,7 @@ namespace BradeBex
 
             // The licence must be initialised before the trial prompt, because CanTrialBeExtended
             // reads its state.
-            BradeBex.LicenseManager.Initialize(ParentForm, _appOptions);
+            SitNGoWizard.LicenseManager.Initialize(ParentForm, _appOptions);
             if( LicenseManager.CanTrialBeExtended && DialogResult.Yes == MessageBox.Show( this, Messages.Instance.TrialExtensionPrompt, CommonStrings.Instance.WarningLabel, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
             {
                LicenseManager.ExtendTrial();
@@ -430,7 +430,7 @@ namespace BradeBex
             {
                 log.Debug("new game");
                 game = new Game(this._pokerSiteManager, this._appOptions);
-                game.SiteID = this._pokerSiteManager.HEMPokerSiteIDToDORBEVANPokerSiteID(hd.SiteName.Value);
+                game.SiteID = this._pokerSiteManager.HEMPokerSiteIDToSNGWIZPokerSiteID(hd.SiteName.Value);
                 game.TournamentID = hd.TourneyNumber.Value;
                 game.Name = hd.GameNumber.Value;
 
@@ -994,35 +994,35 @@ namespace BradeBex
          // An empty model name on the player falls back to the app-wide default model name.
          string opponentModelName = (string.Empty != player.OpponentModelName ? player.OpponentModelName : _appOptions["opponentModelName"].ToString());
          log.DebugFormat("opponentModelName={0}", opponentModelName);
-         BradeBex.OpponentModel.IOpponentModel om;
+         SitNGoWizard.OpponentModel.IOpponentModel om;
          // An unknown model name falls back to the default hero model, so the menu always has a
          // model to mark.
-         if (!BradeBex.OpponentModel.OpponentModelManager.Instance.OpponentModels.TryGetValue(opponentModelName, out om))
+         if (!SitNGoWizard.OpponentModel.OpponentModelManager.Instance.OpponentModels.TryGetValue(opponentModelName, out om))
          {
-            om = BradeBex.OpponentModel.OpponentModelManager.Instance.DefaultHeroOpponentModel;
+            om = SitNGoWizard.OpponentModel.OpponentModelManager.Instance.DefaultHeroOpponentModel;
          }
          
          MenuItem[] menuItems;
          int menuItemIndex = 0;
          log.DebugFormat("opponentModel={0}", om);
-         if (null != om && om is BradeBex.OpponentModel.CustomOpponentModel)
+         if (null != om && om is SitNGoWizard.OpponentModel.CustomOpponentModel)
          {
             log.Debug("is custom model");
             // A custom model gets two extra leading slots, one for its edit item and one for a
             // separator, so the model names start at index 2.
-            menuItems = new MenuItem[BradeBex.OpponentModel.OpponentModelManager.Instance.OpponentModels.Count+2];
+            menuItems = new MenuItem[SitNGoWizard.OpponentModel.OpponentModelManager.Instance.OpponentModels.Count+2];
             menuItems[0] = new MenuItem( GameViewStrings.Instance.EditMessage + " " + om.Name, new EventHandler(ModelMenuItem_Click));
             menuItems[1] = new MenuItem("-");
             menuItemIndex = 2;
          }
          else
          {
-            menuItems = new MenuItem[BradeBex.OpponentModel.OpponentModelManager.Instance.OpponentModels.Count];
+            menuItems = new MenuItem[SitNGoWizard.OpponentModel.OpponentModelManager.Instance.OpponentModels.Count];
          }
 
          log.DebugFormat("menu items count={0}", menuItems.Length);
-         log.DebugFormat("OpponentModelManager.Instance.OpponentModelNames count={0}", BradeBex.OpponentModel.OpponentModelManager.Instance.OpponentModelNames.Count);
-         foreach (string name in BradeBex.OpponentModel.OpponentModelManager.Instance.OpponentModelNames)
+         log.DebugFormat("OpponentModelManager.Instance.OpponentModelNames count={0}", SitNGoWizard.OpponentModel.OpponentModelManager.Instance.OpponentModelNames.Count);
+         foreach (string name in SitNGoWizard.OpponentModel.OpponentModelManager.Instance.OpponentModelNames)
          {
             log.DebugFormat("name={0}", name);
             menuItems[menuItemIndex] = new MenuItem(name, new EventHandler(ModelMenuItem_Click));
@@ -1770,7 +1770,7 @@ namespace BradeBex
          log.Debug( "returns");
       }
 
-        private BradeBex.UI.CustomOpponentModelForm CustomOpponentModelForm
+        private SitNGoWizard.UI.CustomOpponentModelForm CustomOpponentModelForm
         {
             get
             {
@@ -1778,8 +1778,8 @@ namespace BradeBex
                 // disposed. It is shared through a static field across controls.
                 if (_customOpponentModelForm == null || _customOpponentModelForm.IsDisposed)
                 {
-                    _customOpponentModelForm = new BradeBex.UI.CustomOpponentModelForm(this.ParentForm);
-                    _customOpponentModelForm.OpponentModelChanged += new BradeBex.UI.CustomOpponentModelForm.OpponentModelEventHandler(OnOpponentModelChanged);
+                    _customOpponentModelForm = new SitNGoWizard.UI.CustomOpponentModelForm(this.ParentForm);
+                    _customOpponentModelForm.OpponentModelChanged += new SitNGoWizard.UI.CustomOpponentModelForm.OpponentModelEventHandler(OnOpponentModelChanged);
                 }
                 return _customOpponentModelForm;
             }
@@ -1797,7 +1797,7 @@ namespace BradeBex
 
         private void ShowHandRangeSurveyForm()
         {
-            BradeBex.UI.HandRangeSurveyForm handRangeSurveyForm = new BradeBex.UI.HandRangeSurveyForm(this.ParentForm);
+            SitNGoWizard.UI.HandRangeSurveyForm handRangeSurveyForm = new SitNGoWizard.UI.HandRangeSurveyForm(this.ParentForm);
             handRangeSurveyForm.ShowDialog();
         }
 
@@ -1812,7 +1812,7 @@ namespace BradeBex
 
         private void ShowDefaultEdgeEditor()
         {
-            BradeBex.UI.EdgeEditor dialog = new BradeBex.UI.EdgeEditor(this.ParentForm);
+            SitNGoWizard.UI.EdgeEditor dialog = new SitNGoWizard.UI.EdgeEditor(this.ParentForm);
             if (DialogResult.OK == dialog.ShowDialog())
             {
                 // After the default edge is edited, the edge bounds are reset to -1 to 1 with a
@@ -1836,7 +1836,7 @@ namespace BradeBex
       {
          if (null != this.CurrentGame)
          {
-            BradeBex.UI.CopyToClipboardOptions copyOptions = new BradeBex.UI.CopyToClipboardOptions(this.ParentForm);
+            SitNGoWizard.UI.CopyToClipboardOptions copyOptions = new SitNGoWizard.UI.CopyToClipboardOptions(this.ParentForm);
             if (DialogResult.OK == copyOptions.ShowDialog())
             {
                // An exporter chosen in the dialog copies the game data. With no exporter, a
@@ -2186,7 +2186,7 @@ namespace BradeBex
                      if (2 < args.Length)
                      {
                         // Any model name other than "HandRange" selects the Diff data model.
-                        ChartForm.DataModelType dataModelType = (("HandRange" == args[1]) ? ChartForm.DataModelType.HandRange : ChartForm.DataModelType.Diff);
+                        ChartForm.DataModelType dataModelType = (("HandRange" == args[1]) ? ChartForm.DataModelType.HeroHandRange : ChartForm.DataModelType.Diff);
                         this.ChartsCommand(dataModelType, args[2]);
                      }
                   }

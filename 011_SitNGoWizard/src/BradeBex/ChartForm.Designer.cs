@@ -1,4 +1,4 @@
-namespace BradeBex
+namespace SitNGoWizard
 {
     partial class ChartForm
     {
@@ -219,7 +219,7 @@ namespace BradeBex
             this.ClientSize = new System.Drawing.Size(710, 417);
             this.Controls.Add(this.splitContainer);
             this.HelpButton = true;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.SystemIcons.Application;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "ChartForm";

@@ -7,7 +7,7 @@ using log4net;
 using Syncfusion.Windows.Forms.Chart;
 using Syncfusion.Windows.Forms.Tools;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     public partial class ChartForm : Form
     {

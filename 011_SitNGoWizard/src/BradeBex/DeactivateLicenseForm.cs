@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BradeBex.Localization;
-using BradeBex.UI;
+using SitNGoWizard.Localization;
+using SitNGoWizard.UI;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	public class DeactivateLicenseForm : BaseForm
 	{

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
-using BradeBex.General;
+using SitNGoWizard.General;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	public class DiffAccumulator
 	{

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using BradeBex.General;
+using SitNGoWizard.General;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	public class DiffAccumulatorCollection
 	{

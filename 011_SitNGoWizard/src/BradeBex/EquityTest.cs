@@ -2,11 +2,11 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.IO;
-using BradeBex.Poker;
-using BradeBex.OpponentModel;
-using BradeBex.Properties;
+using SitNGoWizard.Poker;
+using SitNGoWizard.OpponentModel;
+using SitNGoWizard.Properties;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	public class EquityTest
 	{

@@ -3,9 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using BradeBex.General;
+using SitNGoWizard.General;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	/// <summary>
 	/// Singleton that runs the push/fold equity calculation once per step with jittered opponent

@@ -1,8 +1,8 @@
 using System;
 using System.Text;
-using BradeBex.General;
+using SitNGoWizard.General;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     /// <summary>
     /// Makes hand analysis easier from the poker hand analysis perspective as it contains the
@@ -1085,4 +1085,4 @@ namespace BradeBex
             return results;
         } // ToString
     } // class HandRange
-} // namespace BradeBex
+} // namespace SitNGoWizard

@@ -2,12 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using BradeBex.General;
-using BradeBex.Poker;
-using BradeBex.UI;
-using BradeBex.Localization;
+using SitNGoWizard.General;
+using SitNGoWizard.Poker;
+using SitNGoWizard.UI;
+using SitNGoWizard.Localization;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     /// <summary>
     /// This class shows a read-only hand range of the hero on a hand grid and
@@ -142,7 +142,7 @@ namespace BradeBex
             this.buttonClose = new System.Windows.Forms.Button();
             this._translateLinkLabel = new System.Windows.Forms.LinkLabel();
             this.copyButton = new System.Windows.Forms.Button();
-            this.handPickerControl = new BradeBex.HandPickerControl();
+            this.handPickerControl = new SitNGoWizard.HandPickerControl();
             this.SuspendLayout();
             // 
             // buttonClose

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using log4net;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     /// <summary>
     /// Charts how the hero's range changes as the opponent's range at one action node widens,

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     public class HeroHandRangeSeriesDataModel : ISeriesDataModel
     {

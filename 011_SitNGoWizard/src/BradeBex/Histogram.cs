@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BradeBex.General;
+using SitNGoWizard.General;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	public class Histogram
 	{

@@ -1,7 +1,7 @@
-using BradeBex.Localization;
+using SitNGoWizard.Localization;
 using log4net;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     /// <summary>
     /// Catalogue of user-facing texts. Each string property carries its English text as the

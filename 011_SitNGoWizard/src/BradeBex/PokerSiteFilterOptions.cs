@@ -1,6 +1,6 @@
-using BradeBex.Localization;
+using SitNGoWizard.Localization;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     /// <summary>
     /// Localizable label texts for the poker site filter options. Each DefaultValue is the text

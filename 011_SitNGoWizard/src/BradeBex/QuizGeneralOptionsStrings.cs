@@ -1,14 +1,12 @@
-namespace BradeBex
+namespace SitNGoWizard
 {
 	using System;
     using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.Windows.Forms;
 
-	using BradeBex.General;
-	using BradeBex.Localization;
-    using BradeBex.Poker.TournamentGeneration;
-    using BradeBex.Poker.Equity;
+	using SitNGoWizard.General;
+	using SitNGoWizard.Localization;
 
     /// <summary>
     /// Holds display texts as plain string properties. No property has an initializer, so each

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
     using System;
     using System.ComponentModel;

@@ -6,7 +6,7 @@ using System.Xml;
 using System.Drawing.Design;
 using System.ComponentModel;
 
-namespace BradeBex 
+namespace SitNGoWizard 
 { 
 	[DefaultProperty("ChipCount"),
 	TypeConverter(typeof(PropertySorter))]

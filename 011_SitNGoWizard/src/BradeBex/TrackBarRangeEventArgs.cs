@@ -1,6 +1,6 @@
 using System;
 
-namespace BradeBex
+namespace SitNGoWizard
 {
 	/// <summary>
 	/// Event data carrying one integer value, fixed when constructed.

@@ -24,7 +24,9 @@ namespace SitNGoWizard
             Raise = 16,
             RaiseTo = 32,
             Reraise = 64,
-            Push = 128
+            Push = 128,
+            // A limp is a check or a call: the bits of both.
+            Limp = Check | Call
         };
 
         private int m_index;

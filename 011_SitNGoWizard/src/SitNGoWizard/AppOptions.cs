@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Security.Principal;
+using System.Windows.Forms.Design;
 
 namespace SitNGoWizard
 {
@@ -74,13 +75,13 @@ namespace SitNGoWizard
 				// The value is compared with the localized labels. Text that matches none of them,
 				// including an empty string or null, is stored as ShowAll and is never rejected.
 				if (value == CommonStrings.Instance.ShowQualifiedGamesLabel) {
-					this[handFilter] = (int)HandFilterOption.QualifiedGames;
+					this[handFilter] = (int)HandFilterOption.ShowQualified;
 				}
 				else if (value == CommonStrings.Instance.ShowWarningsLabel) {
-					this[handFilter] = (int)HandFilterOption.Warnings;
+					this[handFilter] = (int)HandFilterOption.ShowWarningsAndErrors;
 				}
 				else if (value == CommonStrings.Instance.ShowErrorsLabel) {
-					this[handFilter] = (int)HandFilterOption.Errors;
+					this[handFilter] = (int)HandFilterOption.ShowErrors;
 				}
 				else {
 					this[handFilter] = (int)HandFilterOption.ShowAll;
@@ -1680,7 +1681,7 @@ namespace SitNGoWizard
 			SitNGoWizard.Properties.Settings.Default.EquityModel = Util.ParseInt(this[equityModel].ToString());
 			SitNGoWizard.Properties.Settings.Default.FourColorDeck = (bool)this[fourColorDeck];
 			SitNGoWizard.Properties.Settings.Default.GraphicGameView = (bool)this[graphicGameView];
-			SitNGoWizard.Properties.Settings.Default.HandFilter = Util.ParseInt(this[handFilter].ToString());
+			SitNGoWizard.Properties.Settings.Default.HandFilter = Convert.ToInt32(this[handFilter]);
 			SitNGoWizard.Properties.Settings.Default.Language = (string)this[language];
 			SitNGoWizard.Properties.Settings.Default.MaximumEdge = Util.ParseDouble(this[maximumEdge].ToString());
 			SitNGoWizard.Properties.Settings.Default.MaximumQualifiedStackSize = Util.ParseInt(this[maximumQualifiedStackSize].ToString());

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using SitNGoWizard.General;
-using Tournament;
 using log4net;
 using SitNGoWizard.Properties;
 using System.Collections;
@@ -35,7 +34,7 @@ namespace SitNGoWizard
         }
 
         public ConvertedHandTextParser(IPokerSiteManager pokerSiteManager, Options options)
-            : base(Resources.ConvertedHandParser, pokerSiteManager, options)
+            : base(Properties.Resources.ConvertedHandParser, pokerSiteManager, options)
         {
             _heroPosition = string.Empty;
             _heroName = string.Empty;
@@ -60,7 +59,7 @@ namespace SitNGoWizard
                 DateTime ticks = DateTime.Now;
 
                 int lineCount = 0;
-                TournamentInfo tournament = new TournamentInfo();
+                Tournament.TournamentInfo tournament = new Tournament.TournamentInfo();
 
                 // The loop looks one line ahead, so each description parser gets the current line
                 // and the next one.
@@ -104,7 +103,7 @@ namespace SitNGoWizard
                                 if (0 < tournament.ID.Length)
                                 {
                                     // With no SiteID, the ID is expected to carry a site prefix.
-                                    // Only the first occurrence of each bare ID sets _siteID, so
+                                    // Only the first occurrence of each bare ID sets m_siteID, so
                                     // later duplicates do not switch the site.
                                     if (0 < tournament.SiteID.Length)
                                     {
@@ -114,12 +113,12 @@ namespace SitNGoWizard
                                     {
                                         if (!tournaments.Contains(tournamentID))
                                         {
-                                            _siteID = siteID;
+                                            m_siteID = siteID;
                                             tournaments[tournamentID] = tournament.ID;
                                         }
                                     }
                                 }
-                                tournament = new TournamentInfo();
+                                tournament = new Tournament.TournamentInfo();
                             }
                         }
 
@@ -227,12 +226,12 @@ namespace SitNGoWizard
                 {
                     int lineCount = 0;
                     Game game = new Game(PokerSiteManager, options);
-                    game.SiteID = _siteID;
+                    game.SiteID = m_siteID;
                     string thisLine = reader.ReadLine();
                     string nextLine = string.Empty;
                     // One game is read until the hero has a real action, because later lines of
                     // the hand are not needed.
-                    while (null != thisLine && (null == game.Hero || null == game.Hero.Action || HumanAction.Types.None == game.Hero.Action.Type))
+                    while (null != thisLine && (null == game.Hero || null == game.Hero.Action || Action.ActionType.None == game.Hero.Action.Type))
                     {
                         try
                         {
@@ -262,7 +261,7 @@ namespace SitNGoWizard
                                         game.TournamentID = tournamentID;
                                         if (string.IsNullOrEmpty(game.SiteID))
                                         {
-                                            game.SiteID = _siteID;
+                                            game.SiteID = m_siteID;
                                         }
 
                                         isGameFound = true;
@@ -275,7 +274,7 @@ namespace SitNGoWizard
                                 if (!isGameFound) continue;
                             }
 
-                            if (null != game.Hero && null != game.Hero.Action && HumanAction.Types.None != game.Hero.Action.Type)
+                            if (null != game.Hero && null != game.Hero.Action && Action.ActionType.None != game.Hero.Action.Type)
                             {
                                 break;
                             }

@@ -42,7 +42,7 @@ namespace SitNGoWizard
 
       this.trackBarEdge.Minimum = EdgeToTrackerValue (MinEdge);
       this.trackBarEdge.Maximum = EdgeToTrackerValue (MaxEdge);
-      if ((_game.Flags & GameFlags.EdgeIsAmount) == GameFlags.EdgeIsAmount)
+      if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
       {
         // Steps scale with the stack: a stack of 1500 gives 15, 75 and 150 for small, large and
         // tick. Any stack below 100 gives 0, which is raised to 1.
@@ -94,7 +94,7 @@ namespace SitNGoWizard
         // As a percentage edge, 0.02 displays as "2.00" and maps to tracker value 200, so the
         // slider spans -200 to 200.
         double edge = 0.02;
-        if ((_game.Flags & GameFlags.EdgeIsAmount) == GameFlags.EdgeIsAmount)
+        if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
         {
           edge = _game.Hero.Stack;
         }
@@ -188,7 +188,7 @@ namespace SitNGoWizard
     /// <returns></returns>
     private int EdgeToTrackerValue (double edge)
     {
-      if ((_game.Flags & GameFlags.EdgeIsAmount) == GameFlags.EdgeIsAmount)
+      if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
       {
         // The cast truncates toward zero, e.g. 1500.7 becomes 1500.
         return (int)edge;
@@ -207,7 +207,7 @@ namespace SitNGoWizard
     /// <returns></returns>
     private double TrackerValueToEdge (int value)
     {
-      if ((_game.Flags & GameFlags.EdgeIsAmount) == GameFlags.EdgeIsAmount)
+      if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
       {
         return value;
       }
@@ -219,7 +219,7 @@ namespace SitNGoWizard
 
     private string EdgeToTextValue (double edge)
     {
-      if ((_game.Flags & GameFlags.EdgeIsAmount) == GameFlags.EdgeIsAmount)
+      if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
       {
         // Formats with the current culture, the same culture Double.TryParse uses when reading the
         // text back.
@@ -236,7 +236,7 @@ namespace SitNGoWizard
       double edge = 0;
       // Unparseable text leaves edge at 0 rather than throwing.
       Double.TryParse(this.textBoxEdge.Text, out edge);
-      if ((_game.Flags & GameFlags.EdgeIsAmount) == GameFlags.EdgeIsAmount)
+      if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
       {
         return edge;
       }

@@ -3,8 +3,6 @@ using SitNGoWizard.Localization;
 using SitNGoWizard.General;
 using SitNGoWizard.Poker;
 using SitNGoWizard.OpponentModel;
-using Tournament;
-using SitNGo;
 
 namespace SitNGoWizard
 {

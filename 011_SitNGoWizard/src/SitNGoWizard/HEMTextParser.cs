@@ -105,7 +105,7 @@ namespace SitNGoWizard
 										{
 											// The site of the most recently added tournament is
 											// the one ParseGames stamps on every game.
-											this._siteID = siteID;
+											this.m_siteID = siteID;
 											tournaments[id] = tournament.ID;
 										}
 
@@ -151,14 +151,14 @@ namespace SitNGoWizard
 					int lineCounter = 0;
 
 					game = new Game( PokerSiteManager, options );
-					game.SiteID = this._siteID;
+					game.SiteID = this.m_siteID;
 
 					// Get the first real header line.
 					string thisLine = reader.ReadLine();
 					string nextLine = string.Empty;
 
 					while ((thisLine != null) && 
-						(game.Hero == null || game.Hero.Action == null || game.Hero.Action.Type == ActionType.None))
+						(game.Hero == null || game.Hero.Action == null || game.Hero.Action.Type == Action.ActionType.None))
 					{
 						try
 						{
@@ -186,7 +186,7 @@ namespace SitNGoWizard
 									if (thisParser.ParseLine(game, thisLine, nextLine) && (game.Name != string.Empty))
 									{
 										game.TournamentID = tournamentID;
-										game.SiteID = this._siteID;
+										game.SiteID = this.m_siteID;
 										matched = true;
 										lineCounter = 0;
 										break;
@@ -202,7 +202,7 @@ namespace SitNGoWizard
 
 							if (game.Hero != null && 
 								game.Hero.Action != null &&
-								game.Hero.Action.Type != ActionType.None)
+								game.Hero.Action.Type != Action.ActionType.None)
 							{
 								break;
 							}

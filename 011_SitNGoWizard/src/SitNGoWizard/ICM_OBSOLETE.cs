@@ -1,9 +1,20 @@
 using System;
 
-namespace SitNGoWizard
+namespace SitNGoWizard.Poker
 {
-    public class ICM_OBSOLETE
+    public class ICM
     {
+        /// <summary>Counts the place-probability evaluations (FastICM cuts them down).</summary>
+        public static long HIT_COUNT;
+
+        /// <summary>Chip value of a payout place, kept for quiz games.</summary>
+        public static double ChipPayout { get; set; }
+
+        public static void Initialize()
+        {
+            Initialize(null);
+        }
+
         private static double[] _payouts = null;
         private static double[,] s_dynamicPayouts = null;
         private static Options s_options = null;
@@ -24,6 +35,7 @@ namespace SitNGoWizard
 
         public static double[] Payouts
         {
+            get { return _payouts; }
             set
             {
                 _payouts = new double[value.Length];
@@ -225,6 +237,7 @@ namespace SitNGoWizard
         private static double ComputeNthPlaceEquityI(int[] stacks,
                                                      int player, int nth_place)
         {
+            HIT_COUNT++;
             // First-place chance is stack over total chips. Higher places recurse over each
             // opponent winning first, with that opponent removed: the Malmuth-Harville model.
             if (1 == nth_place)
@@ -312,6 +325,12 @@ namespace SitNGoWizard
             }
 
             return dollarEquity;
+        }
+
+        /// <summary>The dollar equity of an outcome reached with the given probability.</summary>
+        public static double ComputeDollarEquity(int[] stacks, int playerIndex, double globalProbability)
+        {
+            return ComputeDollarEquity(stacks, playerIndex);
         }
 
         public static double[] GetPayouts(int stackCount)

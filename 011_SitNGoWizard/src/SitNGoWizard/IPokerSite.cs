@@ -1,6 +1,5 @@
 using System;
 
-using SitNGoWizard.Poker.Interfaces;
 
 namespace SitNGoWizard
 {
@@ -9,6 +8,34 @@ namespace SitNGoWizard
 	/// </summary>
 	public class IPokerSite
 	{
+        /// <summary>The site ids, as IPokerSiteManager names them.</summary>
+        public static class SiteID
+        {
+            public const string PokerStars = IPokerSiteManager.PokerStars;
+            public const string Winamax = IPokerSiteManager.Winamax;
+            public const string Absolute = IPokerSiteManager.Absolute;
+            public const string WPEX = IPokerSiteManager.WPEX;
+            public const string Titan = IPokerSiteManager.Titan;
+            public const string Pacific = IPokerSiteManager.Pacific;
+            public const string PKR = IPokerSiteManager.PKR;
+            public const string OnGameNetwork = IPokerSiteManager.OnGameNetwork;
+            public const string Microgaming = IPokerSiteManager.Microgaming;
+            public const string Merge = IPokerSiteManager.Merge;
+            public const string IPNPoker = IPokerSiteManager.IPNPoker;
+            public const string GiocoDigitale = IPokerSiteManager.GiocoDigitale;
+            public const string Everest = IPokerSiteManager.Everest;
+            public const string Entraction = IPokerSiteManager.Entraction;
+            public const string Cryptologic = IPokerSiteManager.Cryptologic;
+            public const string Cake = IPokerSiteManager.Cake;
+            public const string Bodog = IPokerSiteManager.Bodog;
+            public const string UltimateBet = IPokerSiteManager.UltimateBet;
+            public const string Party = IPokerSiteManager.Party;
+            public const string FullTilt = IPokerSiteManager.FullTilt;
+            public const string Betfair = IPokerSiteManager.Betfair;
+            public const string ConvertedHand = IPokerSiteManager.ConvertedHand;
+            public const string PartyOld = IPokerSiteManager.PartyOld;
+        }
+
         public virtual string ID
         {
             get { return string.Empty; }

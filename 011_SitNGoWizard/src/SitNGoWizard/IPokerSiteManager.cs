@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 
-using SitNGoWizard.Local;
-using SitNGoWizard.UI;
 using SitNGoWizard.General;
 using SitNGoWizard.Poker;
 

@@ -8,24 +8,15 @@ using System.Windows.Forms;
 using System.Xml;
 using log4net;
 
-using DropDownPanel;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
 
-using PokerPrimitives;
 
 using SitNGoWizard.Localization;
 using SitNGoWizard.UI;
 using SitNGoWizard.Properties;
 
-using SitNGoWizard.UI.PokerFormType;
-using SitNGoWizard.UI.ChartType;
-using SitNGoWizard.UI.GameType;
-using SitNGoWizard.UI.TournamentType;
-using SitNGoWizard.UI.GridType;
-using SitNGoWizardControl;
 
-using Common.PokerPrimitives;
 
 
 namespace SitNGoWizard
@@ -135,11 +126,11 @@ namespace SitNGoWizard
         {
             System.Xml.XmlElement elem;
 
-            elem = doc.CreateElement(Common.HomePage.Elem.Link.ToString());
+            elem = doc.CreateElement(Elem.Link.ToString());
 
-            elem.SetAttribute(Common.HomePage.Attr.description.ToString(), description);
-            elem.SetAttribute(Common.HomePage.Attr.icon.ToString(), icon);
-            elem.SetAttribute(Common.HomePage.Attr.link.ToString(), link);
+            elem.SetAttribute(Attr.description.ToString(), description);
+            elem.SetAttribute(Attr.icon.ToString(), icon);
+            elem.SetAttribute(Attr.link.ToString(), link);
 
             return elem;
         }

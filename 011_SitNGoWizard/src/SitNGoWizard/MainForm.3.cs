@@ -9,9 +9,7 @@ using System.Xml.Xsl;
 
 using SitNGoWizard.Localization;
 using SitNGoWizard.Poker;
-using SitNGoWizard.Resources;
 
-using DropDownPanel;
 
 using log4net;
 
@@ -227,7 +225,7 @@ namespace SitNGoWizard
             // 
             // imageListToolbar
             // 
-            this.imageListToolbar.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListToolbar.ImageStream")));
+            for (int i = 0; i < 14; i++) this.imageListToolbar.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageListToolbar.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListToolbar.Images.SetKeyName(0, "newgame.gif");
             this.imageListToolbar.Images.SetKeyName(1, "");
@@ -691,7 +689,7 @@ namespace SitNGoWizard
             this.Controls.Add(this.webBrowser);
             this.Controls.Add(this.toolBarMain);
             this.HelpButton = true;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.SystemIcons.Application;
             this.Menu = this.mainMenu;
             this.MinimumSize = new System.Drawing.Size(800, 300);
             this.Name = "MainForm";

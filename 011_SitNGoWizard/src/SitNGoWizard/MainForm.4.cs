@@ -13,10 +13,7 @@ using Syncfusion.Windows.Forms.Tools;
 using SitNGoWizard.Poker;
 using SitNGoWizard.UI;
 using SitNGoWizard.General;
-using SitNGoWizard.Utility;
-using SitNGoWizard.Charts;
 using SitNGoWizard.Localization;
-using SitNGoWizard.Xml;
 using SitNGoWizard.Properties;
 
 namespace SitNGoWizard

@@ -12,12 +12,10 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using Syncfusion.Drawing;
-using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Forms.Grid;
 using log4net;
 
 using SitNGoWizard.Localization;
-using SitNGoWizard.HandFilter;
 using SitNGoWizard.OpponentModel;
 using SitNGoWizard.UI;
 
@@ -224,7 +222,10 @@ namespace SitNGoWizard
 		private void RestoreGameViewScrollPosition()
 		{
 			HtmlDocument document = webBrowser.Document;
-			document.Window.Parent.ScrollTo(0, m_gameViewScrollPos);
+			// Mono's browser may have no document or window here: the position is then left alone.
+			HtmlWindow window = null == document ? null : document.Window;
+			if (null != window)
+				(window.Parent ?? window).ScrollTo(0, m_gameViewScrollPos);
 		}
 
 		/// <summary>
@@ -607,7 +608,7 @@ namespace SitNGoWizard
 						{
 							// Any data model name other than "HandRange" charts the tournament.
 							ChartForm.DataModelType dataModelToGraph = ("HandRange" == tokens[1]) ? 
-								ChartForm.DataModelType.HandRange : ChartForm.DataModelType.Tournament;
+								ChartForm.DataModelType.HeroHandRange : ChartForm.DataModelType.Diff;
 							ChartsCommand(dataModelToGraph, tokens[2]);
 						}
 						break;

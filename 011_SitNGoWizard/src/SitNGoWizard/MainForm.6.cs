@@ -11,8 +11,7 @@ using SitNGoWizard.Localization;
 using log4net;
 using SitNGoWizard.Poker;
 using SitNGoWizard.UI;
-using SitNGoWizard.Poker.OpponentModel;
-using Syncfusion.Windows.Forms.Grid.Grouping;
+using SitNGoWizard.OpponentModel;
 
 namespace SitNGoWizard
 {

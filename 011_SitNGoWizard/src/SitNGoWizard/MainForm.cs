@@ -60,7 +60,6 @@ namespace SitNGoWizard
         private int m_gameViewScrollPos;
         private IPokerSiteManager m_pokerSiteManager;
         private System.Windows.Forms.Timer _pokerSiteCheckTimer;
-        private bool m_loggingOn;
 
         private XslCompiledTransform _gameSummaryViewTransform;
         private XslCompiledTransform _gameTableViewTransform;
@@ -529,7 +528,7 @@ namespace SitNGoWizard
             get { return (_currentFolder); }
             set
             {
-                string folder = value.Replace('/', '\\');
+                string folder = value.Replace('/', Path.DirectorySeparatorChar);
 
                 if (string.Empty == folder)
                 {
@@ -568,8 +567,6 @@ namespace SitNGoWizard
         {
             get { return(!string.IsNullOrEmpty(_runningPokerSiteName)); }
         }
-
-        private delegate void ExitApplicationDelegate();
 
         private void CheckForPokerSiteClient()
         {

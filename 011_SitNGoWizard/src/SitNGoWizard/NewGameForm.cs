@@ -994,7 +994,7 @@ namespace SitNGoWizard
             // 
             _translateLinkLabel.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Left)));
             _translateLinkLabel.AutoSize = true;
-            _translateLinkLabel.Image = Resources.translate;
+            _translateLinkLabel.Image = Properties.Resources.translate;
             _translateLinkLabel.ImageAlign = ContentAlignment.MiddleLeft;
             _translateLinkLabel.Location = new Point(13, 329);
             _translateLinkLabel.Name = "_translateLinkLabel";

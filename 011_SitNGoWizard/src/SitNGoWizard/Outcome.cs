@@ -170,7 +170,7 @@ namespace SitNGoWizard
 				{
 					m_equity = FutureGame.Equity;
 				}
-				else if ((Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE & (int)game.Flags) != 0)
+				else if ((Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE & game.Flags) != 0)
 				{
 					m_equity = ICM.ComputeChipEquity(Stacks, m_playerActionTreeNode.Player.Game.Hero.Index);
 				}
@@ -249,7 +249,7 @@ namespace SitNGoWizard
 				{
 					flags = "FutureGame";
 				}
-				else if ((Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE & (int)ParentGame.Flags) != 0)
+				else if ((Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE & ParentGame.Flags) != 0)
 				{
 					flags = "ChipEquityMode";
 				}
@@ -266,7 +266,7 @@ namespace SitNGoWizard
 					dw.WriteLine("{0}    {1,-10}: {2}", fullIndent, ((Player) ParentGame.Players[i]).ID, Stacks[i]);
 				}
 				// Payouts matter only for dollar equity, so they are left out in chip mode.
-				if ((Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE & (int)ParentGame.Flags) == 0)
+				if ((Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE & ParentGame.Flags) == 0)
 				{
 					dw.Write("{0}    Payouts    : ", fullIndent);
 					double[] payouts = ICM.Payouts;
@@ -663,7 +663,7 @@ namespace SitNGoWizard
 
 			// By this point winner may be the side-pot winner; both players share the same Game,
 			// so the mode flag is the same.
-			string currencySignOrAdjunct = (Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE == (((int)winner.Game.Flags) & Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE)) ? "C" : "$";
+			string currencySignOrAdjunct = (Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE == ((winner.Game.Flags) & Game.GameFlags.CHIP_EQUITY_COMPUTATION_MODE)) ? "C" : "$";
 			element.SetAttribute("equityMode", currencySignOrAdjunct);
 
 			element.SetAttribute(Attr.probability.ToString(), string.Format("{0:0.000}", Probability));

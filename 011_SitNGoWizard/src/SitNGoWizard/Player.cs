@@ -8,7 +8,6 @@ using System.IO;
 using SitNGoWizard.General;
 using SitNGoWizard.General.Interfaces;
 using SitNGoWizard.Poker;
-using SitNGoWizard.UI;
 using log4net;
 using ActionType = SitNGoWizard.Action.ActionType;
 
@@ -412,7 +411,7 @@ namespace SitNGoWizard
 
             // "C" marks chip equity in tournament mode and "$" marks prize equity otherwise,
             // matching ComputeEquity.
-            string equityMode  = ((GameFlags.Tournament & Game.Flags) != 0) ? "C" : "$";
+            string equityMode  = ((Game.GameFlags.Tournament & Game.Flags) != 0) ? "C" : "$";
             elem.SetAttribute("equityMode", equityMode);
 
             IPokerSite site = Game.PokerSiteManager.GetPokerSite(Game.SiteID);
@@ -961,7 +960,7 @@ namespace SitNGoWizard
             get
             {
                 double edge = 0;
-                if ((GameFlags.Tournament & Game.Flags) != 0)
+                if ((Game.GameFlags.Tournament & Game.Flags) != 0)
                 {
                     // EDGE_Undefined (-10) marks no user value, so a user cannot set exactly -10.
                     if (EDGE_Undefined != _userDefinedHeroEdgeChipEquity)
@@ -998,7 +997,7 @@ namespace SitNGoWizard
             {
                 // The setter stores into the slot for the current mode, so switching the game mode
                 // reveals the other stored value.
-                if ((GameFlags.Tournament & Game.Flags) != 0)
+                if ((Game.GameFlags.Tournament & Game.Flags) != 0)
                 {
                     _userDefinedHeroEdgeChipEquity = value;
                 }
@@ -1094,7 +1093,7 @@ namespace SitNGoWizard
             int userIndex = Index;
             double equity = 0;
 
-            if ((GameFlags.Tournament & Game.Flags) != 0)
+            if ((Game.GameFlags.Tournament & Game.Flags) != 0)
             {
                 equity = ICM.ComputeChipEquity(stacks, userIndex);
             }

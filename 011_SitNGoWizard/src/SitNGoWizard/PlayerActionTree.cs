@@ -20,7 +20,8 @@ namespace SitNGoWizard
 			TreeNodeDetails = 0x01,
 			OutcomeSummary  = 0x02,
 			OutcomeDetails  = 0x04,
-			All             = 0x07
+			All             = 0x07,
+			Details         = OutcomeDetails
 		}
 		/// <summary>
 		/// Both is HeroPush | HeroFold, so a node filtered as Both takes part in either equity

@@ -10,7 +10,6 @@ using SitNGoWizard.General;
 using SitNGoWizard.General.Interfaces;
 using SitNGoWizard.Localization;
 using SitNGoWizard.OpponentModel;
-using SitNGoWizard.UI;
 using SitNGoWizard.Poker;
 
 using log4net;

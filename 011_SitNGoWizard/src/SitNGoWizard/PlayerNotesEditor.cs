@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SitNGoWizard.UI;
 using SitNGoWizard.Poker;
-using SitNGoWizard.Poker.OpponentModel;
+using SitNGoWizard.OpponentModel;
 using SitNGoWizard.Localization;
 using SitNGoWizard.Properties;
 
@@ -200,7 +200,7 @@ namespace SitNGoWizard
             this.Controls.Add(this.buttonCancel);
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.textBox);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.SystemIcons.Application;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "PlayerNotesEditor";

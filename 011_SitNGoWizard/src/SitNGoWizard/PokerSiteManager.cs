@@ -93,7 +93,7 @@ namespace SitNGoWizard {
             }
             
             try {
-                pokerSites.Add(new PokerSite(IPokerSite.SiteID.IPNPoker, new IPNPokerParser(this, options), options));
+                pokerSites.Add(new PokerSite(IPokerSite.SiteID.IPNPoker, new TitanPokerParser(this, options), options));
             } catch (Exception e) {
                 log.WarnFormat("{0}: {1}", IPokerSite.SiteID.PokerStars, e.Message);
             }

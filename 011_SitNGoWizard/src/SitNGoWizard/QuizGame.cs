@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml;
 using log4net;
-using SitNGoWizard.Attribute;
-using SitNGoWizard.Element;
-using Syncfusion.Windows.Forms.Grid;
 using SitNGoWizard.OpponentModel;
 using SitNGoWizard.General;
 using SitNGoWizard.Poker;
@@ -237,7 +234,7 @@ namespace SitNGoWizard
                     if( !InitializeHoleCards( limitAnswer ) ){
                          continue;
                     }
-                    if( Game.HandAnalysisError.None != this.AnalysisError ){
+                    if( Game.AnalysisErrorType.Normal != this.AnalysisError ){
                         continue;
                     }
                     // Spots the analysis flags as having conflicting hand values are discarded

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using log4net;
 using SitNGoWizard.Poker;
-using SitNGoWizard.UI;
 
 namespace SitNGoWizard
 {
@@ -264,6 +263,8 @@ namespace SitNGoWizard
                 if (ParseDescription(ref tournamentInfo, line, nextLine))
                 {
 					game.TournamentInfo.CopyFrom(tournamentInfo);
+					// Parsers that keep only games with a description (UltimateBet, converted hands) read it here.
+					game.Description = tournamentInfo.GetDescription(game.SiteID);
 					return true;
 				}
 

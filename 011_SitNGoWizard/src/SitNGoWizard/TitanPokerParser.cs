@@ -476,7 +476,7 @@ namespace SitNGoWizard
 
 					// Only a player's first preflop action is kept. Later re-raises or calls by
 					// the same player leave it unchanged.
-					if ( Action.ActionType.Unknown == player.Action.Type )
+					if ( Action.ActionType.None == player.Action.Type )
 					{
 						switch ( action.Type )
 						{

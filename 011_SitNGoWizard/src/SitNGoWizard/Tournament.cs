@@ -9,8 +9,6 @@ using System.Xml;
 using log4net;
 
 using SitNGoWizard.General.Interfaces;
-using SitNGoWizard.Poker.Interfaces;
-using SitNGoWizard.OpponentModel.Interfaces;
 
 namespace SitNGoWizard
 {

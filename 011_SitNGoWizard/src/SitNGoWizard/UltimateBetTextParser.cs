@@ -57,7 +57,7 @@ namespace SitNGoWizard
                     int lineCount = 0;
 
                     Game game = new Game(this.PokerSiteManager, options);    // each game here is a tournament
-                    game.SiteID = _siteID;
+                    game.SiteID = m_siteID;
 
                     string hand = string.Empty;
 
@@ -65,7 +65,7 @@ namespace SitNGoWizard
                     string nextLine = string.Empty;
                     // Reading for one game stops at end of text or once the hero has a recorded
                     // action other than None. Any remaining lines start the next game.
-                    while (null != line && (null == game.Hero || null == game.Hero.Action || GameActionType.None == game.Hero.Action.Type))
+                    while (null != line && (null == game.Hero || null == game.Hero.Action || Action.ActionType.None == game.Hero.Action.Type))
                     {
                         try
                         {
@@ -103,7 +103,7 @@ namespace SitNGoWizard
                             }
 
                             // if we found the hero action, we're done
-                            if ( (null != game.Hero) && (null != game.Hero.Action) && (GameActionType.None != game.Hero.Action.Type) )
+                            if ( (null != game.Hero) && (null != game.Hero.Action) && (Action.ActionType.None != game.Hero.Action.Type) )
                             {
                                 break;
                             }

@@ -3,10 +3,10 @@ using win=System.Windows;
 using System.IO;
 using System.Xml;
 using System.Drawing;
-using SitNGoWizard.UI;
 using System.Text;
 using System.Diagnostics;
 using log4net;
+using SitNGoWizard.General;
 
 namespace SitNGoWizard
 {
@@ -60,23 +60,11 @@ namespace SitNGoWizard
 		/// <returns></returns>
 		public static XmlDocument CreateXmlDocument(string root)
 		{
-			log.DebugFormat("root={0}", root);
-			XmlDocument xmlDoc = new XmlDocument();
-			// Every document gets a SitNGoWizard wrapper, and the named root sits as its first
-			// child; GetRootElement reads that child back.
-			xmlDoc.LoadXml(string.Format("<?xml version='1.0' ?><SitNGoWizard/>"));
-			XmlElement rootElem = xmlDoc.CreateElement(root);
-			log.DebugFormat("elem={0}", rootElem);
-			xmlDoc.DocumentElement.AppendChild(rootElem);
-            log.DebugFormat("DocumentElement.ChildNodes.Count={0}", xmlDoc.DocumentElement.ChildNodes.Count);
-            return xmlDoc;
+			return XmlUtil.CreateXmlDocument(root);
 		}
 		public static XmlElement GetRootElement(XmlDocument doc)
 		{
-			if (null == doc) return null;
-			XmlElement root = doc.DocumentElement;
-			if (null == root || null == root.ChildNodes || 0 >= root.ChildNodes.Count) return null;
-			return (XmlElement) root.ChildNodes[0];
+			return XmlUtil.GetRootElement(doc);
 		}
 
 		public static XmlElement FindChildElement(XmlElement elem, string elemName, string attID)
@@ -155,7 +143,7 @@ namespace SitNGoWizard
             string appPath = cmdLine.Substring(0, cmdLine.IndexOf(@".exe"));
 
 			// ie. C:\poker\SitNGoAnalyzerWizard\SitNGoWizard\bin\Debug
-            string appFolder = appPath.Substring(0, appPath.LastIndexOf('\\'));
+            string appFolder = appPath.Substring(0, appPath.LastIndexOfAny(new[] { '\\', '/' }));
 
             if (0 == appFolder.Length)
             {
@@ -251,14 +239,7 @@ namespace SitNGoWizard
         /// <returns>str</returns>
         public static string GetDataFolder()
         {
-            // The folder is created on first use, so callers may write into it directly.
-            string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) +
-				@"\In The Money\";
-            if (!Directory.Exists(tempPath))
-            {
-                Directory.CreateDirectory(tempPath);
-            }
-            return tempPath;
+            return FileUtil.DataFolder;
         }
 
 		public static string GetSharedGamesFolder()
@@ -276,7 +257,7 @@ namespace SitNGoWizard
 		/// </summary>
 		public static string OpponentModelingFolder
 		{
-			get { return GetAppPath() + @"Opponent Modeling\"; }
+			get { return FileUtil.OpponentModelingFolder; }
 		}
 
 		public static string EmpiricalOpponentModelDatabaseFile
@@ -306,15 +287,7 @@ namespace SitNGoWizard
 		/// <returns></returns>
 		public static double ComputeLinearInterpolation(double delta, double low, double high, double lowValue, double highValue)
 		{
-            if (high == low)
-            {
-                return lowValue;
-            }
-            // Maps delta linearly: delta 5 between 0 and 10, with values 100 and 200, gives 150.
-            // Delta outside the range extrapolates. Equal bounds return lowValue so there is no
-            // division by zero.
-            double x = (delta - low) / (high - low);
-			return x * (highValue - lowValue) + lowValue;
+			return MathUtil.ComputeLinearInterpolation(delta, low, high, lowValue, highValue);
 		}
 		public static double ComputeLinearInterpolation(double x, double[,] values)
 		{
@@ -485,7 +458,7 @@ namespace SitNGoWizard
 
 		public static double RoundToNearestStep( double value, double step )
 		{
-			return value;
+			return MathUtil.RoundToNearestStep(value, step);
 		}       
 
 		public static string TruncateString(string src, int length)

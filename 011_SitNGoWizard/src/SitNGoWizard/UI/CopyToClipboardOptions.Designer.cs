@@ -102,7 +102,7 @@ namespace SitNGoWizard.UI {
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.buttonCancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.SystemIcons.Application;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "CopyToClipboardOptions";
