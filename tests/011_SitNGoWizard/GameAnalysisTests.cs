@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Tests.SitNGoWizard
 {
+    using Options = global::SitNGoWizard.Options; // 009 has a namespace of that name
+
     [Collection("011 MainForm")]
     public class GameAnalysisTests
     {

@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Tests.SitNGoWizard
 {
+    using Options = global::SitNGoWizard.Options; // 009 has a namespace of that name
+
     /// <summary>
     /// Hand histories of every site PokerSiteManager registers, opened as the program opens a file: the
     /// tournaments it lists, then the games of one of them. Each made-up hand is the same deal: Alice (seat 1,
