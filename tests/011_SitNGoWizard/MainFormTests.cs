@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Tests.SitNGoWizard
 {
+    using Options = global::SitNGoWizard.Options; // 009 has a namespace of that name
+
     /// <summary>
     /// The program's jobs through MainForm's own handlers (the WebBrowser renders nothing under
     /// Mono, so the page each one produces is read from the HTML file ShowPage writes). A fresh

@@ -74,7 +74,7 @@ namespace Tests.BradeBex
             var game = PushedGame(1800);
             double expected = OpponentModelManager.Instance.DefaultOpponentModel.EstimateIncludeHandRange(game, 1);
             Assert.Equal(expected, EmpiricalOpponentModel.Instance.EstimateIncludeHandRange(game, 1));
-            Assert.True(File.Exists(Path.Combine(SitNGoWizard.General.FileUtil.OpponentModelingFolder, "OpponentModel.db")));
+            Assert.True(File.Exists(Path.Combine(global::SitNGoWizard.General.FileUtil.OpponentModelingFolder, "OpponentModel.db")));
         }
     }
 }
