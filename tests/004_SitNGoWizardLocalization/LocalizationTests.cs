@@ -72,7 +72,8 @@ namespace Tests.SitNGoWizardLocalization
                 Assert.Equal("Beispiel", strings.Title);
                 // Longer than twice the default (+5): dropped on load, the default stays.
                 Assert.Equal("Fold", strings.FoldButton);
-                Assert.Equal(33, m.PercentTranslated);
+                Assert.Equal(1, m.TranslatedStringCount); // other assemblies registered in this process add untranslated strings
+                Assert.Equal(100 / m.TotalStringCount, m.PercentTranslated);
                 Assert.True(m.AllowTranslation("SampleViewStrings"));
 
                 File.WriteAllText(src, "<h1>{SampleViewStrings.Title}</h1>\n<p>{Unknown.Key} {SampleViewStrings.FoldButton}</p>\n");

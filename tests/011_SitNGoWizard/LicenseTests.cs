@@ -92,7 +92,8 @@ namespace Tests.SitNGoWizard
         [Fact]
         public void An_expired_trial_opens_nothing_and_the_home_page_asks_to_register()
         {
-            using (MainForm form = new MainForm(new string[0]))
+            MainForm form = new MainForm(new string[0]);
+            try
             {
                 Store(Record(-1, 60, 1), Record(-1, 60, 1));
                 MethodInfo openFile = typeof(MainForm).GetMethod("OpenFile", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -104,6 +105,7 @@ namespace Tests.SitNGoWizard
                 Assert.Contains("href=\"exit:\"", page);
                 Assert.DoesNotContain("href=\"openfolder:\"", page);
             }
+            finally { MainFormTests.Close(form); }
         }
     }
 }

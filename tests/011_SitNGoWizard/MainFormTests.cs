@@ -43,7 +43,14 @@ Total pot 400 | Rake 0
 
         readonly MainForm form = new MainForm(new string[0]);
 
-        public void Dispose() { form.Dispose(); }
+        public void Dispose() { Close(form); }
+
+        /// <summary>Ends a form as the program's exit would: its client check timer is not one of its components.</summary>
+        internal static void Close(MainForm f)
+        {
+            ((System.Windows.Forms.Timer)typeof(MainForm).GetField("_pokerSiteCheckTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f))?.Stop();
+            f.Dispose();
+        }
 
         object Call(string name, params object[] args)
         {
