@@ -13,7 +13,13 @@ static class Program
         Mainf.HEMConfigPathForTester = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BelteLin.xml");
         TesterForm form = new TesterForm();
         form.zalvoTra.InitializePlayer(args.Length > 1 ? args[1] : "1", false);
-        form.Shown += (s, e) => form.zalvoTra.InitializeZalvoTra();
+        // The advisor's constructor stops where it sets the thread culture from a hidden name (see README),
+        // so its start-up fails on the controls it did not build: the host reports that and stays open.
+        form.Shown += (s, e) =>
+        {
+            try { form.zalvoTra.InitializeZalvoTra(); }
+            catch (Exception ex) { Console.Error.WriteLine(ex); }
+        };
         Application.Run(form);
     }
 }
