@@ -17,7 +17,8 @@ namespace SitNGoWizard
     /// </summary>
     public static class LicenseManager
     {
-        public enum State { Registered, Trial, Expired, Error }
+        /// <summary>Ordered so that the states that run the program lie above Expired (BradeBexControl compares them).</summary>
+        public enum State { Error, Expired, Trial, Registered }
         public enum ErrorCode { None, ServerConnection, SystemClock, InvalidLicense }
 
         public const int TRIAL_DAYS = 30;

@@ -205,6 +205,8 @@ namespace SitNGoWizard
 		private void SaveGameViewScrollPosition()
 		{
 			HtmlDocument document = webBrowser.Document;
+			// Mono's browser may have no document here: the position is then kept.
+			if (null == document) return;
 			HtmlElementCollection col = document.GetElementsByTagName("body");
 
 			IEnumerator bodies = col.GetEnumerator();

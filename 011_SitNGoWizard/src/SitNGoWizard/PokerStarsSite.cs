@@ -56,7 +56,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return Path.Combine(Util.GetDataFolder(), @"..\PokerStars\");
+				return Path.Combine(Util.GetDataFolder(), "..", "PokerStars");
 			}
 		}
 

@@ -1,0 +1,313 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SitNGoWizard;
+using SitNGoWizard.General;
+using SitNGoWizard.Poker;
+using SitNGoWizard.UI;
+using Xunit;
+
+namespace Tests.SitNGoWizard
+{
+    /// <summary>
+    /// The game view's in-page commands, the quiz, charts, export and the tools, through MainForm's
+    /// own handlers: the page's "command:args" links through OnWebBrowserNavigating (Mono's
+    /// WebBrowser raises no Navigating), the menus through their click handlers. A modal dialog
+    /// is answered by a timer, as a user would.
+    /// </summary>
+    [Collection("011 MainForm")]
+    public class Issue6Tests : IDisposable
+    {
+        static readonly string Samples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleHandHistories");
+
+        static readonly string NotesFile = Path.Combine(Util.GetDataFolder(), "..", "PokerStars", "notes.txt");
+
+        // The poker client's notes file is looked for once per site, when the first game is shown.
+        static Issue6Tests()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(NotesFile));
+            File.WriteAllText(NotesFile, string.Empty);
+        }
+
+        readonly MainForm form = new MainForm(new string[0]);
+
+        public Issue6Tests()
+        {
+            Call("OpenFile", Samples);
+            Call("OpenGame", "30000000001");
+        }
+
+        public void Dispose()
+        {
+            // The form's poker client timer would go on ticking into the next test's dialogs.
+            ((Timer)typeof(MainForm).GetField("_pokerSiteCheckTimer", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static).GetValue(form)).Stop();
+            form.Dispose();
+        }
+
+        Game G => form.CurrentGame;
+
+        object Call(string name, params object[] args)
+        {
+            foreach (MethodInfo m in typeof(MainForm).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                if (m.Name == name && m.GetParameters().Length == args.Length)
+                    return m.Invoke(form, args);
+            throw new MissingMethodException(name);
+        }
+
+        /// <summary>A click on a link of the page.</summary>
+        void Go(string url) => Call("OnWebBrowserNavigating", null, new WebBrowserNavigatingEventArgs(new Uri(url), string.Empty));
+
+        /// <summary>Runs <paramref name="run"/> while the first open T is answered by <paramref name="answer"/>.</summary>
+        static T Answer<T>(System.Action run, Action<T> answer) where T : Form
+        {
+            T seen = null;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (null == open) return;
+                    if (open != seen) answer(seen = open);
+                    else open.Close();   // answered before its modal loop ran: closed with the answer kept
+                };
+                timer.Start();
+                run();
+            }
+            return seen;
+        }
+
+        static void Ok(Form f) => f.DialogResult = DialogResult.OK;
+
+        Player Opponent => G.Players.Cast<Player>().First(p => p != G.Hero);
+
+        [Fact]
+        public void Cards_pick_the_hand_of_the_hero_or_make_another_player_hero()
+        {
+            string old = DeckUtil.CardsToString(G.HeroHoleCards);
+            Go("cards:" + Opponent.ID + ":");
+            string id = Opponent.ID;
+            HandPicker picker = Application.OpenForms.OfType<HandPicker>().Single();
+            picker.Close();
+            Assert.Equal(id, G.Hero.ID);
+            Assert.Equal(global::SitNGoWizard.Action.ActionType.Push, G.Hero.Action.Type);
+            Assert.NotEqual(old, DeckUtil.CardsToString(G.HeroHoleCards));
+        }
+
+        [Fact]
+        public void Stack_and_blinds_editors_change_the_game()
+        {
+            Player p = Opponent;
+            int total = G.Players.Cast<Player>().Sum(x => x.Stack);
+            Answer<StackEditor>(() => Go("stack:" + p.ID), Ok);
+            Assert.Equal(total, G.Players.Cast<Player>().Sum(x => x.Stack));
+
+            Answer<BlindPicker>(() => Go("blinds:"), b => { b.SmallBlind = 150; b.BigBlind = 300; b.Ante = 25; Ok(b); });
+            Assert.Equal(300, G.BigBlind);
+            Assert.Equal(150, G.SmallBlind);
+            Assert.Equal(25, G.Ante);
+        }
+
+        [Fact]
+        public void Action_and_model_menus_set_the_player()
+        {
+            Player p = Opponent;
+            // ContextMenu.Show runs its own loop under Mono; the menu's items are clicked for the
+            // player it was opened for, as ShowActionMenu/ShowModelMenu record it.
+            typeof(MainForm).GetField("m_menuItemPlayerID", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, p.ID);
+            Call("ActionMenuItem_Click", new MenuItem("Fold") { Tag = global::SitNGoWizard.Action.ActionType.Fold }, EventArgs.Empty);
+            Assert.Equal(global::SitNGoWizard.Action.ActionType.Fold, G.FindPlayerByID(p.ID).Action.Type);
+
+            string model = global::SitNGoWizard.OpponentModel.OpponentModelManager.Instance.OpponentModelNames.Last();
+            Call("ModelMenuItem_Click", new MenuItem(model), EventArgs.Empty);
+            Assert.Equal(model, G.FindPlayerByID(p.ID).OpponentModelName);
+        }
+
+        [Fact]
+        public void Players_are_inserted_and_deleted_but_not_the_hero()
+        {
+            int count = G.Players.Count;
+            // A message box the redraw may raise is closed as a user would.
+            Answer<Form>(() => Go("insert:" + Opponent.ID), f => f.Close());
+            Assert.Equal(count + 1, G.Players.Count);
+            Answer<Form>(() => Go("delete:" + Opponent.ID), f => f.Close());
+            Assert.Equal(count, G.Players.Count);
+            Go("delete:" + G.Hero.ID);
+            Assert.Equal(count, G.Players.Count);
+        }
+
+        [Fact]
+        public void The_edge_picker_sets_the_hero_edge()
+        {
+            double edge = 0;
+            Answer<EdgePicker>(() => Go("edge:0"), e => { ((TrackBar)e.Controls.Find("trackBarEdge", true)[0]).Value = 5; edge = e.Edge; Ok(e); });
+            Assert.NotEqual(0, edge);
+            Assert.Equal(edge, G.Hero.HeroEdge, 6);
+        }
+
+        [Fact]
+        public void Hero_hand_range_browser_shows_the_range()
+        {
+            HeroHandRangeBrowser b = Answer<HeroHandRangeBrowser>(() => Go("herohandrange:"), f => f.Close());
+            Assert.NotNull(b);
+        }
+
+        [Fact]
+        public void Quiz_starts_asks_and_scores()
+        {
+            // The parser definitions carry no blind levels; the quiz deals its blinds from Merge's structure.
+            Answer<QuizOptionsDialog>(() => Go("quiz:start"), d =>
+            {
+                d.QuizOptions["quizPokerSite"] = "Merge";
+                d.QuizOptions["quizTournamentStructure"] = "NLHE (9-max)";
+                Ok(d);
+            });
+            Assert.IsType<QuizGame>(G);
+            QuizGame first = Assert.IsType<QuizGame>(Assert.Single(form.CurrentTournament.Games));   // the view shows a copy
+            Assert.Equal(QuizManager.QuizTournamentID, form.CurrentTournament.Name);
+            Go("quiz:Push");
+            Assert.Equal(global::SitNGoWizard.Action.ActionType.Push, first.UserActionType);
+            Assert.NotEqual(StatusDefs.None, first.Status);
+            QuizGame second = Assert.IsType<QuizGame>(form.CurrentTournament.Games[1]);
+            Assert.Equal(1, second.PreviousGameCount);
+            Assert.Equal(StatusDefs.Success == first.Status ? 1 : 0, second.PreviousCorrectAnswerCount);
+            Go("quiz:quit");
+        }
+
+        [Fact]
+        public void Charts_open_on_the_game()
+        {
+            Go("chart:Diff:");
+            ChartForm chart = Application.OpenForms.OfType<ChartForm>().Single();
+            Assert.Same(G, chart.Game);
+            chart.Close();
+        }
+
+        [Fact]
+        public void Hand_history_editor_shows_the_current_hand()
+        {
+            Call("EditHandHistoryCommand");
+            HandHistoryEditor editor = Application.OpenForms.OfType<HandHistoryEditor>().Single();
+            Assert.Contains(G.Name, File.ReadAllText(HandHistoryEditor.FileName));
+            editor.Close();
+        }
+    
+        [Fact]
+        public void Player_notes_are_read_and_written_in_the_poker_client_notes_file()
+        {
+            string notes = NotesFile;
+            File.WriteAllText(notes, "[username=Somebody]\nold\n[username=" + Opponent.ID + "]\ncalls light\n");
+            try
+            {
+                string shown = null;
+                Answer<PlayerNotesEditor>(() => Go("notes:" + Opponent.ID), n =>
+                {
+                    TextBox box = n.Controls.OfType<TextBox>().Single();
+                    shown = box.Text;
+                    box.Text = "pushes any two";
+                    Ok(n);
+                });
+                Assert.Equal("calls light", shown ?? "(no editor)");
+                string written = File.ReadAllText(notes);
+                Assert.Contains("[username=" + Opponent.ID + "]\npushes any two", written.Replace("\r", ""));
+                Assert.Contains("[username=Somebody]\nold", written.Replace("\r", ""));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(NotesFile), true);
+            }
+        }
+
+        [Fact]
+        public void A_user_defined_tournament_structure_is_made_as_a_copy()
+        {
+            int rows = -1;
+            Answer<UserDefinedTournamentStructureEditor>(() => Call("menuItemCustomStructures_Click", null, EventArgs.Empty), editor =>
+            {
+                DataGridView grid = (DataGridView)typeof(UserDefinedTournamentStructureEditor).GetField("dataGridViewStructues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                int before = grid.Rows.Count;
+                Answer<NewTournamentStructureDialog>(() => typeof(UserDefinedTournamentStructureEditor).GetMethod("toolStripButtonNew_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty }),
+                    d => { d.SiteID = G.SiteID; d.Description = "Issue 6 structure"; Ok(d); });
+                rows = grid.Rows.Count - before;
+                editor.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal(1, rows);
+        }
+
+        [Fact]
+        public void The_opponent_model_form_lists_the_custom_models()
+        {
+            Call("menuItemEditUserDefinedOpponentModel_Click", null, EventArgs.Empty);
+            CustomOpponentModelForm models = form.CustomOpponentModelForm;
+            Assert.True(models.Visible);
+            Assert.Equal(global::SitNGoWizard.OpponentModel.OpponentModelManager.Instance.CustomOpponentModelNames.Count,
+                models.Controls.OfType<ComboBox>().Single().Items.Count);
+            models.Close();
+        }
+
+        [Fact]
+        public void The_edge_editor_sets_the_default_edges()
+        {
+            double saved = Edge.Instance.ComputeEdge(0, 10);
+            try
+            {
+                Answer<EdgeEditor>(() => Call("menuItemDefaultEdge_Click", null, EventArgs.Empty), e =>
+                {
+                    e.Controls.OfType<DataGridView>().Single()[0, 9].Value = 0.125;
+                    Ok(e);
+                });
+                Assert.Equal(0.125, Edge.Instance.ComputeEdge(0, 10), 6);
+                Assert.Equal(-1.0, form.AppOptions.MinimumEdge);
+            }
+            finally
+            {
+                Edge.Instance.SetEdge(0, 10, saved);
+            }
+        }
+
+        [Fact]
+        public void Translate_opens_the_strings_of_the_page()
+        {
+            System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, string>> shown = null;
+            Answer<LocalizedStringEditor>(() => Go("translate:home"), e => { shown = e.Contexts; e.DialogResult = DialogResult.Cancel; });
+            Assert.Equal(new[] { "HomePageStrings" }, shown.Keys);
+            Assert.NotEmpty(shown["HomePageStrings"]);
+        }
+
+        internal const string HandDetails =
+@"<Hands>
+  <HandDetails SiteName=""PokerStars"" PokerGame=""TexasHoldem"" PokerGameType=""NLHoldem"" IsTourney=""True"" TourneyNumber=""400000001"" GameNumber=""50000000001"" SmallBlindAmount=""50"" BigBlindAmount=""100"" Ante=""0"">
+    <DetailLine Action=""Seat"" PlayerName=""Alice"" SeatNumber=""1"" StackSize=""3000"" />
+    <DetailLine Action=""Seat"" PlayerName=""Hero"" SeatNumber=""2"" StackSize=""1200"" />
+    <DetailLine Action=""Seat"" PlayerName=""Bob"" SeatNumber=""3"" StackSize=""4500"" />
+    <DetailLine Action=""PostedSB"" PlayerName=""Hero"" />
+    <DetailLine Action=""PostedBB"" PlayerName=""Bob"" />
+    <DetailLine Action=""HeroCards"" PlayerName=""Hero"" Cards=""Ah 9d"" />
+    <DetailLine Action=""Folds"" PlayerName=""Alice"" />
+  </HandDetails>
+</Hands>";
+
+        [Fact]
+        public void BradeBexControl_shows_the_hands_the_host_hands_it()
+        {
+            using (Form host = new Form())
+            using (Timer boxes = new Timer { Interval = 300 })
+            {
+                boxes.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host && f != form).ToList()) f.Close(); };
+                boxes.Start();
+                BradeBexControl control = new BradeBexControl { Dock = DockStyle.Fill };
+                host.Controls.Add(control);
+                control.SetHandHistories(new System.Collections.Generic.List<string> { HandDetails });
+                Tournament t = ((System.Collections.Generic.List<Tournament>)typeof(BradeBexControl).GetField("_tournaments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).Single();
+                Game game = (Game)t.Games[0];
+                Assert.Equal("50000000001", game.Name);
+                Assert.Equal("Hero", game.Hero.ID);
+                Assert.Equal(3, game.Players.Count);
+                Assert.Equal(100, game.BigBlind);
+                Assert.Equal(global::SitNGoWizard.Action.ActionType.Fold, game.FindPlayerByID("Alice").Action.Type);
+            }
+        }
+    }
+}
