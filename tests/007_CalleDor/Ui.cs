@@ -25,7 +25,7 @@ namespace Tests.CalleDorLimit
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in new ArrayList(Application.OpenForms))
-                    if (!before.Contains(f) && f.Visible && !f.InvokeRequired) { seen.Add(f.GetType()); f.DialogResult = answer; f.Close(); }
+                    if ((!before.Contains(f) || f.Modal) && f.Visible && !f.InvokeRequired) { seen.Add(f.GetType()); f.DialogResult = answer; f.Close(); }
             };
             timer.Start();
             try { action(); } finally { timer.Stop(); timer.Dispose(); }
