@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using SitNGoWizard;
 using SitNGoWizard.General;
+using SitNGoWizard.OpponentModel;
 using SitNGoWizard.Poker;
 using SitNGoWizard.UI;
 using Xunit;
@@ -154,17 +155,71 @@ namespace Tests.SitNGoWizard
             Assert.NotNull(b);
         }
 
+        PlayerActionTreeNode EditableNode => G.PlayerActionTree.Root.Cast<PlayerActionTreeNode>().First(n => n.IsEditable && n.Player != G.Hero);
+
+        [Fact]
+        public void A_hand_range_drawn_on_the_slider_is_the_players_range()
+        {
+            string path = EditableNode.Path;
+            Answer<HandRangePicker>(() => Go("handrange:" + path), p =>
+            {
+                // The user drags the include end of the slider to its far right.
+                TrackBarRangeControl bar = p.Controls.Find("trackBarRangeControl", true).OfType<TrackBarRangeControl>().Single();
+                foreach (string m in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(TrackBarRangeControl).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, bar.Width, bar.Height / 2, 0) });
+                Ok(p);
+            });
+            Assert.Equal(1.0, G.GetUserDefinedHandRange(path).IncludeRange, 6);
+            Assert.Equal(1.0, G.FindPlayerActionNode(path).HandRange.IncludeRange, 6);
+        }
+
+        [Fact]
+        public void Expand_shows_and_hides_the_outcomes_of_a_node()
+        {
+            string path = EditableNode.Path;
+            Go("expand:" + path.Replace("#", "[HASH]") + ":true");
+            Assert.True(G.IsNodeExpanded(path));
+            Go("expand:" + path + ":false");
+            Assert.False(G.IsNodeExpanded(path));
+        }
+
+        [Fact]
+        public void Copy_to_clipboard_writes_the_game_for_the_forums()
+        {
+            Clipboard.Clear();
+            Answer<CopyToClipboardOptions>(() => Call("CopyToClipboardCommand"), c =>
+            {
+                c.Controls.Find("_formatComboBox", true).OfType<ComboBox>().Single().SelectedIndex = 0;
+                Ok(c);
+            });
+            string text = Clipboard.GetText();
+            Assert.Contains(G.Hero.ID, text);
+            Assert.Contains("[b]", text);
+        }
+
+        [Fact]
+        public void The_hand_range_survey_saves_the_ranges_given()
+        {
+            CustomOpponentModel survey = null;
+            Answer<HandRangeSurveyForm>(() => Go("survey:"), f =>
+            {
+                foreach (ComboBox box in f.Controls.OfType<ComboBox>()) box.SelectedIndex = 0;
+                HandRangeGrid grid = f.Controls.OfType<HandRangeGrid>().Single();
+                grid[1, 0].Value = 0.25;
+                f.Controls.OfType<Button>().Single().PerformClick();
+                survey = f.Survey;
+            });
+            string file = Path.Combine(OpponentModelManager.Instance.HandRangeSurveyFolder, survey.Name + ".xml");
+            Assert.True(File.Exists(file), file);
+            Assert.Equal(0.25, survey.HandRanges[survey.HandRangeKeys.First()], 6);
+        }
+
         [Fact]
         public void Quiz_starts_asks_and_scores()
         {
-            // The parser definitions carry no blind levels; the quiz deals its blinds from Merge's structure.
-            Answer<QuizOptionsDialog>(() => Go("quiz:start"), d =>
-            {
-                d.QuizOptions["quizPokerSite"] = "Merge";
-                d.QuizOptions["quizTournamentStructure"] = "NLHE (9-max)";
-                Ok(d);
-            });
-            Assert.IsType<QuizGame>(G);
+            Answer<QuizOptionsDialog>(() => Go("quiz:start"), Ok);   // the default site's structure deals the blinds
+            Assert.Equal(IPokerSite.SiteID.PokerStars, Assert.IsType<QuizGame>(G).SiteID);
             QuizGame first = Assert.IsType<QuizGame>(Assert.Single(form.CurrentTournament.Games));   // the view shows a copy
             Assert.Equal(QuizManager.QuizTournamentID, form.CurrentTournament.Name);
             Go("quiz:Push");
