@@ -237,7 +237,13 @@ namespace Tests.SitNGoWizard
             Go("chart:Diff:");
             ChartForm chart = Application.OpenForms.OfType<ChartForm>().Single();
             Assert.Same(G, chart.Game);
+            // The chart's worker computes the series, then the window draws them.
+            var control = (Syncfusion.Windows.Forms.Chart.ChartControl)typeof(ChartForm).GetField("chart", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart);
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (DateTime.Now < end && !control.Series.Cast<Syncfusion.Windows.Forms.Chart.ChartSeries>().Any(x => 0 < x.Points.Count))
+                Application.DoEvents();
             chart.Close();
+            Assert.Contains(control.Series.Cast<Syncfusion.Windows.Forms.Chart.ChartSeries>(), x => 0 < x.Points.Count);
         }
 
         [Fact]
