@@ -29,7 +29,7 @@ namespace Tests.SitNGoWizard
             ["caseInsensitiveParser"] = false,
         };
 
-        const string PokerStarsHand =
+        internal const string PokerStarsHand =
 @"PokerStars Game #27853607745: Tournament #164325788, $10+$1 Hold'em No Limit - Level II (100/200) - 2009/05/04 21:26:03 ET
 Table '164325788 1' 9-max Seat #1 is the button
 Seat 1: Alice (3000 in chips)

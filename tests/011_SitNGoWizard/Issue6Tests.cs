@@ -41,22 +41,12 @@ namespace Tests.SitNGoWizard
             Call("OpenGame", "30000000001");
         }
 
-        public void Dispose()
-        {
-            // The form's poker client timer would go on ticking into the next test's dialogs.
-            ((Timer)typeof(MainForm).GetField("_pokerSiteCheckTimer", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static).GetValue(form)).Stop();
-            form.Dispose();
-        }
+        // The form's poker client timer would go on ticking into the next test's dialogs.
+        public void Dispose() { MainFormTests.Close(form); }
 
         Game G => form.CurrentGame;
 
-        object Call(string name, params object[] args)
-        {
-            foreach (MethodInfo m in typeof(MainForm).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-                if (m.Name == name && m.GetParameters().Length == args.Length)
-                    return m.Invoke(form, args);
-            throw new MissingMethodException(name);
-        }
+        object Call(string name, params object[] args) => MainFormTests.Call(form, name, args);
 
         /// <summary>A click on a link of the page.</summary>
         void Go(string url) => Call("OnWebBrowserNavigating", null, new WebBrowserNavigatingEventArgs(new Uri(url), string.Empty));

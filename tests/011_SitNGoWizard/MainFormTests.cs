@@ -22,25 +22,6 @@ namespace Tests.SitNGoWizard
         static readonly string Samples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleHandHistories");
         static readonly string SampleFile = Path.Combine(Samples, "PokerStars Tournament 200000001.txt");
 
-        const string PastedHand =
-@"PokerStars Game #27853607745: Tournament #164325788, $10+$1 Hold'em No Limit - Level II (100/200) - 2009/05/04 21:26:03 ET
-Table '164325788 1' 9-max Seat #1 is the button
-Seat 1: Alice (3000 in chips)
-Seat 2: Hero (2000 in chips)
-Seat 3: Bob (5000 in chips)
-Hero: posts small blind 100
-Bob: posts big blind 200
-*** HOLE CARDS ***
-Dealt to Hero [Ah 9d]
-Alice: folds
-Hero: raises 1800 to 2000 and is all-in
-Bob: folds
-Uncalled bet (1800) returned to Hero
-Hero collected 400 from pot
-*** SUMMARY ***
-Total pot 400 | Rake 0
-";
-
         readonly MainForm form = new MainForm(new string[0]);
 
         public void Dispose() { Close(form); }
@@ -52,11 +33,14 @@ Total pot 400 | Rake 0
             f.Dispose();
         }
 
-        object Call(string name, params object[] args)
+        object Call(string name, params object[] args) => Call(form, name, args);
+
+        /// <summary>Calls the form's own method of that name and number of arguments.</summary>
+        internal static object Call(MainForm f, string name, params object[] args)
         {
             foreach (MethodInfo m in typeof(MainForm).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                 if (m.Name == name && m.GetParameters().Length == args.Length)
-                    return m.Invoke(form, args);
+                    return m.Invoke(f, args);
             throw new MissingMethodException(name);
         }
 
@@ -95,7 +79,7 @@ Total pot 400 | Rake 0
             Assert.True((bool)Call("OpenFile", SampleFile));
             Assert.Equal("200000001", form.CurrentTournament.Name);
 
-            Assert.True((bool)Call("PasteHandHistory", PastedHand));
+            Assert.True((bool)Call("PasteHandHistory", GameAnalysisTests.PokerStarsHand));
             Assert.Equal("164325788", form.CurrentTournament.Name);
             Assert.True((bool)Call("OpenGame", "27853607745"));
             Game game = form.CurrentGame;
