@@ -27,6 +27,7 @@ namespace Scanner
         public Form1()
         {
             InitializeComponent();
+            Global.ReadSettings();
         }
 
         private void InitializeComponent()
@@ -43,6 +44,9 @@ namespace Scanner
             pbScanIPoker.Click += pbScan_Click;
             pbScanOngame = new PictureBox { Name = "pbScanOngame", Location = new Point(50, 10), Size = new Size(32, 32), BackgroundImage = Properties.Resources.scan };
             pbScanOngame.Click += pbScan_Click;
+            ToolTip tips = new ToolTip();
+            tips.SetToolTip(pbScanIPoker, "Scan iPoker");
+            tips.SetToolTip(pbScanOngame, "Scan Ongame");
             cbGame = new ComboBox { Name = "cbGame", Location = new Point(90, 15), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList };
             cbGame.Items.AddRange(Enum.GetNames(typeof(PokerGame)));
             cbGame.SelectedIndex = 0;

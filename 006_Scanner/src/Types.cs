@@ -1,8 +1,10 @@
 // The scanner's support types, missing from the repository, written from what Form1 uses: the
 // enums, a lobby table, a scan profile, the shared settings and the log.
 using System;
+using System.Collections.Generic;
 using System.IO;
-using Microsoft.Win32;
+using System.Xml;
+using System.Xml.Serialization;
 
 namespace Scanner
 {
@@ -50,12 +52,25 @@ namespace Scanner
         public bool USD, EURO, GBP;
     }
 
+    // The scan limits, under the names the settings file gives them.
     public class StProfile
     {
-        public bool m_IPNServerSide, m_OGServerSide, m_MultiFetch;
+        [XmlElement("ST_IPNSERVER")] public bool m_IPNServerSide;
+        [XmlElement("ST_OGSERVER")] public bool m_OGServerSide;
+        [XmlElement("ST_MULTIFETCH")] public bool m_MultiFetch;
         // 0 asks whether to switch to client-side scanning when the server finds nothing, 1 always switches.
-        public int m_ISSwitch;
-        public int m_MinPlayers = 0, m_MaxPlayers = 10, m_MaxWaitlist = 99;
+        [XmlElement("ST_ISSWITCH")] public int m_ISSwitch;
+        [XmlElement("ST_MINPLAYERS")] public int m_MinPlayers = 0;
+        [XmlElement("ST_MAXPLAYERS")] public int m_MaxPlayers = 10;
+        [XmlElement("ST_MAXWAITLIST")] public int m_MaxWaitlist = 99;
+    }
+
+    // The settings file Scanner.settings.xml beside the program: the limits and the scan profiles.
+    [XmlRoot("Settings")]
+    public class ScannerSettings
+    {
+        public StProfile Limits = new StProfile();
+        [XmlElement("ScanProfile")] public List<ScanProfile> Profiles = new List<ScanProfile>();
     }
 
     public class Log
@@ -75,10 +90,37 @@ namespace Scanner
         public static SortableBindingList<ScanProfile> m_ScanProfiles = new SortableBindingList<ScanProfile>();
         public static Log m_Log = new Log();
 
+        public static string SettingsFile { get { return Path.Combine(AppPath, "Scanner.settings.xml"); } }
+
+        // Read at start; without the file the defaults stay and there are no profiles.
+        public static void ReadSettings()
+        {
+            if (!File.Exists(SettingsFile))
+                return;
+            ScannerSettings settings;
+            using (FileStream stream = File.OpenRead(SettingsFile))
+                settings = (ScannerSettings)new XmlSerializer(typeof(ScannerSettings)).Deserialize(stream);
+            m_stProfile = settings.Limits;
+            m_ScanProfiles.Clear();
+            foreach (ScanProfile profile in settings.Profiles)
+                m_ScanProfiles.Add(profile);
+        }
+
+        // Saves one limit into the settings file, under the name it is read by.
         public static void WriteMyBoolSetting(string name, bool value)
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\FishFinder"))
-                key.SetValue(name, value.ToString());
+            lock (typeof(Global))
+            {
+                XmlDocument doc = new XmlDocument { PreserveWhitespace = true };
+                if (File.Exists(SettingsFile))
+                    doc.Load(SettingsFile);
+                else
+                    doc.AppendChild(doc.CreateElement("Settings"));
+                XmlNode limits = doc.DocumentElement["Limits"] ?? doc.DocumentElement.AppendChild(doc.CreateElement("Limits"));
+                XmlNode node = limits[name] ?? limits.AppendChild(doc.CreateElement(name));
+                node.InnerText = value ? "true" : "false";
+                doc.Save(SettingsFile);
+            }
         }
     }
 }
