@@ -8,7 +8,8 @@ namespace IxreTro
     {
         /// <summary>
         /// Walks the detail lines once: builds the players, the board, the pots and each player's
-        /// street actions ("F", "X", "C", "B", "R" per street) and preflop/c-bet/steal stats.
+        /// street actions ("F", "X", "C", "B", "R" per street), their bet/raise and call counts,
+        /// check-raises, who acts last on each street and preflop/c-bet/steal stats.
         /// </summary>
         private void ReadLines()
         {
@@ -40,6 +41,7 @@ namespace IxreTro
             bool betThisStreet = false;
             bool stealAttempt = false;
             bool[] cbetMade = new bool[4];
+            PlayerHand[] lastToAct = new PlayerHand[4];
             HashSet<string> folded = new HashSet<string>(), shown = new HashSet<string>(), acted = new HashSet<string>();
 
             foreach (HandLine line in Lines)
@@ -145,6 +147,8 @@ namespace IxreTro
                         : line.Action == "Calls" ? (int)PlayerPreFlopAction.Call : (int)PlayerPreFlopAction.Raise;
                 }
                 if (ph.StreetActions[street] == null) ph.StreetUnopened[street] = street == 0 ? preflopRaises == 0 : !betThisStreet;
+                // Whoever makes the street's last first move acts last on it.
+                if (ph.StreetActions[street] == null) lastToAct[street] = ph;
 
                 // Facing a continuation bet: the street's only bet so far is the preflop raiser's.
                 if (street > 0 && streetAggressor != null && streetAggressor != name && cbetMade[street] && currentBet > 0 && NoRaiseAfterCBet(street, ph))
@@ -194,6 +198,7 @@ namespace IxreTro
                         break;
                     case "Calls":
                         ph.CallAmount[street] += amount;
+                        if (street == 0) ph.TotalPreflopCalls++; else if (street == 1) ph.TotalFlopCalls++; else if (street == 2) ph.TotalTurnCalls++; else ph.TotalRiverCalls++;
                         if (street == 0)
                         {
                             ph.VPIP = true;
@@ -204,6 +209,9 @@ namespace IxreTro
                     case "Bets":
                     case "Raises":
                         ph.BetAmount[street] += amount;
+                        if (street == 0) ph.TotalPreflopBets++; else if (street == 1) ph.TotalFlopBets++; else if (street == 2) ph.TotalTurnBets++; else ph.TotalRiverBets++;
+                        // A check then a raise on the street check-raises the one who bet.
+                        if (street > 0 && ph.StreetActions[street] == "XR" && streetAggressor != null) byName[streetAggressor].WasCheckRaised[street] = true;
                         if (street > 0 && name == previousAggressor && !betThisStreet && cbetPossibleFor(street, ph, cbetMade))
                         {
                             SetCBet(ph, street, true);
@@ -238,6 +246,9 @@ namespace IxreTro
                 if (street == 0) streetAggressor = lastPreflopRaiser;
             }
             PotSizePerStreet[3] = pot;
+            if (lastToAct[1] != null) lastToAct[1].LastToActOnFlop = true;
+            if (lastToAct[2] != null) lastToAct[2].LastToActOnTurn = true;
+            if (lastToAct[3] != null) lastToAct[3].LastToActOnRiver = true;
             if (!FlopHappened) PotSizePerStreet[0] = pot;
             IsLimpedFlop = FlopHappened && lastPreflopRaiser == null;
 

@@ -219,7 +219,7 @@ namespace IxreTro
         public static int SiteID { get { return 4; } }
         public static string SiteShortName { get { return "IPN"; } }
         public static string HandSplitText { get { return "<game gamecode||GAME #"; } }
-        public static string GetGameNumber(string Hand, string Filename) { return CommonFunctions.GetBetween(Hand, "gamecode=\"", "\""); }
+        public static string GetGameNumber(string Hand, string Filename) { return Hand.Contains("gamecode=\"") ? CommonFunctions.GetBetween(Hand, "gamecode=\"", "\"") : CommonFunctions.GetBetween(Hand, "GAME #", ":"); }
 
         /// <summary>
         /// The XML form: the session's general part (gametype "Holdem NL $0.05/$0.10", tablename,
@@ -231,6 +231,7 @@ namespace IxreTro
         public static string ProcessHand(string Hand, string Filename)
         {
             int start = Hand.IndexOf("<game gamecode"), end = Hand.IndexOf("</game>");
+            if (start < 0 && Hand.Contains("GAME #")) return ProcessTextHand(Hand, Filename);
             if (start < 0 || end < start) return "SKIP_HAND";
             HandBuilder b = new HandBuilder(SiteName);
             b.ReturnsUncalled = false;
@@ -243,14 +244,11 @@ namespace IxreTro
                 if (head.Contains("<mode>play</mode>") || head.Contains("<mode>fun</mode>")) return "INVALID_GAME";
                 b.HD.TableName = CommonFunctions.GetBetween(head, "<tablename>", "</tablename>");
                 if (CommonFunctions.GetBetween(head, "<currency>", "</currency>") == "EUR") b.HD.Currency = CurrencyType.Currency_Euro;
-                b.HD.ThePokerGame = gametype.Contains("Omaha Hi-Lo") ? PokerGame.OmahaHiLo : gametype.Contains("Omaha") ? PokerGame.Omaha : PokerGame.TexasHoldem;
-                b.HD.ThePokerGameType = gametype.Contains(" NL") ? PokerGameType.NLHoldem : gametype.Contains(" PL") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
-                string[] blinds = gametype.Substring(gametype.LastIndexOf(' ') + 1).Split('/');
-                b.HD.SmallBlindAmount = HandBuilder.Money(blinds[0]);
-                b.HD.BigBlindAmount = HandBuilder.Money(blinds[1]);
+                GameType(b, gametype);
                 System.Xml.XmlElement g = game.DocumentElement;
                 b.HD.GameNumber = g.GetAttribute("gamecode");
                 b.HD.HandDate = System.DateTime.ParseExact(g.SelectSingleNode("general/startdate").InnerText, "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                b.HD.MaxTableSeats = g.SelectNodes("general/players/player").Count;
                 List<KeyValuePair<string, decimal>> wins = new List<KeyValuePair<string, decimal>>();
                 foreach (System.Xml.XmlElement p in g.SelectNodes("general/players/player"))
                 {
@@ -296,6 +294,81 @@ namespace IxreTro
             {
                 return "Parsing Error";
             }
+            return b.Xml();
+        }
+
+        /// <summary>The game, limit and blinds from a game type such as "Holdem NL $0.05/$0.10".</summary>
+        private static void GameType(HandBuilder b, string gametype)
+        {
+            b.HD.ThePokerGame = gametype.Contains("Omaha Hi-Lo") ? PokerGame.OmahaHiLo : gametype.Contains("Omaha") ? PokerGame.Omaha : PokerGame.TexasHoldem;
+            b.HD.ThePokerGameType = gametype.Contains(" NL") ? PokerGameType.NLHoldem : gametype.Contains(" PL") ? PokerGameType.PLHoldem : PokerGameType.LIMHoldem;
+            string[] blinds = gametype.Substring(gametype.LastIndexOf(' ') + 1).Split('/');
+            b.HD.SmallBlindAmount = HandBuilder.Money(blinds[0]);
+            b.HD.BigBlindAmount = HandBuilder.Money(blinds[1]);
+        }
+
+        /// <summary>
+        /// The text form, one hand from each "GAME #": "GAME #2700000001: Holdem NL $0.05/$0.10
+        /// 2010-03-05 21:07:33" (the XML form's game type, then the start), "Table Aqua", "Seat 1:
+        /// Name ($10) DEALER", "*** HOLE CARDS ***", "Dealt to Name [Ah Kd]", "Name: Post SB $0.05"
+        /// (Post BB, Post DB, Post Ante), "Name: Fold", "Check", "Call $x", "Bet $x", "Raise $x",
+        /// "Allin $x", each amount what the action adds, "*** FLOP *** [2c 7d 9h]", "*** TURN ***
+        /// [8d]", "*** RIVER *** [4s]", "Name: Shows [Qd Tc]" and "Name: wins $x", which, as in the
+        /// XML form, holds all he took back.
+        /// </summary>
+        private static string ProcessTextHand(string Hand, string Filename)
+        {
+            HandBuilder b = new HandBuilder(SiteName);
+            b.ReturnsUncalled = false;
+            if (Hand.Contains("€")) b.HD.Currency = CurrencyType.Currency_Euro;
+            else if (Hand.Contains("£")) b.HD.Currency = CurrencyType.Currency_GBP;
+            string[][] verbs = { new[] { ": Post SB ", "PostedSB" }, new[] { ": Post BB ", "PostedBB" }, new[] { ": Post DB ", "PostedDead" },
+                new[] { ": Post Ante ", "PostedAnte" }, new[] { ": Fold", "Folds" }, new[] { ": Check", "Checks" }, new[] { ": Call ", "Calls" },
+                new[] { ": Bet ", "Bets" }, new[] { ": Raise ", "Raises" }, new[] { ": Allin ", "" }, new[] { ": Shows ", "Shows" }, new[] { ": wins ", "Wins" } };
+            try
+            {
+                foreach (string raw in Hand.Replace("\r", "").Split('\n'))
+                {
+                    string line = raw.Trim();
+                    string cards = CommonFunctions.GetBetween(line, "[", "]", true).Replace(" ", "").Replace("10", "T");
+                    if (line.StartsWith("GAME #"))
+                    {
+                        b.HD.GameNumber = GetGameNumber(line, Filename);
+                        string[] words = line.Substring(line.IndexOf(": ") + 2).Split(' ');
+                        GameType(b, string.Join(" ", words.Take(words.Length - 2).ToArray()));
+                        b.HD.HandDate = System.DateTime.ParseExact(words[words.Length - 2] + " " + words[words.Length - 1], "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    else if (line.StartsWith("Table ")) b.HD.TableName = line.Substring(6);
+                    else if (line.StartsWith("Seat ") && line.Contains(": "))
+                    {
+                        int seat = int.Parse(CommonFunctions.GetBetween(line, "Seat ", ":"));
+                        b.Seat(CommonFunctions.GetBetween(line, ": ", " ("), seat, HandBuilder.Money(CommonFunctions.GetBetween(line, "(", ")", true).Replace(" in chips", "")));
+                        if (line.EndsWith(" DEALER")) b.HD.ButtonSeat = seat;
+                        b.HD.MaxTableSeats++;
+                    }
+                    else if (line == "*** HOLE CARDS ***") b.Lines.Add(new HandLine("", "DealingDownCards", 0, ""));
+                    else if (line.StartsWith("Dealt to ")) b.Line(CommonFunctions.GetBetween(line, "Dealt to ", " ["), "HeroCards", 0, cards);
+                    else if (line.StartsWith("*** FLOP *** ")) b.Board("DealingFlop", cards);
+                    else if (line.StartsWith("*** TURN *** ")) b.Board("DealingTurn", cards);
+                    else if (line.StartsWith("*** RIVER *** ")) b.Board("DealingRiver", cards);
+                    else
+                        foreach (string[] verb in verbs)
+                        {
+                            int at = line.IndexOf(verb[0]);
+                            if (at <= 0) continue;
+                            string name = line.Substring(0, at), amount = line.Substring(at + verb[0].Length).Trim();
+                            if (verb[1] == "") b.Wager(name, HandBuilder.Money(amount));
+                            else if (verb[1] == "Shows") b.Line(name, verb[1], 0, cards);
+                            else b.Line(name, verb[1], amount == "" ? 0 : HandBuilder.Money(amount), "");
+                            break;
+                        }
+                }
+            }
+            catch (System.Exception)
+            {
+                return "Parsing Error";
+            }
+            if (string.IsNullOrEmpty(b.HD.GameNumber) || b.Lines.Count == 0) return "SKIP_HAND";
             return b.Xml();
         }
     }

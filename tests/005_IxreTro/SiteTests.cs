@@ -54,7 +54,25 @@ namespace Tests.IxreTro
             Assert.Equal("2c7d9h", hand.FlopCards.ToString());
             Assert.Equal("RB", anna.PreflopAction + anna.FlopAction);
         }
-    
+
+        // The text form is cut from its file at "GAME #" and read like the XML form, with the table size.
+        [Theory]
+        [InlineData("ipoker.txt")]
+        [InlineData("ipoker.xml")]
+        public void Hands_imports_both_forms_of_an_iPoker_hand(string file)
+        {
+            Hands hands = new Hands(ImportTests.Data(Path.Combine("sites", file)), false);
+            Assert.Equal(1, hands.HandCount);
+            Assert.Equal(0, hands.HandsThatWereIncomplete + hands.HandsThatCouldNotBeParsed);
+            Hand hand = hands[0];
+            Assert.Equal(4, hand.SiteID);
+            Assert.Equal(3, hand.TableSize);
+            Assert.Equal(1, hand.Players[0].SeatNumber);
+            Assert.Equal(new[] { 0.35m, -0.05m, -0.30m }, hand.Players.Player.Select(p => p.NetAmountWon).ToArray());
+            Assert.Equal("2c7d9h", hand.FlopCards.ToString());
+            Assert.Equal("CX", hand.Players[2].PreflopAction.Substring(0, 1) + hand.Players[2].FlopAction.Substring(0, 1));
+        }
+
         [Fact]
         public void A_tourney_summary_gives_the_places_and_prizes_of_its_tourney()
         {

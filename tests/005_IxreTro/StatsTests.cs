@@ -34,6 +34,26 @@ namespace Tests.IxreTro
         }
 
         [Fact]
+        public void GetAllCompiledStats_counts_post_flop_bets_calls_check_raises_and_position()
+        {
+            // postflop.txt: hand 1 Carl check-raises Anna's flop bet, she re-raises, he calls, and
+            // she bets the turn in position; hand 2 Carl check-raises Bert's flop bet and Bert folds.
+            Hands hands = new Hands(ImportTests.Data("postflop.txt"), false);
+            var stats = CompiledPlayerStats.GetAllCompiledStats(hands, false);
+            string[] players = { "Anna", "Bert", "Carl" };
+            int[] Each(System.Func<CompiledStats, int> stat) => players.Select(p => Sum(stats, p, stat)).ToArray();
+
+            Assert.Equal(new[] { 3, 1, 2 }, Each(s => s.TotalPostFlopBetsOrRaises));
+            Assert.Equal(new[] { 2, 1, 2 }, Each(s => s.TotalAggressivePostFlopStreets));
+            Assert.Equal(new[] { 0, 0, 1 }, Each(s => s.TotalPostFlopCalls));
+            Assert.Equal(new[] { 0, 0, 2 }, Each(s => s.PostFlopAction[1].CheckRaise));
+            Assert.Equal(new[] { 1, 1, 0 }, Each(s => s.FacingFlopCheckRaise));
+            Assert.Equal(new[] { 0, 1, 0 }, Each(s => s.FoldtoFlopCheckRaise));
+            Assert.Equal(new[] { 1, 1, 0 }, Each(s => s.PostFlopAction[1].BetUnopenedInPosition));
+            Assert.Equal(new[] { 1, 0, 0 }, Each(s => s.PostFlopAction[2].UnopenedInPosition));
+        }
+
+        [Fact]
         public void A_stat_trigger_fires_when_the_rate_is_in_its_range()
         {
             Directory.CreateDirectory(Path.Combine(CommonFunctions.ApplicationPath(), "Config"));
