@@ -63,6 +63,12 @@ namespace HoldemHand
             return IxreTro.Calculator.NextMaskIterator(shared, dead, numberOfCards);
         }
 
+        /// <summary>trials random completions of the shared cards to n cards, none of them dead (005's random enumeration).</summary>
+        public static IEnumerable<ulong> RandomHands(ulong shared, ulong dead, int numberOfCards, int trials)
+        {
+            return IxreTro.HandEquity.Hands(shared, dead, numberOfCards, trials);
+        }
+
         /// <summary>Hand value of 005's evaluator: type (0 high card .. 8 straight flush) shifted by 24, then the ranks; higher wins.</summary>
         public static uint Evaluate(ulong cards, int numberOfCards)
         {

@@ -55,6 +55,12 @@ namespace Tests.DorviNia
 
         static string[] Texts(DataTable t) { return t.Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim()).ToArray(); }
 
+        /// <summary>The label the charts give a data point Tag, checked against the strength it stands for.</summary>
+        static void AssertTagNames(int tag, HandClassificationCategory strength)
+        {
+            Assert.Equal(Common.GetEnumValueDescription(strength), Common.HandStrengthToString(tag));
+        }
+
         [Fact]
         public void GameStatisticsPotSizesEndsAndPlayersOnTheFlop()
         {
@@ -69,14 +75,22 @@ namespace Tests.DorviNia
         public void ShowdownsWonAndLostByBigBlindsWithTheirStrengthAndHands()
         {
             DataTable won = Run(BelteLinDataAccess.BuildWinningHandsAtShowdownQuery(null));
-            Assert.Equal(new object[] { 10.0, 1.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0 }, Values(won).Single());   // two pair or better
+            Assert.Equal(new object[] { 10.0, 0.0, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0 }, Values(won).Single());   // two pair or better
             DataTable lost = Run(BelteLinDataAccess.BuildLosingHandsAtShowdownQuery(null));
-            Assert.Equal(1L, lost.Rows[0].Field<long>("strengthcategory5total"));                                  // a pair
+            Assert.Equal(1L, lost.Rows[0].Field<long>("strengthcategory2total"));                                  // a pair
             Assert.Equal(-10.0, Convert.ToDouble(lost.Rows[0][0]));
+            // Equity versus Range of the losses passes the bucket as stored (-10) and reads Rows[0]
+            DataRow lostBucket = Run(BelteLinDataAccess.BuildLosingHandsAtShowdownQuery(-10)).Rows[0];
+            Assert.Equal(1L, lostBucket.Field<long>("strengthcategory2total"));
+            Assert.Equal(1L, Enumerable.Range(1, 6).Sum(i => lostBucket.Field<long>(i)));
 
+            // the chart tags the two pair or better column 1, and the export's flag 4 + Tag holds it
             DataTable export = Run(BelteLinDataAccess.BuildWinningHandsAtShowdownExportQuery(10));
             Assert.Equal("HAND1", export.Rows[0][0].ToString().Trim());
-            Assert.True((bool)export.Rows[0][4 + 6]);
+            Assert.True((bool)export.Rows[0][4 + 1]);
+            Assert.False((bool)export.Rows[0][4 + 6]);
+            AssertTagNames(1, HandClassificationCategory.TwoPairOrBetter);
+            AssertTagNames(6, HandClassificationCategory.Nothing);
             Assert.Empty(Texts(Run(BelteLinDataAccess.BuildLosingHandsAtShowdownExportQuery(11))));
             Assert.Equal(40, Convert.ToInt32(Run(BelteLinDataAccess.BuildWinningHandsAtShowdownDetailQuery(10)).Rows[0][0]));
         }
@@ -88,6 +102,8 @@ namespace Tests.DorviNia
             // bucket (5 % each), players, winners, losers, breakeven: Bob 11 %, Carol 20 %, Alice 30 %
             Assert.Equal(new[] { new object[] { 2.0, 1.0, 0.0, 1.0, 0.0 }, new object[] { 4.0, 1.0, 0.0, 0.0, 1.0 }, new object[] { 6.0, 1.0, 1.0, 0.0, 0.0 } }, rows);
             Assert.Equal(3, Run(BelteLinDataAccess.BuildAFStatisticsQuery(1), "").Rows.Count);
+            // 3-bets in the 2 % buckets the chart labels: Carol 0 %, Bob 5 %, Alice 20 %
+            Assert.Equal(new[] { 0.0, 2.0, 10.0 }, Values(Run(BelteLinDataAccess.Build3BetStatisticsQuery(1), "")).Select(r => (double)r[0]));
         }
 
         [Fact]
@@ -115,21 +131,25 @@ namespace Tests.DorviNia
         public void StreetActionsByBetSizeWithHandStrength()
         {
             DataTable bets = Run(BelteLinDataAccess.BuildCallBetRaiseQuery(Street.Flop, PlayerAction.Bet, false, false));
-            // bucket 0: Alice's top pair good kicker (category 3) and Bob's unknown folded hand; bucket 1: Alice's draw
-            Assert.Equal(new[] { new object[] { 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0, 1.0 }, new object[] { 1.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0 } }, Values(bets));
-            DataTable calls = Run(BelteLinDataAccess.BuildCallBetRaiseQuery(Street.Flop, PlayerAction.Call, false, false));
-            Assert.Equal(1L, calls.Rows.Cast<DataRow>().Single().Field<long>("strengthcategory2total"));
-            Assert.Equal(1L, calls.Rows[0].Field<long>("strengthcategory5total"));
+            // in 10 % of the flop pot: Alice's half-pot bet with top pair good kicker (category 4), Bob's 125 % bet
+            // with an unknown folded hand, Alice's 250 % (last bucket, 20) bet with a draw (category 5)
+            Assert.Equal(new[] { new object[] { 5.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0 }, new object[] { 12.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0, 1.0 },
+                new object[] { 20.0, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0 } }, Values(bets));
+            var calls = Run(BelteLinDataAccess.BuildCallBetRaiseQuery(Street.Flop, PlayerAction.Call, false, false)).Rows.Cast<DataRow>().ToDictionary(r => r.Field<double>("sizebucket"));
+            Assert.Equal(1L, calls[5].Field<long>("strengthcategory2total"));    // Bob's pair
+            Assert.Equal(1L, calls[12].Field<long>("strengthcategory5total"));   // Alice's draw
 
             DataTable perHand = Run(BelteLinDataAccess.BuildCallBetRaiseQuery(Street.Flop, PlayerAction.Bet, true, false));
             Assert.Equal(3, perHand.Rows.Count);
-            Assert.Contains(perHand.Rows.Cast<DataRow>(), r => r.Field<int>("flopcard1") == 13 && r.Field<bool>("strengthcategory2"));
+            Assert.Contains(perHand.Rows.Cast<DataRow>(), r => r.Field<int>("flopcard1") == 13 && r.Field<bool>("strengthcategory5") && r.Field<double>("sizebucket") == 20);
 
-            DataTable hands = Run(BelteLinDataAccess.BuildCallBetRaiseQuery(Street.Flop, PlayerAction.Bet, false, true, 0));
-            Assert.Equal(new[] { "HAND1", "HAND3" }, Texts(hands));
-            Assert.True((bool)hands.Rows[0][1 + 4]);
+            // the chart tags category 4 with 3; the hands list holds its flag in column 1 + Tag
+            DataTable hands = Run(BelteLinDataAccess.BuildCallBetRaiseQuery(Street.Flop, PlayerAction.Bet, false, true, 5));
+            Assert.Equal(new[] { "HAND1" }, Texts(hands));
+            Assert.True((bool)hands.Rows[0][1 + 3]);
+            AssertTagNames(3, HandClassificationCategory.TP_GKorBetter);
 
-            DataTable detail = Run(BelteLinDataAccess.BuildCallBetRaiseDetailQuery(Street.Flop, PlayerAction.Bet, false, 1));
+            DataTable detail = Run(BelteLinDataAccess.BuildCallBetRaiseDetailQuery(Street.Flop, PlayerAction.Bet, false, 20));
             Assert.Equal(new object[] { 10.0, 1.0 }, Values(detail)[0].Take(2));
             Assert.Equal(1L, detail.Rows[0].Field<long>("TwoCardOpenEndedStraightDraw"));
         }
@@ -137,11 +157,14 @@ namespace Tests.DorviNia
         [Fact]
         public void ActionsFacingABetAndAllInsBySize()
         {
-            Assert.Equal(new[] { new object[] { 0.0, 0.0, 2.0, 0.0, 0.0 }, new object[] { 1.0, 1.0, 0.0, 0.0, 0.0 } },
+            // the bet faced in 10 % of the flop pot: Bob called half the pot, Alice check-called 125 %, Bob folded to 250 %
+            Assert.Equal(new[] { new object[] { 5.0, 0.0, 1.0, 0.0, 0.0 }, new object[] { 12.0, 0.0, 1.0, 0.0, 0.0 }, new object[] { 20.0, 1.0, 0.0, 0.0, 0.0 } },
                 Values(Run(BelteLinDataAccess.BuildActionFacingBetQuery(Street.Flop, PlayerAction.Bet, false, false))));
+            // all-ins stay in steps of 10 big blinds: Alice's 40 BB with a draw
             DataTable allIn = Run(BelteLinDataAccess.BuildAIHandStrengthQuery(Street.Turn, false));
-            Assert.Equal(new object[] { 4.0, 0.0, 1.0 }, Values(allIn).Single().Take(3));
+            Assert.Equal(new object[] { 4.0, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0 }, Values(allIn).Single());
             Assert.Equal(new[] { "HAND3" }, Texts(Run(BelteLinDataAccess.BuildAIHandStrengthDetailQuery(Street.Turn, false).Replace("{%Bucket%}", "4"))));
+            Assert.Equal(1L, Run(BelteLinDataAccess.BuildCallBetRaiseDetailQuery(Street.Turn, PlayerAction.AllIn, false, 4)).Rows[0].Field<long>("madehandvaluecount"));
         }
 
         [Fact]
@@ -154,7 +177,8 @@ namespace Tests.DorviNia
             Assert.Equal(new[] { "HAND3" }, Texts(Run(BelteLinDataAccess.BuildSecondaryLineQuery(Street.Turn, false, new List<string> { "XC" }, true, "B"))));
             DataRow strength = Run(BelteLinDataAccess.BuildPrimaryLineHandStrengthQuery(Street.Flop, false, false, "B")).Rows[0];
             Assert.Equal(3L, strength.Field<long>(0));
-            Assert.Equal(1L, strength.Field<long>("strengthcategory3total"));
+            Assert.Equal(1L, strength.Field<long>("strengthcategory4total"));
+            Assert.Equal(1L, strength.Field<long>("strengthcategory5total"));
         }
 
         [Fact]
@@ -162,15 +186,23 @@ namespace Tests.DorviNia
         {
             DataTable cbets = Run(BelteLinDataAccess.BuildCBetActionsQuery(null, null));
             Assert.Equal(4, cbets.Rows.Count);
-            // Bob called a half-pot c-bet with a pair; Alice bet 250 % of the pot (bucket capped at 20)
-            Assert.Contains(cbets.Rows.Cast<DataRow>(), r => Convert.ToInt32(r[0]) == 5 && (bool)r[2] && (bool)r[10 + 4] && !(bool)r[18]);
-            Assert.Contains(cbets.Rows.Cast<DataRow>(), r => (bool)r[18] && Convert.ToInt32(r[19]) == 20);
+            // in 5 % of the flop pot: Bob called a half-pot c-bet with a pair (flag 10 + Tag - 1, the chart's Tag 5);
+            // Alice c-bet 250 % of the pot (bucket capped at 40) with a draw, half the pot with top pair good kicker
+            Assert.Contains(cbets.Rows.Cast<DataRow>(), r => Convert.ToInt32(r[0]) == 10 && (bool)r[2] && (bool)r[10 + 4] && !(bool)r[18]);
+            Assert.Contains(cbets.Rows.Cast<DataRow>(), r => (bool)r[18] && Convert.ToInt32(r[19]) == 40 && (bool)r[10 + 1]);
+            DataRow madeHalfPot = cbets.Rows.Cast<DataRow>().Single(r => (bool)r[18] && Convert.ToInt32(r[19]) == 10);
+            AssertTagNames(1 + Enumerable.Range(0, 8).Single(i => (bool)madeHalfPot[10 + i]), HandClassificationCategory.TP_GKorBetter);
 
-            string export = BelteLinDataAccess.BuildCBetActionsExportQuery(5, 1).Replace("{%Action%}", "and calledcbet = true ");
+            // Equity versus Range of the called c-bets reads the board and the six flags of the same columns
+            DataRow calledRange = Run(BelteLinDataAccess.BuildCBetActionsQuery(1, 10)).Rows.Cast<DataRow>().Single();
+            Assert.Equal(1, calledRange.Field<int>("flopcard1"));
+            Assert.Equal(new[] { false, false, false, false, true, false }, Enumerable.Range(10, 6).Select(i => Convert.ToBoolean(calledRange[i].ToString())));
+
+            string export = BelteLinDataAccess.BuildCBetActionsExportQuery(10, 1).Replace("{%Action%}", "and calledcbet = true ");
             DataTable called = Run(export);
             Assert.Equal(new[] { "HAND1" }, Texts(called));
-            Assert.True((bool)called.Rows[0][10 + 2]);
-            DataTable detail = Run(BelteLinDataAccess.BuildCBetActionsDetailsQuery(Street.Flop, 3, 5));
+            Assert.True((bool)called.Rows[0][10 + 5]);
+            DataTable detail = Run(BelteLinDataAccess.BuildCBetActionsDetailsQuery(Street.Flop, 3, 10));
             Assert.Equal((short)23, detail.Rows.Cast<DataRow>().Single().Field<short>("madehandvalue"));
             Assert.Equal(1, detail.Rows[0].Field<int>(7));
         }
@@ -193,7 +225,10 @@ namespace Tests.DorviNia
             Assert.Contains("tourneyhands.pokerhand_id", tourney);
             Assert.Contains("tourneysummaries_id is not null", tourney);
             Assert.Equal(new[] { "TOURNEYHAND101" }, Texts(Run(tourney, "")));
-            Assert.Equal(new object[] { 8.0, 1.0 }, Values(Run(BelteLinDataAccess.BuildPotSizeQuery(GameType.HoldemTournament), " and gametypes.istourney = true ")).Single());
+            // TourneySelection's site and big-blind range (1-2 takes the 1 big blind tournament hand, 2-3 none)
+            Func<string, string, string> tourneyFilter = (min, max) => String.Concat(BelteLinDataAccess.BuildTourneyFilters(1, min, max).Select(f => " and " + f)) + " and gametypes.istourney = true ";
+            Assert.Equal(new object[] { 8.0, 1.0 }, Values(Run(BelteLinDataAccess.BuildPotSizeQuery(GameType.HoldemTournament), tourneyFilter("1", "2"))).Single());
+            Assert.Empty(Values(Run(BelteLinDataAccess.BuildPotSizeQuery(GameType.HoldemTournament), tourneyFilter("2", "3"))));
         }
 
         [Fact]

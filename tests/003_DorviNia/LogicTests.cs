@@ -43,6 +43,18 @@ namespace Tests.DorviNia
             Assert.Equal(1176, byCategory.Values.Sum());
         }
 
+        /// <summary>Preflop Equity of a range chart: the hand entered against one position's range grid.</summary>
+        [Fact]
+        public void PreflopEquityAgainstARangeOfStartingHands()
+        {
+            var range = new int[6, 13, 13];
+            range[5, 1, 1] = 3;                                                         // the button played KK only
+            Assert.InRange(PreflopEquityCalculator.Equity(Hand.ParseHand("AsAh"), range, 5, 20000), 0.80, 0.84);
+            range[5, 1, 1] = 0;
+            range[5, 0, 1] = 2;                                                         // AKs (above the diagonal), not AKo
+            Assert.InRange(PreflopEquityCalculator.Equity(Hand.ParseHand("AsAh"), range, 5, 20000), 0.86, 0.90);   // AKo: 0.93
+        }
+
         [Fact]
         public void HslConversionsKeepTheColourAndMoveLightness()
         {

@@ -201,6 +201,24 @@ namespace DorviNia
             return query.Replace("pokerhands", "tourneyhands").Replace("tourneysummaries_id is null", "tourneysummaries_id is not null");
         }
 
+        /// <summary>
+        /// TourneySelection's conditions: the site (null for any) and a big-blind range, which applies when min &gt; 0
+        /// and min &lt; max; gametypes.bigblind is stored times 100.
+        /// </summary>
+        public static List<string> BuildTourneyFilters(object siteId, string blindsMin, string blindsMax)
+        {
+            var filters = new List<string>();
+            if (siteId != null)
+                filters.Add(" pokerhands.site_id = " + siteId + " ");
+            int min, max;
+            if (int.TryParse(blindsMin, out min) && int.TryParse(blindsMax, out max) && min > 0 && min < max)
+            {
+                filters.Add(" gametypes.bigblind >= " + min * 100 + " ");
+                filters.Add(" gametypes.bigblind <= " + max * 100 + " ");
+            }
+            return filters;
+        }
+
         #endregion
 
         #region SQL pieces
@@ -220,15 +238,18 @@ namespace DorviNia
             return String.Format(HandsFrom, misc, (int)street, street.ToString().ToLowerInvariant());
         }
 
-        /// <summary>Hand strength flag of each data point Tag: 1 nothing .. 6 two pair or better, 7/8 unknown hands won/lost.</summary>
+        /// <summary>
+        /// Hand strength flag of each data point Tag: the charts give category N (strength N, 1 nothing .. 6 two pair
+        /// or better) Tag 7 - N, so Tag 1 is two pair or better and Tag 6 nothing; 7/8 unknown hands won/lost.
+        /// </summary>
         static string TagFlag(int tag)
         {
-            return tag <= 6 ? "S.handstrength = " + tag : "S.handstrength = 0 and PHKC.netamountwon " + (tag == 7 ? "> 0" : "<= 0");
+            return tag <= 6 ? "S.handstrength = " + (7 - tag) : "S.handstrength = 0 and PHKC.netamountwon " + (tag == 7 ? "> 0" : "<= 0");
         }
 
         static readonly string[] UnknownNames = { "unknownwonhand", "unknownfoldedhand" };
 
-        /// <summary>Category N (N = 1 strongest) counts Tag 7 - N.</summary>
+        /// <summary>Category N counts hand strength N (Tag 7 - N).</summary>
         static string CategoryColumns(bool totals)
         {
             var columns = Enumerable.Range(1, 6).Select(n => Flag(TagFlag(7 - n), "strengthcategory" + n, totals))
@@ -265,8 +286,17 @@ namespace DorviNia
         /// <summary>Bucket of an amount in steps of 10 big blinds, the last bucket (20) holding the rest.</summary>
         static string BBBucket(string amount) { return String.Format("least(floor({0}::float8 / gametypes.bigblind / 10), 20)::float8", amount); }
 
-        /// <summary>Bucket of an amount in steps of 10 % of a pot.</summary>
-        static string PotBucket(string amount, string pot) { return String.Format("least(floor(100.0 * {0} / greatest({1}, 1) / 10), 20)::int", amount, pot); }
+        /// <summary>Bucket of an amount in steps of width % of a pot, the last bucket holding the rest.</summary>
+        static string PotBucket(string amount, string pot, int width, int last) { return String.Format("least(floor(100.0 * {0} / greatest({1}, 1) / {2}), {3})", amount, pot, width, last); }
+
+        /// <summary>
+        /// Size bucket of a street action: 10 % of the pot at the start of the street each (the last, 20, holding
+        /// the rest); all-ins in steps of 10 big blinds.
+        /// </summary>
+        static string SizeBucket(Street street, PlayerAction action, string amount)
+        {
+            return action == PlayerAction.AllIn ? BBBucket(amount) : PotBucket(amount, "pokerhands." + street.ToString().ToLowerInvariant() + "potsize", 10, 20) + "::float8";
+        }
 
         /// <summary>The player's action on the street, from the action letters (X check, B bet, C call, R raise, F fold).</summary>
         static string ActionCondition(PlayerAction action)
@@ -304,13 +334,13 @@ namespace DorviNia
         #region Street actions and lines
 
         /// <summary>
-        /// Hands where the player made the action on the street, by size bucket (10 big blinds each): per bucket the
+        /// Hands where the player made the action on the street, by size bucket (SizeBucket): per bucket the
         /// hand strength totals; per hand (detailed board filter) the flags and board ranks; or the hands list.
         /// A bucket narrows to one bucket (one summary row).
         /// </summary>
         public static string BuildCallBetRaiseQuery(Street street, PlayerAction action, bool useDetailBoardTextureFilter, bool handsList, int? bucket = null)
         {
-            string from = From(street), bucketExpr = BBBucket("S.amount");
+            string from = From(street), bucketExpr = SizeBucket(street, action, "S.amount");
             string condition = ActionCondition(action) + (bucket.HasValue ? " and " + bucketExpr + " = " + bucket.Value : "");
             if (handsList) return HandsList(from, condition);
             if (useDetailBoardTextureFilter)
@@ -320,7 +350,7 @@ namespace DorviNia
 
         public static string BuildCallBetRaiseDetailQuery(Street street, PlayerAction action, bool useDetailBoardTextureFilter, int bucket)
         {
-            return MadeHandDetail(From(street), ActionCondition(action) + " and " + BBBucket("S.amount") + " = " + bucket, useDetailBoardTextureFilter);
+            return MadeHandDetail(From(street), ActionCondition(action) + " and " + SizeBucket(street, action, "S.amount") + " = " + bucket, useDetailBoardTextureFilter);
         }
 
         static readonly Dictionary<PlayerAction, string[]> Facing = new Dictionary<PlayerAction, string[]>
@@ -330,11 +360,11 @@ namespace DorviNia
             { PlayerAction.Raise, new[] { "A.actionstring like 'B_%'", "A.actionstring like 'B%F'", "A.actionstring like 'B%C'", "A.actionstring like 'BR%'", "false" } },
         };
 
-        /// <summary>How the player answered a bet (or a raise of his bet), by the size bucket of the amount faced.</summary>
+        /// <summary>How the player answered a bet (or a raise of his bet), by the size bucket (% of the street's pot) of the amount faced.</summary>
         public static string BuildActionFacingBetQuery(Street street, PlayerAction facing, bool useDetailBoardTextureFilter, bool handsList, int? bucket = null)
         {
             string[] f = Facing[facing == PlayerAction.Raise ? PlayerAction.Raise : PlayerAction.Bet];
-            string from = From(street), bucketExpr = BBBucket("S.facingamount");
+            string from = From(street), bucketExpr = SizeBucket(street, facing, "S.facingamount");
             string condition = "(" + f[0] + ")" + (bucket.HasValue ? " and " + bucketExpr + " = " + bucket.Value : "");
             if (handsList) return HandsList(from, condition);
             string[] names = { "folded", "called", "raised", "checkraised" };
@@ -411,20 +441,19 @@ namespace DorviNia
         #region C-bets
 
         static string CBetFrom { get { return From(Street.Flop, "PH") + " and (PH.flopcbetmade or PH.flopfacedcbet)"; } }
-        static readonly string FacingBucket = PotBucket("S.facingamount", "pokerhands.floppotsize"), MadeBucket = PotBucket("S.amount", "pokerhands.floppotsize");
+        /// <summary>C-bet sizes in steps of 5 % of the flop pot, the last bucket (40) holding the rest.</summary>
+        static readonly string FacingBucket = PotBucket("S.facingamount", "pokerhands.floppotsize", 5, 40) + "::int", MadeBucket = PotBucket("S.amount", "pokerhands.floppotsize", 5, 40) + "::int";
         static readonly string[] CBetActions = { "PH.flopfoldedtocbet", "PH.calledcbet", "PH.raisedcbet", "PH.flopcbetmade" };
 
         /// <summary>
-        /// Without arguments one row per flop where the player faced or made a c-bet: 0 bucket faced, 1-3 folded/
-        /// called/raised, 4-8 board ranks, 9 hand id, 10-17 strength flags (category 1..6, unknown won/lost), 18 c-bet
-        /// made, 19 its bucket. With an action (0 fold, 1 call, 2 raise, 3 c-bet) and bucket: the hands list.
+        /// One row per flop where the player faced or made a c-bet: 0 bucket faced, 1-3 folded/called/raised, 4-8
+        /// board ranks, 9 hand id, 10-17 the Tag flags (Tag 1 two pair or better .. 6 nothing, unknown won/lost), 18
+        /// c-bet made, 19 its bucket. An action (0 fold, 1 call, 2 raise, 3 c-bet) and bucket narrow it to those hands.
         /// </summary>
         public static string BuildCBetActionsQuery(int? action, int? bucket)
         {
-            if (action.HasValue)
-                return HandsList(CBetFrom, CBetCondition(action.Value, bucket ?? 0));
-            return String.Format("select {0} as facingbucket, PH.flopfoldedtocbet, PH.calledcbet, PH.raisedcbet, {1}, pokerhands.pokerhand_id, {2}, PH.flopcbetmade, {3} as cbetbucket {4}",
-                FacingBucket, Cards, CategoryColumns(false), MadeBucket, CBetFrom);
+            return String.Format("select {0} as facingbucket, PH.flopfoldedtocbet, PH.calledcbet, PH.raisedcbet, {1}, pokerhands.pokerhand_id, {2}, PH.flopcbetmade, {3} as cbetbucket {4}{5}",
+                FacingBucket, Cards, TagColumns(), MadeBucket, CBetFrom, action.HasValue ? " and " + CBetCondition(action.Value, bucket ?? 0) : "");
         }
 
         static string CBetCondition(int action, int bucket)
@@ -451,9 +480,10 @@ namespace DorviNia
 
         const string PokerHandsFrom = " from pokerhands join gametypes on gametypes.gametype_id = pokerhands.gametype_id where 1=1 {%Filter%} ";
 
+        /// <summary>The tournament form reads tourneyhands under the alias pokerhands, the name the filter the screen puts in later uses.</summary>
         static string ForGameType(string query, GameType gameType)
         {
-            return gameType == GameType.HoldemTournament ? ConvertHoldemToTourneyQuery(query) : query;
+            return gameType == GameType.HoldemTournament ? query.Replace(" from pokerhands ", " from tourneyhands as pokerhands ") : query;
         }
 
         /// <summary>Hands by final pot size in big blinds: potsize, potcount.</summary>
@@ -482,14 +512,15 @@ namespace DorviNia
         /// <summary>Showdowns won, by big blinds won (river hand strength totals); a bucket gives its one row.</summary>
         public static string BuildWinningHandsAtShowdownQuery(int? bucket) { return ShowdownQuery(true, bucket); }
 
-        /// <summary>Showdowns lost: the bucket column is minus the big blinds lost; a bucket (positive) gives its row.</summary>
+        /// <summary>Showdowns lost: the bucket column is minus the big blinds lost; a bucket (as that column holds it) gives its row.</summary>
         public static string BuildLosingHandsAtShowdownQuery(int? bucket) { return ShowdownQuery(false, bucket); }
 
         static string ShowdownQuery(bool won, int? bucket)
         {
             string b = ShowdownBucket(won);
-            return String.Format("select {0}{1} as bucket, {2} {3}{4} group by 1 order by 1 {5}", won ? "" : "-", b, CategoryColumns(true), ShowdownFrom(won),
-                bucket.HasValue ? " and " + b + " = " + bucket.Value : "", won ? "" : "desc");
+            string column = (won ? "" : "-") + b;
+            return String.Format("select {0} as bucket, {1} {2}{3} group by 1 order by 1 {4}", column, CategoryColumns(true), ShowdownFrom(won),
+                bucket.HasValue ? " and " + column + " = " + bucket.Value : "", won ? "" : "desc");
         }
 
         /// <summary>The hands of a bucket: 0 hand text, 1-4 hand facts, 5-12 the Tag flags (column 4 + Tag).</summary>
@@ -540,7 +571,8 @@ namespace DorviNia
         /// <summary>Aggression factor in half-unit buckets.</summary>
         public static string BuildAFStatisticsQuery(double breakevenRange) { return StatisticsQuery("sum(cpr.totalbets)::numeric / greatest(sum(cpr.totalcalls), 1)", 0.5, breakevenRange); }
 
-        public static string Build3BetStatisticsQuery(double breakevenRange) { return StatisticsQuery(Percent("cpr.threebetmade", "cpr.threebetopportunities"), 1, breakevenRange); }
+        /// <summary>3-bet % in buckets of 2.</summary>
+        public static string Build3BetStatisticsQuery(double breakevenRange) { return StatisticsQuery(Percent("cpr.threebetmade", "cpr.threebetopportunities"), 2, breakevenRange); }
 
         public static string BuildWTSDStatisticsQuery(double breakevenRange) { return StatisticsQuery(Percent("cpr.wenttoshowdown", "cpr.sawflop"), 5, breakevenRange); }
 

@@ -42,15 +42,16 @@ namespace DorviNia
             if (SettingsChanged != null) SettingsChanged();
         }
 
-        // Hand strength categories as the charts number them: category 1 is the strongest (Tag 6).
-        public const string HandStrengthCategory1_Name = "Two pair or better";
-        public const string HandStrengthCategory2_Name = "Good draw";
-        public const string HandStrengthCategory3_Name = "Top pair, good kicker or better";
-        public const string HandStrengthCategory4_Name = "Top pair, weak kicker";
-        public const string HandStrengthCategory5_Name = "Pair";
-        public const string HandStrengthCategory6_Name = "Nothing";
+        // Hand strength categories as the charts number them: category N is strength N (HandClassificationCategory),
+        // 1 nothing .. 6 two pair or better; its data points carry Tag 7 - N.
+        public const string HandStrengthCategory1_Name = "Nothing";
+        public const string HandStrengthCategory2_Name = "Pair";
+        public const string HandStrengthCategory3_Name = "Top pair, weak kicker";
+        public const string HandStrengthCategory4_Name = "Top pair, good kicker or better";
+        public const string HandStrengthCategory5_Name = "Good draw";
+        public const string HandStrengthCategory6_Name = "Two pair or better";
 
-        /// <summary>Name of a data point Tag: 6 = category 1 ... 1 = category 6, 7/8 the unknown hands, 0 all hands.</summary>
+        /// <summary>Name of a data point Tag: 6 = category 1 (nothing) ... 1 = category 6 (two pair or better), 7/8 the unknown hands, 0 all hands.</summary>
         public static string HandStrengthToString(int handStrength)
         {
             switch (handStrength)
@@ -81,7 +82,7 @@ namespace DorviNia
 
         public static Brush ColorForCategory(HandClassificationCategory category)
         {
-            return Legend[6 - (int)category];
+            return Legend[(int)category - 1];
         }
 
         static Brush[] Legend
@@ -134,7 +135,7 @@ namespace DorviNia
 
         /// <summary>
         /// One column per hand strength category (8 series) for every size bucket row
-        /// (sizebucket, strengthcategory1total..6total, unknownwonhandtotal, unknownfoldedhandtotal).
+        /// (sizebucket in 10 % of the pot, strengthcategory1total..6total, unknownwonhandtotal, unknownfoldedhandtotal).
         /// </summary>
         public void PopulateBarChart(DataSet chartData, HistogramAndPieChart chartContainer, ContextMenu menu, MouseButtonEventHandler rightButtonUp)
         {
@@ -153,7 +154,7 @@ namespace DorviNia
                     double value = Convert.ToDouble(row[CategoryColumns[i]]);
                     var dp = new DataPoint
                     {
-                        AxisXLabel = bucket.ToString(),
+                        AxisXLabel = String.Format("{0}-{1}%", bucket * 10, (bucket + 1) * 10),
                         XValue = bucket,
                         YValue = value / (chartContainer.ShowYAxisAsPercentage ? rowTotal : 100) * 100,
                         ToolTipText = String.Format("{0} {1:P0} ({2} hands)", HandStrengthToString(CategoryTags[i]), value / rowTotal, value),

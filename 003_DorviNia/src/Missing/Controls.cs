@@ -29,22 +29,10 @@ namespace DorviNia
             Content = new Expander { Header = "Tournament", IsExpanded = true, Content = panel };
         }
 
-        /// <summary>
-        /// Index 0 of the site list means any site (the Tag of the others holds the site id). The big-blind range
-        /// applies when min &gt; 0 and min &lt; max; blinds are stored times 100.
-        /// </summary>
+        /// <summary>Index 0 of the site list means any site (the Tag of the others holds the site id).</summary>
         public List<string> GetFilterExpressions()
         {
-            var filters = new List<string>();
-            if (PokerSites.SelectedIndex > 0)
-                filters.Add(" pokerhands.site_id = " + ((ComboBoxItem)PokerSites.SelectedItem).Tag + " ");
-            int min, max;
-            if (int.TryParse(BlindsMin.Text, out min) && int.TryParse(BlindsMax.Text, out max) && min > 0 && min < max)
-            {
-                filters.Add(" pokerhands.bigblind >= " + min * 100 + " ");
-                filters.Add(" pokerhands.bigblind <= " + max * 100 + " ");
-            }
-            return filters;
+            return BelteLinDataAccess.BuildTourneyFilters(PokerSites.SelectedIndex > 0 ? ((ComboBoxItem)PokerSites.SelectedItem).Tag : null, BlindsMin.Text, BlindsMax.Text);
         }
     }
 
@@ -176,30 +164,6 @@ namespace DorviNia.Windows
             Height = 90;
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
             Content = new TextBlock { Text = "Retrieving hands...", Margin = new Thickness(20) };
-        }
-    }
-
-    /// <summary>Shows the starting-hand range of one position: each hand class with its share of the range.</summary>
-    public class PreflopEquity : Window
-    {
-        static readonly string Ranks = "AKQJT98765432";
-
-        public void ShowCalculator(int[,,] startingHandRangeMatrix, int position)
-        {
-            double total = 0;
-            for (int i = 0; i < 13; i++)
-                for (int j = 0; j < 13; j++)
-                    total += startingHandRangeMatrix[position, i, j];
-            var text = new System.Text.StringBuilder();
-            for (int i = 0; i < 13; i++)
-                for (int j = 0; j < 13; j++)
-                    if (startingHandRangeMatrix[position, i, j] > 0)
-                        text.AppendLine(String.Format("{0}{1}{2}  {3:P1}", Ranks[Math.Min(i, j)], Ranks[Math.Max(i, j)], i == j ? "" : i < j ? "s" : "o", startingHandRangeMatrix[position, i, j] / total));
-            Title = "Preflop range";
-            Width = 240;
-            Height = 480;
-            Content = new ScrollViewer { Content = new TextBlock { Text = text.ToString(), Margin = new Thickness(10) } };
-            Show();
         }
     }
 }

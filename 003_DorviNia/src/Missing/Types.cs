@@ -12,7 +12,7 @@ namespace DorviNia
 
     public enum PlayerAction { Fold, Check, Call, Bet, Raise, CallRaise, FoldToRaise, AllIn }
 
-    /// <summary>Values match the HandStrength tags the charts use (6 = two pair or better ... 1 = nothing).</summary>
+    /// <summary>Values are the hand strength categories (strengthcategoryN, playerhandsstreet.handstrength): 1 nothing .. 6 two pair or better.</summary>
     public enum HandClassificationCategory
     {
         [Description("Nothing")] Nothing = 1,
