@@ -65,7 +65,7 @@ namespace Visifire.Charts
         public ObservableCollection<Axis> AxesX { get; set; }
         public ObservableCollection<Axis> AxesY { get; set; }
 
-        /// <summary>Places every data point of every series as a shape filling this chart.</summary>
+        /// <summary>Places every data point of every series as a shape filling this chart; the column series of one x stand side by side.</summary>
         public void Refresh()
         {
             Children.Clear();
@@ -74,6 +74,8 @@ namespace Visifire.Charts
             double max = AxesY[0].AxisMaximum != null ? Convert.ToDouble(AxesY[0].AxisMaximum)
                 : Math.Max(1, points.Select(p => p.YValue).DefaultIfEmpty(0).Max());
             double xMax = Math.Max(1, points.Select(p => XOf(p)).DefaultIfEmpty(0).Max() + 1);
+            var columns = Series.Where(x => x.RenderAs == RenderAs.Column).ToList();
+            double slot = w / xMax, barWidth = slot * 0.8 / Math.Max(1, columns.Count);
             foreach (DataSeries s in Series)
             {
                 double total = s.DataPoints.Sum(p => Math.Max(0, p.YValue)), angle = 0;
@@ -87,7 +89,7 @@ namespace Visifire.Charts
                         angle += sweep;
                     }
                     else if (s.RenderAs == RenderAs.Column)
-                        p.Shape = new RectangleGeometry(new Rect(x, y, Math.Max(1, w / xMax * 0.8), h - y));
+                        p.Shape = new RectangleGeometry(new Rect(x + slot * 0.1 + columns.IndexOf(s) * barWidth, y, Math.Max(1, barWidth), h - y));
                     else
                         p.Shape = new EllipseGeometry(new Point(x, y), p.MarkerSize ?? 3, p.MarkerSize ?? 3);
                     p.Chart = this;
