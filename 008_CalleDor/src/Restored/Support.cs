@@ -71,6 +71,9 @@ namespace Diagnostics2
         internal static void Report(Exception ex, string where) { Logger.Log(where + ": " + ex); }
         internal static void Log(Exception ex, string where) { Report(ex, where); }
         internal static void Handle(Exception ex) { Report(ex, ""); }
+        // The forms shared with 007 (CalleDor.5Limit) report this way.
+        internal static void Report(Exception ex) { Report(ex, ""); }
+        internal static void JvC7p28tAW(Exception ex) { Report(ex, ""); }
     }
 }
 

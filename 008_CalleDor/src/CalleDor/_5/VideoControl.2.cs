@@ -10,5 +10,31 @@ namespace CalleDor._5
 			{
 			}
         }
+
+        // The tutorial-movie area of each wizard step (007's wizard calls Load and Stop). The movies stream
+        // from the vendor's site, which is not reached here: the control keeps and shows which movie and
+        // playlist it was given.
+        private readonly Label caption = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+
+        public string MovieLink { get; private set; }
+        public string PlaylistUrl { get; private set; }
+        public bool IsPlaying { get; private set; }
+
+        public VideoControl()
+        {
+            BackColor = System.Drawing.Color.Black;
+            caption.ForeColor = System.Drawing.Color.White;
+            Controls.Add(caption);
+        }
+
+        public void Load(string link, string playlistUrl, bool autoPlay)
+        {
+            MovieLink = link;
+            PlaylistUrl = playlistUrl;
+            IsPlaying = autoPlay;
+            caption.Text = link + "\n" + playlistUrl;
+        }
+
+        public void Stop() { IsPlaying = false; }
     }
 }
