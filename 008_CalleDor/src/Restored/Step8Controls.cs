@@ -1,5 +1,5 @@
 // The advisor's own controls for the leak views (step 8 and the leak list), missing from the repository,
-// written from their callers; the VLC video player is a plain message panel here.
+// written from their callers.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -69,17 +69,6 @@ namespace CalleDor._5
             Controls.Add(ok);
             AcceptButton = ok;
         }
-    }
-
-    /// <summary>Stand-in for the VLC video player panel: it shows the message or video id it is given.</summary>
-    internal class VideoPlayer : Panel
-    {
-        internal readonly Label TitleLabel = new Label { Dock = DockStyle.Top, Height = 20, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
-        internal readonly Label MessageLabel = new Label { Dock = DockStyle.Fill };
-        public VideoPlayer() { Controls.Add(MessageLabel); Controls.Add(TitleLabel); }
-        internal void Reset() { TitleLabel.Text = ""; MessageLabel.Text = ""; }
-        internal void ShowMessage(string message, string title, bool isVideo) { TitleLabel.Text = title; MessageLabel.Text = message; }
-        internal void InitVlcPlayer(string id, string language, bool autoPlay) { ShowMessage(id, language, true); }
     }
 }
 
