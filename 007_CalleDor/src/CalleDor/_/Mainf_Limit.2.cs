@@ -36,6 +36,12 @@ namespace CalleDor._{
 				AppSettings.BackupFolder = TextExtractor.GetTag(positions, "pos2rgrYoYColumn", StringTable.Get(456114), false);
 				AppSettings.ArchiveFolder = TextExtractor.GetTag(positions, "pos2agrColumn", "", false);
 				AppSettings.DownloadFolder = TextExtractor.GetTag(configPath, "syntaxColumns", StringTable.Get(456200), false);
+				// The database gateway builds its connection from these, as SaveDatabaseConfig stores them.
+				LicenseState.LicenseManager.DbHost = AppSettings.BackupFolder;
+				LicenseState.LicenseManager.DbPort = AppSettings.ExportFolder;
+				LicenseState.LicenseManager.DbName = AppSettings.TempFolder;
+				LicenseState.LicenseManager.DbUser = AppSettings.ArchiveFolder;
+				LicenseState.LicenseManager.DbPassword = AppSettings.DownloadFolder;
 			} catch(Exception ex) { ErrorReporter.Report(ex); }
 			ErrorLogger.Log($"pos2recCol:{AppSettings.ExportFolder};pos2rgrColumn:{AppSettings.BackupFolder};pos2rgrYoYColumn:{AppSettings.TempFolder};pos2agrColumn:{AppSettings.ArchiveFolder};pos2agrQQColumn:{AppSettings.DownloadFolder}");
 		}

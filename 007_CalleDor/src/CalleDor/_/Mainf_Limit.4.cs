@@ -588,8 +588,18 @@ namespace CalleDor._
             else
             {
                 this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-                FileSelectionDialog selection = new FileSelectionDialog(PlayerRecord.LoadPlayers(currentWeekSelected, dtDu, dtDa, flopTypes, limit));
-                this.Cursor = System.Windows.Forms.Cursors.Default;
+                FileSelectionDialog selection;
+                try
+                {
+                    selection = new FileSelectionDialog(PlayerRecord.LoadPlayers(currentWeekSelected, dtDu, dtDa, flopTypes, limit));
+                }
+                catch (Exception ex)
+                {
+                    // Reported as GenerateReport reports its failures; processing stops.
+                    Diagnostics2.ErrorReporter.Report(ex);
+                    return;
+                }
+                finally { this.Cursor = System.Windows.Forms.Cursors.Default; }
 
                 // The selection dialog may already be disposed after construction, and in that
                 // case processing stops.
