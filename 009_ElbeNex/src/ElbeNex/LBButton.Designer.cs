@@ -6,7 +6,7 @@ namespace ElbeNex
 {
     class LBButton : Button
     {
-        private a toolTip;
+        private ToolTip toolTip;
 
         private Label lb;
 
@@ -93,7 +93,7 @@ namespace ElbeNex
 
         void lb_MouseEnter(object sender, EventArgs e)
         {
-            toolTip.Active = UCStep1.dp;
+            toolTip.Active = UCStep1.HintsEnabled;
 
             if (!this.Enabled || !TmpEnabled) return;
             selected = true;
@@ -138,7 +138,7 @@ namespace ElbeNex
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            toolTip = new a();
+            toolTip = new ToolTip();
             this.SuspendLayout();
             // 
             // LBButton

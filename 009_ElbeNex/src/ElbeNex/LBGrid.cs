@@ -51,7 +51,7 @@ namespace ElbeNex
 
         protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
         {
-            if (UCIDE.b(this)) return;
+            if (DesignTimeSupport.DesignModeHelper.IsRuntimeMode(this)) return;
         
             base.OnCellPainting(e);
             Graphics g = e.Graphics;

@@ -2,8 +2,8 @@
 // hidden here (Localization returns placeholders), so there is nothing to prepare.
 namespace Bootstrap
 {
-    internal static class Bootstrap
+    public static class Bootstrap
     {
-        internal static void Initialize() { }
+        public static void Initialize() { }
     }
 }

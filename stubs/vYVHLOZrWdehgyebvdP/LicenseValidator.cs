@@ -2,10 +2,10 @@
 // grants nothing.
 namespace vYVHLOZrWdehgyebvdP
 {
-    internal class LicenseValidator
+    public class LicenseValidator
     {
-        internal bool IsValid { get { return false; } }
+        public bool IsValid { get { return false; } }
 
-        internal LicenseValidator(bool online) { }
+        public LicenseValidator(bool online) { }
     }
 }
