@@ -8,7 +8,8 @@ namespace ElbeNexHost
     /// <summary>
     /// The host's part: a window docking the plug-in, pointed at a host config (config/BelteLin.xml
     /// with dbHost, dbPort, dbName) and a leak-history file, both given on the command line or
-    /// taken from the program's folder.
+    /// taken from the program's folder, and handed the tracker's player (third argument, 1 by
+    /// default) as the tracker does before it shows the control.
     /// </summary>
     static class Program
     {
@@ -21,6 +22,7 @@ namespace ElbeNexHost
             Application.EnableVisualStyles();
             Form host = new Form { Text = "ElbeNex", Width = 980, Height = 780 };
             Mainf plugin = new Mainf { Dock = DockStyle.Fill };
+            plugin.TrackFilterUsage(args.Length > 2 ? args[2] : "1", false);
             host.Controls.Add(plugin);
             host.Shown += (s, e) => plugin.InitializeZalvoTra();
             Application.Run(host);

@@ -43,6 +43,20 @@ namespace Tests.ElbeNex
             Assert.Equal(0, StatsViewer.StatsPanel.Instance.StatsGrid.RecordGrid.Rows.Count);
         }
 
+        // The host hands the control its player before showing it; a "Hero" line is then checked
+        // against that player's prefix (and dropped when it is another's) instead of failing.
+        [Fact]
+        public void HeroLinesAreCheckedAgainstThePlayerTheHostHandsOn()
+        {
+            RegistrationState.SetLicenseKey(null);
+            Mainf mainf = new Mainf();
+            mainf.TrackFilterUsage("7", false);
+            Mainf.LHfile = TempFile("header", "\"HeroOther\",Cash,NLH,500,3.5,2024-03-01,2024-03-05,0.5,6,tight,48");
+            Mainf.LoadLeakHistory();
+            Assert.Contains("7", RegistrationState.GetLicenseKey());
+            Assert.Equal(0, Imaging2.Catalog.Current.LeakView.RecordGrid.Rows.Count);
+        }
+
         [Fact]
         public void DeleteAndClearRewriteTheFile()
         {

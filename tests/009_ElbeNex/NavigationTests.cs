@@ -42,7 +42,14 @@ namespace Tests.ElbeNex
                 Assert.False(Ui.Get<Control>(mainf, "step1Control").Visible);
                 Assert.Equal(2, Ui.Get<int>(mainf, "currentPage"));
 
+                // The leak search loads the leak history afresh and opens the leak view on it.
+                Mainf.LHfile = null;
+                Imaging2.Catalog.Current.LeakView.RecordGrid.Rows.Add("stale");
+                Timer answer = Ui.Answer<RecordExport.RecordListForm>(DialogResult.OK);
                 Ui.Call(mainf, "ShowPage", 4, false, false);
+                Assert.False(answer.Enabled);
+                answer.Dispose();
+                Assert.Equal(0, Imaging2.Catalog.Current.LeakView.RecordGrid.Rows.Count);
                 Assert.True(Ui.Get<Control>(mainf, "stepPanel").Visible);
                 Assert.False(Ui.Get<Control>(mainf, "step2Control").Visible);
                 Assert.Equal(4, Ui.Get<int>(mainf, "currentPage"));

@@ -101,7 +101,7 @@ namespace ElbeNex
         private StepPanel SearchForLeak => stepPanel;
         private StepPanel preflopRfrPanel => stepPanel;
         private ContentPanel SimRunExists => contentPanel;
-        private GroupPanel pnl_otchets => messageGroupPanel;
+        private UpdatePanel pnl_otchets => updatePanel;
         private StatViews.StatTableView PersonalTablePanel => statTableView;
         private OptionGrid.HandFilterControl xpanel => handFilterControl;
         private GroupPanel graphListPanel => resultGroupPanel;
@@ -135,6 +135,10 @@ namespace ElbeNex
             Imaging2.Catalog.Current.LeakView.SetGrids(true, StatsViewer.StatsPanel.Instance.StatsGrid.RecordGrid);
             StatsViewer.StatsPanel.Instance.StatsGrid.SetGrids(false, Imaging2.Catalog.Current.LeakView.RecordGrid);
             for (int i = 0; i < 10; i++) MenuList[i] = TabButton(i + 1).Text;
+            // The first page's actions (ShowPage shows them on page 1 only) sit on that page.
+            step1Control.Controls.AddRange(new Control[] { actionButton1, actionButton2, actionButton3 });
+            // The situation options show only while a data page has the main panel up.
+            mainGroupPanel.VisibleChanged += (s, e) => { if (!mainGroupPanel.Visible) pnlFilters.Hide(); };
             Control.CheckForIllegalCrossThreadCalls = false;
         }
 
@@ -204,13 +208,52 @@ namespace ElbeNex
         }
 
         /// <summary>
-        /// Loads a page's data for the given condition; on the situation page (7) a chosen
-        /// situation is shown at once.
+        /// Loads a page's data for the given condition. Page 7 is the situation page (situation
+        /// 0 or more: the situation options, a chosen situation shown at once) and, with no
+        /// situation, page 8: the advice the stored situation results give, in the result view.
+        /// Page 9 is the hand-filter page (tab 10): every filter level is run for the source.
+        /// Both show the main panel, which holds the result view, the options and the menu.
         /// </summary>
         internal void SetData(string pages, string condition, int page, int situation)
         {
             dataCondition = condition;
+            if (page != 7 && page != 9) return;
+            pnlMain.Show();
+            pnlFilters.Visible = page == 7 && situation >= 0;
             if (page == 7 && situation > 0) ShowSelectedSituation();
+            else if (page == 7 && situation < 0)
+                resultView.ShowHand(string.Join(Environment.NewLine, Advisor.Seats.Seat.BuildCandidates(selectedGame != null && selectedGame.IsVerified, selectedGame).ToArray()), null, false);
+            else if (page == 9)
+            {
+                xpanel.BringToFront();
+                RunHandFilter();
+            }
+        }
+
+        /// <summary>Runs every hand-filter level for the source the source dialog sets; the status shows on page 1.</summary>
+        internal void RunHandFilter()
+        {
+            xpanel.SetFilterSelection(selectedGame, sourceDialog.IncludeSolutions, !sourceDialog.strNot, dataCondition ?? "", sourceDialog.FromDate, sourceDialog.ToDate);
+        }
+
+        /// <summary>
+        /// The first page's actions: evaluate every situation (RFI), run every hand-filter level,
+        /// and import the hero's hands from the tracker's database into a new analysis.
+        /// </summary>
+        private void OnActionButtonClick(object sender, EventArgs e)
+        {
+            if (sender == btnEvalRFI) RunAllSituations();
+            else if (sender == button1) RunHandFilter();
+            else if (sender == btImportHands) StatsViewer.StatsPanel.Instance.StartAnalysis();
+        }
+
+        /// <summary>
+        /// What the tracker calls with its player before showing the control: the player's SQL
+        /// fragment (the "licence key" the queries and the leak history read) and the demo flag.
+        /// </summary>
+        public void TrackFilterUsage(string playerId, bool demo)
+        {
+            xpanel.TrackFilterUsage(playerId, demo);
         }
 
         /// <summary>The filter panel belongs to the situation page only.</summary>

@@ -210,7 +210,7 @@ namespace ElbeNex
 			this.actionButton3.Tag = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540658);
 			this.actionButton3.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540664);
 			this.actionButton3.Visible = false;
-			this.actionButton3.Click += new EventHandler(this.OnRefreshRequested);
+			this.actionButton3.Click += new EventHandler(this.OnActionButtonClick);
 			this.actionButton2.AccessibleRole = AccessibleRole.PushButton;
 			this.actionButton2.BackColor = Color.Khaki;
 			this.actionButton2.ColorTable = eButtonColor.Office2007WithBackground;
@@ -221,7 +221,7 @@ namespace ElbeNex
 			this.actionButton2.Tag = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540736);
 			this.actionButton2.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540742);
 			this.actionButton2.Visible = false;
-			this.actionButton2.Click += new EventHandler(this.OnRefreshRequested);
+			this.actionButton2.Click += new EventHandler(this.OnActionButtonClick);
 			this.actionButton1.AccessibleRole = AccessibleRole.PushButton;
 			this.actionButton1.BackColor = Color.Khaki;
 			this.actionButton1.ColorTable = eButtonColor.Office2007WithBackground;
@@ -232,7 +232,7 @@ namespace ElbeNex
 			this.actionButton1.Tag = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540808);
 			this.actionButton1.Text = Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(540814);
 			this.actionButton1.Visible = false;
-			this.actionButton1.Click += new EventHandler(this.OnRefreshRequested);
+			this.actionButton1.Click += new EventHandler(this.OnActionButtonClick);
 			this.resultGroupPanel.CanvasColor = SystemColors.Control;
 			this.resultGroupPanel.ColorSchemeStyle = eDotNetBarStyle.Office2007;
 			this.resultGroupPanel.Controls.Add(this.resultView);

@@ -63,7 +63,7 @@ namespace ElbeNex
     /// <summary>Second page (plots).</summary>
     internal class UCStep2 : UserControl { }
 
-    /// <summary>The leak-search page: a search loads the leak history file.</summary>
+    /// <summary>The leak-search page: a search loads the leak history file and opens the leak view on it.</summary>
     internal class StepPanel : UserControl
     {
         internal bool Searching;
@@ -73,6 +73,7 @@ namespace ElbeNex
             Searching = true;
             Mainf.LoadLeakHistory();
             Searching = false;
+            Imaging2.Catalog.Current.LeakView.ShowDialog();
         }
 
         internal void StopReset()

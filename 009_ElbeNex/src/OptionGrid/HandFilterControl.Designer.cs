@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using LookupTables;
 using Reporting;
 
 namespace OptionGrid
@@ -54,6 +55,9 @@ namespace OptionGrid
             primaryGroup.Controls.AddRange(primaryFilterRadios);
             secondaryGroup.Controls.AddRange(secondaryFilterRadios);
             foreach (RadioButton radio in secondaryFilterRadios) radio.Top = 5;
+            // Fixed widths, so no radio's label covers the next radio's button.
+            foreach (RadioButton radio in primaryFilterRadios) { radio.AutoSize = false; radio.Width = 78; }
+            foreach (RadioButton radio in secondaryFilterRadios) { radio.AutoSize = false; radio.Width = 78; }
             filterCombo.Items.AddRange(new object[] { "First source", "Second source", "Database" });
             filterCombo.SelectedIndexChanged += OnFilterComboChanged;
             string[] columns = { "Time", "Game", "Hand", "Preflop", "Flop", "Flop action", "Turn", "Turn action", "River", "River action",
@@ -67,6 +71,36 @@ namespace OptionGrid
             }
             Controls.AddRange(new Control[] { primaryGroup, secondaryGroup, filterCombo, optionPanel, handsGrid, summaryLabel, statusLabel, resultsPopup });
             Size = new Size(944, 664);
+            // A click on an option loads its group: the filter radios the first, the mode radios the second.
+            foreach (RadioButton radio in primaryFilterRadios) radio.Click += (s, e) => ResetPrimaryResults();
+            foreach (RadioButton radio in secondaryFilterRadios) radio.Click += (s, e) => RefreshSecondaryResults();
+            resultsPopup.Paint += DrawPanelBorder;
+            CreateTiles();
+        }
+
+        /// <summary>
+        /// One tile per hand field the hands are read by (HandResult.Entries), three to a row; a
+        /// tile collects the hands whose tag is among the ids cached for its field.
+        /// </summary>
+        private void CreateTiles()
+        {
+            for (int i = 0; i < HandResult.Entries.Count; i++)
+            {
+                HandField field = HandResult.Entries[i];
+                string name = HandResult.GetFieldName(field);
+                CoverageNode node = new CoverageNode(name, field, name);
+                node.Tags.AddRange(HandResult.GetCachedIntList(field, name));
+                entries.Add(node);
+                PanelEx tile = new PanelEx { Text = name, Tag = node, Left = 5 + i % 3 * 218, Top = 5 + i / 3 * 97, Width = 212, Height = 92 };
+                tile.MouseClick += OnPanelClick;
+                tile.MouseDown += OnPanelMouseDown;
+                tile.MouseUp += OnPanelMouseUp;
+                tile.MouseEnter += SetPanelToolTip;
+                tile.MouseLeave += ResetCursorOnLeave;
+                tile.Enter += OnPanelEnterNoOp;
+                optionPanel.Controls.Add(tile);
+            }
+            ColorPanelsByResult();
         }
 
         private void UncheckPrimaryRadios()
