@@ -4,7 +4,7 @@
   <xsl:template name="analysis-summary">
     <h2>{AnalysisSummaryStrings.Heading}</h2>
     <xsl:if test="@warning"><p class="Warning"><xsl:value-of select="@warning" /></p></xsl:if>
-    <xsl:if test="@pushDEV">
+    <xsl:for-each select="Summary">
       <table class="grid summary">
         <tr><td>{AnalysisSummaryStrings.PushEquity}</td><td class="pushDEV"><xsl:value-of select="@pushDEV" /></td></tr>
         <tr><td>{AnalysisSummaryStrings.FoldEquity}</td><td class="foldDEV"><xsl:value-of select="@foldDEV" /></td></tr>
@@ -12,7 +12,7 @@
         <tr><td>{AnalysisSummaryStrings.Edge}</td><td><a href="edge:{@edge}"><xsl:value-of select="@edge" /></a></td></tr>
         <tr><td>{AnalysisSummaryStrings.Recommendation}</td><td class="recommendation"><xsl:value-of select="@recommendation" /></td></tr>
       </table>
-    </xsl:if>
+    </xsl:for-each>
     <p><a href="showdetails:HeroPush:true">Push details</a>&#160;<a href="showdetails:HeroFold:true">Fold details</a>&#160;<a href="herohandrange:">Hero hand range</a>&#160;<a href="gameoptions:">Options</a></p>
     <xsl:apply-templates select="PlayerActionTree" />
   </xsl:template>

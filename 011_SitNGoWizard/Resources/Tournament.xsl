@@ -27,8 +27,8 @@
       <td><a href="game:{@name}"><xsl:value-of select="@name" /></a></td>
       <td><xsl:value-of select="@smallBlind" />/<xsl:value-of select="@bigBlind" /></td>
       <td class="{@status}"><xsl:value-of select="@status" /></td>
-      <td><xsl:value-of select="@recommendation" /></td>
-      <td><xsl:value-of select="@diff" /></td>
+      <td><xsl:value-of select="Summary/@recommendation" /></td>
+      <td><xsl:value-of select="Summary/@diff" /></td>
     </tr>
   </xsl:template>
 </xsl:stylesheet>

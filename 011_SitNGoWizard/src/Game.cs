@@ -55,6 +55,7 @@ namespace SitNGoWizard
         private Tournament.TournamentInfo _tournamentInfo = new Tournament.TournamentInfo();
         private double _equityPush = double.NaN;
         private double _equityFold = double.NaN;
+        private DateTime _startTime = DateTime.MinValue;
 
         public Game(IPokerSiteManager pokerSiteManager, Options options)
         {
@@ -122,6 +123,7 @@ namespace SitNGoWizard
             Ante = src.Ante;
             HeroPlayerID = src.HeroPlayerID;
             ButtonPlayerID = src.ButtonPlayerID;
+            ButtonSeat = src.ButtonSeat;
             SmallBlindPlayerID = src.SmallBlindPlayerID;
             BigBlindPlayerID = src.BigBlindPlayerID;
             FirstToActPlayerID = src.FirstToActPlayerID;
@@ -207,7 +209,22 @@ namespace SitNGoWizard
 
         /// <summary>The button's seat, -1 when the hand history does not tell.</summary>
         public int ButtonSeat { get; set; }
-        public Player Button { get { return FindPlayerByID(ButtonPlayerID); } }
+
+        /// <summary>
+        /// The player named the button, else the one in the button's seat (a seat line may come after the
+        /// blinds); a hand that tells neither gives it to the player before the small blind, heads-up to
+        /// the small blind, as a quiz deals it.
+        /// </summary>
+        public Player Button
+        {
+            get
+            {
+                Player button = FindPlayerByID(ButtonPlayerID) ?? (0 <= ButtonSeat ? FindPlayerBySeat(ButtonSeat) : null);
+                if (null == button && 2 <= Players.Count)
+                    button = (Player)Players[Players.Count - (2 < Players.Count ? 3 : 2)];
+                return button;
+            }
+        }
         public Player BigBlindPlayer { get { return FindPlayerByID(BigBlindPlayerID); } }
 
         /// <summary>No small blind was posted (its player is gone or was never named).</summary>
@@ -377,7 +394,12 @@ namespace SitNGoWizard
         public string SiteID { get; set; }
         public string TournamentStructureID { get; set; }
         public string TournamentID { get; set; }
-        public DateTime StartTime { get; set; }
+        /// <summary>The start time a parser set, else the date its hand history's lines gave.</summary>
+        public DateTime StartTime
+        {
+            get { return DateTime.MinValue == _startTime ? _tournamentInfo.StartTime : _startTime; }
+            set { _startTime = value; }
+        }
         public Tournament Tournament { get; set; }
         public Tournament.TournamentInfo TournamentInfo { get { return _tournamentInfo; } }
         public string BuyIn { get { return _tournamentInfo.BuyIn; } set { _tournamentInfo.BuyIn = value; } }
@@ -424,6 +446,13 @@ namespace SitNGoWizard
                         DateTime time;
                         if (DateTime.TryParse(value, out time)) StartTime = time;
                         break;
+                    // The date of a hand's start line (TextParser's description keys): the game's start time.
+                    case "year": _tournamentInfo.Year = Util.ParseInt(value); break;
+                    case "month": _tournamentInfo.Month = Util.MonthStringToInt(value); break;
+                    case "day": _tournamentInfo.Day = Util.ParseInt(value); break;
+                    case "hour": _tournamentInfo.Hour = Util.ParseInt(value); break;
+                    case "minute": _tournamentInfo.Minute = Util.ParseInt(value); break;
+                    case "second": _tournamentInfo.Second = Util.ParseInt(value); break;
                 }
             }
         }
@@ -744,7 +773,7 @@ namespace SitNGoWizard
             elem.SetAttribute(Attr.bigBlind.ToString(), BigBlind.ToString());
             elem.SetAttribute(Attr.ante.ToString(), Ante.ToString());
             elem.SetAttribute(Attr.heroPlayerID.ToString(), HeroPlayerID);
-            elem.SetAttribute("button", ButtonPlayerID);
+            elem.SetAttribute("button", null == Button ? string.Empty : Button.ID);
             elem.SetAttribute(Attr.smallBlindPlayerID.ToString(), SmallBlindPlayerID);
             elem.SetAttribute(Attr.bigBlindPlayerID.ToString(), BigBlindPlayerID);
             elem.SetAttribute(Attr.heroHoleCards.ToString(), HeroHoleCardsString);
@@ -755,8 +784,9 @@ namespace SitNGoWizard
         }
 
         /// <summary>
-        /// The game for the views: values, status, hero's equities and the recommendation, the players,
-        /// and (unless quick analysis) the push and fold trees.
+        /// The game for the views: values, status, the players, a Summary of hero's equities and the
+        /// recommendation, and (unless quick analysis) the push and fold trees. The summary is a child
+        /// element, so a quiz question (QuizGame keeps only the players) does not give its answer away.
         /// </summary>
         public virtual XmlElement ToOutputElement(XmlDocument doc)
         {
@@ -775,11 +805,12 @@ namespace SitNGoWizard
                 elem.SetAttribute(Attr.warning.ToString(), message);
             if (CanAnalyze && !double.IsNaN(_equityPush))
             {
-                elem.SetAttribute(Attr.pushDEV.ToString(), EquityPush.ToString());
-                elem.SetAttribute(Attr.foldDEV.ToString(), EquityFold.ToString());
-                elem.SetAttribute(Attr.diff.ToString(), (EquityPush - EquityFold).ToString());
-                elem.SetAttribute(Attr.edge.ToString(), Hero.HeroEdge.ToString());
-                elem.SetAttribute(Attr.recommendation.ToString(), Recommendation.ToString());
+                XmlElement summary = (XmlElement)elem.AppendChild(doc.CreateElement(Elem.Summary.ToString()));
+                summary.SetAttribute(Attr.pushDEV.ToString(), EquityPush.ToString());
+                summary.SetAttribute(Attr.foldDEV.ToString(), EquityFold.ToString());
+                summary.SetAttribute(Attr.diff.ToString(), (EquityPush - EquityFold).ToString());
+                summary.SetAttribute(Attr.edge.ToString(), Hero.HeroEdge.ToString());
+                summary.SetAttribute(Attr.recommendation.ToString(), Recommendation.ToString());
             }
             XmlElement players = doc.CreateElement(Elem.Players.ToString());
             foreach (Player p in Players) players.AppendChild(p.ToOutputElement(doc));

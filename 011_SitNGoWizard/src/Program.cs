@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
@@ -11,6 +12,9 @@ namespace SitNGoWizard
         [STAThread]
         private static void Main(string[] args)
         {
+            // Logging follows the data folder's log4net file, as BradeBexControl's does: the form writes
+            // that file, and "/log" (or Help > Debug Mode) rewrites it, which the watch picks up.
+            log4net.Config.XmlConfigurator.ConfigureAndWatch(new FileInfo(Path.Combine(Util.GetDataFolder(), "SitNGoWizard.exe.log4net")));
             Application.EnableVisualStyles();
             Application.Run(new MainForm(args));
         }

@@ -6,8 +6,8 @@ using SitNGoWizard;
 namespace BradeBexHost
 {
     /// <summary>
-    /// Stands where the host tracker would: a window with the control, handed a list of one
-    /// hand in the host's hand details format (the control reads it as the tracker exports it).
+    /// Stands where the host tracker would: a window with the control, initialised and then handed a
+    /// list of one hand in the host's hand details format (the control reads it as the tracker exports it).
     /// </summary>
     static class Program
     {
@@ -31,7 +31,12 @@ namespace BradeBexHost
             Form host = new Form { Text = "BradeBex host", Width = 1000, Height = 750 };
             BradeBexControl control = new BradeBexControl { Dock = DockStyle.Fill };
             host.Controls.Add(control);
-            host.Load += delegate { control.SetHandHistories(new List<string> { Hand }); };
+            // As the tracker does: the control initialises (options, sites, licence) before it is handed hands.
+            host.Load += delegate
+            {
+                control.Initialize();
+                control.SetHandHistories(new List<string> { Hand });
+            };
             Application.Run(host);
         }
     }

@@ -142,7 +142,7 @@ Seat 3: Bob (big blind) folded before Flop
             Assert.Equal(push, game.EquityPush, 9);
 
             Assert.Equal("Success", result.GetAttribute("status"));
-            Assert.Equal(push > fold ? "Push" : "Fold", result.GetAttribute("recommendation"));
+            Assert.Equal(push > fold ? "Push" : "Fold", result["Summary"].GetAttribute("recommendation"));
             Assert.Equal(3, result.GetElementsByTagName("Player").Count);
         }
 

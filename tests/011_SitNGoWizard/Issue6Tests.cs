@@ -52,7 +52,7 @@ namespace Tests.SitNGoWizard
         void Go(string url) => Call("OnWebBrowserNavigating", null, new WebBrowserNavigatingEventArgs(new Uri(url), string.Empty));
 
         /// <summary>Runs <paramref name="run"/> while the first open T is answered by <paramref name="answer"/>.</summary>
-        static T Answer<T>(System.Action run, Action<T> answer) where T : Form
+        internal static T Answer<T>(System.Action run, Action<T> answer) where T : Form
         {
             T seen = null;
             using (Timer timer = new Timer { Interval = 200 })
@@ -70,7 +70,7 @@ namespace Tests.SitNGoWizard
             return seen;
         }
 
-        static void Ok(Form f) => f.DialogResult = DialogResult.OK;
+        internal static void Ok(Form f) => f.DialogResult = DialogResult.OK;
 
         Player Opponent => G.Players.Cast<Player>().First(p => p != G.Hero);
 

@@ -108,7 +108,7 @@ namespace SitNGoWizard
 			// 
 		  this._translateLinkLabel.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this._translateLinkLabel.AutoSize = true;
-			this._translateLinkLabel.Image = global::BradeBex.Properties.Resources.translate;
+			this._translateLinkLabel.Image = global::SitNGoWizard.Properties.Resources.translate;
 		  this._translateLinkLabel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this._translateLinkLabel.Location = new System.Drawing.Point( 9, 166);
 			this._translateLinkLabel.Name = "_translateLinkLabel";

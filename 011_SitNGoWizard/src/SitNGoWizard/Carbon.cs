@@ -301,7 +301,7 @@ namespace SitNGoWizard
 					Player player = game.FindPlayerByID(action.PlayerID);
 					// Later actions by a player who already has an action, such as a re-raise, are
 					// ignored.
-					if (Action.ActionType.Undefined == player.Action.Type)
+					if (Action.ActionType.None == player.Action.Type)
 					{
 						switch (action.Type)
 						{

@@ -417,7 +417,9 @@ namespace SitNGoWizard
                     args.AddParam("game_id", "", CurrentGame.Name);
                     args.AddParam("allow-translate", "", LocalizationManager.Instance.AllowTranslation(typeof(GameViewStrings).Name));
                 }
-                else if (null != CurrentTournament && null != CurrentTournament.Doc)
+                // A quiz's tournament gets its document when its answered games are first listed (quiz:quit).
+                else if (null != CurrentTournament && (null != CurrentTournament.Doc
+                    || QuizManagerActive && CurrentTournament.Analyze(true, true, toolStripProgressBar)))
                 {
                     doc = CurrentTournament.Doc;
                     transform = Transform(ref _tournamentTransform, "Tournament");

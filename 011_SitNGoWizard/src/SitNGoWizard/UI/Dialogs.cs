@@ -142,7 +142,7 @@ namespace SitNGoWizard.UI
         public BugReportForm(Form parent, IEnumerable<string> handHistoryFiles) : base(parent, "BugReportForm")
         {
             ListBox files = new ListBox();
-            files.Items.Add(Path.Combine(Util.GetDataFolder(), "SitNGoWizard.log"));
+            files.Items.Add(Path.Combine(Util.GetDataFolder(), "SitNGoWizard.exe.log.txt"));   // the log "/log" writes
             foreach (string file in handHistoryFiles) files.Items.Add(file);
             DialogLayout.Build(this, "Bug Report", "Please attach these files to your bug report:", files, false);
         }
