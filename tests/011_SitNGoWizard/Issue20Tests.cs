@@ -69,6 +69,9 @@ namespace Tests.SitNGoWizard
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "011-fulltilt-" + Guid.NewGuid().ToString("N"))).FullName;
             File.Copy(Path.Combine(Hands(), "FullTilt.txt"), Path.Combine(folder, "FullTilt.txt"));
             MainForm form = new MainForm(new string[0]);
+            Timer boxes = new Timer { Interval = 300 };   // an error box would wait for a click
+            boxes.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) f.Close(); };
+            boxes.Start();
             try
             {
                 form.AppOptions["graphicGameView"] = true;   // the default view, whose seats mark the button
@@ -83,6 +86,7 @@ namespace Tests.SitNGoWizard
             }
             finally
             {
+                boxes.Dispose();
                 MainFormTests.Close(form);
                 Directory.Delete(folder, true);
             }
