@@ -12,13 +12,9 @@ namespace CalleDor._5
         }
 
         // The tutorial-movie area of each wizard step (007's wizard calls Load and Stop). The movies stream
-        // from the vendor's site, which is not reached here: the control keeps and shows which movie and
-        // playlist it was given.
+        // from the vendor's site, which is not reached here: the control shows which movie and playlist
+        // it was given.
         private readonly Label caption = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
-
-        public string MovieLink { get; private set; }
-        public string PlaylistUrl { get; private set; }
-        public bool IsPlaying { get; private set; }
 
         public VideoControl()
         {
@@ -29,12 +25,9 @@ namespace CalleDor._5
 
         public void Load(string link, string playlistUrl, bool autoPlay)
         {
-            MovieLink = link;
-            PlaylistUrl = playlistUrl;
-            IsPlaying = autoPlay;
             caption.Text = link + "\n" + playlistUrl;
         }
 
-        public void Stop() { IsPlaying = false; }
+        public void Stop() { }
     }
 }
