@@ -109,6 +109,10 @@ namespace Tests.SitNGoWizard
             Assert.Equal(LicenseManager.State.Trial, LicenseManager.CurrentState);
             Game game = (Game)Assert.Single(tournaments).Games[0];
             Assert.Equal("50000000001", game.Name);
+            Assert.Equal("Hero", game.Hero.ID);
+            Assert.Equal(3, game.Players.Count);
+            Assert.Equal(100, game.BigBlind);
+            Assert.Equal(global::SitNGoWizard.Action.ActionType.Fold, game.FindPlayerByID("Alice").Action.Type);
             Assert.Equal("Alice", game.Button.ID);   // no button line: the player before the small blind
             Assert.Contains("<title>50000000001</title>", page);
         }

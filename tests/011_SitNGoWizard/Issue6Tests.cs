@@ -326,39 +326,5 @@ namespace Tests.SitNGoWizard
             Assert.Equal(new[] { "HomePageStrings" }, shown.Keys);
             Assert.NotEmpty(shown["HomePageStrings"]);
         }
-
-        internal const string HandDetails =
-@"<Hands>
-  <HandDetails SiteName=""PokerStars"" PokerGame=""TexasHoldem"" PokerGameType=""NLHoldem"" IsTourney=""True"" TourneyNumber=""400000001"" GameNumber=""50000000001"" SmallBlindAmount=""50"" BigBlindAmount=""100"" Ante=""0"">
-    <DetailLine Action=""Seat"" PlayerName=""Alice"" SeatNumber=""1"" StackSize=""3000"" />
-    <DetailLine Action=""Seat"" PlayerName=""Hero"" SeatNumber=""2"" StackSize=""1200"" />
-    <DetailLine Action=""Seat"" PlayerName=""Bob"" SeatNumber=""3"" StackSize=""4500"" />
-    <DetailLine Action=""PostedSB"" PlayerName=""Hero"" />
-    <DetailLine Action=""PostedBB"" PlayerName=""Bob"" />
-    <DetailLine Action=""HeroCards"" PlayerName=""Hero"" Cards=""Ah 9d"" />
-    <DetailLine Action=""Folds"" PlayerName=""Alice"" />
-  </HandDetails>
-</Hands>";
-
-        [Fact]
-        public void BradeBexControl_shows_the_hands_the_host_hands_it()
-        {
-            using (Form host = new Form())
-            using (Timer boxes = new Timer { Interval = 300 })
-            {
-                boxes.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host && f != form).ToList()) f.Close(); };
-                boxes.Start();
-                BradeBexControl control = new BradeBexControl { Dock = DockStyle.Fill };
-                host.Controls.Add(control);
-                control.SetHandHistories(new System.Collections.Generic.List<string> { HandDetails });
-                Tournament t = ((System.Collections.Generic.List<Tournament>)typeof(BradeBexControl).GetField("_tournaments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control)).Single();
-                Game game = (Game)t.Games[0];
-                Assert.Equal("50000000001", game.Name);
-                Assert.Equal("Hero", game.Hero.ID);
-                Assert.Equal(3, game.Players.Count);
-                Assert.Equal(100, game.BigBlind);
-                Assert.Equal(global::SitNGoWizard.Action.ActionType.Fold, game.FindPlayerByID("Alice").Action.Type);
-            }
-        }
     }
 }
