@@ -224,11 +224,13 @@ namespace Tests.DorviNia
             string tourney = BelteLinDataAccess.ConvertHoldemToTourneyQuery(holdem.Replace("{%Filter%}", " and gametypes.istourney = true "));
             Assert.Contains("tourneyhands.pokerhand_id", tourney);
             Assert.Contains("tourneysummaries_id is not null", tourney);
-            Assert.Equal(new[] { "TOURNEYHAND101" }, Texts(Run(tourney, "")));
+            Assert.Equal(new[] { "TOURNEYHAND2" }, Texts(Run(tourney, "")));
             // TourneySelection's site and big-blind range (1-2 takes the 1 big blind tournament hand, 2-3 none)
             Func<string, string, string> tourneyFilter = (min, max) => String.Concat(BelteLinDataAccess.BuildTourneyFilters(1, min, max).Select(f => " and " + f)) + " and gametypes.istourney = true ";
             Assert.Equal(new object[] { 8.0, 1.0 }, Values(Run(BelteLinDataAccess.BuildPotSizeQuery(GameType.HoldemTournament), tourneyFilter("1", "2"))).Single());
             Assert.Empty(Values(Run(BelteLinDataAccess.BuildPotSizeQuery(GameType.HoldemTournament), tourneyFilter("2", "3"))));
+            // the max-street chart: the tournament hand 2 went to the turn, the cash hand 2 (counted in the cash form) ended on the flop
+            Assert.Equal(new object[] { 0.0, 0.0, 1.0, 0.0, 0.0 }, Values(Run(BelteLinDataAccess.BuildMaxStreetQuery(GameType.HoldemTournament), tourneyFilter("1", "2"))).Single());
         }
 
         [Fact]

@@ -11,7 +11,7 @@ insert into pokerhands (pokerhand_id, gametype_id, site_id, handtimestamp, handh
     (2, 1, 1, '2026-01-05 10:05', 'HAND2' || chr(10), 2100, 2, 0, 0, 600, 0, 0, 13, 25, 30, 0, 0),
     (3, 1, 1, '2026-01-05 10:10', 'HAND3' || chr(10), 5500, 2, 2, 0, 400, 1400, 0, 5, 19, 36, 50, 16);
 insert into tourneyhands (pokerhand_id, gametype_id, site_id, handtimestamp, handhistory, potsize, numberofplayerssawflop, floppotsize, flopcard1, flopcard2, flopcard3) values
-    (101, 2, 1, '2026-01-06 12:00', 'TOURNEYHAND101' || chr(10), 800, 2, 400, 1, 20, 28);
+    (2, 2, 1, '2026-01-06 12:00', 'TOURNEYHAND2' || chr(10), 800, 2, 400, 1, 20, 28);
 insert into playerhandscashkeycolumns (playerhand_id, pokerhand_id, player_id, gametype_id, tourneysummaries_id, positiontype_id, holecardvalue_id,
     holecard1int, holecard2int, sawflopastype_id, netamountwon, maxstreetseen, flopplayeractiontype_id, turnplayeractiontype_id, riverplayeractiontype_id) values
     (11, 1, 1, 1, null, 5, 1, 40, 52, 1, 1000, 4, 2, 2, 1),   -- Alice As Ks
@@ -20,7 +20,7 @@ insert into playerhandscashkeycolumns (playerhand_id, pokerhand_id, player_id, g
     (22, 2, 2, 1, null, 3, 0, 0, 0, 2, -300, 1, 5, 0, 0),     -- Bob, cards unknown
     (31, 3, 1, 1, null, 0, 1, 7, 8, 2, 1000, 2, 6, 2, 0),     -- Alice 7c 8c
     (32, 3, 2, 1, null, 1, 0, 0, 0, 1, -1000, 2, 2, 5, 0),    -- Bob, cards unknown
-    (111, 101, 1, 2, 7, 5, 1, 40, 52, 1, 400, 1, 2, 0, 0);    -- Alice in the tournament
+    (111, 2, 1, 2, 7, 5, 1, 40, 52, 1, 400, 2, 2, 0, 0);      -- Alice in the tournament, its hand 2 to the turn
 insert into playerhandscashmisc (playerhand_id, betamountpreflop, callamountpreflop, postamountpreflop, flopcbetmade, flopfacedcbet, flopfoldedtocbet, calledcbet) values
     (11, 300, 0, 0, true, false, false, false), (12, 0, 200, 100, false, true, false, true),
     (21, 300, 0, 0, true, false, false, false), (22, 0, 300, 0, false, true, true, false),

@@ -141,17 +141,23 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
-        public void After_quitting_a_quiz_its_answered_games_are_listed()
+        public void After_quitting_a_quiz_each_answered_game_opens_its_own_page()
         {
             MainForm form = new MainForm(new string[0]);
             try
             {
                 Issue6Tests.Answer<QuizOptionsDialog>(() => Go(form, "quiz:start"), Issue6Tests.Ok);
-                Game answered = (Game)form.CurrentTournament.Games[0];
+                Go(form, "quiz:Fold");
+                Game first = (Game)form.CurrentTournament.Games[0], second = (Game)form.CurrentTournament.Games[1];
                 Go(form, "quiz:Fold");
                 Go(form, "quiz:quit");
                 Assert.Equal(QuizManager.QuizTournamentID, form.CurrentTournament.Name);
-                Assert.Contains("href=\"game:" + answered.Name + "\"", Page());
+                string page = Page();
+                Assert.Contains("href=\"game:" + first.Name + "\"", page);
+                Assert.Contains("href=\"game:" + second.Name + "\"", page);
+                Go(form, "game:" + second.Name);   // each row opens its own game
+                Assert.NotEqual(first.Name, second.Name);
+                Assert.Equal(second.Name, form.CurrentGame.Name);
             }
             finally
             {

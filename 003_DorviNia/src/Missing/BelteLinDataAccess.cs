@@ -480,10 +480,13 @@ namespace DorviNia
 
         const string PokerHandsFrom = " from pokerhands join gametypes on gametypes.gametype_id = pokerhands.gametype_id where 1=1 {%Filter%} ";
 
-        /// <summary>The tournament form reads tourneyhands under the alias pokerhands, the name the filter the screen puts in later uses.</summary>
+        /// <summary>
+        /// The tournament form reads tourneyhands under the alias pokerhands, the name the filter the screen puts in later
+        /// uses, and the player hands of a tournament.
+        /// </summary>
         static string ForGameType(string query, GameType gameType)
         {
-            return gameType == GameType.HoldemTournament ? query.Replace(" from pokerhands ", " from tourneyhands as pokerhands ") : query;
+            return gameType == GameType.HoldemTournament ? query.Replace(" from pokerhands ", " from tourneyhands as pokerhands ").Replace("tourneysummaries_id is null", "tourneysummaries_id is not null") : query;
         }
 
         /// <summary>Hands by final pot size in big blinds: potsize, potcount.</summary>
@@ -502,7 +505,7 @@ namespace DorviNia
         {
             string counts = String.Join(", ", new[] { "preflop", "flop", "turn", "river", "showdown" }.Select((s, i) => String.Format("count(*) filter (where ms.maxstreet = {0}) as ended{1}", i, s)));
             return ForGameType("select " + counts + " from pokerhands join gametypes on gametypes.gametype_id = pokerhands.gametype_id" +
-                " join (select pokerhand_id, max(maxstreetseen) as maxstreet from playerhandscashkeycolumns group by pokerhand_id) as ms on ms.pokerhand_id = pokerhands.pokerhand_id where 1=1 {%Filter%}", gameType);
+                " join (select pokerhand_id, max(maxstreetseen) as maxstreet from playerhandscashkeycolumns where tourneysummaries_id is null group by pokerhand_id) as ms on ms.pokerhand_id = pokerhands.pokerhand_id where 1=1 {%Filter%}", gameType);
         }
 
         static string ShowdownFrom(bool won) { return From(Street.River) + " and PHKC.maxstreetseen = 4 and PHKC.netamountwon " + (won ? "> 0" : "< 0"); }

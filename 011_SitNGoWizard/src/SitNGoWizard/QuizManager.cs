@@ -40,7 +40,7 @@ namespace SitNGoWizard
             {
                 if (StatusDefs.Success == game.Status) correct++;
             }
-            return new QuizGame(m_pokerSiteManager, m_appOptions, m_quizOptions, correct, games.Count);
+            return new QuizGame(m_pokerSiteManager, m_appOptions, m_quizOptions, correct, games.Count) { Name = (games.Count + 1).ToString() };
         }
     }
 }
