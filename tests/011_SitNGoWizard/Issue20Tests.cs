@@ -58,6 +58,7 @@ namespace Tests.SitNGoWizard
                     }
                 };
                 timer.Start();
+                Application.DoEvents();   // a quit message an earlier test's forms left queued would end Main's loop at once
                 program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
             }
             Assert.NotNull(seen);

@@ -232,6 +232,10 @@ namespace Tests.SitNGoWizard
             DateTime end = DateTime.Now.AddSeconds(60);
             while (DateTime.Now < end && !control.Series.Cast<Syncfusion.Windows.Forms.Chart.ChartSeries>().Any(x => 0 < x.Points.Count))
                 Application.DoEvents();
+            // The form's closing sleeps until its worker ends, while the worker may wait in Invoke: the worker is stopped first.
+            typeof(ChartForm).GetField("_threadCancelled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(chart, true);
+            while ((bool)typeof(ChartForm).GetField("_threadRunning", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart))
+                Application.DoEvents();
             chart.Close();
             Assert.Contains(control.Series.Cast<Syncfusion.Windows.Forms.Chart.ChartSeries>(), x => 0 < x.Points.Count);
         }
