@@ -364,7 +364,16 @@ namespace Acid_Library
                     }
                 }
 
-                outval = this.ParseSimple(inputstring);
+                try
+                {
+                    outval = this.ParseSimple(inputstring);
+                }
+                catch
+                {
+                    // ParseSimple only throws messages that are already final.
+                    this.InternalErr = true;
+                    throw;
+                }
             }
             catch (Exception e)
             {
@@ -520,7 +529,16 @@ namespace Acid_Library
 
             // Runs the operator cleanup and plain arithmetic on the expanded text. The result
             // comes back with '-' signs, not 'm'.
-            return this.ParseSimple(inputstring);
+            try
+            {
+                return this.ParseSimple(inputstring);
+            }
+            catch
+            {
+                // ParseSimple only throws messages that are already final.
+                this.InternalErr = true;
+                throw;
+            }
         }
 
         public double DegToRad(double input)
@@ -573,6 +591,7 @@ namespace Acid_Library
                 inputstring = inputstring.Replace("(-", "(m");
 
                 inputstring = inputstring.Replace("E-", "Em");
+                inputstring = inputstring.Replace("E+", "E");
 
                 string outval = this.ParseSimple2(inputstring);
                 // Internally negatives are carried as 'm', so they are never mistaken for
@@ -675,10 +694,10 @@ namespace Acid_Library
                 }
                 catch (Exception ee)
                 {
-                    // A start below 2 covers the case with no matching opening bracket: start is
+                    // A start below 1 covers the case with no matching opening bracket: start is
                     // 0, so Substring(0, -1) throws. That case is reported as a bracket error
                     // (#5).
-                    if (start < 2)
+                    if (start < 1)
                     {
                         this.InternalErr = true;
                         throw new Exception("Error: Missing or illegal combination of brackets. (ErrorCode: #5)");
@@ -777,7 +796,7 @@ namespace Acid_Library
                             // Example: "2+3*4" gives range = 3, start2 = 1 and end2 = 5. truecalc3
                             // turns "3*4" into "12", leaving "2+12". Results carry 'm' for
                             // negatives, so they are not taken for operators on the next pass.
-                            inputstring = inputstring.Substring(0, (start2 + 1)) + this.truecalc3(inputstring.Substring((start2 + 1), (end2 - (start2 + 1)))).ToString() + inputstring.Substring(end2);
+                            inputstring = inputstring.Substring(0, (start2 + 1)) + this.truecalc3(inputstring.Substring((start2 + 1), (end2 - (start2 + 1)))).ToString().Replace("E+", "E") + inputstring.Substring(end2);
                         }
                         catch (Exception e)
                         {

@@ -48,10 +48,28 @@ namespace Tests.AcidLibrary
         [InlineData("1 + 2", "#6")]
         [InlineData("1/0", "#2")]
         [InlineData("1+2)", "#5")]
+        [InlineData("(1/0)+1", "#2")]
         public void Errors_end_in_their_code(string expression, string code)
         {
             var p = Configured();
             var ex = Assert.ThrowsAny<Exception>(() => p.ParseSimple(expression));
+            Assert.EndsWith(code + ")", ex.Message);
+        }
+
+        [Fact]
+        public void ParseSimple_reads_back_results_in_scientific_notation()
+        {
+            var p = Configured();
+            Assert.Equal(1e15, Num(p.ParseSimple("1000000000*1000000")));
+        }
+
+        [Theory]
+        [InlineData("1/0", "#2")]
+        [InlineData("sin(1/0)", "#2")]
+        public void ParseAdvanced_keeps_the_error_code(string expression, string code)
+        {
+            var p = Configured();
+            var ex = Assert.ThrowsAny<Exception>(() => p.ParseAdvanced(expression));
             Assert.EndsWith(code + ")", ex.Message);
         }
 
