@@ -21,9 +21,9 @@ namespace DorviNia
 
         private void AutoRateRuleSetsCombobox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Raised with no null check, so a selection change throws if nothing has subscribed to
-            // ProfileChanged yet.
-            ProfileChanged(this, new RoutedEventArgs());
+            // Raised only when something has subscribed to
+            // ProfileChanged.
+            ProfileChanged?.Invoke(this, new RoutedEventArgs());
         }
     }
 }
