@@ -333,9 +333,9 @@ namespace DorviNia
                 foreach (string s in tmp)
                 {
 
-                    // Names in one box are ORed together inside one parenthesised term, which is
+                    // Excluded names are ANDed together inside one parenthesised term, which is
                     // then ANDed with the rest.
-                    if (orWhere.Length > 0) orWhere = orWhere + " OR ";
+                    if (orWhere.Length > 0 && s.Length > 0) orWhere = orWhere + " AND ";
 
                     if (s.Length > 0 && gameType != GameType.HoldemTournament)
                     {
@@ -365,7 +365,7 @@ namespace DorviNia
                 foreach (string s in tmp)
                 {
 
-                    if (orWhere.Length > 0) orWhere = orWhere + " OR ";
+                    if (orWhere.Length > 0 && s.Length > 0) orWhere = orWhere + " OR ";
 
                     if (s.Length > 0 && gameType != GameType.HoldemTournament)
                     {
