@@ -255,10 +255,13 @@ namespace DorviNia
                 this.PieChart.Visibility = Visibility.Visible;
                 this.Histogram.Visibility = Visibility.Collapsed;
                 // Nudging the first slice down and back up leaves its value unchanged but makes
-                // the pie chart redraw after it becomes visible. This throws if the pie series has
-                // no data points yet.
-                this.PieChart.Series[0].DataPoints[0].YValue -= 0.001;
-                this.PieChart.Series[0].DataPoints[0].YValue += 0.001;
+                // the pie chart redraw after it becomes visible. This is skipped if the pie series
+                // has no data points yet.
+                if (this.PieChart.Series[0].DataPoints.Count > 0)
+                {
+                    this.PieChart.Series[0].DataPoints[0].YValue -= 0.001;
+                    this.PieChart.Series[0].DataPoints[0].YValue += 0.001;
+                }
             }
         }
 
