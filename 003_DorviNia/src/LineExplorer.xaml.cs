@@ -575,9 +575,10 @@ namespace DorviNia
 			string sqlCommand = ((Tuple<string, Street>)tuple).First;
 			Street targetStreet = ((Tuple<string, Street>)tuple).Second;
 			
-			// Unlike the other queries this call has no "LineExplorer" tag, so Cancel does not
-			// reach it. A null result would fail in the fill step.
-			DataSet ds = BelteLinDataAccess.Instance().ExecuteQuery(sqlCommand);
+			// Tagged like the other queries so Cancel reaches it. A null result is not filled.
+			DataSet ds = BelteLinDataAccess.Instance().ExecuteQuery(sqlCommand, this.GetType().Name);
+			if (ds == null)
+				return;
 
 			Dispatcher.BeginInvoke(new Action(() =>
 			{
@@ -872,7 +873,7 @@ namespace DorviNia
 				else
 					sqlCommand = BelteLinDataAccess.BuildSecondaryLineQuery(street, false, previousActionFilters, true, action);
 
-				sqlCommand = sqlCommand.Replace("{%Filter%}", savedFilter);
+				sqlCommand = sqlCommand.Replace("{%Filter%}", street != Street.River ? savedFilter : savedRiverFilter);
 
 				if (gameType == DorviNia.GameType.HoldemTournament)
 					sqlCommand = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sqlCommand);
@@ -900,7 +901,7 @@ namespace DorviNia
 			else
 				sqlCommand = BelteLinDataAccess.BuildSecondaryLineQuery(street, false, previousActionFilters, true, action);
 
-			sqlCommand = sqlCommand.Replace("{%Filter%}", savedFilter);
+			sqlCommand = sqlCommand.Replace("{%Filter%}", street != Street.River ? savedFilter : savedRiverFilter);
 
 			if (gameType == DorviNia.GameType.HoldemTournament)
 				sqlCommand = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sqlCommand);
@@ -923,7 +924,7 @@ namespace DorviNia
 			else
 				sqlCommand = BelteLinDataAccess.BuildSecondaryLineQuery(street, false, previousActionFilters, true, action);
 
-			sqlCommand = sqlCommand.Replace("{%Filter%}", savedFilter);
+			sqlCommand = sqlCommand.Replace("{%Filter%}", street != Street.River ? savedFilter : savedRiverFilter);
 
 			if (gameType == DorviNia.GameType.HoldemTournament)
 				sqlCommand = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sqlCommand);
@@ -1033,7 +1034,7 @@ namespace DorviNia
 			else
 				sqlCommand = BelteLinDataAccess.BuildSecondaryLineDetailQuery(street, false, previousActionFilters, action);
 
-			sqlCommand = sqlCommand.Replace("{%Filter%}", savedFilter);
+			sqlCommand = sqlCommand.Replace("{%Filter%}", street != Street.River ? savedFilter : savedRiverFilter);
 
 			if (gameType == DorviNia.GameType.HoldemTournament)
 				sqlCommand = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sqlCommand);
@@ -1078,7 +1079,7 @@ namespace DorviNia
 			else
 				sqlCommand = BelteLinDataAccess.BuildSecondaryLineHandStrengthQuery(street, false, previousActionFilters, false, action);
 
-			sqlCommand = sqlCommand.Replace("{%Filter%}", savedFilter);
+			sqlCommand = sqlCommand.Replace("{%Filter%}", street != Street.River ? savedFilter : savedRiverFilter);
 
 			if (gameType == DorviNia.GameType.HoldemTournament)
 				sqlCommand = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sqlCommand);
