@@ -748,12 +748,13 @@ namespace DorviNia
         {
             String filter = "";
 
-            // Convert.ToInt32 throws on non-numeric text in MinHands. A value of 0 or less adds no
+            // Empty or non-numeric text in MinHands adds no HAVING clause. A value of 0 or less adds no
             // HAVING clause, and otherwise players must have strictly more hands than the entered
             // value.
-            if (System.Convert.ToInt32(this.PlayerSelection.MinHands.Text) > 0)
+            int minHands;
+            if (Int32.TryParse(this.PlayerSelection.MinHands.Text, out minHands) && minHands > 0)
             {
-                filter = " having sum(totalhands) > " + System.Convert.ToInt32(this.PlayerSelection.MinHands.Text);
+                filter = " having sum(totalhands) > " + minHands;
             }
 
             return filter;
