@@ -92,7 +92,7 @@ namespace DorviNia
         /// </summary>
         public bool IsSet()
         {
-            if ((MinVPIP > 0) || (MaxVPIP < 100) || (MinPFR > 0) || (MaxPFR < 100) || (MinAF > 0) || (MaxAF < 100))
+            if ((MinVPIP > 0) || (MaxVPIP >= 0 && MaxVPIP < 100) || (MinPFR > 0) || (MaxPFR >= 0 && MaxPFR < 100) || (MinAF > 0) || (MaxAF >= 0 && MaxAF < 100))
                 return true;
             return false;
         }
@@ -117,7 +117,7 @@ namespace DorviNia
                 queryClauseList.Add("100*sum(vpiphands)/sum(totalhands) >= " + MinVPIP.ToString(culture));
             }
 
-            if (MaxVPIP < 100)
+            if (MaxVPIP >= 0 && MaxVPIP < 100)
             {
                 queryClauseList.Add("100*sum(vpiphands)/sum(totalhands) <= " + MaxVPIP.ToString(culture));
             }
@@ -127,7 +127,7 @@ namespace DorviNia
                 queryClauseList.Add("100*sum(pfrhands)/sum(totalhands) >= " + MinPFR.ToString(culture));
             }
 
-            if (MaxPFR < 100)
+            if (MaxPFR >= 0 && MaxPFR < 100)
             {
                 queryClauseList.Add("100*sum(pfrhands)/sum(totalhands) <= " + MaxPFR.ToString(culture));
             }
@@ -139,7 +139,7 @@ namespace DorviNia
                 queryClauseList.Add("sum(totalbets)/(sum(totalcalls) + 0.01) >= " + MinAF.ToString(culture));
             }
 
-            if (MaxAF < 100)
+            if (MaxAF >= 0 && MaxAF < 100)
             {
                 queryClauseList.Add("sum(totalbets)/(sum(totalcalls) + 0.01) <= " + MaxAF.ToString(culture));
             }
