@@ -983,11 +983,12 @@ namespace DorviNia
         {
             string result = "";
 
-            // This throws FormatException if MinHands is not a whole number. The check is a strict
+            // If MinHands is not a whole number, no having clause is added. The check is a strict
             // "greater than", so a value of 50 keeps only players with 51 or more hands.
-            if (Convert.ToInt32(PlayerSelection.MinHands.Text) > 0)
+            int minHands;
+            if (int.TryParse(PlayerSelection.MinHands.Text, out minHands) && minHands > 0)
             {
-                result = " having sum(totalhands) > " + Convert.ToInt32(PlayerSelection.MinHands.Text);
+                result = " having sum(totalhands) > " + minHands;
             }
             return result;
         }
