@@ -487,11 +487,11 @@ namespace DorviNia
                 string users = String.Empty;
                 foreach (String user in excludeUsers)
                 {
-                    // The separator is added before the empty check, so an empty CSV entry can
-                    // leave a trailing or doubled " OR ".
-                    if (users.Length > 0)
+                    // The separator is added only for a non-empty CSV entry. Excluded names must
+                    // all fail to match, so they are joined with " AND ".
+                    if (users.Length > 0 && user.Length > 0)
                     {
-                        users += " OR ";
+                        users += " AND ";
                     }
                     // Cash games compare names exactly. Tournaments use !~*, a case-insensitive
                     // PostgreSQL regex, so the name is used as a pattern. Both forms double single
@@ -516,7 +516,7 @@ namespace DorviNia
                 string users = String.Empty;
                 foreach (String user in includeUsers)
                 {
-                    if (users.Length > 0)
+                    if (users.Length > 0 && user.Length > 0)
                     {
                         users += " OR ";
                     }
