@@ -36,6 +36,8 @@ namespace DorviNia {
 
         List<DataSeries> chartSeries;
 
+        List<object> pendingQueries = new List<object>();
+
         GameType gameType;
 
         public ShowdownWinRate() {
@@ -69,9 +71,10 @@ namespace DorviNia {
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e) {
-            // Cancels the data layer's active queries under the "StreetActions" name and restores
-            // the Query button at once, without waiting for any worker.
-            BelteLinDataAccess.Instance().CancelActiveQueries("StreetActions");
+            // Cancels the data layer's active queries under the "ShowdownWinProbability" name and
+            // restores the Query button at once, without waiting for any worker.
+            BelteLinDataAccess.Instance().CancelActiveQueries("ShowdownWinProbability");
+            pendingQueries.Clear();
             queriesToRun = 0;
             UpdateQueryButton();
         }
@@ -194,8 +197,9 @@ namespace DorviNia {
                     sql = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sql);
                 }
 
-                ThreadPool.QueueUserWorkItem(ExecuteShowdownWinProbabilityQuery,
-                        new Tuple<int, string>(madehandvalue, sql));
+                var queryArgs = new Tuple<int, string>(madehandvalue, sql);
+                pendingQueries.Add(queryArgs);
+                ThreadPool.QueueUserWorkItem(ExecuteShowdownWinProbabilityQuery, queryArgs);
 
                 // The counter is raised after the work item is queued, on the UI thread. A
                 // worker's decrement is sent back to this thread, so it cannot run before this
@@ -211,11 +215,7 @@ namespace DorviNia {
             string sql = ((Tuple<int, string>)args).Second;
 
             DataSet ds = BelteLinDataAccess.Instance().ExecuteQuery(sql, "ShowdownWinProbability");
-            // A null result returns before queriesToRun is decremented, so the counter never
-            // reaches zero and the progress display stays up until Cancel resets it.
-            if (ds == null) {
-                return;
-            }
+            // A null result still decrements queriesToRun below, but adds no series.
 
             // The lock is held only while the callback is queued; the callback itself runs later
             // on the UI thread, so all updates to queriesToRun and chartSeries happen on that one
@@ -225,12 +225,19 @@ namespace DorviNia {
                 // Series are collected in chartSeries and added to the chart only when the last
                 // outstanding query returns, so the chart draws all hand categories together.
                 this.Dispatcher.BeginInvoke((Action)(() => {
+                    // Results of a cancelled or earlier run are ignored.
+                    int index = pendingQueries.FindIndex(q => ReferenceEquals(q, args));
+                    if (index < 0) {
+                        return;
+                    }
+                    pendingQueries.RemoveAt(index);
+
                     queriesToRun--;
                     UpdateQueryButton();
 
-                    FillShowdownWinProbabilityChart(madehandvalue, ds);
-                    // If Cancel has already set queriesToRun to 0, a late result takes the counter
-                    // below zero, so this check fails and the collected series are never added.
+                    if (ds != null) {
+                        FillShowdownWinProbabilityChart(madehandvalue, ds);
+                    }
                     if (queriesToRun == 0) {
                         foreach (DataSeries ds2 in chartSeries) {
                             LineChart.Series.Add(ds2);
@@ -252,6 +259,7 @@ namespace DorviNia {
             LineChart.Visibility = Visibility.Visible;
             LineChart.Series.Clear();
             chartSeries = new List<DataSeries>();
+            pendingQueries = new List<object>();
         }
 
         /// <summary>
@@ -328,6 +336,10 @@ namespace DorviNia {
 
                 sql = sql.Replace("{%Filter%}", savedFilter);
 
+                if (gameType == GameType.HoldemTournament) {
+                    sql = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sql);
+                }
+
                 Tuple<string, string> args = new Tuple<string, string>(filename, sql);
 
                 ThreadPool.QueueUserWorkItem(ExportHands, args);
@@ -346,6 +358,10 @@ namespace DorviNia {
 
             sql = sql.Replace("{%Filter%}", savedFilter);
 
+            if (gameType == GameType.HoldemTournament) {
+                sql = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sql);
+            }
+
             var args = new Tuple<HandHistoryViewer, string>(viewer, sql);
 
             ThreadPool.QueueUserWorkItem(ViewHands, args);
@@ -359,6 +375,10 @@ namespace DorviNia {
             string sql = BelteLinDataAccess.BuildShowdownWinProbabilityHandHistoryQuery(madehandvalue, potbucket);
 
             sql = sql.Replace("{%Filter%}", savedFilter);
+
+            if (gameType == GameType.HoldemTournament) {
+                sql = BelteLinDataAccess.ConvertHoldemToTourneyQuery(sql);
+            }
 
             ThreadPool.QueueUserWorkItem(ReplayHands, sql);
         }
