@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -31,7 +32,7 @@ namespace DorviNia
 
             if (min > 0)
             {
-                retVal = "stackpotratio >= " + min.ToString();
+                retVal = "stackpotratio >= " + min.ToString(CultureInfo.InvariantCulture);
             }
 
             // Zero, negative or exactly 10000 adds no upper limit.
@@ -40,7 +41,7 @@ namespace DorviNia
                 if (retVal != "")
                     retVal += " and ";
 
-                retVal += "stackpotratio <= " + max.ToString();
+                retVal += "stackpotratio <= " + max.ToString(CultureInfo.InvariantCulture);
             }
 
             return retVal;
