@@ -241,10 +241,10 @@ namespace DorviNia
                     case RuleParseState.ConditionMaxValue:
                         NewCondition.MaxValue = Convert.ToDouble(token);
                         state = RuleParseState.SampleOperator;
-                        NewRuleSet.Conditions.Add(NewCondition);
                         if (cIndex == rule.Length - 1)
                         {
                             bEndRule = true;
+                            NewRuleSet.Conditions.Add(NewCondition);
                         }
                         break;
                     // The word after the value is skipped without checking.
@@ -253,6 +253,7 @@ namespace DorviNia
                         break;
                     case RuleParseState.SampleSize:
                         NewCondition.MinSamples = Convert.ToInt32(token);
+                        NewRuleSet.MinHandCount = NewRuleSet.Conditions.Count == 0 ? NewCondition.MinSamples : Math.Min(NewRuleSet.MinHandCount, NewCondition.MinSamples);
                         state = RuleParseState.SampleTail;
                         break;
                     // The word after the hand count is consumed here without checking.
