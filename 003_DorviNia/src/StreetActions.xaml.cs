@@ -36,6 +36,7 @@ namespace DorviNia
         private bool useDetailBoardTextureFilter;
         private int suitCountFilter;
         private GameType gameType;
+        private readonly object rankFilterLock = new object();
 
         #endregion
 
@@ -3093,9 +3094,9 @@ namespace DorviNia
                 string exclFilter = "";
                 foreach (string player in playerlist)
                 {
-                    if (exclFilter.Length > 0)
+                    if (exclFilter.Length > 0 && player.Length > 0)
                     {
-                        exclFilter += " OR ";
+                        exclFilter += " AND ";
                     }
                     // Cash games compare names exactly. Tournaments use the PostgreSQL !~*
                     // operator, a case-insensitive regular-expression test, so a name there acts
@@ -3115,7 +3116,7 @@ namespace DorviNia
                 string inclPFilter = "";
                 foreach (string player in inclPlayerlist)
                 {
-                    if (inclPFilter.Length > 0)
+                    if (inclPFilter.Length > 0 && player.Length > 0)
                     {
                         inclPFilter += " OR ";
                     }
@@ -3870,6 +3871,8 @@ namespace DorviNia
         {
             // IsMatched is shared state on the filter objects, so it must be reset for every row.
             // Otherwise a claim from the previous board would carry over.
+            lock (rankFilterLock)
+            {
             foreach (RankFilter rf in flopRankFilters)
             {
                 rf.IsMatched = false;
@@ -3955,6 +3958,7 @@ namespace DorviNia
                     }
 
                 }
+            }
             }
 
         }
