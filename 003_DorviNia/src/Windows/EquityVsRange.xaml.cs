@@ -35,7 +35,6 @@ namespace DorviNia.Windows
         public EquityVsRange()
         {
             InitializeComponent();
-            DataSetFilled += DataSetFilled_Handler;
             Resources.Source =
                 new Uri("pack://application:,,,/HoldemVision;component/resources/ControlResources.xaml");
             // Enables keyboard input when the window is shown modelessly from a Windows Forms
@@ -312,11 +311,10 @@ namespace DorviNia.Windows
             {
                 string excluded = "";
 
-                // Empty entries are skipped, but the separator is added before the emptiness
-                // check.
+                // Empty entries are skipped, and no separator is added for them.
                 foreach (string toExclude in stringParts)
                 {
-                    if (excluded.Length > 0)
+                    if (excluded.Length > 0 && toExclude.Length > 0)
                     {
                         excluded += " AND ";
                     }
@@ -344,7 +342,7 @@ namespace DorviNia.Windows
 
                     foreach (string toExclude in stringParts)
                     {
-                        if (included.Length > 0)
+                        if (included.Length > 0 && toExclude.Length > 0)
                         {
                             included += " OR ";
                         }
@@ -518,6 +516,7 @@ namespace DorviNia.Windows
         }
 
         private int queriesToRun;
+        private int _calculationRun;
         private string connectionString;
         private int _weightModel;
         private int[,] _startingHandRangeMatrix;
@@ -547,8 +546,8 @@ namespace DorviNia.Windows
         public delegate void DataSetFilledEventHandler(DataSetFilledEventArgs e);
 
         /// <summary>
-        /// The event is static, so every open instance's handler receives each completed query. The
-        /// handler is subscribed in the constructor.
+        /// The event is static, so every subscriber receives each completed query. Each window
+        /// handles its own query results directly.
         /// </summary>
         public static event DataSetFilledEventHandler DataSetFilled;
 
@@ -570,7 +569,12 @@ namespace DorviNia.Windows
             var eventArgs = new DataSetFilledEventArgs(filledDataSet, pqp.targetChart);
 
             // jump back to the UI thread to realize the data binding
-            Dispatcher.BeginInvoke(DataSetFilled, eventArgs);
+            Dispatcher.BeginInvoke(new DataSetFilledEventHandler(DataSetFilled_Handler), eventArgs);
+            DataSetFilledEventHandler handlers = DataSetFilled;
+            if (handlers != null)
+            {
+                Dispatcher.BeginInvoke(handlers, eventArgs);
+            }
         }
 
         /// <summary>
@@ -801,7 +805,7 @@ namespace DorviNia.Windows
                 CalculatingProgress.Visibility = Visibility.Visible;
 
                 // calculate
-                ThreadPool.QueueUserWorkItem(CalculateEquity,null);
+                ThreadPool.QueueUserWorkItem(CalculateEquity, ++_calculationRun);
             }
 
             return valid;
@@ -809,7 +813,8 @@ namespace DorviNia.Windows
 
         /// <summary>
         /// Runs off the UI thread. It reads _board, _myHand, _boardCardList, _range and the weight
-        /// matrix, and writes _results and _resultsByCategory before the UI update is posted.
+        /// matrix. The posted UI update writes _results and _resultsByCategory unless a newer run
+        /// has been queued.
         /// </summary>
         private void CalculateEquity(object args)
         {
@@ -1006,12 +1011,17 @@ namespace DorviNia.Windows
             netVillainEquity += villainEquity/allGames;
             netVillainEquity += ties/allGames/2.0;
 
-            // set things to class variable
-            _resultsByCategory = categoryResults;
-            _results = calculatedResults;
-
             Dispatcher.BeginInvoke(new Action(()=>
                                                   {
+                                                      if ((int) args != _calculationRun)
+                                                      {
+                                                          return;
+                                                      }
+
+                                                      // set things to class variable
+                                                      _resultsByCategory = categoryResults;
+                                                      _results = calculatedResults;
+
                                                       CalculatingProgress.Visibility = Visibility.Hidden;
                                                       // show hero equity label
                                                       ScenarioOverviewBackground.Visibility = Visibility.Visible;
@@ -1426,18 +1436,21 @@ namespace DorviNia.Windows
         }
 
         /// <summary>
-        /// Maps 3, 4 and 5 board cards to flop, turn and river. Any other count falls back to
-        /// PreFlop.
+        /// Maps 3, 4 and 5 board cards to flop, turn and river. Any other count, or no board,
+        /// falls back to PreFlop.
         /// </summary>
         private Street BoardCardCountToStreet()
         {
-            if (_boardCardList.Count == 3)
+            List<int> boardCards = _boardCardList;
+            if (boardCards == null)
+                return Street.PreFlop;
+            if (boardCards.Count == 3)
                 return Street.Flop;
-            if (_boardCardList.Count == 4)
+            if (boardCards.Count == 4)
             {
                 return Street.Turn;
             }
-            if (_boardCardList.Count == 5)
+            if (boardCards.Count == 5)
             {
                 return Street.River;
             }
