@@ -39,6 +39,7 @@ namespace DorviNia.Windows
         {
             this.InitializeComponent();
             _chartData = chartData;
+            _bucket = bucket;
 
             if (chartData != null)
             {
@@ -61,6 +62,7 @@ namespace DorviNia.Windows
         {
             this.InitializeComponent();
             _chartDataTable = chartDataTable;
+            _bucket = bucket;
 
             if (CheckLicense())
             this.FillCharts(chartDataTable);
@@ -141,12 +143,12 @@ namespace DorviNia.Windows
             MadeHandValuePie.Series[0].DataPoints.Clear();
 
             long total = 0;
-            // The loop reads keys 0..Count-1, so the dictionary must hold contiguous keys from 0;
-            // sparse keys such as 10 or 20 would throw or be skipped here.
-            for (int madehandvalue = 0; madehandvalue < chartData.Count; madehandvalue++)
+            // The loops read only the keys present, in ascending order, so sparse keys such as
+            // 10 or 20 are handled.
+            foreach (int madehandvalue in chartData.Keys)
                 total += chartData[madehandvalue][0];
  
-            for (int madehandvalue = 0; madehandvalue < chartData.Count; madehandvalue++)
+            foreach (int madehandvalue in chartData.Keys.OrderBy(k => k))
             {
                 // Values with zero combos get no slice, so the pie and the click handler only see
                 // values that occur.
