@@ -1328,12 +1328,12 @@ namespace IxreTro
 
                     // This line only serves as the position marker for HLInsertBefore. The
                     // PostedAnte lines go in front of the DealingDownCards entry. Names are
-                    // lower-cased here, unlike every other HandLine built in this method.
+                    // kept as they appear in the seat lines, like every other HandLine here.
                     HandLine anteLine = new HandLine("", "DealingDownCards", 0, "");
                     foreach (KeyValuePair<string, decimal> kvp in playerPutInThisHand)//loop through each player
                     {
                         // adds the PostedAnte before the DealingDownCards
-                        HandLine theActionLine = new HandLine(kvp.Key.ToLower(), "PostedAnte", thisHandDets.Ante, "");
+                        HandLine theActionLine = new HandLine(kvp.Key, "PostedAnte", thisHandDets.Ante, "");
                         IxreTro.Hand.HLInsertBefore(theActionLine, handLines, anteLine);
                     }
                 }
