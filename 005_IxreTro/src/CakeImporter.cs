@@ -2449,6 +2449,11 @@ namespace IxreTro
             decimal TourneyBounty = 0;
             for (int x = 0; x < HandLines.Length; x++)
             {
+                if (!HandLines[x].Contains("(EUR") && (HandLines[x].Contains("(€")) && (x > 0))
+                    HandLines[x] = HandLines[x].Replace("(€", "(EUR €");
+                else if (!HandLines[x].Contains("EUR") && (HandLines[x].Contains("€")) && (x > 0))
+                    HandLines[x] = HandLines[x].Replace("€", "EUR €");
+
                 if (ShowDownProcessed)
                     break;
 
