@@ -66,6 +66,8 @@ namespace IxreTro
                         this.cards[1].GetCardValue(true),
                         this.cards[2].GetCardValue(true), 
                         this.cards[3].GetCardValue(true)};
+                    Array.Sort(iCards);
+                    Array.Reverse(iCards);
 
                     // The checks run in a fixed order and the first match wins, so moving a line
                     // changes which group a hand lands in. Quads and trips must come before pairs,
@@ -724,11 +726,11 @@ namespace IxreTro
         private string isOnePairHigh(int[] iCards)
         {
             if(iCards[0] == iCards[1] && iCards[0] >= 12)
-                return this.cards[0].ToString().Substring(0, 1);
+                return CommonFunctions.GetCardStringFromInt(iCards[0]);
             else if(iCards[1] == iCards[2] && iCards[1] >= 12)
-                return this.cards[1].ToString().Substring(0, 1);
+                return CommonFunctions.GetCardStringFromInt(iCards[1]);
             else if(iCards[2] == iCards[3] && iCards[2] >= 12)
-                return this.cards[2].ToString().Substring(0, 1);
+                return CommonFunctions.GetCardStringFromInt(iCards[2]);
             else
                 return "";
         }
@@ -736,11 +738,11 @@ namespace IxreTro
         private string isOnePairLow(int[] iCards)
         {
             if(iCards[0] == iCards[1] && iCards[0] < 12)
-                return this.cards[0].ToString().Substring(0, 1);
+                return CommonFunctions.GetCardStringFromInt(iCards[0]);
             else if(iCards[1] == iCards[2] && iCards[1] < 12)
-                return this.cards[1].ToString().Substring(0, 1);
+                return CommonFunctions.GetCardStringFromInt(iCards[1]);
             else if(iCards[2] == iCards[3] && iCards[2] < 12)
-                return this.cards[2].ToString().Substring(0, 1);
+                return CommonFunctions.GetCardStringFromInt(iCards[2]);
             else
                 return "";
         }
