@@ -1907,12 +1907,12 @@ namespace IxreTro
 
                 }
 
-                if (PH.RaisedThreeBetPreflop == true && PH.FlopAction.Length > 2)
+                if (PH.RaisedThreeBetPreflop == true && PH.PreflopAction.Length > 2)
                 {
                     facedfivebetpreflop++;
 
-                    if (PH.FlopAction[2] == 'F') { foldedtofivebetpreflop++; }
-                    else if (PH.FlopAction[2] == 'C') { calledfivebetpreflop++; }
+                    if (PH.PreflopAction[2] == 'F') { foldedtofivebetpreflop++; }
+                    else if (PH.PreflopAction[2] == 'C') { calledfivebetpreflop++; }
                     else { raisedfivebetpreflop++; }
 
                 }
