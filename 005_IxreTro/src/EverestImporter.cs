@@ -45,7 +45,7 @@ namespace IxreTro
         /// </summary>
         public static string GetGameNumber(string Hand, string Filename)
         {
-            if(Hand.Contains("EverestPoker Game#"))
+            if(Hand.Contains("EverestPoker Game #"))
                 return CommonFunctions.GetBetween(Hand, "Game #", ": ", false);
             else
                 return CommonFunctions.GetBetween(Hand.Substring(Hand.IndexOf("<HAND")), "\" id=\"", "\"", false);
@@ -955,12 +955,9 @@ namespace IxreTro
                 {
                     throw new Exception("Seat Not Found");
                 }
-                else
+                if (PlayersAtSeats.ContainsKey(returnValue))
                 {
-                    if (PlayersAtSeats.ContainsKey(returnValue))
-                    {
-                        return returnValue;
-                    }
+                    return returnValue;
                 }
             } while (returnValue < 11);
 
