@@ -773,6 +773,7 @@ namespace IxreTro
                                     {
                                         PlayerStack.Add(PlayerName, player.Value);
                                         PlayerPutIn.Add(PlayerName, PlayerPutIn[player.Key]);
+                                        LastPlayerPutIn.Add(PlayerName, LastPlayerPutIn[player.Key]);
                                         PlayerStack.Remove(player.Key);
                                         PlayerPutIn.Remove(player.Key);
                                         DetailLine.Replace("PlayerName=\"" + player.Key + "\" Action=\"Seat\"", "PlayerName=\"" + PlayerName + "\" Action=\"Seat\"");
