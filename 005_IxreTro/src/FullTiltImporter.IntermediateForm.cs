@@ -194,14 +194,6 @@ namespace IxreTro
 
                         if (s.StartsWith("Still Playing - "))
                         {
-                            // finishResult is still 0 at this point, so for fields over 45 entries
-                            // this test depends on whether 0 happens to be in finishPosition, not
-                            // on the player's place.
-                            if (playerCount > 45 && !finishPosition.Contains(finishResult))
-                            {
-                                continue;
-                            }
-                            
                             // Players still in play get -1, which is lower than any real place and
                             // so always wins the "keep the lowest" comparison in MainFinisherList.
                             finishResult = -1;
@@ -216,6 +208,13 @@ namespace IxreTro
                             {
                                 player = s.Substring(16).Trim();
                                 winnings = 0;
+                            }
+
+                            // In fields over 45 entries, still-playing players are kept only when
+                            // they have a cashout, as with unpaid finishers below.
+                            if (playerCount > 45 && winnings == 0 && !finishPosition.Contains(finishResult))
+                            {
+                                continue;
                             }
 
                             //Store the highest one in the list of persons finished at the same stage
