@@ -283,16 +283,6 @@ namespace IxreTro
                         decimal Winnings = 0;
                         if (s.StartsWith("Still Playing - "))
                         {
-                            // Finish is still 0 here, and the list only ever holds positive
-                            // places. So in fields over 45 entrants, every "Still Playing" line is
-                            // skipped.
-                            if (Entries > 45 && !finisherList.Contains(Finish))
-                            {
-                                // Winnings lines in big tournaments only include some positions, but we
-                                // need to know if there's two people finishing in the same position. The
-                                // finish list has the correct order, so this should be safe.
-                                continue;
-                            }
                             // -1 marks a player still in the tournament. It is lower than any real
                             // place, so it wins the best-finish comparison.
                             Finish = -1;
@@ -307,6 +297,12 @@ namespace IxreTro
                             {
                                 PlayerName = s.Substring(16).Trim();
                                 Winnings = 0;
+                            }
+                            // In fields over 45 entrants, still-playing players are kept only when
+                            // they have a cashout, as with unpaid finishers below.
+                            if (Entries > 45 && Winnings == 0 && !finisherList.Contains(Finish))
+                            {
+                                continue;
                             }
                             // Results are keyed by player name. A repeat name gets an alternate
                             // finish line and a rebuy charge of BuyIn + Entry, and the lowest
