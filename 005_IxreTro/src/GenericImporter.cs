@@ -263,6 +263,7 @@ namespace IxreTro
                                     {
                                         string playerName = currentLine.Substring(0, currentLine.IndexOf(" calls "));
                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " calls ", "", true).Replace("$", "").Replace("€", ""));
+                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                         playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                         sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Calls\" Amount=\"" + amt) + "\"/>\n")));
                                     }
@@ -279,6 +280,7 @@ namespace IxreTro
                                             {
                                                 string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" bets"));
                                                 decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " bets ", "", true).Replace("$", "").Replace("€", ""));
+                                                playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                 playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                 sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Bets\" Amount=\"" + amt) + "\"/>\n")));
                                             }
@@ -291,6 +293,7 @@ namespace IxreTro
                                                     // increment is recorded. For example, raising to 6
                                                     // after putting in 2 this street records 4.
                                                     decimal amt = (decimal.Parse(CommonFunctions.GetBetween(currentLine, " raises to ", "", true).Replace("$", "").Replace("€", "")) - playerPutInThisStreet[playerName]);
+                                                    playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                     playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                     sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Raises\" Amount=\"" + amt) + "\"/>\n")));
                                                 }
@@ -302,6 +305,7 @@ namespace IxreTro
                                                         // The plain " raises " form is taken as the added
                                                         // amount itself, with nothing subtracted.
                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " raises ", "", true).Replace("$", "").Replace("€", ""));
+                                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                         playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                         sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Raises\" Amount=\"" + amt) + "\"/>\n")));
                                                     }
@@ -357,6 +361,7 @@ namespace IxreTro
                                                                         string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts the small blind of ")).Trim();
                                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts the small blind of ", "", true).Replace("$", "").Replace("€", ""));
                                                                         sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"PostedSB\" Amount=\"" + amt) + "\"/>\n")));
+                                                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                         playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                                         // In tournaments, a posted small blind smaller than
                                                                         // the remaining stack replaces the header value. An
@@ -373,6 +378,7 @@ namespace IxreTro
                                                                             string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts the big blind of ")).Trim();
                                                                             decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts the big blind of ", "", true).Replace("$", "").Replace("€", ""));
                                                                             sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"PostedBB\" Amount=\"" + amt) + "\"/>\n")));
+                                                                            playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                             playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                                             if (((handDetails.IsTourney == true) && (amt < startingStackMinusBets[playerName])))
                                                                             {
@@ -408,6 +414,7 @@ namespace IxreTro
                                                                                         string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts the ")).Trim();
                                                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts the ante of ", "", true).Replace("$", "").Replace("€", ""));
                                                                                         sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"PostedAnte\" Amount=\"" + amt) + "\"/>\n")));
+                                                                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                                     }
                                                                                     else
                                                                                     {
@@ -418,6 +425,7 @@ namespace IxreTro
                                                                                             string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts ")).Trim();
                                                                                             decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts ", "", true).Replace("$", "").Replace("€", ""));
                                                                                             sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"PostedBlind\" Amount=\"" + amt) + "\"/>\n")));
+                                                                                            playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                                             playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                                                         }
                                                                                         else
@@ -957,6 +965,7 @@ namespace IxreTro
                                     {
                                         string playerName = currentLine.Substring(0, currentLine.IndexOf(" calls "));
                                         decimal investedChips = decimal.Parse(CommonFunctions.GetBetween(currentLine, " calls ", "", true).Replace("$", "").Replace("€", ""));
+                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + investedChips);
                                         playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + investedChips);
                                         handLines.Add(new HandLine(playerName, "Calls", investedChips, ""));
                                     }
@@ -973,6 +982,7 @@ namespace IxreTro
                                             {
                                                 string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" bets"));
                                                 decimal investedChips = decimal.Parse(CommonFunctions.GetBetween(currentLine, " bets ", "", true).Replace("$", "").Replace("€", ""));
+                                                playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + investedChips);
                                                 playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + investedChips);
                                                 handLines.Add(new HandLine(playerName, "Bets", investedChips, ""));
                                             }
@@ -984,6 +994,7 @@ namespace IxreTro
                                                     // Only the increment over this street's existing
                                                     // amount is recorded for "raises to".
                                                     decimal investedChips = (decimal.Parse(CommonFunctions.GetBetween(currentLine, " raises to ", "", true).Replace("$", "").Replace("€", "")) - playerPutInThisStreet[playerName]);
+                                                    playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + investedChips);
                                                     playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + investedChips);
                                                     handLines.Add(new HandLine(playerName, "Raises", investedChips, ""));
                                                 }
@@ -993,6 +1004,7 @@ namespace IxreTro
                                                     {
                                                         string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" raises "));
                                                         decimal investedChips = decimal.Parse(CommonFunctions.GetBetween(currentLine, " raises ", "", true).Replace("$", "").Replace("€", ""));
+                                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + investedChips);
                                                         playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + investedChips);
                                                         handLines.Add(new HandLine(playerName, "Raises", investedChips, ""));
                                                     }
@@ -1042,6 +1054,7 @@ namespace IxreTro
                                                                         string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts the small blind of ")).Trim();
                                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts the small blind of ", "", true).Replace("$", "").Replace("€", ""));
                                                                         handLines.Add(new HandLine(playerName, "PostedSB", amt, ""));
+                                                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                         playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                                         // A tournament blind is only adopted when it is
                                                                         // smaller than the remaining stack.
@@ -1057,6 +1070,7 @@ namespace IxreTro
                                                                             string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts the big blind of ")).Trim();
                                                                             decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts the big blind of ", "", true).Replace("$", "").Replace("€", ""));
                                                                             handLines.Add(new HandLine(playerName, "PostedBB", amt, ""));
+                                                                            playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                             playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                                             if (((handDetails.IsTourney == true) && (amt < startingStackMinusBets[playerName])))
                                                                             {
@@ -1086,6 +1100,7 @@ namespace IxreTro
                                                                                         string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts the ")).Trim();
                                                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts the ante of ", "", true).Replace("$", "").Replace("€", ""));
                                                                                         handLines.Add(new HandLine(playerName, "PostedAnte", amt, ""));
+                                                                                        playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                                     }
                                                                                     else
                                                                                     {
@@ -1094,6 +1109,7 @@ namespace IxreTro
                                                                                             string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" posts ")).Trim();
                                                                                             decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " posts ", "", true).Replace("$", "").Replace("€", ""));
                                                                                             handLines.Add(new HandLine(playerName, "PostedBlind", amt, ""));
+                                                                                            playerPutInEntireHand[playerName] = (playerPutInEntireHand[playerName] + amt);
                                                                                             playerPutInThisStreet[playerName] = (playerPutInThisStreet[playerName] + amt);
                                                                                         }
                                                                                         else
@@ -1477,7 +1493,7 @@ namespace IxreTro
                 string tourneyStart = CommonFunctions.GetBetween(Hand, "Started: ", "\n", false);
                 dtStartDate = GetStartDateFromPT3String(tourneyStart);
                 string tourneyEnd = CommonFunctions.GetBetween(Hand, "Finished: ", "\n", false);
-                dtEndDate = GetStartDateFromPT3String(tourneyStart);
+                dtEndDate = GetStartDateFromPT3String(tourneyEnd);
                 writer.WriteAttributeString("HandDate", (dtStartDate.ToString("MMM dd,yyyy HH:mm:ss") + ("|" + dtEndDate.ToString("MMM dd,yyyy HH:mm:ss"))));
                 writer.WriteAttributeString("RealMoney", "true");
                 writer.WriteAttributeString("IsTourney", "true");

@@ -73,6 +73,16 @@ namespace Tests.IxreTro
             Assert.Equal("CX", hand.Players[2].PreflopAction.Substring(0, 1) + hand.Players[2].FlopAction.Substring(0, 1));
         }
 
+        // Carl posts the big blind and calls the rest of his 500 all-in; he loses and is out third.
+        [Fact]
+        public void A_player_who_busts_by_calling_all_in_gets_his_tourney_place()
+        {
+            Hand hand = Parse("generic_tourney.txt");
+            Assert.True(hand.IsHandSuccessfullyImported, hand.StandardizedHandString);
+            Assert.True(hand.IsTourney);
+            Assert.Equal(3, hand.Players.Player.Single(p => p.PlayerName == "Carl").StatedTourneyFinishPosition);
+        }
+
         [Fact]
         public void A_tourney_summary_gives_the_places_and_prizes_of_its_tourney()
         {
