@@ -178,7 +178,7 @@ namespace IxreTro
                 // characters are the flop. Substring(6) keeps the rest, which already starts with
                 // a space, for example " Th Js".
                 if (holeCards.Length == 4)
-                    tempCards = (holeCards.Substring(0, 2) + " " + holeCards.Substring(2, 2) + " " + communityCards.Substring(0, 2) + " " + communityCards.Substring(2, 2) + " " + communityCards.Substring(4, 2) + (communityCards.Length > 7 ? communityCards.Substring(6) : "")).Split(' ');
+                    tempCards = (holeCards.Substring(0, 2) + " " + holeCards.Substring(2, 2) + (communityCards.Length == 0 ? "" : " " + communityCards.Substring(0, 2) + " " + communityCards.Substring(2, 2) + " " + communityCards.Substring(4, 2) + (communityCards.Length > 7 ? communityCards.Substring(6) : ""))).Split(' ');
                 else if (holeCards.Length == 0)
                 {
                     try
@@ -270,6 +270,10 @@ namespace IxreTro
                         consecutiveCards = 0;
                 }
 
+                // The draw checks read the hole cards from the first two positions, so they use
+                // this copy taken before any sorting.
+                List<Card> holeFirstCards = new List<Card>(cards);
+
                 //Check for Straight Flush
                 if (anyStraight && anyFlush && IsStraightFlush(cardValues, cards, flushSuit))
                 {
@@ -348,9 +352,9 @@ namespace IxreTro
                 }
                 else
                 {
-                    retVal.FlushDrawValue = CheckForFlushDraw(cards, suits);
+                    retVal.FlushDrawValue = CheckForFlushDraw(holeFirstCards, suits);
                     // No straight draw is scored once a straight is already made.
-                    retVal.StraightDrawValue = (!anyStraight ? CheckForStraightDraw(cards) : 0);
+                    retVal.StraightDrawValue = (!anyStraight ? CheckForStraightDraw(holeFirstCards) : 0);
                 }
                 // A board-only call keeps just one value per category, and it is the value the
                 // hand gets when no hole card plays: 0, 32, 49, 69, 84, 107, 126, 142 and 162. For
