@@ -100,18 +100,18 @@ namespace IxreTro
 		public static int GetOmahaNutLowDraw(ulong hole, ulong board)
 		{
 			uint boardAll;
-			uint handAll = (uint)(hole >> DIAMOND_OFFSET | 
+			uint handAll = (uint)((hole >> DIAMOND_OFFSET | 
 				hole >> CLUB_OFFSET | 
 				hole >> SPADE_OFFSET |
-				hole >> DIAMOND_OFFSET & 0x107F);
+				hole >> HEART_OFFSET) & 0x107F);
 
 			if( nBitsTable[handAll] < 2)
 				return -1;
 
-			boardAll = (uint)(board >> DIAMOND_OFFSET | 
+			boardAll = (uint)((board >> DIAMOND_OFFSET | 
 				board >> CLUB_OFFSET | 
 				board >> SPADE_OFFSET |
-				board >> DIAMOND_OFFSET & 0x107F);
+				board >> HEART_OFFSET) & 0x107F);
 
 			if( nBitsTable[boardAll] < 3)
 				return -1;
