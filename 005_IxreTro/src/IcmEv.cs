@@ -128,11 +128,17 @@ namespace IxreTro
                     /* group 65 */new int[] { 1, 0,-2,-3 }, /* B > A = C = D */
                     /* group 66 */new int[] { 2, 0,-1,-3 }, /* C > A = B = D */
                     /* group 67 */new int[] { 3, 0,-1,-2 }, /* D > A = B = C */
-                    /* group 68 */new int[] { 0,-1,-2,-3 }  /* A = B = C = D */
+                    /* group 68 */new int[] { 0,-1,-2,-3 }, /* A = B = C = D */
+                    /* group 69 */new int[] { 0,-1, 2,-3 }, /* A = B > C = D */
+                    /* group 70 */new int[] { 2,-3, 0,-1 }, /* C = D > A = B */
+                    /* group 71 */new int[] { 0,-2, 1,-3 }, /* A = C > B = D */
+                    /* group 72 */new int[] { 1,-3, 0,-2 }, /* B = D > A = C */
+                    /* group 73 */new int[] { 0,-3, 1,-2 }, /* A = D > B = C */
+                    /* group 74 */new int[] { 1,-2, 0,-3 }  /* B = C > A = D */
                 }
             };
 
-        private static readonly int[] numberOfOrders = { 0, 1, 3, 13, 69 };
+        private static readonly int[] numberOfOrders = { 0, 1, 3, 13, 75 };
 
 
         /// <summary>
@@ -294,7 +300,10 @@ namespace IxreTro
             {
                 for (int n = 0; n < players; n++)
                 {
-                    result[n] = HandEquity.Evaluate(pocketMasks[n] | comm, 7);
+                    if (4 == CardCount(pocketMasks[n]))
+                        result[n] = EvaluateOmaha(pocketMasks[n], comm);
+                    else
+                        result[n] = HandEquity.Evaluate(pocketMasks[n] | comm, 7);
                     order[n] = n;
                 }
 
@@ -437,6 +446,35 @@ namespace IxreTro
         private static int[] GetOrderFromIndex(int index, int size)
         {
             return groupList[size][index];
+        }
+
+        private static int CardCount(ulong m)
+        {
+            int c = 0;
+            for (; m != 0; m &= m - 1)
+                c++;
+            return c;
+        }
+
+        // Best five-card hand using exactly two hole cards and three board cards.
+        private static uint EvaluateOmaha(ulong pocket, ulong board)
+        {
+            uint best = 0;
+            for (ulong h1 = pocket; h1 != 0; h1 &= h1 - 1)
+                for (ulong h2 = h1 & (h1 - 1); h2 != 0; h2 &= h2 - 1)
+                {
+                    ulong hole = (h1 & ~(h1 - 1)) | (h2 & ~(h2 - 1));
+                    for (ulong b1 = board; b1 != 0; b1 &= b1 - 1)
+                        for (ulong b2 = b1 & (b1 - 1); b2 != 0; b2 &= b2 - 1)
+                            for (ulong b3 = b2 & (b2 - 1); b3 != 0; b3 &= b3 - 1)
+                            {
+                                ulong cards = hole | (b1 & ~(b1 - 1)) | (b2 & ~(b2 - 1)) | (b3 & ~(b3 - 1));
+                                uint v = HandEquity.Evaluate(cards, 5);
+                                if (v > best)
+                                    best = v;
+                            }
+                }
+            return best;
         }
 
         /// <summary>
