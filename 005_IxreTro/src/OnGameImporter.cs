@@ -586,9 +586,11 @@ namespace IxreTro
 
                         // The printed total is read from ", buy-in: $" up to the next ")". The
                         // currency sign was turned into "$" when the hand was loaded. An empty
-                        // value skips both branches. A value that is not a number makes
-                        // decimal.Parse throw, and nothing in this method catches it.
+                        // value skips both branches. A value that is not a number is treated
+                        // as empty, so both branches are skipped.
                         string sBuyIn = CommonFunctions.GetBetween(CurLine, ", buy-in: $", ")", false);
+                        decimal dParsedBuyIn;
+                        if (!decimal.TryParse(sBuyIn, out dParsedBuyIn)) sBuyIn = "";
                         if (sBuyIn != "" && handDetails.TourneyBuyin != 0)
                         {
                             decimal dBi = decimal.Parse(sBuyIn);
@@ -1519,7 +1521,7 @@ namespace IxreTro
                 }
                 else if (SearchSeat > 10 && AtEndOfSearch)
                     throw new Exception("Seat Not Found");
-                else if (PlayersAtSeats.ContainsKey(SearchSeat))
+                if (PlayersAtSeats.ContainsKey(SearchSeat))
                     return SearchSeat;
             } while (SearchSeat <= 10);
             return 0;
@@ -2052,6 +2054,8 @@ namespace IxreTro
                         }
 
                         string sBuyIn = CommonFunctions.GetBetween(CurLine, ", buy-in: $", ")", false);
+                        decimal dParsedBuyIn;
+                        if (!decimal.TryParse(sBuyIn, out dParsedBuyIn)) sBuyIn = "";
                         if (sBuyIn != "" && handDetails.TourneyBuyin != 0)
                         {
                             decimal dBi = decimal.Parse(sBuyIn);
@@ -2588,14 +2592,14 @@ namespace IxreTro
                 if (PlayersFinishingPositions.Count > 0)
                 {
                     // Same Double or Nothing rule as the XML path. The first-place TourneyFinished
-                    // entry here carries an amount of 0, not 1.
+                    // entry here carries an amount of 1.
                     if (handDetails.TourneyType == "Double or Nothing" && PlayersFinishingPositions.ContainsValue(handDetails.TourneySize / 2 + 1))
                     {
                         foreach (KeyValuePair<string, decimal> ps in StackAtHandStart)
                         {
                             if (!PlayersFinishingPositions.ContainsKey(ps.Key) || PlayersFinishingPositions[ps.Key] < handDetails.TourneySize / 2 + 1)
                             {
-                                handLines.Add(new HandLine(ps.Key, "TourneyFinished", 0, ""));
+                                handLines.Add(new HandLine(ps.Key, "TourneyFinished", 1, ""));
                                 handLines.Add(new HandLine(ps.Key, "TourneyWinnings", (handDetails.TourneyBuyin * 2), ""));
                             }
                         }
