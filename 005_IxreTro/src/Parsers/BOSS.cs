@@ -312,6 +312,8 @@ namespace IxreTro.Parsers
                 // below, which pass false.
                 string name = OrigNames_From(";Player ").To(" ").ToString();
                 decimal moved = From(" of ").ToCurrency();
+                if (moved == 0)
+                    moved = From(" of ").To(" ").ToCurrency();
                 if (!HD.IsTourney)
                     moved /= 100;
                 AddWinnings(name, moved, true);
