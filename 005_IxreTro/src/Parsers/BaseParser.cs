@@ -340,10 +340,10 @@ namespace IxreTro.Parsers
                     if (Position > 0)
                         SetTourneyFinishPosition(PlayerName, Position);
 
-                    // When the buy-in is 0.01 or less, the loop stops after the first entry. Only
-                    // that player gets a finish position set here.
+                    // When the buy-in is 0.01 or less, no prize is computed for the entry; only
+                    // its finish position is set here.
                     if (HD.TourneyBuyin <= 0.01M) // tournament is freeroll - no need to calculate
-                        return;
+                        continue;
 
                     if (Tinfo != null)
                     {
