@@ -2265,10 +2265,10 @@ namespace IxreTro.Parsers
 
                 StringBuilder DetailLines = new StringBuilder();
                 if (rebuyCost > 0)
-                    DetailLines.Append("<DetailLine PlayerName=\"" + playerName + "\" Action=\"TourneyRebuys\" Amount=\"" + rebuyCost + "\"/>\n");
-                DetailLines.Append("<DetailLine PlayerName=\"" + playerName + "\" Action=\"TourneyFinished\" Amount=\"" + prize + "\"/>\n");
+                    DetailLines.Append("<DetailLine PlayerName=\"" + SanitizeForXml(playerName) + "\" Action=\"TourneyRebuys\" Amount=\"" + rebuyCost + "\"/>\n");
+                DetailLines.Append("<DetailLine PlayerName=\"" + SanitizeForXml(playerName) + "\" Action=\"TourneyFinished\" Amount=\"" + prize + "\"/>\n");
                 if (winning > 0)
-                    DetailLines.Append("<DetailLine PlayerName=\"" + playerName + "\" Action=\"TourneyWinnings\" Amount=\"" + winning.ToString("0.00") + "\"/>\n");
+                    DetailLines.Append("<DetailLine PlayerName=\"" + SanitizeForXml(playerName) + "\" Action=\"TourneyWinnings\" Amount=\"" + winning.ToString("0.00") + "\"/>\n");
 
                 xmlOut.WriteRaw(DetailLines.ToString());
                 xmlOut.WriteRaw("</DetailLines>"); xmlOut.WriteEndElement();
