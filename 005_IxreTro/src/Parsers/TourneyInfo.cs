@@ -144,7 +144,7 @@ namespace IxreTro.Parsers
             {
                 Site = SitesType.PokerStars,
                 TourneyType = "180 Man MTT",
-                PrizePool = new decimal[] { 0.396M, 0.2M, 0.119M, 0.08M, 0.065M, 0.05M, 0.035M, 0.026M, 0.017M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M },
+                PrizePool = new decimal[] { 0.3M, 0.2M, 0.119M, 0.08M, 0.065M, 0.05M, 0.035M, 0.026M, 0.017M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M, 0.012M },
             });
             #endregion
             #region HU Regular
