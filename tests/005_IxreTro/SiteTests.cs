@@ -83,6 +83,18 @@ namespace Tests.IxreTro
             Assert.Equal(3, hand.Players.Player.Single(p => p.PlayerName == "Carl").StatedTourneyFinishPosition);
         }
 
+        // The start line as WPN writes it, with the Eastern time in brackets after the local one.
+        [Fact]
+        public void A_wpn_start_line_with_a_bracketed_second_time_is_read()
+        {
+            string text = File.ReadAllText(ImportTests.Data(Path.Combine("sites", "wpn.txt")))
+                .Replace("Game started at: 2010/3/5 21:7:33", "Game started at: 2010/3/5 20:7:33 CT [2010/3/5 21:7:33 ET]");
+            Hand hand = new Hand(text, "wpn.txt");
+            Assert.True(hand.IsHandSuccessfullyImported, hand.StandardizedHandString);
+            Assert.Equal(new System.DateTime(2010, 3, 5, 21, 7, 33), hand.StartDate);
+            Assert.Equal(0.35m, hand.Players[0].NetAmountWon);
+        }
+
         [Fact]
         public void A_tourney_summary_gives_the_places_and_prizes_of_its_tourney()
         {

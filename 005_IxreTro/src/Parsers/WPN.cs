@@ -1490,7 +1490,7 @@ namespace IxreTro.Parsers
                 DateString = OriginalCurrentLine;
             int iDate = -1;
             int iTime = -1;
-            string[] str = DateString.Split(' ');
+            string[] str = DateString.Split(new char[] { ' ', '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
             // Walking backwards means a line with two timestamps picks the later pair; a token
             // with two slashes counts as the date and one with two colons as the time.
             for (int i = str.Length - 1; i >= 0; i--)
