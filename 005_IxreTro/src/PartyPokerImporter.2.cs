@@ -54,7 +54,7 @@ namespace IxreTro
 			// Determine if the hand is in Euro/GPB or US value and set flag
 			// IMPORTANT - Three curency symbols used for Euro, one E128 == € which is correct
 			// Final part looks for the currencies after the "***** <User>/Game starts *****"
-			if (Hand.Contains("€") || Hand.Contains("â‚¬") || Hand.Contains("EUR"))
+			if (Hand.Contains("€") || Hand.Contains("â‚¬") || Hand.Contains("EUR") || Hand.Contains("£") || Hand.Contains("GBP"))
 			{
 				// For some reason some hands have € before and after $, work out which is greater and ignore that character
 				int StartHandDetails = Hand.IndexOf(" *****");
@@ -474,8 +474,8 @@ namespace IxreTro
 									}
 									else if (TheHandDetail.TourneyBuyin == 6M)
 									{
-										TheHandDetail.TourneyBuyin = 0.55M;
-										TheHandDetail.TourneyEntryFee = 0.05M;
+										TheHandDetail.TourneyBuyin = 5.50M;
+										TheHandDetail.TourneyEntryFee = 0.50M;
 									}
 									else if (TheHandDetail.TourneyBuyin == 1.0M)
 									{
@@ -954,7 +954,7 @@ namespace IxreTro
 								decimal amounttoadd = playerAnte;
 								// The ante is capped at what the player has left. Example: stack
 								// 1.00, already in 0.90, ante 0.20 gives an ante of 0.10.
-								if ((PlayersStack[playerjoiner[playerorder]] - PlayersPutInBet[playerjoiner[playerorder]] - playerAnte) < 0) amounttoadd = (PlayersStack[playerjoiner[playerorder]] - PlayersPutInBet[playerjoiner[playerorder]]);
+								if (PlayersStack.ContainsKey(playerjoiner[playerorder]) && (PlayersStack[playerjoiner[playerorder]] - PlayersPutInBet[playerjoiner[playerorder]] - playerAnte) < 0) amounttoadd = (PlayersStack[playerjoiner[playerorder]] - PlayersPutInBet[playerjoiner[playerorder]]);
 								
 								// Only add ante if player has money put in and has enough chips to cover ante
 								if (amounttoadd > 0)
