@@ -71,9 +71,10 @@ namespace IxreTro
                             if (handLines[h].Action == "PostedSB")
                             {
                                 // Take back the posted amount so the reposted blind is not counted
-                                // twice; only playerPutInThisHand is reduced,
-                                // playerPutInThisStreet is left as it is.
+                                // twice; both playerPutInThisHand and
+                                // playerPutInThisStreet are reduced.
                                 if (playerPutInThisHand.ContainsKey(handLines[h].PlayerName)) playerPutInThisHand[handLines[h].PlayerName] -= HD.SmallBlindAmount;
+                                if (playerPutInThisStreet.ContainsKey(handLines[h].PlayerName)) playerPutInThisStreet[handLines[h].PlayerName] -= HD.SmallBlindAmount;
                                 handLines.RemoveAt(h);
                                 h--;
                             }
@@ -81,6 +82,7 @@ namespace IxreTro
                             if (handLines[h].Action == "PostedBB")
                             {
                                 if (playerPutInThisHand.ContainsKey(handLines[h].PlayerName)) playerPutInThisHand[handLines[h].PlayerName] -= HD.BigBlindAmount;
+                                if (playerPutInThisStreet.ContainsKey(handLines[h].PlayerName)) playerPutInThisStreet[handLines[h].PlayerName] -= HD.BigBlindAmount;
                                 handLines.RemoveAt(h);
                                 h--;
                             }
@@ -143,7 +145,7 @@ namespace IxreTro
                 {
                     if (butIsEmpty)
                     {
-                        bbSeat = HD.ButtonSeat; sbSeat = GetNextAvailableSeat(bbSeat, playersAtSeats);
+                        bbSeat = GetNextAvailableSeat(HD.ButtonSeat, playersAtSeats); sbSeat = GetNextAvailableSeat(bbSeat, playersAtSeats);
                     }
                     else
                     {
