@@ -82,9 +82,8 @@ namespace IxreTro
             // Set the Table State
             HD.SiteName = SiteName;
             // This is set before CheckTourneyFinishes, which narrows it for tournaments from
-            // MaxSeatNumber. For ring games it overwrites the 6 or 10 worked out from the seat
-            // lines.
-            HD.MaxTableSeats = 10;
+            // MaxSeatNumber. For ring games it keeps a 6 worked out from the seat lines.
+            if (HD.MaxTableSeats != 6) HD.MaxTableSeats = 10;
 
             if (HD.IsTourney)
             {
@@ -229,7 +228,7 @@ namespace IxreTro
                 }
 
                 // Tournament stacks are summed for the field-size estimate. Ring games instead
-                // widen MaxTableSeats from seat numbers; this is overwritten after parsing.
+                // widen MaxTableSeats from seat numbers; a 6 is kept after parsing.
                 if (HD.IsTourney)
                 {
                     TotalStackSize += Seat.StackSize;
@@ -382,7 +381,7 @@ namespace IxreTro
 
                 String[] BigSmallBlinds = Line.Substring(Line.IndexOf("Blinds - ") + 9).Split(',');
                 HD.SmallBlindAmount = Decimal.Parse(BigSmallBlinds[0].Trim('$', ' '));
-                HD.BigBlindAmount = Decimal.Parse(BigSmallBlinds[1].Trim('$', ' '));
+                HD.BigBlindAmount = Decimal.Parse(BigSmallBlinds[1].Split(':')[0].Trim('$', ' '));
 
                 // Once more for luck
                 if (HD.SmallBlindAmount == 0) HD.SmallBlindAmount = 1;
