@@ -1679,7 +1679,6 @@ namespace IxreTro
 								PlayerPutInThisStreet[Name] = PlayerPutInThisStreet[Name] + Amount;
 							}
 							SB.Append("<DetailLine Action=\"DealingDownCards\" />\n");
-							PlayerPutInThisStreet[Name] = PlayerPutInThisStreet[Name] + Amount;
 							PlayerPutInThisHand[Name] = PlayerPutInThisHand[Name] + Amount;
 							WagersTotal += Amount;
 						}
@@ -2215,7 +2214,7 @@ namespace IxreTro
                 {
                     throw new Exception("Seat Not Found");
                 }
-                else if (PlayersAtSeats.ContainsKey(rSeat))
+                if (PlayersAtSeats.ContainsKey(rSeat))
                 {
                     return rSeat;
                 }
@@ -3554,7 +3553,6 @@ namespace IxreTro
 								PlayerPutInThisStreet[Name] = PlayerPutInThisStreet[Name] + Amount;
 							}
 							handLines.Add(new HandLine("", "DealingDownCards", 0, ""));
-							PlayerPutInThisStreet[Name] = PlayerPutInThisStreet[Name] + Amount;
 							PlayerPutInThisHand[Name] = PlayerPutInThisHand[Name] + Amount;
 							WagersTotal += Amount;
 						}
