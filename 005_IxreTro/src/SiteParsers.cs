@@ -594,7 +594,7 @@ namespace IxreTro
             for (int index = 0; index < SiteIDs.Length; index++)
             {
                 if (Adjustments.Length > index)
-                    Sites.Add(SiteIDs[index], new SiteTimeAdjustment(SiteIDs[index], double.Parse(Adjustments[index])));
+                    Sites.Add(SiteIDs[index], new SiteTimeAdjustment(SiteIDs[index], double.Parse(Adjustments[index], System.Globalization.CultureInfo.InvariantCulture)));
                 else
                     Sites.Add(SiteIDs[index], new SiteTimeAdjustment(SiteIDs[index], 0));
             }
@@ -610,7 +610,7 @@ namespace IxreTro
 
             foreach (KeyValuePair<int, SiteTimeAdjustment> kvp in Sites)
             {
-                sb.Append(kvp.Value.Adjustment.ToString() + ",");
+                sb.Append(kvp.Value.Adjustment.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",");
             }
 
             // With an empty Sites dictionary the builder has length 0 and this Remove call throws.
