@@ -40,6 +40,8 @@ namespace IxreTro
                 if (i == -1 || i >= DateString.Length - 10)
                     break;
                 DateString = DateString.Substring(i + 1);
+                if (DateString[1] == ':')
+                    DateString = "0" + DateString;
             }
             var s = DateString.Split(' ');
             var d = s[3].Split('/');
@@ -115,7 +117,7 @@ namespace IxreTro
                 }
                 else if (i > 10 && inc)
                     throw new Exception("Seat Not Found");
-                else if (PlayersAtSeats.ContainsKey(i))
+                if (PlayersAtSeats.ContainsKey(i))
                     return i;
             } while (i < 11);
             // The loop returns or throws before reaching this line.
