@@ -725,6 +725,7 @@ namespace IxreTro
                         {
                             string SBDollarAmountString = CommonFunctions.GetBetween(Line, "turn for ", " (", true).Replace("$", "");
                             SBDollarAmount = decimal.Parse(SBDollarAmountString);
+                            BBDollarAmount = 0;
                             if (BBDollarAmount + SBDollarAmount != PlayerStartingStackSize[PlayerName])
                             {
                                 TheHand.SmallBlindAmount = SBDollarAmount;
@@ -1470,6 +1471,7 @@ namespace IxreTro
                         {
                             string SBDollarAmountString = CommonFunctions.GetBetween(Line, "turn for ", " (", true).Replace("$", "");
                             SBDollarAmount = decimal.Parse(SBDollarAmountString);
+                            BBDollarAmount = 0;
                             if (BBDollarAmount + SBDollarAmount != PlayerStartingStackSize[PlayerName])
                             {
                                 TheHand.SmallBlindAmount = SBDollarAmount;
