@@ -743,9 +743,9 @@ namespace IxreTro
 
                     // Integer division of size by seats, capped at 3 tables. Example: 18 / 6 = 3.
                     // The later fallback to an inferred seat count has not run yet at this point.
-                    if ((TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 3)
+                    if (TheHandDetails.MaxTableSeats > 0 && (TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 3)
                         TheHandDetails.TourneyTables = 3;
-                    else if ((TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 2)
+                    else if (TheHandDetails.MaxTableSeats > 0 && (TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 2)
                         TheHandDetails.TourneyTables = 2;
                     else
                         TheHandDetails.TourneyTables = 1;
@@ -1873,9 +1873,9 @@ namespace IxreTro
                     if ((TheHandDetails.TourneySize * 1500) != TotalStackSizes)
                         TheHandDetails.TourneySize = Convert.ToInt32(TotalStackSizes / 3000);
 
-                    if ((TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 3)
+                    if (TheHandDetails.MaxTableSeats > 0 && (TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 3)
                         TheHandDetails.TourneyTables = 3;
-                    else if ((TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 2)
+                    else if (TheHandDetails.MaxTableSeats > 0 && (TheHandDetails.TourneySize / TheHandDetails.MaxTableSeats) >= 2)
                         TheHandDetails.TourneyTables = 2;
                     else
                         TheHandDetails.TourneyTables = 1;
