@@ -17,7 +17,7 @@ namespace Scanner
         {
             BackgroundWorker worker = sender as BackgroundWorker;
             SortableBindingList<ScanProfile> ni = GetScanProfile(PokerRoom.iPoker);
-            pbScanIPoker.BackgroundImage = global::Scanner.Properties.Resources.stop;
+            pbScanIPoker.BeginInvoke((MethodInvoker)delegate { pbScanIPoker.BackgroundImage = global::Scanner.Properties.Resources.stop; });
             StringBuilder m = new StringBuilder(500);
             PokerGame g = GetGame();
             TStruc htype = TStruc.NL;
@@ -404,7 +404,7 @@ namespace Scanner
                                     // Player names start at field 12 of the record.
                                     QueryForPlayer2(parts, 12, ref tx, PokerRoom.iPoker, false);
                                     worker.ReportProgress(j * 100 / lines.Length);
-                                    if (worker.CancellationPending) { e.Cancel = true; j = 9999999; }
+                                    if (worker.CancellationPending) { e.Cancel = true; j = 9999999; i = ni.Count; }
                                 }
                                 catch (Exception ex) { Global.m_Log.AddToLog(ex.ToString(), true); }
                             }
@@ -482,7 +482,7 @@ namespace Scanner
         {
             BackgroundWorker worker = sender as BackgroundWorker;
             SortableBindingList<ScanProfile> ni = GetScanProfile(PokerRoom.Party);
-            pbScanOngame.BackgroundImage = global::Scanner.Properties.Resources.stop;
+            pbScanOngame.BeginInvoke((MethodInvoker)delegate { pbScanOngame.BackgroundImage = global::Scanner.Properties.Resources.stop; });
             StringBuilder m = new StringBuilder(500);
             PokerGame g = GetGame();
             List<string> myplayers = new List<string>();
@@ -650,8 +650,8 @@ namespace Scanner
                             catch (Exception ex) { Global.m_Log.AddToLog("Scan Error: " + ex.ToString() + "\n", true); }
                             
                             worker.ReportProgress(k * 100 / tablecount);
-                            // Pushes k past the end, which ends the table loop for this profile.
-                            if (worker.CancellationPending) { e.Cancel = true; k = tablecount + 1; }
+                            // Pushes k and i past the end, which ends the table loop and the profile loop.
+                            if (worker.CancellationPending) { e.Cancel = true; k = tablecount + 1; i = ni.Count; }
                         }
                     }
                     return;                    
