@@ -161,6 +161,10 @@ namespace CalleDor._
 		void CheckFirstCall()
 		{
 			Microsoft.Win32.RegistryKey rsKey1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Localization.StringTable.GetString(453664), true);
+			if (rsKey1 == null)
+			{
+				rsKey1 = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Localization.StringTable.GetString(453664));
+			}
 			// A missing value reads as false, so the dialog appears on the first run only. The
 			// flag is written before the dialog opens, so closing the dialog in any way still
 			// counts as the first call.
