@@ -71,16 +71,16 @@ namespace Tests.CalleDorLimit
         }
 
         [Fact]
-        public void Chart_plots_both_amounts_per_period_in_day_and_month_order()
+        public void Chart_plots_both_amounts_per_period_in_month_and_day_order()
         {
             var rows = new List<string[]> { new[] { "30", "3", "2", "5" }, new[] { "10", "1", "1", "5" }, new[] { "20", "2", "1", "6" } };
             var chart = new ChartForm(rows, true, "Year");
             var pane = Ui.Get<ZedGraph.ZedGraphControl>(chart, "zedGraphControl1").GraphPane;
 
             Assert.Equal("Graphs of Account changes over the last 365 Days", pane.Title.Text);
-            Assert.Equal(new[] { "1/5/2008", "1/6/2008", "2/5/2008" }, pane.XAxis.Scale.TextLabels);
-            Assert.Equal(new[] { 10.0, 20, 30 }, Enumerable.Range(0, 3).Select(i => pane.CurveList["MTTs"].Points[i].Y));
-            Assert.Equal(new[] { 1.0, 2, 3 }, Enumerable.Range(0, 3).Select(i => pane.CurveList["Midstakes"].Points[i].Y));
+            Assert.Equal(new[] { "1/5/2008", "2/5/2008", "1/6/2008" }, pane.XAxis.Scale.TextLabels);
+            Assert.Equal(new[] { 10.0, 30, 20 }, Enumerable.Range(0, 3).Select(i => pane.CurveList["MTTs"].Points[i].Y));
+            Assert.Equal(new[] { 1.0, 3, 2 }, Enumerable.Range(0, 3).Select(i => pane.CurveList["Midstakes"].Points[i].Y));
             Assert.Equal("Graphs of Account changes over the last Month - NL", Ui.Get<ZedGraph.ZedGraphControl>(new ChartForm(rows, false, "NL"), "zedGraphControl1").GraphPane.Title.Text);
         }
     }

@@ -12,7 +12,7 @@ namespace ChartViews
         List<string[]> gggdata;
         #region Public Functions
         /// <summary>
-        /// Selection sort in place, ascending by columns 2 and 3 joined with "|" plus a suffix. The
+        /// Selection sort in place, ascending by columns 3 and 2 joined with "|" plus a suffix. The
         /// comparison is ordinal, so "10" sorts before "9". It returns the same list it was given,
         /// and an empty or one-row list comes back unchanged.
         /// </summary>
@@ -24,8 +24,8 @@ namespace ChartViews
                 for (int j = i + 1; j < allData.Count; j++)
                 {
                     if (string.CompareOrdinal(
-                        allData[j][2] + "|" + allData[j][3] + StringTable.a4hP92QMpn(94058),
-                        allData[min][2] + "|" + allData[min][3] + StringTable.a4hP92QMpn(94072)) < 0)
+                        allData[j][3] + "|" + allData[j][2] + StringTable.a4hP92QMpn(94058),
+                        allData[min][3] + "|" + allData[min][2] + StringTable.a4hP92QMpn(94072)) < 0)
                     {
                         min = j;
                     }
