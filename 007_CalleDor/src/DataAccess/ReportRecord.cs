@@ -147,9 +147,9 @@ namespace DataAccess
         private static void LoadTemplate(ReportRecord hand, bool isSql, 
             DateTime dateFrom, DateTime dateTo)
         {
-            // With bare dates, the upper bound becomes midnight at the start of dateTo, so hands
-            // later that day fall outside the range.
-            string dateFilter = " AND p.handdateandtime between '" + String.Format("{0:yyyy-MM-dd}", dateFrom) + "' and '"
+            // Comparing on the date part keeps hands from any time of day on dateTo inside the
+            // range.
+            string dateFilter = " AND p.handdateandtime::date between '" + String.Format("{0:yyyy-MM-dd}", dateFrom) + "' and '"
                 + String.Format("{0:yyyy-MM-dd}", dateTo) + "' and h.playerhandsseat IS NOT NULL ORDER BY p.playerstotalcollectedclean";
 
             string remainingPart = (isSql)
