@@ -61,13 +61,26 @@ namespace GridSorting
                         // Return the result of the comparison.
                         return Result;
                     }
-                    catch (Exception e) { }
+                    catch (Exception e) { return CompareNumeric(row1, row2, 31); }
                 }
             }
-            catch (Exception e) { }
-            // Any cast or parse failure, or a null cell value, falls through to here and the rows
-            // are treated as equal.
+            catch (Exception e) { return CompareNumeric(row1, row2, 2); }
+            // Cast or parse failures, and null cell values, are ordered in the catch blocks above:
+            // rows whose cell parses come first.
             return 0;
+        }
+
+        private static bool IsNumeric(object row, int column)
+        {
+            DataGridViewRow r = row as DataGridViewRow;
+            double n;
+            return r != null && column < r.Cells.Count && r.Cells[column].Value != null && double.TryParse(r.Cells[column].Value.ToString(), out n);
+        }
+
+        private static int CompareNumeric(object row1, object row2, int column)
+        {
+            bool a = IsNumeric(row1, column), b = IsNumeric(row2, column);
+            return a == b ? 0 : (a ? -1 : 1);
         }
     }
 }
