@@ -140,6 +140,7 @@ namespace HandHistoryViews
 
                 (pictureBox.Tag as Statistics.PlayerButtonTag).Total = 0;
                 (pictureBox.Tag as Statistics.PlayerButtonTag).HandCount = 0;
+                (pictureBox.Tag as Statistics.PlayerButtonTag).Hands.Clear();
 
             }
         }
