@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using AppConfiguration;
 using Localization;
 using Npgsql;
@@ -40,8 +41,8 @@ namespace PlayerStatistics
             {
                 // Dates are written as yyyy/MM/dd. A row is kept when its start-to-end range
                 // overlaps from..to.
-                history = "AND \"endDate\" >= \'" + string.Format("{0:yyyy/MM/dd}", from) +
-                "\' AND \"startDate\" <= \'" + string.Format("{0:yyyy/MM/dd}", to) + "\'";
+                history = "AND \"endDate\" >= \'" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy/MM/dd}", from) +
+                "\' AND \"startDate\" <= \'" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy/MM/dd}", to) + "\'";
             }
             else
             {
