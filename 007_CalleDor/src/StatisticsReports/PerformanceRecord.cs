@@ -661,9 +661,9 @@ namespace StatisticsReports
                 text = reader[StringTable.a4hP92QMpn(316630)].ToString();
                 record.Visits = Convert.ToInt32(text);
                 text = reader[StringTable.a4hP92QMpn(316650)].ToString();
-                record.Sessions = Convert.ToInt32(text);
+                record.Reviews = Convert.ToInt32(text);
                 text = reader[StringTable.a4hP92QMpn(316686)].ToString();
-                record.Completions = Convert.ToInt32(text);
+                record.Approvals = Convert.ToInt32(text);
                 text = reader[StringTable.a4hP92QMpn(316714)].ToString();
                 record.Sessions = Convert.ToInt32(text);
                 text = reader[StringTable.a4hP92QMpn(316750)].ToString();
