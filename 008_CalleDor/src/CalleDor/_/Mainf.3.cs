@@ -396,11 +396,11 @@ namespace CalleDor._
                     if (!skipReport)
                         ReportStatus(null, helpTexts[page - 1], 7, optionsComboBox.SelectedIndex);
                 }
-                else if (page < 1 || page > 9)
+                else if (page >= 1 && page <= 10)
                 {
                     // helpTexts is indexed by page - 1, and SetStatusText does the same with
-                    // BuildMessageArray. Page numbers are therefore 1-based, and any page below 1
-                    // fails with an index error here.
+                    // BuildMessageArray. Page numbers are therefore 1-based, and only pages 1 to 10
+                    // reach this call.
                     ReportStatus(null, helpTexts[page - 1], page >= 8 ? page - 1 : page, -1);
                 }
 
