@@ -346,9 +346,10 @@ namespace CalleDor._
                     // A PanelEx draws with its Style font when one is set; otherwise the control
                     // font (already scaled above) is used as the base.
                     Font wFont = (panelEx.Style.Font == null) ? panelEx.Font : panelEx.Style.Font;
-                    // Because the fallback base was already divided once, a PanelEx with no Style
-                    // font ends up scaled twice.
-                    panelEx.Style.Font = new System.Drawing.Font(wFont.FontFamily, wFont.SizeInPoints / (ratio / 96), wFont.Style);
+                    // Because the fallback base was already divided once, it is used at its
+                    // current size for a PanelEx with no Style font.
+                    float wRatio = (panelEx.Style.Font == null) ? 1f : (ratio / 96);
+                    panelEx.Style.Font = new System.Drawing.Font(wFont.FontFamily, wFont.SizeInPoints / wRatio, wFont.Style);
                 }                
             }          
         }
