@@ -86,6 +86,7 @@ namespace CalleDor._5
                 _originalCtrl.Add(item);
                 // Divides by the DPI ratio so text keeps its on-screen size at 96 DPI; at 144 DPI
                 // a 12pt font becomes 12 / 1.5 = 8pt.
+                Font oldFont = item.Font;
                 item.Font = new Font(item.Font.FontFamily, item.Font.SizeInPoints / (dpiX / 96f), item.Font.Style);
                 if (!(item is PanelEx))
                 {
@@ -94,7 +95,7 @@ namespace CalleDor._5
                 PanelEx panelEx = item as PanelEx;
                 // The panel's style font is scaled from its own size when set, otherwise from the
                 // panel font as it was before the line above replaced it.
-                Font font = ((panelEx.Style.Font != null) ? panelEx.Style.Font : panelEx.Font);
+                Font font = ((panelEx.Style.Font != null) ? panelEx.Style.Font : oldFont);
                 panelEx.Style.Font = new Font(font.FontFamily, font.SizeInPoints / (dpiX / 96f), font.Style);
             }
         }
