@@ -1056,9 +1056,8 @@ namespace CalleDor._5
 			}
 			else if (filterResultsContainer.Top < 0)
 			{
-				filterResultsScrollBar.Minimum = -1 * filterResultsContainer.Top;
-				filterResultsScrollBar.Maximum = filterResultsContainer.Height - filterResultsPanel.Height;
-				filterResultsScrollBar.Enabled = true;
+				filterResultsContainer.Location = new Point(0, 0);
+				filterResultsScrollBar.Value = 0;
 			}
 		}
 
