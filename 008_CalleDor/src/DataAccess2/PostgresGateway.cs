@@ -42,7 +42,7 @@ namespace DataAccess2
 			DataSet dataSet = new DataSet();
 			try
 			{
-				// Any failure here returns the data set empty or partly filled, without an error.
+				// Any failure here closes the connection and is passed on to the caller.
 				Connection.Open();
 				NpgsqlDataAdapter npgsqlDataAdapter = new NpgsqlDataAdapter(strSql, Connection);
 				npgsqlDataAdapter.Fill(dataSet);
@@ -50,6 +50,8 @@ namespace DataAccess2
 			}
 			catch (Exception)
 			{
+				Connection.Close();
+				throw;
 			}
 			return dataSet;
 		}
@@ -70,12 +72,13 @@ namespace DataAccess2
 				// Disposed after use, so later calls on this instance need the connection rebuilt.
 				Connection.Dispose();
 			}
-			catch (OleDbException)
+			catch (Exception)
 			{
-				if (Connection.State == ConnectionState.Closed)
+				if (Connection.State != ConnectionState.Closed)
 				{
 					Connection.Close();
 				}
+				throw;
 			}
 		}
 
