@@ -79,8 +79,7 @@ namespace Imaging
             else
             {
                 // Bounds are in parent coordinates, so they are converted to screen space through
-                // the parent, then into the control's own client coordinates for the handle-based
-                // capture.
+                // the parent; the whole control, borders included, is then copied from the desktop.
                 outRect = ctl.Bounds;
                 // for child control
                 if (ctl.Parent != null)
@@ -99,6 +98,7 @@ namespace Imaging
                 if (visible)
                 {
                     ctl.Visible = false;
+                    if (ctl.Parent != null) ctl.Parent.Update();
                     Thread.Sleep(_delayBeforeStarting);
                 }
                 IntPtr hWnd = NativeUser.GetDesktopWindow();
@@ -108,7 +108,10 @@ namespace Imaging
             }
             else
             {
-                bitmap = CaptureHandleArea(ctl.Handle, r);
+                if (screenshotClientAreaOnly)
+                    bitmap = CaptureHandleArea(ctl.Handle, r);
+                else
+                    bitmap = CaptureHandleArea(NativeUser.GetDesktopWindow(), outRect);
             }
             return bitmap;
 
