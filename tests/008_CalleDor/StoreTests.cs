@@ -45,6 +45,11 @@ namespace Tests.CalleDor5
             Assert.Equal("NL", game);
             // a street that is not stored gives null
             Assert.Null(StepInfo.LoadStep5Info(3, false, null, ref ante, ref d1, ref d2, ref game, ref tourney, false));
+
+            // a saved bet element holds the earlier rate first and the current one last
+            UseStore("<report><str449530><str449552 str449566='True' str449584='False' str449612='2020-01-02' str449628='2020-02-03' str449640='NL'>"
+                + "<str4496602><b str450010='9.5' str450030='1.234'>12.345</b><r r='2'>1</r><c r='3'>2</c><f r='4'>3</f><k r='5.555'>4</k></str4496602></str449552></str449530></report>");
+            Assert.Equal(1.23, StepInfo.LoadStep5Info(2, false, null, ref ante, ref d1, ref d2, ref game, ref tourney, false).BetRate);
         }
 
         [Fact]

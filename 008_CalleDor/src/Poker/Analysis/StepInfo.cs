@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using StringTable = StringLookup.StringTable;
 using PokerHand = PokerHandHistory.PokerHand;
@@ -60,7 +61,7 @@ namespace Poker.Analysis
                     // and the second is the card scale. A node with no comma throws, and the whole
                     // result becomes empty, not just that hand.
                     con.NetAmountWon = handNode.InnerText.Split(',')[0];
-                    con.cardScale = float.Parse(handNode.InnerText.Split(',')[1]);
+                    con.cardScale = float.Parse(handNode.InnerText.Split(',')[1], CultureInfo.InvariantCulture);
 
                     hands.Add(con);
                 }
@@ -201,9 +202,9 @@ namespace Poker.Analysis
                 step5Info.FoldAmount = Math.Round(double.Parse(streetElt.ChildNodes[3].InnerText), 2);
                 step5Info.CheckAmount = Math.Round(double.Parse(streetElt.ChildNodes[4].InnerText), 2);
 
-                // Each rate is the first attribute of its child. On the bet element that is the
-                // earlier rate SaveResults writes first, not the current one.
-                step5Info.BetRate = Math.Round(double.Parse(streetElt.ChildNodes[0].Attributes[0].Value), 2);
+                // Each rate is the first attribute of its child, except on the bet element, where
+                // SaveResults writes the earlier rate first and the current one last.
+                step5Info.BetRate = Math.Round(double.Parse(streetElt.ChildNodes[0].Attributes[streetElt.ChildNodes[0].Attributes.Count - 1].Value), 2);
                 step5Info.RaiseRate = Math.Round(double.Parse(streetElt.ChildNodes[1].Attributes[0].Value), 2);
                 step5Info.CallRate = Math.Round(double.Parse(streetElt.ChildNodes[2].Attributes[0].Value), 2);
                 step5Info.FoldRate = Math.Round(double.Parse(streetElt.ChildNodes[3].Attributes[0].Value), 2);
@@ -401,7 +402,7 @@ namespace Poker.Analysis
                         // Written as net amount, separator, then card scale, which is the order
                         // LoadHands splits. The separator must match the comma LoadHands splits
                         // on.
-                        handElt.InnerText = con.NetAmountWon.ToString() + StringTable.Get(450270) + con.cardScale.ToString();
+                        handElt.InnerText = con.NetAmountWon.ToString() + StringTable.Get(450270) + con.cardScale.ToString(CultureInfo.InvariantCulture);
                         allHandsHolder.AppendChild(handElt);
                     }
                     ReportStore.SaveDocument(doc);
