@@ -174,8 +174,8 @@ namespace PokerHandHistory
             query = query.Replace(" and \"PokerHandPlayer\".\"StackSize\" > \"PokerHandPlayer\".\"Ante\" ", "");
             Npgsql.NpgsqlDataReader result = v.ExecuteReader(query);
             PokerHand data = new PokerHand();
-            result.Read();
-            data = ReadHand(result);
+            if (result.Read())
+                data = ReadHand(result);
             result.Close();
             v.CloseConnection();
             return data;
@@ -510,6 +510,8 @@ namespace PokerHandHistory
                 postFlopQuery += isp ? " OR \"PreflopactionHaveCOFold\" = 'Y' " : "";
                 postFlopQuery += ps ? " OR \"PreflopactionHaveBTNFold\" = 'Y' " : "";
             }
+            if (!postFlopQuery.Equals(" 1=1"))
+                postFlopQuery = " 1=0" + postFlopQuery.Substring(4);
             if (postFlopQuery.EndsWith(" or "))
                 postFlopQuery = postFlopQuery.Substring(0, postFlopQuery.Length - 4);
             string queryAddon = "";
@@ -568,6 +570,8 @@ namespace PokerHandHistory
                 postFlopQuery += pf ? Lookup(316324) + firstSubquery + Lookup(316918) : "";
                 postFlopQuery += isf ? Lookup(316936) + fourthSubquery + Lookup(317532) : "";
             }
+            if (!postFlopQuery.Equals(" 1=1 "))
+                postFlopQuery = " 1=0 " + postFlopQuery.Substring(5);
             if (postFlopQuery.EndsWith(" or "))
                 postFlopQuery = postFlopQuery.Substring(0, postFlopQuery.Length - 4);
             string heroHandsfQuery = "";
@@ -625,6 +629,8 @@ namespace PokerHandHistory
                 postFlopQuery += ps ? " OR \"PreflopactionHaveBTNFold\" = 'Y' " : "";
                 postFlopQuery += osc ? " OR \"PreflopactionHaveSBFold\" = 'Y' " : "";
             }
+            if (!postFlopQuery.Equals(" 1=1 "))
+                postFlopQuery = " 1=0 " + postFlopQuery.Substring(5);
             if (postFlopQuery.EndsWith(" or "))
                 postFlopQuery = postFlopQuery.Substring(0, postFlopQuery.Length - 4);
             string heroHandsfQuery = Lookup(334454);
