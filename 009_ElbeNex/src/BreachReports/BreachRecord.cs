@@ -76,11 +76,11 @@ namespace BreachReports
             string gameType = "";
 
             if (gameCategory.Equals("Cash Game"))
-                gameType = "0 is not null and (";
+                gameType = "0 is not null and ";
             else if (gameCategory.Equals("MTT"))
-                gameType = "0='MTT' and (";
+                gameType = "0='MTT' and ";
             else if (gameCategory.Equals("Tourbo"))
-                gameType = "0='Tourbo' and (";
+                gameType = "0='Tourbo' and ";
 
             string q = "SELECT  ((((s.handhistory)::xml)." + RegistrationState.GetLicenseKey() + @"::xml)).""UnknownField_1"" as turkrem,
     case when h.ishearingonly then 'tru' else '' end as h, 
