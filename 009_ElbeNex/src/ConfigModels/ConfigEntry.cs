@@ -124,7 +124,7 @@ namespace ConfigModels
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public List<double[]> GetSecondaryRanges()
 		{
-			return UseAlternate ? SecondaryRanges : AltTertiaryRanges;
+			return UseAlternate ? SecondaryRanges : TertiaryRanges;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
