@@ -537,9 +537,10 @@ Link to support:  <a href=""http://www.forum.example/viewtopic.php?f=54&t=46#p11
                 if (MessageBox.Show(@"New version is available. Run auto update?", "Info", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     Process P = System.Diagnostics.Process.Start(RegistrationState.AppDirectory + @"\ZalvoTra_Control\splash32.exe", @" -processName=""ElbeNex"" -processLink=""http://updates.example/UpdateVersion_Lbo/ElbeNex/installer.exe""" + " -processPort=" + currentVersion.ToString());
-                    while (GetForegroundWindow() != P.MainWindowHandle)
+                    for (int attempt = 0; attempt < 100 && !P.HasExited && GetForegroundWindow() != P.MainWindowHandle; attempt++)
                     {
                         SetForegroundWindow(P.MainWindowHandle);
+                        System.Threading.Thread.Sleep(50);
                     }
                     Process.GetCurrentProcess().Kill();
 

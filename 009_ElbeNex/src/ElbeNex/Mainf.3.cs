@@ -17,9 +17,9 @@ namespace ElbeNex {
             if (hasNewVersion) {
                 if (MessageBox.Show("There is a new version of ElbeNex.\nDo you want to update now?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes) {
                     Process p = Process.Start("UpdateLEX.exe", "ElbeNex.lex " + currentVersion);
-                    // Repeatedly hands focus to the updater's main window until it becomes the
+                    // Repeatedly hands focus to the updater's main window, for a limited time, until it becomes the
                     // foreground window, so it stays in front after this process ends.
-                    while ((GetForegroundWindow() != p.MainWindowHandle)) { SetForegroundWindow(p.MainWindowHandle); }
+                    for (int attempt = 0; attempt < 100 && !p.HasExited && (GetForegroundWindow() != p.MainWindowHandle); attempt++) { SetForegroundWindow(p.MainWindowHandle); System.Threading.Thread.Sleep(50); }
                     // Ends this process immediately after the updater starts, without normal
                     // shutdown.
                     System.Diagnostics.Process.GetCurrentProcess().Kill();
