@@ -381,8 +381,11 @@ namespace ElbeNex
         this.handsGrid.Hide();
         this.gridControl.Hide();
       }
-      catch (Exception)
+      catch (Exception exception)
       {
+        this.modeComboBox.SelectedIndexChanged -= new EventHandler(this.HandleCategoryChanged);
+        this.modeComboBox.SelectedIndexChanged += new EventHandler(this.HandleCategoryChanged);
+        ErrorLogger.Log(exception, "Mainf.ProcessAllSituations");
       }
     }
 
