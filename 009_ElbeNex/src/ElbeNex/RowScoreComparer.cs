@@ -16,8 +16,8 @@ namespace ElbeNex
         }
 
         /// <summary>
-        /// Rows are compared by the "실내게임성적" cell. A null row or a null cell Value throws, is
-        /// caught, and the pair counts as equal.
+        /// Rows are compared by the "실내게임성적" cell. A null row throws, is caught, and the pair
+        /// counts as equal. A null cell Value counts as a non-numeric score.
         /// </summary>
         public int Compare(object x, object y)
 
@@ -28,19 +28,19 @@ namespace ElbeNex
                 DataGridViewRow r2 = y as DataGridViewRow;
                 double dd;
                 // Two non-numeric scores count as equal, so their relative order is left as is.
-                if (double.TryParse(r1.Cells["실내게임성적"].Value.ToString(), out dd) == false &&
-                    double.TryParse(r2.Cells["실내게임성적"].Value.ToString(), out dd) == false)
+                if (double.TryParse(Convert.ToString(r1.Cells["실내게임성적"].Value), out dd) == false &&
+                    double.TryParse(Convert.ToString(r2.Cells["실내게임성적"].Value), out dd) == false)
                 {
                     return 0;
                 }
 
                 // A non-numeric score sorts after a numeric one whatever the sort order is.
-                if (double.TryParse(r1.Cells["실내게임성적"].Value.ToString(), out dd) == false)
+                if (double.TryParse(Convert.ToString(r1.Cells["실내게임성적"].Value), out dd) == false)
                 {
                     return 1;
                 }
 
-                if (double.TryParse(r2.Cells["실내게임성적"].Value.ToString(), out dd) == false)
+                if (double.TryParse(Convert.ToString(r2.Cells["실내게임성적"].Value), out dd) == false)
                 {
                     return -1;
                 }
