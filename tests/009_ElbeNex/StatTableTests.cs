@@ -76,5 +76,19 @@ namespace Tests.ElbeNex
             }
             finally { RegistrationState.Registered = false; }
         }
+
+        [Fact]
+        public void ZoomingInPastTheFactorFillsTheBar()
+        {
+            // A factor of 15 gets the 0-20 range; one zoom step in narrows it to 0-10.
+            GradeMeterControl meter = new GradeMeterControl(new ConfigEntry { SourceKey = "VPIP", Factor = 15, BaseLeft = 5, BaseRight = 5, BaseTop = 8, BaseBottom = 8 });
+            Form host = Ui.Host(meter);
+            meter.UpdateDisplay();
+            ProgressBar bar = Ui.Get<ProgressBar>(meter, "progressBar1");
+            Assert.Equal(75, bar.Value);
+            Ui.Call(meter, "radioDecrease_Click", null, null);
+            Assert.Equal(100, bar.Value);
+            host.Dispose();
+        }
     }
 }

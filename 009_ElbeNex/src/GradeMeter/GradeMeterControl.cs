@@ -255,7 +255,7 @@ namespace GradeMeter
             // Value is a percentage of the visible range, not the raw factor. Example: Factor 7
             // with _x_range 10 gives 70. The int cast happens before the multiply, so a factor of
             // 7.9 also gives 70.
-            progressBar1.Value = ((int)Model.Factor * 100) / _x_range; //Progress Bar always runs from 0 to 100 to cover the whole width.
+            progressBar1.Value = Math.Min(100, ((int)Model.Factor * 100) / _x_range); //Progress Bar always runs from 0 to 100 to cover the whole width.
             // Maps a data value to a pixel x on the metric panel. The 15 px offset matches the bar
             // starting 15 px further right than metricPanel (118 against 103). Example: you = 5,
             // width 430, range 10 gives 15 + 5*43 = 230.
