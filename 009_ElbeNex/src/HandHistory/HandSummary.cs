@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using BreachReports;
 using Configuration;
@@ -52,7 +53,7 @@ namespace HandHistory {
 					// Each hand is stored as "amount,top"; the amount stays text while top must
 					// parse as a float.
 					result.NetAmountWon = hand.InnerText.Split(new char[] { ',' })[0];
-					result.Top = float.Parse(hand.InnerText.Split(new char[] { ',' })[1]);
+					result.Top = float.Parse(hand.InnerText.Split(new char[] { ',' })[1], CultureInfo.InvariantCulture);
 					results.Add(result);
 				}
 				return results;
@@ -203,7 +204,7 @@ namespace HandHistory {
 						XmlElement handElement = doc.CreateElement(Localization.Strings.Get(676948));
 						// The separator string must match the comma that the reader splits on, or
 						// reads will fail.
-						handElement.InnerText = hand.NetAmountWon.ToString() + Localization.Strings.Get(676960) + hand.Top.ToString();
+						handElement.InnerText = hand.NetAmountWon.ToString() + Localization.Strings.Get(676960) + hand.Top.ToString(CultureInfo.InvariantCulture);
 						hands.AppendChild(handElement);
 					}
 
