@@ -100,14 +100,18 @@ namespace HandRangeDisplay
             int count = 0;
             for (int i = 0;  i < this.handRanges.Count;  i++)
             {
-                // Same leading-negative scan as GetTopHands. The result is read from the last
-                // range visited and scaled by 100.
+                // Same leading-negative scan as GetTopHands. The result is the mean Covered of the
+                // ranges visited, scaled by 100, or 0 when none are visited.
                 if ((this.handRanges[i].GetPercentage()) >= 0)
                 {
                     break;
                 }
-                covered = this.handRanges[i].Covered;
+                covered += this.handRanges[i].Covered;
                 count++;
+            }
+            if (count == 0)
+            {
+                return 0;
             }
             return ((covered * 100) / count);
         }
@@ -133,7 +137,7 @@ namespace HandRangeDisplay
             // redraw.
             this.heatBar.BackColor = Color.FromKnownColor(KnownColor.ControlLight);
             this.heatBar.BorderStyle = BorderStyle.None;
-            if (!DesignTimeSupport.DesignModeHelper.IsDesignMode(this))
+            if (DesignTimeSupport.DesignModeHelper.IsDesignMode(this))
             {
                 return;
             }
@@ -233,12 +237,15 @@ namespace HandRangeDisplay
                 value = (ElbeNex.UCStep1.UsePercentage ? percentage : Math.Round(node.Ratio, 2));
                 // Below 0 is red, 0 to 0.5 inclusive is yellow, and above 0.5 is green. The hover
                 // handlers repeat these bounds, so change them together.
-                if (value < 0)
-                this.heatBar.ColorList.Add(Color.Red);
-                else if ((value >= 0) && (value <= .5))
-                this.heatBar.ColorList.Add(Color.Yellow);
-                else
-                this.heatBar.ColorList.Add(Color.Green);
+                if (rebuild)
+                {
+                    if (value < 0)
+                    this.heatBar.ColorList.Add(Color.Red);
+                    else if ((value >= 0) && (value <= .5))
+                    this.heatBar.ColorList.Add(Color.Yellow);
+                    else
+                    this.heatBar.ColorList.Add(Color.Green);
+                }
                 graphics.DrawLine(tickPen, this.leftTickX, y, (this.leftTickX + this.tickLength), y);
                 graphics.DrawLine(tickPen, (rightTickX - this.tickLength), y, rightTickX, y);
                 if (rebuild)
