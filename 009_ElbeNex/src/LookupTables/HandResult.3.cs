@@ -166,10 +166,11 @@ namespace LookupTables
                 }
 
                 double sklansky;
-                // Only runs when SklanskyBucks parses. For example, 2500 and a net win of 1000
+                double netWon;
+                // Only runs when SklanskyBucks and NetAmountWon parse. For example, 2500 and a net win of 1000
                 // give (2500 - 1000) / 100 = 15.
-                if (Double.TryParse(hand.SklanskyBucks, out sklansky))
-                    hand.SetAmount((sklansky - Double.Parse(hand.NetAmountWon)) / 100);
+                if (Double.TryParse(hand.SklanskyBucks, out sklansky) && Double.TryParse(hand.NetAmountWon, out netWon))
+                    hand.SetAmount((sklansky - netWon) / 100);
 
 
                 try
