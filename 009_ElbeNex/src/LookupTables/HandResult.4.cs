@@ -280,7 +280,7 @@ namespace LookupTables {
 						68452)
 					+ conditions +
 					Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(
-						68470)+ searchText + Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(68530) +
+						68470)+ EscapeSqlLiteral(searchText) + Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(68530) +
 					orderClause + Localization.UmnBl9NowZL9VDBifPl.
 					AkAcWh3SMH(68536);
 				if (Registration.RegistrationState.GetDemoMode() == false)
