@@ -133,8 +133,8 @@ namespace LookupTables
                 // calc_rake must be an integer string, or int.Parse throws.
                 int b = int.Parse(r["calc_rake"].ToString());
 
-                m -= (int)Math.Round(h.PositionType.Equals("BB") ? 0.5 * b :
-                    h.PositionType.Equals("SB") ? b : 0);
+                m -= (int)Math.Round(h.PositionCode.Equals("BB") ? 0.5 * b :
+                    h.PositionCode.Equals("SB") ? b : 0);
                 h.NetAmountWon = m.ToString();
 
                 // HandAmount is the net result in units of calc_rake. For example, m = 150 and b =
