@@ -42,7 +42,7 @@ namespace LookupTables
 
             if (!allDates)
             {
-                dateClause = dateClause + "AND gph.EndDateTime BETWEEN '" + $"{startDate:M/d/yyyy}" + " 12:00:00 AM' AND '" + $"{endDate:M/d/yyyy}" +
+                dateClause = dateClause + "AND gph.EndDateTime BETWEEN '" + $"{startDate:M'/'d'/'yyyy}" + " 12:00:00 AM' AND '" + $"{endDate:M'/'d'/'yyyy}" +
                      " 11:59:59 PM'" +
                      " ";
             }
@@ -72,9 +72,8 @@ namespace LookupTables
 
                 }
 
-                select = select.Substring(0, select.Length - 4);
+                select = select.Substring(0, select.Length - 2);
 
-                for (int i = 0; i < columnCount; i++) select += ")";
 
                 select = select + " FROM Public.GeneralPokerHand gph " +
                      "INNER JOIN Public.PokerHandHoleCards hhc ON gph.PokerHand_ID = hhc.PokerHand_ID " +
