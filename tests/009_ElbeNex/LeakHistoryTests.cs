@@ -118,5 +118,15 @@ namespace Tests.ElbeNex
             Assert.StartsWith("2023", pane.XAxis.Scale.TextLabels[0]);
             chart.Dispose();
         }
+
+        [Fact]
+        public void ChartRowsOfAPlayerWithAnEmptyCellAreCollected()
+        {
+            RecordListForm list = new RecordListForm();
+            list.RecordGrid.Rows.Add("p1", "Cash", "11", "", null, "2023", "", "", "", "", "1.5");
+            AddRow(list.RecordGrid, "p1", "Cash", "5", "2.5", "2024", "03");
+            Assert.Equal(2, list.GetRowsByName("p1").Count);
+            list.Dispose();
+        }
     }
 }

@@ -263,7 +263,7 @@ namespace RecordExport
 				bool flag = true;
 				for (int i = 0; i < item.Length; i++)
 				{
-					if (!item[i].Equals(e[i]))
+					if (!string.Equals(item[i], e[i]))
 					{
 						flag = false;
 						break;
