@@ -147,7 +147,7 @@ namespace RegistrationUi
 
         private void uploadWorker_RunWorkerCompleted(object o, System.ComponentModel.RunWorkerCompletedEventArgs s)
         {
-            string result = (string)s.Result;
+            string result = s.Error == null ? (string)s.Result : null;
             bool success = false;
             bool contactUs = false;
             if (result != null && result.ToLower().Contains("success"))
