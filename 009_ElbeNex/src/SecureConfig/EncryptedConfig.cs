@@ -2,6 +2,7 @@ using ConfigModels;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
@@ -170,26 +171,26 @@ namespace SecureConfig
 					ConfigEntry entry = new ConfigEntry();
 					entry.Title = GetXmlAttribute(xmlDocument, fieldId, "vsPlyrRationalization");
 					entry.Category = GetXmlAttribute(xmlDocument, fieldId, "hcPlayerClassificationRationalization");
-					entry.BaseLeft = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrVPIPMin"));
-					entry.BaseTop = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrVPIPMax"));
-					entry.BaseRight = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrVPIPMin"));
-					entry.BaseBottom = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrVPIPMax"));
+					entry.BaseLeft = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrVPIPMin"), CultureInfo.InvariantCulture);
+					entry.BaseTop = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrVPIPMax"), CultureInfo.InvariantCulture);
+					entry.BaseRight = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrVPIPMin"), CultureInfo.InvariantCulture);
+					entry.BaseBottom = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrVPIPMax"), CultureInfo.InvariantCulture);
 					string value = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrVPIPMoe");
-					entry.Left = (value.Equals("") ? entry.BaseLeft : double.Parse(value));
+					entry.Left = (value.Equals("") ? entry.BaseLeft : double.Parse(value, CultureInfo.InvariantCulture));
 					string value2 = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrVPIPMoeVS");
-					entry.Top = (value2.Equals("") ? entry.BaseTop : double.Parse(value2));
+					entry.Top = (value2.Equals("") ? entry.BaseTop : double.Parse(value2, CultureInfo.InvariantCulture));
 					string value3 = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrPFRMin");
-					entry.Right = (value3.Equals("") ? entry.BaseRight : double.Parse(value3));
+					entry.Right = (value3.Equals("") ? entry.BaseRight : double.Parse(value3, CultureInfo.InvariantCulture));
 					string value4 = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrPFRMax");
-					entry.Bottom = (value4.Equals("") ? entry.BaseBottom : double.Parse(value4));
-					entry.Scale = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrPFRMin"));
-					entry.Offset = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrPFRMax"));
-					entry.Ratio = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrAFMin"));
-					entry.Speed = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrAFMax"));
-					entry.Depth = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrAFMin"));
-					entry.Radius = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrAFMax"));
-					entry.Gain = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrP3BetMin"));
-					entry.Bias = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrP3BetMax"));
+					entry.Bottom = (value4.Equals("") ? entry.BaseBottom : double.Parse(value4, CultureInfo.InvariantCulture));
+					entry.Scale = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrPFRMin"), CultureInfo.InvariantCulture);
+					entry.Offset = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrPFRMax"), CultureInfo.InvariantCulture);
+					entry.Ratio = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrAFMin"), CultureInfo.InvariantCulture);
+					entry.Speed = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "vsPlyrAFMax"), CultureInfo.InvariantCulture);
+					entry.Depth = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrAFMin"), CultureInfo.InvariantCulture);
+					entry.Radius = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrAFMax"), CultureInfo.InvariantCulture);
+					entry.Gain = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrP3BetMin"), CultureInfo.InvariantCulture);
+					entry.Bias = double.Parse(GetXmlAttribute(xmlDocument, fieldId, "hcPlyrP3BetMax"), CultureInfo.InvariantCulture);
 					entry.Label = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrPos");
 					entry.Note = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrPosDesc");
 					entry.Description = GetXmlAttribute(xmlDocument, fieldId, "hcPlyrUOXSitRateNL0").Replace("--, -", "-1");
@@ -247,7 +248,7 @@ namespace SecureConfig
 							for (int j = 0; j < items.Length; j++)
 							{
 								item = items[j];
-								entry.PrimaryValues.Add(double.Parse(item));
+								entry.PrimaryValues.Add(double.Parse(item, CultureInfo.InvariantCulture));
 							}
 							string marray2 = rawPrimary.Substring(rawPrimary.IndexOf('~') + 1).Trim();
 							char[] separator4 = new char[]
@@ -263,11 +264,11 @@ namespace SecureConfig
 									double.Parse(item.Split(new char[]
 									{
 										'_'
-									})[0]),
+									})[0], CultureInfo.InvariantCulture),
 									double.Parse(item.Split(new char[]
 									{
 										'_'
-									})[1])
+									})[1], CultureInfo.InvariantCulture)
 								});
 							}
 						}
@@ -284,7 +285,7 @@ namespace SecureConfig
 							for (int j = 0; j < items.Length; j++)
 							{
 								item = items[j];
-								entry.AltPrimaryValues.Add(double.Parse(item));
+								entry.AltPrimaryValues.Add(double.Parse(item, CultureInfo.InvariantCulture));
 							}
 							string marray2 = rawAltPrimary.Substring(rawAltPrimary.IndexOf('~') + 1).Trim();
 							char[] separator4 = new char[]
@@ -300,11 +301,11 @@ namespace SecureConfig
 									double.Parse(item.Split(new char[]
 									{
 										'_'
-									})[0]),
+									})[0], CultureInfo.InvariantCulture),
 									double.Parse(item.Split(new char[]
 									{
 										'_'
-									})[1])
+									})[1], CultureInfo.InvariantCulture)
 								});
 							}
 						}
@@ -320,7 +321,7 @@ namespace SecureConfig
 							for (int j = 0; j < items.Length; j++)
 							{
 								string mvalue = items[j];
-								entry.SecondaryValues.Add(double.Parse(mvalue));
+								entry.SecondaryValues.Add(double.Parse(mvalue, CultureInfo.InvariantCulture));
 							}
 							string marray2 = rawSecondary.Substring(rawSecondary.IndexOf('~') + 1).Trim();
 							char[] separator4 = new char[]
@@ -336,11 +337,11 @@ namespace SecureConfig
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[0]),
+									})[0], CultureInfo.InvariantCulture),
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[1])
+									})[1], CultureInfo.InvariantCulture)
 								});
 							}
 						}
@@ -356,7 +357,7 @@ namespace SecureConfig
 							for (int j = 0; j < items.Length; j++)
 							{
 								string mvalue = items[j];
-								entry.AltSecondaryValues.Add(double.Parse(mvalue));
+								entry.AltSecondaryValues.Add(double.Parse(mvalue, CultureInfo.InvariantCulture));
 							}
 							string marray2 = rawAltSecondary.Substring(rawAltSecondary.IndexOf('~') + 1).Trim();
 							char[] separator4 = new char[]
@@ -372,11 +373,11 @@ namespace SecureConfig
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[0]),
+									})[0], CultureInfo.InvariantCulture),
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[1])
+									})[1], CultureInfo.InvariantCulture)
 								});
 							}
 						}
@@ -392,7 +393,7 @@ namespace SecureConfig
 							for (int j = 0; j < items.Length; j++)
 							{
 								string mvalue = items[j];
-								entry.TertiaryValues.Add(double.Parse(mvalue));
+								entry.TertiaryValues.Add(double.Parse(mvalue, CultureInfo.InvariantCulture));
 							}
 							string marray2 = rawTertiary.Substring(rawTertiary.IndexOf('~') + 1).Trim();
 							char[] separator4 = new char[]
@@ -408,11 +409,11 @@ namespace SecureConfig
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[0]),
+									})[0], CultureInfo.InvariantCulture),
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[1])
+									})[1], CultureInfo.InvariantCulture)
 								});
 							}
 						}
@@ -428,7 +429,7 @@ namespace SecureConfig
 							for (int j = 0; j < items.Length; j++)
 							{
 								string mvalue = items[j];
-								entry.AltTertiaryValues.Add(double.Parse(mvalue));
+								entry.AltTertiaryValues.Add(double.Parse(mvalue, CultureInfo.InvariantCulture));
 							}
 							string marray2 = rawAltTertiary.Substring(rawAltTertiary.IndexOf('~') + 1).Trim();
 							char[] separator4 = new char[]
@@ -444,11 +445,11 @@ namespace SecureConfig
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[0]),
+									})[0], CultureInfo.InvariantCulture),
 									double.Parse(pair.Split(new char[]
 									{
 										'_'
-									})[1])
+									})[1], CultureInfo.InvariantCulture)
 								});
 							}
 						}
