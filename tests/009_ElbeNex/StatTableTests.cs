@@ -39,7 +39,7 @@ namespace Tests.ElbeNex
 
         static StatTableView Shown(out Form host)
         {
-            DesignModeHelper.DesignModeEnabled = true;
+            DesignModeHelper.DesignModeEnabled = false;
             StatTableView view = new StatTableView();
             host = Ui.Host(view);
             return view;

@@ -128,8 +128,6 @@ namespace ElbeNex
         {
             Instance = this;
             licenseOwner = this;
-            // Set while the plug-in runs in a host: the controls' start-up code runs only then.
-            DesignTimeSupport.DesignModeHelper.DesignModeEnabled = true;
             InitializeComponent();
             registrationDialog = new RegistrationDialogs.RegisterForm();
             Imaging2.Catalog.Current.LeakView.SetGrids(true, StatsViewer.StatsPanel.Instance.StatsGrid.RecordGrid);

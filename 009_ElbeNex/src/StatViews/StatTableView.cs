@@ -110,7 +110,7 @@ namespace StatViews {
                 topLeftArea
             };
             InitializeComponent();
-            if (!DesignModeHelper.IsDesignMode(this))
+            if (DesignModeHelper.IsDesignMode(this))
                 return;
 
             GetScreenHeight();
