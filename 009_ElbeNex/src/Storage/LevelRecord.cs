@@ -132,8 +132,8 @@ namespace Storage {
 						recordElement.Attributes[2].Value = record.Ratio.ToString();
 					}
 
-					// Advices are appended without clearing old ones, so repeated saves of the
-					// same record add duplicates.
+					// Old advices are cleared before the full list is appended again.
+					while (recordElement.HasChildNodes) recordElement.RemoveChild(recordElement.FirstChild);
 					foreach (object[] advice in allAdvices) {
 						XmlElement adviceElement = doc.CreateElement(Localization.Strings.Get(676274));
 						XmlAttribute keyAttribute = doc.CreateAttribute(Localization.Strings.Get(676290));
