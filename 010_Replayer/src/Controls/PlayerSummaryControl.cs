@@ -71,7 +71,11 @@ namespace Replayer.Controls
             var players = game.zCPaXmLFIX;
             // Clearing also removes the two template labels; after this they serve only as the
             // source of font and colour for the labels built below.
+            var removed = Controls.Cast<Control>().ToArray();
             Controls.Clear();
+            foreach (var control in removed)
+                if (control != nameTemplateLabel && control != amountTemplateLabel)
+                    control.Dispose();
             int left = 3;
             int top = 9;
             // Width restarts small so it ends up matching the widest name in the current list; an
