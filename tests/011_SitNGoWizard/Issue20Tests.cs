@@ -119,6 +119,32 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void The_control_shows_the_tournament_hands_it_is_handed_and_leaves_out_a_cash_game_hand()
+        {
+            string hand = (string)Assembly.Load("BradeBexHost").GetType("BradeBexHost.Program").GetField("Hand", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Form host = new Form { Text = "BradeBex host" };
+            BradeBexControl control = new BradeBexControl { Dock = DockStyle.Fill };
+            host.Controls.Add(control);
+            Timer boxes = new Timer { Interval = 300 };   // an error box would wait for a click
+            boxes.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host).ToList()) f.Close(); };
+            boxes.Start();
+            try
+            {
+                host.Show();
+                control.Initialize();
+                control.SetHandHistories(new List<string> { hand.Replace("IsTourney=\"True\"", "IsTourney=\"False\""), hand });
+                var tournaments = (List<Tournament>)typeof(BradeBexControl).GetField("_tournaments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                Assert.Equal("50000000001", ((Game)Assert.Single(tournaments).Games[0]).Name);
+                Assert.Contains("<title>50000000001</title>", Page());
+            }
+            finally
+            {
+                boxes.Dispose();
+                host.Close();
+            }
+        }
+
+        [Fact]
         public void A_quiz_question_page_holds_no_answer()
         {
             MainForm form = new MainForm(new string[0]);

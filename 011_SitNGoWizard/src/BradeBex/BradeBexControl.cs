@@ -353,9 +353,10 @@ namespace SitNGoWizard
                foreach (string handHistory in handHistories)
                {
                   log.Debug(handHistory);
-                  // ParseHandHistory returns null on failure, and that null is still added to the
-                  // list. Any later access to its Games then throws into the catch below.
-                  _tournaments.Add(this.ParseHandHistory(handHistory));
+                  // ParseHandHistory returns null on failure, and such hands are not added to the
+                  // list.
+                  Tournament tournament = this.ParseHandHistory(handHistory);
+                  if (null != tournament && 0 < tournament.Games.Count && null != tournament.Games[0]) _tournaments.Add(tournament);
                }
                // The index points at the first imported tournament, and quiz mode is cleared so
                // CurrentGame reads from the imported list.
@@ -527,6 +528,7 @@ namespace SitNGoWizard
          {
             log.Debug(e.Message);
             log.Debug(e.StackTrace);
+            tournament = null;
          }
 
          return tournament;
