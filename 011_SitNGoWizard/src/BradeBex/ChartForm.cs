@@ -228,15 +228,16 @@ namespace SitNGoWizard
         }
 
         /// <summary>
-        /// Polls every 100 ms until DoWork's finally block clears _threadRunning. The worker checks
-        /// the cancel flag only between ComputeData calls, so closing waits for the current call to
-        /// return.
+        /// Polls every 100 ms until DoWork's finally block clears _threadRunning, handling pending
+        /// messages meanwhile so a worker waiting in Invoke can go on. The worker checks the cancel
+        /// flag only between ComputeData calls, so closing waits for the current call to return.
         /// </summary>
         private void KillThread()
         {
             while (_threadRunning)
             {
                 _threadCancelled = true;
+                Application.DoEvents();
                 System.Threading.Thread.Sleep(100);
             }
         }
@@ -331,8 +332,8 @@ namespace SitNGoWizard
         {
             comboBoxDataModels.Items.Add(new DiffDataModel());
             comboBoxDataModels.Items.Add(new HeroHandRangeDataModel());
-            comboBoxDataModels.Items.Add(new GameSimulationHistogramDataModel());
             comboBoxDataModels.Items.Add(new GameSimulationDataModel());
+            comboBoxDataModels.Items.Add(new GameSimulationHistogramDataModel());
         }
 
         private void InitializePlayerActions()
