@@ -170,6 +170,7 @@ namespace SitNGoWizard
 			_currentStep++;
 			if ( _currentStep == _stepCount )
 			{
+				_game.UserDefinedHandRanges = _savedUserDefinedHandRanges;
 				Console.WriteLine();
 			}
 			// Integer percent, for example step 250 of 1000 gives 25.
