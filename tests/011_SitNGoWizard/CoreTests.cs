@@ -62,6 +62,9 @@ namespace Tests.SitNGoWizard
             // The top ten (77+, AKs, AQs) and the band between ranks 10 and 40, described by rows of the grid.
             Assert.Equal("77+,AQs+", range.LongDescription);
             Assert.Equal("55-66,A5,A7+,A3s-AJs,KT+,K9s+,QJ,Q9s+", new HandRange(Ranking.ToHandRange(40), Ranking.ToHandRange(10)).LongDescription);
+            // The full range holds every hand, the last one too.
+            Assert.Equal(169, new HandRange(1.0).IncludeRangeHandRank);
+            Assert.Equal("All hands", new HandRange(1.0).LongDescription);
         }
 
         [Fact]

@@ -351,8 +351,8 @@ namespace SitNGoWizard
             if (null == s_rangeToHandRank)
             {
                 // Each slot stands for one thousandth of the 1326 starting-hand combinations. A
-                // slot holds the rank of the hand that first makes the running count pass that
-                // fraction.
+                // slot holds the rank of the last hand whose running count stays within that
+                // fraction, and at least 1.
                 s_rangeToHandRank = new int[1000];
                 
                 int handCounts = 0;
@@ -375,6 +375,9 @@ namespace SitNGoWizard
                     // Keep track of the hand rank by adding 1 for each hand in the hand ranking
                     currentRank += 1;
                 }
+
+                // From 0.999 up only all the hands fit, so the last slot holds the rank of the last hand.
+                s_rangeToHandRank[999] = currentRank;
             }
 
             // Index bsack into the hand ranking from the hand rank
