@@ -126,8 +126,8 @@ namespace SitNGoWizard
             }
 
             List<double> heroHandRanges = null;
-            // On a new key, results already stored for that key are appended to rather than
-            // replaced; only ResetData clears them.
+            // On a new key, results already stored for that key are replaced rather than
+            // appended to; they are cleared at step 0.
             if (false == _heroHandRanges.TryGetValue(key, out heroHandRanges))
             {
                 heroHandRanges = new List<double>();
@@ -141,6 +141,12 @@ namespace SitNGoWizard
                 _heroHandRangeDescriptions[key] = heroHandRangeDescriptions;
             }
 
+            if (0 == _currentStep)
+            {
+                heroHandRanges.Clear();
+                heroHandRangeDescriptions.Clear();
+            }
+
             // Clears cached tree values so HeroHandRange reflects the range set for this step.
             _copyOfGame.PlayerActionTree.ClearCache();
 
@@ -152,9 +158,8 @@ namespace SitNGoWizard
             if (0.0 < thisActionNode.HandRange.ExcludeRange)
             {
                 // Keeps the node's exclude-to-include ratio, e.g. node 0.30 include and 0.06
-                // exclude, step 0.50 gives exclude 0.02 * 0.50 / 0.30... i.e. 0.06 * 0.50 / 0.30 =
-                // 0.10.
-                hr.ExcludeRange *= hr.IncludeRange / thisActionNode.HandRange.IncludeRange;
+                // exclude, step 0.50 gives exclude 0.06 * 0.50 / 0.30 = 0.10.
+                hr.ExcludeRange = thisActionNode.HandRange.ExcludeRange * hr.IncludeRange / thisActionNode.HandRange.IncludeRange;
             }
 
             // Set the hand range.
