@@ -59,7 +59,7 @@ namespace SitNGoWizard
 
         public bool IsEmpty(int xIndex)
         {
-            return false;
+            return xIndex >= _heroHandRanges.Count;
         }
 
         public double GetX(int xIndex)
@@ -92,13 +92,19 @@ namespace SitNGoWizard
 
         public string GetToolTip(double xValue, double[] yValues)
         {
-            // Assumes evenly spaced points from 0 to 100, but the min and max ends are not on the
-            // 0.05 grid. With one computed value the divisor is zero, and with more than 101
-            // values intervalSize becomes 0.
-            int intervalSize = 100 / (_heroHandRanges.Count - 1);
-            // Rounds to the nearest interval, e.g. interval 5 and x 7.6 gives (int)(10.09) / 5 =
-            // 2.
-            int xIndex = (int)(xValue + 0.5 * intervalSize - 0.01) / intervalSize;
+            // Picks the computed point whose opponent hand range in percent lies nearest to
+            // xValue; the min and max ends are not on the 0.05 grid.
+            int xIndex = -1;
+            double bestDistance = double.MaxValue;
+            for (int i = 0; i < _heroHandRanges.Count && i < _handRanges.Count; i++)
+            {
+                double distance = Math.Abs(GetX(i) - xValue);
+                if (distance < bestDistance)
+                {
+                    bestDistance = distance;
+                    xIndex = i;
+                }
+            }
             return GetToolTip(xIndex, 0);
         }
         #endregion
