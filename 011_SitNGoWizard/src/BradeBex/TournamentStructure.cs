@@ -228,6 +228,7 @@ namespace SitNGoWizard
 				m_playerCount = src.PlayerCount;
 				m_chipCount = src.ChipCount;
                 _startingTableCount = src.StartingTableCount;
+                _chipPayout = src.ChipPayout;
 				m_userDefined = src.UserDefined;
 				// Hashtable.Clone is shallow, so keys and values are shared with the source.
 				m_matchTable = (Hashtable) src.m_matchTable.Clone();
@@ -394,6 +395,23 @@ namespace SitNGoWizard
 			elemStructure.SetAttribute (Attr.playerCount.ToString(), PlayerCount.ToString());
 			elemStructure.SetAttribute (Attr.chipCount.ToString(), ChipCount.ToString());
 			elemStructure.SetAttribute ("startingTableCount", StartingTableCount.ToString());
+            if (0 != _chipPayout)
+            {
+                elemStructure.SetAttribute("chipPayout", (100 * _chipPayout).ToString());
+            }
+            if (0 < m_matchTable.Count)
+            {
+                StringBuilder sbMatch = new StringBuilder();
+                foreach (DictionaryEntry entry in m_matchTable)
+                {
+                    if (0 < sbMatch.Length)
+                    {
+                        sbMatch.Append(';');
+                    }
+                    sbMatch.Append(entry.Key).Append('=').Append(entry.Value);
+                }
+                elemStructure.SetAttribute(Attr.match.ToString(), sbMatch.ToString());
+            }
 			XmlElement elemPayouts = doc.CreateElement (Elem.Payouts.ToString());
 			foreach (double value in Payouts)
 			{
