@@ -481,8 +481,8 @@ namespace SitNGoWizard
 		
 		/// <summary>
 		/// The grid shows a whole percent, while the store and settings keep a fraction. For
-		/// example, a stored 0.25 reads as 25, and setting 25 stores "0.25". The getter truncates
-		/// with an int cast instead of rounding.
+		/// example, a stored 0.25 reads as 25, and setting 25 stores "0.25". The getter rounds to
+		/// the nearest whole percent.
 		/// </summary>
 		[LocalizedDisplayName("AnalysisOptionsStrings.MinimumOpponentOpenRange")]
 		[LocalizedDescription("The minimum estimated open hand range of any opponent (percent).")]
@@ -495,7 +495,7 @@ namespace SitNGoWizard
 					double result = 0;
 					// Missing or unparseable reads as 0 percent.
 					if ( double.TryParse(this[opponentOpenRangeMin].ToString(), out result) )
-						return (int)(100 * result);
+						return (int)Math.Round(100 * result);
 				}
 				
 				return 0;
@@ -519,7 +519,7 @@ namespace SitNGoWizard
 				if (ContainsKey(opponentOpenRangeMax)) {
 					double result = 0;
 					if ( double.TryParse(this[opponentOpenRangeMax].ToString(), out result) )
-						return (int)(100 * result);
+						return (int)Math.Round(100 * result);
 				}
 				
 				return 100;
@@ -544,7 +544,7 @@ namespace SitNGoWizard
 				if (ContainsKey(opponentCall1RangeMin)) {
 					double result = 0;
 					if ( double.TryParse(this[opponentCall1RangeMin].ToString(), out result) )
-						return (int)(100 * result);
+						return (int)Math.Round(100 * result);
 				}
 				
 				return 0;
@@ -565,7 +565,7 @@ namespace SitNGoWizard
 				if (ContainsKey(opponentCall1RangeMax)) {
 					double result = 0;
 					if ( double.TryParse(this[opponentCall1RangeMax].ToString(), out result) )
-						return (int)(100 * result);
+						return (int)Math.Round(100 * result);
 				}
 				
 				return 100;
@@ -588,7 +588,7 @@ namespace SitNGoWizard
 				if (ContainsKey(opponentCall2RangeMin)) {
 					double result = 0;
 					if ( double.TryParse(this[opponentCall2RangeMin].ToString(), out result) )
-						return (int)(100 * result);
+						return (int)Math.Round(100 * result);
 				}
 				
 				return 0;
@@ -608,7 +608,7 @@ namespace SitNGoWizard
 				if (ContainsKey(opponentCall2RangeMax)) {
 					double result = 0;
 					if ( double.TryParse(this[opponentCall2RangeMax].ToString(), out result) )
-						return (int)(100 * result);
+						return (int)Math.Round(100 * result);
 				}
 				
 				return 100;
