@@ -39,6 +39,7 @@ namespace SitNGoWizard
 		Options m_options;
 		XmlDocument m_doc;
 		int _textLength;
+		string m_text;
 
 		#region Constructors
 		public CarbonPokerParser(IPokerSiteManager pokerSiteManager, Options options)
@@ -475,7 +476,7 @@ namespace SitNGoWizard
 			structHeadsUp.ID = HEADS_UP_STRUCTURE_ID;
 
 			structHeadsUp.Payouts = new double[1];
-			structHeadsUp.Payouts[0] = 0.1;
+			structHeadsUp.Payouts[0] = 1.0;
 
 			structHeadsUp.AddLevel(10, 15, 0);
 			structHeadsUp.AddLevel(15, 30, 0);
@@ -492,8 +493,8 @@ namespace SitNGoWizard
 
 
 		/// <summary>
-		/// Parses the text into m_doc, or reuses the previous document when the text has the same
-		/// length as the last text parsed. The first line must be the site's tournament header; it
+		/// Parses the text into m_doc, or reuses the previous document when the text equals the
+		/// last text parsed. The first line must be the site's tournament header; it
 		/// is dropped, and the remaining lines are wrapped in a CarbonRoot element, because the
 		/// file holds several sibling game elements and XML allows only one root. Any failure
 		/// leaves m_doc null and the length zero, so the next call parses again. Returns whether a
@@ -501,9 +502,9 @@ namespace SitNGoWizard
 		/// </summary>
 		bool LoadFile(string text)
 		{
-			// The length of the text is the only key for the cache, so two different texts of
-			// equal length reuse the first document.
-			if (null == m_doc || _textLength != text.Length)
+			// The cached document is reused only when the text is identical to the last one
+			// parsed.
+			if (null == m_doc || _textLength != text.Length || m_text != text)
 			{
 				try
 				{
@@ -532,12 +533,14 @@ namespace SitNGoWizard
 						m_doc.Load(reader);
 					}
 					_textLength = text.Length;
+					m_text = text;
 				}
 				catch (Exception e)
 				{
 					log.Warn(e.Message);
 					m_doc = null;
 					_textLength = 0;
+					m_text = null;
 				}
 			}
 			return (null != m_doc);
