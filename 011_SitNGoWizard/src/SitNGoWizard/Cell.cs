@@ -184,7 +184,10 @@ namespace SitNGoWizard
                 true == clipRectangle.IntersectsWith(r))
             {
                 // Fill background
-                graphics.FillRectangle(BackgroundBrush, r);
+                using (Brush background = BackgroundBrush)
+                {
+                    graphics.FillRectangle(background, r);
+                }
 
                 // Draw outline only
                 Pen pen = this.Selected &&
