@@ -147,11 +147,16 @@ namespace SitNGoWizard
             }
 
             List<double> opponentDiffs = null;
-            // Diffs accumulate per key until ResetData.
+            // Diffs already stored for a key are replaced rather than appended to; they are
+            // cleared at step 0.
             if (!_opponentDiffs.TryGetValue(key, out opponentDiffs))
             {
                 opponentDiffs = new List<double>();
                 _opponentDiffs[key] = opponentDiffs;
+            }
+            if (0 == _currentStep)
+            {
+                opponentDiffs.Clear();
             }
 
             _copyOfGame.PlayerActionTree.ClearCache();
@@ -160,7 +165,7 @@ namespace SitNGoWizard
             {
                 // The exclude part is scaled by the new include range over the node's include
                 // range. With a node include of 0.5 and a step of 0.25, it is halved.
-                handRange.ExcludeRange *= (handRange.IncludeRange / thisActionNode.HandRange.IncludeRange);
+                handRange.ExcludeRange = thisActionNode.HandRange.ExcludeRange * (handRange.IncludeRange / thisActionNode.HandRange.IncludeRange);
             }
             _copyOfGame.SetUserDefinedHandRange(thisActionNode.Path, handRange);
             
@@ -325,7 +330,7 @@ namespace SitNGoWizard
 
         public bool IsEmpty(int xIndex)
         {
-            return false;
+            return xIndex >= _opponentDiffs.Count;
         }
         public double GetX(int xIndex)
         {
@@ -348,10 +353,18 @@ namespace SitNGoWizard
         }
         public string GetToolTip(double xValue, double[] yValues)
         {
-            // Assumes the points are evenly spaced over 0-100 and rounds to the nearest one. With
-            // 21 diffs the step is 5, so x = 12 gives (int)14.49 / 5 = 2.
-            int stepSize = 100 / (_opponentDiffs.Count - 1);
-            int xIndex = (int)(xValue + 0.5 * stepSize - 0.01) / stepSize;
+            // Picks the computed point whose hand range in percent lies nearest to xValue.
+            int xIndex = -1;
+            double bestDistance = double.MaxValue;
+            for (int i = 0; i < _opponentDiffs.Count && i < _opponentHandRanges.Count; i++)
+            {
+                double distance = Math.Abs(GetX(i) - xValue);
+                if (distance < bestDistance)
+                {
+                    bestDistance = distance;
+                    xIndex = i;
+                }
+            }
             return GetToolTip(xIndex, 0);
         }
 
