@@ -234,8 +234,11 @@ namespace SitNGoWizard
     private double TextValueToEdge (string value)
     {
       double edge = 0;
-      // Unparseable text leaves edge at 0 rather than throwing.
-      Double.TryParse(this.textBoxEdge.Text, out edge);
+      // Unparseable text throws, so callers keep the previous edge.
+      if (!Double.TryParse(this.textBoxEdge.Text, out edge))
+      {
+        throw new FormatException ();
+      }
       if ((_game.Flags & Game.GameFlags.EdgeIsAmount) == Game.GameFlags.EdgeIsAmount)
       {
         return edge;
