@@ -145,7 +145,8 @@ namespace SitNGoWizard
 			ArrayList games = new ArrayList();
 			using (StringReader reader = new StringReader(text))
 			{
-				 while (0 <= reader.Peek())
+				string pendingLine = null;
+				 while (pendingLine != null || 0 <= reader.Peek())
 				{
 					Game game = null;
 					int lineCounter = 0;
@@ -154,7 +155,8 @@ namespace SitNGoWizard
 					game.SiteID = this.m_siteID;
 
 					// Get the first real header line.
-					string thisLine = reader.ReadLine();
+					string thisLine = pendingLine ?? reader.ReadLine();
+					pendingLine = null;
 					string nextLine = string.Empty;
 
 					while ((thisLine != null) && 
@@ -219,7 +221,10 @@ namespace SitNGoWizard
 							}
 
 							if(endlineFound)
+							{
+								pendingLine = nextLine;
 								break;
+							}
 
 							// Check a list to see if we match it
 							if (!this.ParseNonAction(game, thisLine, nextLine))
@@ -400,15 +405,20 @@ namespace SitNGoWizard
 
 			// Cards without suits get two different random suits, so a pair such as "A","A" never
 			// becomes the same card twice.
-			char suit0 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
-			char suit1 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
+			char suit0 = game.HeroHoleCards[0].Length == 2 ? game.HeroHoleCards[0][1] : DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
+			char suit1 = game.HeroHoleCards[1].Length == 2 ? game.HeroHoleCards[1][1] : DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
 			while (suit0 == suit1)
 			{
-				suit1 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
+				if (game.HeroHoleCards[1].Length == 2)
+					suit0 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
+				else
+					suit1 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length-1)];
 			}
 
-			game.HeroHoleCards[0] += suit0;
-			game.HeroHoleCards[1] += suit1;
+			if (game.HeroHoleCards[0].Length != 2)
+				game.HeroHoleCards[0] += suit0;
+			if (game.HeroHoleCards[1].Length != 2)
+				game.HeroHoleCards[1] += suit1;
 
 			return true;
 		}
