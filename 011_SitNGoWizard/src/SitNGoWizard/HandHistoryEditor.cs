@@ -252,7 +252,7 @@ namespace SitNGoWizard
                 statusStrip.Items[0].Text = string.Empty;
 
                 // StreamWriter overwrites the whole file with the editor text; write errors are
-                // silently ignored.
+                // reported in the status bar.
                 StreamWriter wtr = new StreamWriter(FileName);
 
                 wtr.Write(textBox.Text);
@@ -261,6 +261,7 @@ namespace SitNGoWizard
             }
             catch (Exception)
             {
+                statusStrip.Items[0].Text = "Cannot save text";
             }
         }
 
@@ -284,10 +285,11 @@ namespace SitNGoWizard
             // Save the text, updating HandHistory.txt...
             if (textBox.Text.Length == 0) { return; }
             SaveHandHistory();
+            if (statusStrip.Items[0].Text.Length != 0) { return; }
 
             // and send watchers a notification that HandHistory.txt has been modified...
             if (m_handHistoryChangedWatcher != null) {
-				// Watchers are told only after the save has been attempted, and they receive the
+				// Watchers are told only after the save has succeeded, and they receive the
 				// full path.
 				m_handHistoryChangedWatcher(FileName);
 			}
@@ -314,6 +316,7 @@ namespace SitNGoWizard
             // Save the text, updating HandHistory.txt...
             if (textBox.Text.Length == 0) { return; }
             SaveHandHistory();
+            if (statusStrip.Items[0].Text.Length != 0) { return; }
 
             // ...and send watchers a notification that HandHistory.txt has been modified
             if (m_handHistoryChangedWatcher != null) {
