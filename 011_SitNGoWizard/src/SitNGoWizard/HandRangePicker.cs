@@ -903,6 +903,8 @@ namespace SitNGoWizard
         this.MaximumIncludeHandRange = 1.0;
         this.ExcludeHandRangeEnabled = true;
       }
+      IncludeHandRange = handRange.IncludeRange;
+      ExcludeHandRange = handRange.ExcludeRange;
     }
 
 		[LocalizedString(DefaultValue = "Hand Range")]
