@@ -79,7 +79,7 @@ namespace SitNGoWizard
                 toolBarButtonPrevious.Enabled = HasPreviousGame;
                 toolBarButtonNext.Enabled = HasNextGame;
                 toolBarButtonRefresh.Enabled = false;
-                toolBarButtonChart.Enabled = (null != NextGame);
+                toolBarButtonChart.Enabled = HasNextGame;
                 comboBoxTournament.Enabled = false;
             }
             else

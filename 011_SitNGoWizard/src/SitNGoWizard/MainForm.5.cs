@@ -1075,7 +1075,7 @@ namespace SitNGoWizard
 			this.menuItemSendHandToNashCalculator.Enabled = LicenseManager.IsValid && !IsPokerSiteRunning
 				&& (null != CurrentGame) && MAX_ITEMS_PER_PAGE > CurrentGame.Players.Count;
 			this.menuItemToolsCharts.Enabled = LicenseManager.IsValid && !IsPokerSiteRunning
-				&& (!QuizManagerActive || null != NextGame) 
+				&& (!QuizManagerActive || HasNextGame) 
 				&& (null != CurrentGame) && string.Empty != CurrentGame.Name;
 			this.menuItemToolsQuiz.Enabled = LicenseManager.IsValid && !QuizManagerActive;
 			this.menuItemToolsOptions.Enabled = LicenseManager.IsValid;
