@@ -142,6 +142,17 @@ You finished in 3rd place.
         }
 
         [Fact]
+        public void A_second_merge_file_of_the_same_length_gives_its_own_hand()
+        {
+            var options = ParserOptions();
+            var manager = new PokerSiteManager(options);
+            string first = File.ReadAllText(Path.Combine(Hands(), "Merge.xml"));
+            string second = first.Replace("55667788-17", "55667788-18");
+            Assert.Equal("017", ((Game)Assert.Single(manager.ParseHandHistoryText(options, first, true)["55667788"].Games)).Name);
+            Assert.Equal("018", ((Game)Assert.Single(manager.ParseHandHistoryText(options, second, true)["55667788"].Games)).Name);
+        }
+
+        [Fact]
         public void Antes_are_kept_per_player_and_the_largest_is_the_games()
         {
             var options = ParserOptions();

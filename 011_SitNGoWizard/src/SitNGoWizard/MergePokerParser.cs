@@ -670,15 +670,14 @@ namespace SitNGoWizard
             m_pokerSiteManager.AddTournamentStructure(tournamentStructure);
 
             tournamentStructure = new TournamentStructure();
-            // Heads-up has a single payout of 0.1, while the super turbo heads-up structure uses
-            // 1.
+            // Heads-up has a single payout of 1, the same as the super turbo heads-up structure.
             tournamentStructure.PlayerCount = 2;
             tournamentStructure.SiteID = SITE_ID;
             tournamentStructure.ChipCount = 1500;
             tournamentStructure.ID = HEADS_UP_STRUCTURE_ID;
 
             tournamentStructure.Payouts = new double[1];
-            tournamentStructure.Payouts[0] = 0.1;
+            tournamentStructure.Payouts[0] = 1d;
 
             tournamentStructure.AddLevel(10, 15, 0);
             tournamentStructure.AddLevel(15, 30, 0);
@@ -779,9 +778,8 @@ namespace SitNGoWizard
 
         bool LoadFile(string text)
         {
-            // The document is cached and is parsed again only when the length of the text changes.
-            // A different file of the same length reuses the old document.
-            if (null == m_doc || _textLength != text.Length)
+            // The document is cached and is parsed again only when the text changes.
+            if (null == m_doc || _textLength != text.Length || m_text != text)
             {
                 try
                 {
@@ -814,14 +812,16 @@ namespace SitNGoWizard
                         m_doc.Load(reader);
                     }
                     _textLength = text.Length;
+                    m_text = text;
                 }
                 catch (Exception e)
                 {
                     log.Warn(e.Message);
-                    // After a failed load both fields are cleared, so the next call tries again
+                    // After a failed load the fields are cleared, so the next call tries again
                     // instead of keeping a half-loaded document.
                     m_doc = null;
                     _textLength = 0;
+                    m_text = null;
                 }
             }
 
@@ -854,6 +854,7 @@ namespace SitNGoWizard
         Options m_options;
         XmlDocument m_doc;
         int _textLength;
+        string m_text;
         int version;
 
         static string TempFileName
