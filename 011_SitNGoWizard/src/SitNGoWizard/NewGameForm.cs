@@ -225,7 +225,10 @@ namespace SitNGoWizard
             Settings.Default.NewGameBigBlind = NewGame.ActualBigBlind;
             Settings.Default.NewGameSmallBlindEliminated = NewGame.SmallBlindEliminated;
             Settings.Default.NewGamePlayerCount = NewGame.Players.Count;
-            Settings.Default.NewGameHeroID = NewGame.Hero.ID;
+            if (null != NewGame.Hero)
+            {
+                Settings.Default.NewGameHeroID = NewGame.Hero.ID;
+            }
             Settings.Default.NewGameHeroHoleCards = DeckUtil.CardsToString(NewGame.HeroHoleCards);
             Settings.Default.NewGameAutoAdjustLastStack = _autoAdjustCheckBox.Checked;
             Settings.Default.Save();
@@ -588,10 +591,13 @@ namespace SitNGoWizard
             // cancelled. SaveSettings then writes several of the same keys again from the game.
             NewGame.PlayerIDs.Clear();
             NewGame.SmallBlindEliminated = _smallBlindEliminatedCheckBox.Checked;
-            TournamentStructure.Level level = (TournamentStructure.Level)comboBoxBlinds.SelectedItem;
             Settings.Default.NewGameSiteID = _pokerSiteComboBox.SelectedItem.ToString();
             Settings.Default.NewGameTournamentStructureID = comboBoxTournamentStructure.SelectedItem.ToString();
-            Settings.Default.NewGameBigBlind = level.BigBlind;
+            if (null != comboBoxBlinds.SelectedItem)
+            {
+                TournamentStructure.Level level = (TournamentStructure.Level)comboBoxBlinds.SelectedItem;
+                Settings.Default.NewGameBigBlind = level.BigBlind;
+            }
             Settings.Default.NewGameAutoAdjustLastStack = _autoAdjustCheckBox.Checked;
             Settings.Default.Save();
             // The flag tells FormClosing to check the input; Cancel and the title-bar close skip
@@ -664,6 +670,10 @@ namespace SitNGoWizard
             {
                 m_heroIndex = -1;
                 m_heroHoleCards = string.Empty;
+            }
+            else if (e.RowIndex < m_heroIndex)
+            {
+                m_heroIndex -= e.RowCount;
             }
             // Rows.Count still includes the new-row line, so Count - 1 is that line and it
             // receives the remainder.
@@ -1055,7 +1065,7 @@ namespace SitNGoWizard
             ColumnHoleCards.HeaderText = "Cards";
             ColumnHoleCards.Name = "ColumnHoleCards";
             ColumnHoleCards.Resizable = DataGridViewTriState.True;
-            ColumnHoleCards.SortMode = DataGridViewColumnSortMode.Automatic;
+            ColumnHoleCards.SortMode = DataGridViewColumnSortMode.NotSortable;
             ColumnHoleCards.ToolTipText = "Hero's hole cards";
             ColumnHoleCards.VisitedLinkColor = Color.Blue;
             ColumnHoleCards.Width = 50;
