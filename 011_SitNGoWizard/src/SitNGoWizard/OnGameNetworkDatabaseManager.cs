@@ -464,6 +464,7 @@ namespace SitNGoWizard
                             writer.WriteLine("{0}: checks", row["playerName"].ToString());
                             break;
                         case (ActionType.Call):
+                        case (ActionType.CallAllIn):
                             if (0 < lastAmount)
                             {
                                 if (0 < firstAmount)
@@ -506,8 +507,6 @@ namespace SitNGoWizard
                                 lastAmount = int.Parse(row["amount"].ToString()) / 100;
                                 lastBlind = row["playerName"].ToString();
                             }
-                            break;
-                        case (ActionType.CallAllIn):
                             break;
                     }
 
