@@ -79,7 +79,8 @@ namespace SitNGoWizard
 		{
 			string dest = GetSessionFolder(sessionID);
 			string[] tournamentIDs = GetTournamentIDs(sessionID);
-			WriteHandHistory(dest, tournamentIDs[0]);
+			foreach (string tournamentID in tournamentIDs)
+				WriteHandHistory(dest, tournamentID);
 			return true;
 		}
 
