@@ -194,8 +194,8 @@ namespace SitNGoWizard
 					return 0.0;
 				}
 
-				// The two GetWinRate calls in this branch discard their results; the value
-				// returned is always ComputeWinRate.
+				// In this branch the win rate comes from the node's and its parent's hand ranges;
+				// otherwise the value returned is ComputeWinRate.
 				if (typeof(FutureGame) == ParentGame.GetType())
 				{
 					// For future game, the winner's include hand range has already been adjusted for the number of hands in that include hand range.
@@ -211,11 +211,11 @@ namespace SitNGoWizard
 
 					if (m_playerActionTreeNode.Player.Index == m_winnerIndex)
 					{
-						GetWinRate(m_playerActionTreeNode.HandRange, parentActionNode.HandRange, 0);
+						return GetWinRate(m_playerActionTreeNode.HandRange, parentActionNode.HandRange, 0);
 					}
 					else
 					{
-						GetWinRate(m_playerActionTreeNode.HandRange, parentActionNode.HandRange, 1);
+						return GetWinRate(m_playerActionTreeNode.HandRange, parentActionNode.HandRange, 1);
 					}
 				}
 				return ComputeWinRate();
@@ -301,7 +301,8 @@ namespace SitNGoWizard
 				     node != null;
 				     node = (PlayerActionTreeNode) node.Parent)
 				{
-					if (node.Player.Index != m_winnerIndex &&
+					if (node.Player != null &&
+						node.Player.Index != m_winnerIndex &&
 						1 < (int) node.PlayerAction.Type &&
 					    amountOfSidePot < node.PlayerAction.Amount)
 					{
