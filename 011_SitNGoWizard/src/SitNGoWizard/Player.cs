@@ -69,11 +69,11 @@ namespace SitNGoWizard
         }
 
         /// <summary>
-        /// Does not chain to the default constructor, so the action, hole card and edge fields keep
-        /// their field initialisers or defaults; the stack falls back to the site's default
+        /// Chains to the default constructor for the action, hole card, index and edge fields; the
+        /// stack falls back to the site's default
         /// structure when the configured structure is not found.
         /// </summary>
-        public Player(Game game, string id)
+        public Player(Game game, string id) : this()
         {
             Game = game;
             ID = id;
@@ -361,15 +361,15 @@ namespace SitNGoWizard
                 double edge = (game.EquityPush - game.EquityFold);
                 // Thresholds scale with the hero's expected edge: above 2x is '5', above 1x '4',
                 // above 0.5x '3', any positive edge '2', and zero or negative '1'.
-                if (edge > (2.0 * game.Hero.Edge))
+                if (edge > (2.0 * game.Hero.HeroEdge))
                 {
                     sliceResult = '5';
                 }
-                else if (edge > game.Hero.Edge)
+                else if (edge > game.Hero.HeroEdge)
                 {
                     sliceResult = '4';
                 }
-                else if (edge > 0.5 * game.Hero.Edge)
+                else if (edge > 0.5 * game.Hero.HeroEdge)
                 {
                     sliceResult = '3';
                 }
