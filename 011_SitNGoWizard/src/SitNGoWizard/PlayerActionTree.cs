@@ -235,7 +235,7 @@ namespace SitNGoWizard
 			// tree stays, and PruneTree and the all-in limit are skipped.
 			if (_root != null) return;
             InitializeHeroPushTree();
-			if (Game.AnalysisError != Game.AnalysisErrorType.Normal) return;
+			if (Game.AnalysisError != Game.AnalysisErrorType.Normal || TooManyActiveOpponennts) return;
             InitializeHeroFoldTree();
 			if (Game.AnalysisError != Game.AnalysisErrorType.Normal) return;
             PruneTree();
