@@ -1154,6 +1154,10 @@ namespace SitNGoWizard
 		{
 			if (!Enabled)
 			{
+				if (null != this.NextNode)
+				{
+					((PlayerActionTreeNode)this.NextNode).PruneTree();
+				}
 				return;
 			}
 
