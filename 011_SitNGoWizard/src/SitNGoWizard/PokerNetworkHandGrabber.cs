@@ -30,6 +30,7 @@ namespace SitNGoWizard
         byte[] m_outputBuffer; // hand history output
         
         Hashtable m_handHistories;
+        Hashtable m_visitedGameIDs;
 
         DateTime m_lastUpdatedTime;
 
@@ -44,6 +45,7 @@ namespace SitNGoWizard
             m_outputBuffer = new byte[8096];
 
             m_handHistories = new Hashtable();
+            m_visitedGameIDs = new Hashtable();
             m_lastUpdatedTime = DateTime.Now;
 
             m_tournamentID = tournamentID;
@@ -76,6 +78,7 @@ namespace SitNGoWizard
 
         public bool GrabHandHistory()
         {
+            m_visitedGameIDs.Clear();
             if (ReadHandHistory(m_lastGameID))
             {
                 System.Console.WriteLine("Writing hand history");
@@ -109,6 +112,9 @@ namespace SitNGoWizard
         bool ReadHandHistory(string gameID)
 		{
             bool isAddedHand = false;
+            if (m_visitedGameIDs.ContainsKey(gameID))
+                return false;
+            m_visitedGameIDs[gameID] = true;
 
 			try
 			{
@@ -117,18 +123,17 @@ namespace SitNGoWizard
 
                 HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(URL + gameID);
 
-                HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse();
-                Stream inputStream = webResp.GetResponseStream();
-
-                int bytesRead = 0;
                 int outputoffset = 0;
+                using (HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse())
+                using (Stream inputStream = webResp.GetResponseStream())
+                {
+                int bytesRead = 0;
+                // The tag and in-game state carry across read chunks.
+                bool inTag = false;
+                bool inGame = false;
                 do
                 {
                     bytesRead = inputStream.Read(m_inputBuffer, 0, m_inputBuffer.Length);
-                    // The tag and in-game state reset at the start of every read chunk, so a tag
-                    // or hand split across two chunks is not followed.
-                    bool inTag = false;
-                    bool inGame = false;
                     for (int i = 0; i < bytesRead; i++)
                     {
                         if (outputoffset + 3 > m_outputBuffer.Length)
@@ -249,6 +254,7 @@ namespace SitNGoWizard
                             }
                             else if (IsEqual(SUMMARY, m_inputBuffer, i))
                             {
+                                inGame = false;
                                 i = bytesRead;
                                 continue;
                             }
@@ -261,6 +267,7 @@ namespace SitNGoWizard
                     }
                 }
                 while (0 < bytesRead);
+                }
 
                 System.Console.WriteLine("Parse: gameID={0}, prevGameID={1}, nextGameID={2}", gameID, prevGameID, nextGameID);
                 // If we have read some hand text to process, store it in the hand history hash.
