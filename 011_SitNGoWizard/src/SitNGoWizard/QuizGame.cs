@@ -1000,13 +1000,15 @@ namespace SitNGoWizard
                                 break;
                             case Options.OpponentPreviousActionEnum.LimpRaiseOrFold:
                                 heroHasRange = ( Action.ActionType.Call == ((Player)Players[ index ]).Action.Type ||
-                                                    Action.ActionType.Raise == ((Player)Players[ index ]).Action.Type );
+                                                    Action.ActionType.Raise == ((Player)Players[ index ]).Action.Type ||
+                                                    Action.ActionType.RaiseTo == ((Player)Players[ index ]).Action.Type );
                                 break;
                             case Options.OpponentPreviousActionEnum.PushOrFold:
                                 heroHasRange = ( Action.ActionType.Push == ((Player)Players[ index ]).Action.Type );
                                 break;
                             case Options.OpponentPreviousActionEnum.RaiseOrFold:
-                                heroHasRange = ( Action.ActionType.Raise == ((Player)Players[ index ]).Action.Type );
+                                heroHasRange = ( Action.ActionType.Raise == ((Player)Players[ index ]).Action.Type ||
+                                                    Action.ActionType.RaiseTo == ((Player)Players[ index ]).Action.Type );
                                 break;
                         }
                     }
@@ -1052,6 +1054,7 @@ namespace SitNGoWizard
                 double foldProbability = 0.01 * ((10 > effStack)? effStack : 10)*Players.Count;
                 switch( prevActionType ){
                     case Action.ActionType.Raise:
+                    case Action.ActionType.RaiseTo:
                         foldProbability *= 5;break;
                     case Action.ActionType.Push:
                         foldProbability *= 10;break;
