@@ -594,9 +594,9 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				// Stored as a fraction and shown as a percentage, truncated rather than rounded.
+				// Stored as a fraction and shown as a percentage, rounded to the nearest whole number.
 				// For example, 0.25 is shown as 25. The setter stores value * .01.
-				return (int)(100 * (double)this[quizOpponentOpenRangeMin]);
+				return (int)Math.Round(100 * (double)this[quizOpponentOpenRangeMin]);
 			}
 			set
 			{
@@ -615,7 +615,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return (int)(100 * (double)this[quizOpponentOpenRangeMax]);
+				return (int)Math.Round(100 * (double)this[quizOpponentOpenRangeMax]);
 			}
 			set
 			{
@@ -633,7 +633,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return (int)(100 * (double)this[quizOpponentCallRangeMin]);
+				return (int)Math.Round(100 * (double)this[quizOpponentCallRangeMin]);
 			}
 			set
 			{
@@ -651,7 +651,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return (int)(100 * (double)this[quizOpponentCallRangeMax]);
+				return (int)Math.Round(100 * (double)this[quizOpponentCallRangeMax]);
 			}
 			set
 			{
@@ -669,7 +669,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return (int)(100 * (double)this[quizOpponentOvercallRangeMin]);
+				return (int)Math.Round(100 * (double)this[quizOpponentOvercallRangeMin]);
 			}
 			set
 			{
@@ -687,7 +687,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return (int)(100 * (double)this[quizOpponentOvercallRangeMax]);
+				return (int)Math.Round(100 * (double)this[quizOpponentOvercallRangeMax]);
 			}
 			set
 			{
@@ -834,8 +834,8 @@ namespace SitNGoWizard
 						// Range values are edited as whole percentages (0..100) but stored as
 						// fractions (0..1), so both sides are converted before comparing. OldValue
 						// holds the percentage, hence the .01 factor on restore.
-						int min = (int)(100 * (double)this[quizOpponentOpenRangeMin]);
-						int max = (int)(100 * (double)this[quizOpponentOpenRangeMax]);
+						int min = (int)Math.Round(100 * (double)this[quizOpponentOpenRangeMin]);
+						int max = (int)Math.Round(100 * (double)this[quizOpponentOpenRangeMax]);
 						// A maximum of 0 means no upper limit, as with stacks.
 						if (0 > min || 100 < min || (0 < max && min > max))
 						{
@@ -845,8 +845,8 @@ namespace SitNGoWizard
 					break;
 				case "MaximumOpponentPushRange":
 					{
-						int min = (int)(100 * (double)this[quizOpponentOpenRangeMin]);
-						int max = (int)(100 * (double)this[quizOpponentOpenRangeMax]);
+						int min = (int)Math.Round(100 * (double)this[quizOpponentOpenRangeMin]);
+						int max = (int)Math.Round(100 * (double)this[quizOpponentOpenRangeMax]);
 						if (0 > max || 100 < max || (0 < max && min > max))
 						{
 							this[quizOpponentOpenRangeMax] = .01 * (int)e.OldValue;
@@ -855,8 +855,8 @@ namespace SitNGoWizard
 					break;
 				case "MinimumOpponentCallRange":
 					{
-						int min = (int)(100 * (double)this[quizOpponentCallRangeMin]);
-						int max = (int)(100 * (double)this[quizOpponentCallRangeMax]);
+						int min = (int)Math.Round(100 * (double)this[quizOpponentCallRangeMin]);
+						int max = (int)Math.Round(100 * (double)this[quizOpponentCallRangeMax]);
 						if (0 > min || 100 < min || (0 < max && min > max))
 						{
 							this[quizOpponentCallRangeMin] = .01 * (int)e.OldValue;
@@ -865,8 +865,8 @@ namespace SitNGoWizard
 					break;
 				case "MaximumOpponentCallRange":
 					{
-						int min = (int)(100 * (double)this[quizOpponentCallRangeMin]);
-						int max = (int)(100 * (double)this[quizOpponentCallRangeMax]);
+						int min = (int)Math.Round(100 * (double)this[quizOpponentCallRangeMin]);
+						int max = (int)Math.Round(100 * (double)this[quizOpponentCallRangeMax]);
 						if (0 > max || 100 < max || (0 < max && min > max))
 						{
 							this[quizOpponentCallRangeMax] = .01 * (int)e.OldValue;
