@@ -596,10 +596,11 @@ namespace SitNGoWizard
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 // For AbberatedRegressionTests, game = null thus the
                 // "Game is null" Assert.
+                AssertTrue(null == game, e.Message);
             }
 
             // Run the test case, passing it the result of parsing.
