@@ -126,7 +126,7 @@ namespace SitNGoWizard
 			string[] values = null;
 			while (SQLite.ErrorCode.SQLITE_ROW == Execute(out values))
 			{
-				results.Add(values[0].ToString());
+				results.Add(values[0]);
 			}
 			Finalize();
 			return results;
