@@ -204,7 +204,7 @@ namespace SitNGoWizard
 		static extern void sqlite3_close(IntPtr database);
 
 		[DllImport("sqlite3.dll", CharSet=CharSet.Ansi)]
-		static extern string sqlite3_errmsg(IntPtr database);
+		static extern IntPtr sqlite3_errmsg(IntPtr database);
 		
 		[DllImport("sqlite3.dll", CharSet=CharSet.Ansi)]
 		static extern int sqlite3_prepare(IntPtr db, /* Database handle */ 
@@ -221,7 +221,7 @@ namespace SitNGoWizard
 		static extern int sqlite3_column_count(IntPtr stmt);
 		
 		[DllImport("sqlite3.dll", CharSet=CharSet.Ansi)]
-		static extern string sqlite3_column_name(IntPtr stmt, int col);
+		static extern IntPtr sqlite3_column_name(IntPtr stmt, int col);
 
 		[DllImport("sqlite3.dll", CharSet=CharSet.Ansi)]
 		static extern int sqlite3_column_type(IntPtr stmt, int col);
@@ -258,7 +258,7 @@ namespace SitNGoWizard
 		{
 			get
 			{
-				return sqlite3_errmsg(m_database);
+				return Marshal.PtrToStringAnsi(sqlite3_errmsg(m_database));
 			}
 		}
 
@@ -372,7 +372,7 @@ namespace SitNGoWizard
 				for (int i=0; i<columnCount; i++)
 				{
 					// Get the column name
-					string columnName = sqlite3_column_name(stmt, i);
+					string columnName = Marshal.PtrToStringAnsi(sqlite3_column_name(stmt, i));
 				
 					switch ((ColumnType)sqlite3_column_type(stmt, i))
 					{
@@ -476,7 +476,7 @@ namespace SitNGoWizard
 				for (int i=0; i<columnCount; i++)
 				{
 					// Get the column name
-					string columnName = sqlite3_column_name(stmt, i);
+					string columnName = Marshal.PtrToStringAnsi(sqlite3_column_name(stmt, i));
 				
 					switch ((ColumnType)sqlite3_column_type(stmt, i))
 					{
