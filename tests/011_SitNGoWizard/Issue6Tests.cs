@@ -276,6 +276,28 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void Notes_of_a_player_new_to_the_party_notes_file_are_written()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "PartyNotes");
+            string notes = Path.Combine(folder, "Notes.txt");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(notes, "Alice~tight>\r\n");
+            try
+            {
+                var options = new global::SitNGoWizard.Options { ["caseInsensitiveParser"] = false, ["applicationFolderParty"] = folder };
+                IPokerSite party = new PokerSiteManager(options).GetPokerSite("Party");
+                Assert.True(party.CanEditPlayerNotes);
+                party.SetPlayerNotes("Zoe", "pushes any two");
+                Assert.Equal("pushes any two", party.GetPlayerNotes("Zoe"));
+                Assert.Equal("tight", party.GetPlayerNotes("Alice"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void A_user_defined_tournament_structure_is_made_as_a_copy()
         {
             int rows = -1;

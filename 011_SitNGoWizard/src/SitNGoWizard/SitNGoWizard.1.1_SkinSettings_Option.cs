@@ -214,6 +214,11 @@ namespace SitNGoWizard
                     }
                 }
 
+                if (!foundPlayer)
+                {
+                    sw.WriteLine("{0}~{1}>", playerName, notes);
+                }
+
                 sw.Close();
                 sr.Close();
 
