@@ -29,6 +29,7 @@ namespace SitNGoWizard
 		private Options m_options;
 		private XmlDocument m_doc;
 		private int _textLength;
+		private string m_text;
 
 		//
 		// Constructors
@@ -63,9 +64,9 @@ namespace SitNGoWizard
 		// If loading is not successfull, m_doc contains null, and bool is false
 		private bool LoadFile(string text)
 		{
-			// The cached document is reused only when the text length matches; different text of
-			// the same length is not reparsed.
-			if (null == m_doc || _textLength != text.Length)
+			// The cached document is reused only when the text matches; different text is
+			// reparsed.
+			if (null == m_doc || _textLength != text.Length || m_text != text)
 			{
 				try
 				{
@@ -77,6 +78,7 @@ namespace SitNGoWizard
 						m_doc.Load(tr);
 					}
 					_textLength = text.Length;
+					m_text = text;
 				}
 				catch (Exception ex)
 				{
@@ -84,6 +86,7 @@ namespace SitNGoWizard
 					log.Warn(ex.Message);
 					m_doc = null;
 					_textLength = 0;
+					m_text = null;
 				}
 			}
 			return (null != m_doc);
@@ -268,7 +271,7 @@ namespace SitNGoWizard
 						int seatIndex = int.Parse(playerItem.GetAttribute("seat"));
 						string PlayerID = playerItem.GetAttribute("name");
 						// Chips may be fractional in the file; they are truncated to whole chips.
-						int stack = (int) double.Parse(playerItem.GetAttribute("chips"), NumberStyles.Any);
+						int stack = (int) double.Parse(playerItem.GetAttribute("chips"), NumberStyles.Any, CultureInfo.InvariantCulture);
 						Player p = new Player(game, PlayerID, seatIndex, stack);
 						game.Players.Add(p);
 
@@ -297,7 +300,7 @@ namespace SitNGoWizard
 					{
 						string playerId = act.GetAttribute("player");
 						int actionType = int.Parse(act.GetAttribute("type"), NumberStyles.Any);
-						int amount = (int) double.Parse(act.GetAttribute("sum"), NumberStyles.Any);
+						int amount = (int) double.Parse(act.GetAttribute("sum"), NumberStyles.Any, CultureInfo.InvariantCulture);
 						// Only types 1 and 2 are kept; other types in this round are ignored.
 						switch (actionType)
 						{
@@ -339,7 +342,7 @@ namespace SitNGoWizard
 						int actionNumber = int.Parse(act.GetAttribute("no"), NumberStyles.Any);
 						string playerId = act.GetAttribute("player");
 						int actionType = int.Parse(act.GetAttribute("type"), NumberStyles.Any);
-						int amount = (int) double.Parse(act.GetAttribute("sum"), NumberStyles.Any);
+						int amount = (int) double.Parse(act.GetAttribute("sum"), NumberStyles.Any, CultureInfo.InvariantCulture);
 						// SB/BB has already been parsed in a round above, BTW
 
 						if (actionNumber < minActionNumber)
