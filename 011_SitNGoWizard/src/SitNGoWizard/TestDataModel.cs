@@ -78,6 +78,7 @@ namespace SitNGoWizard
             _currentStep = 0;
             _currentValues = null;
             _actionValues.Clear();
+            _seriesDataModels.Clear();
         }
 
         /// <summary>
