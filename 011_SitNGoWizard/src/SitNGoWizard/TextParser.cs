@@ -164,20 +164,20 @@ namespace SitNGoWizard
 					int i = 1;
 					// Keys come from the XML attribute as a comma list. A "name=value" key stores
 					// a constant and consumes no capture group. Other keys take capture groups in
-					// order. A group with no capture leaves the key unset and does not advance the
-					// group index.
+					// order. A group with no capture leaves the key unset, and the group index
+					// still advances.
 					foreach (string key in Keys)
 					{
 						string[] keyValue = key.Split('=');
 						if (2 == keyValue.Length)
 						{
-							// The group index i only advances on a successful capture. A key whose
-							// group is empty therefore shifts every later key onto the next group.
+							// The group index i advances for every key that takes a capture group,
+							// even when its group is empty.
 							ht[keyValue[0]] = keyValue[1];
 					    }
-						else if (0 < match.Groups[i].Captures.Count)
+						else if (0 < match.Groups[i++].Captures.Count)
 						{
-						    ht[key] = match.Groups[i++].Captures[0].Value.Trim();
+						    ht[key] = match.Groups[i - 1].Captures[0].Value.Trim();
 						}
 					}
 
@@ -819,13 +819,13 @@ namespace SitNGoWizard
 
             int lineCount = 0;
             Tournament.TournamentInfo tournamentInfo = new Tournament.TournamentInfo();
-            // The first line is read with Trim() and no null check. Empty text or text holding
-            // only blank lines throws NullReferenceException here.
-            string line = sr.ReadLine().Trim();
-            while (string.IsNullOrEmpty(line))
+            // The first non-blank line is read and trimmed. Empty or blank text leaves line null.
+            string line = sr.ReadLine();
+            while (null != line && 0 == line.Trim().Length)
             {
-                line = sr.ReadLine().Trim();
+                line = sr.ReadLine();
             }
+            line = (null == line) ? null : line.Trim();
 
             // If the file's first non-blank line starts with '<', a leading '<' is stripped from
             // every following line by TrimStart.
@@ -874,10 +874,12 @@ namespace SitNGoWizard
 								descriptions[tournamentInfo.ID] = 
                                     tournamentInfo.GetDescription(this.SiteID);
 							}
-                            // A fresh TournamentInfo is started after each successful description.
-                            // Fields therefore accumulate only within a single line, not across
-                            // lines.
-                            tournamentInfo = new Tournament.TournamentInfo();
+                            // A fresh TournamentInfo is started once a description has its ID.
+                            // Fields found on earlier lines are kept until then.
+                            if (string.Empty != tournamentInfo.ID)
+                            {
+                                tournamentInfo = new Tournament.TournamentInfo();
+                            }
                         }
 					}
 
