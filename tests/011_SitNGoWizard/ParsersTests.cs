@@ -153,6 +153,18 @@ You finished in 3rd place.
         }
 
         [Fact]
+        public void A_file_of_the_same_length_as_the_last_one_parses_into_its_own_game()
+        {
+            var options = ParserOptions();
+            var manager = new PokerSiteManager(options);
+            string text = File.ReadAllText(Path.Combine(Hands(), "IPoker.xml"));
+            string next = text.Replace("1234567890", "1234567891");
+            Assert.Equal(text.Length, next.Length);
+            Assert.Equal("1234567890", ((Game)Assert.Single(manager.ParseHandHistoryText("55667788", options, string.Empty, text, true))).Name);
+            Assert.Equal("1234567891", ((Game)Assert.Single(manager.ParseHandHistoryText("55667788", options, string.Empty, next, true))).Name);
+        }
+
+        [Fact]
         public void Antes_are_kept_per_player_and_the_largest_is_the_games()
         {
             var options = ParserOptions();

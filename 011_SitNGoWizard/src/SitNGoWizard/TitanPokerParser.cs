@@ -32,6 +32,7 @@ namespace SitNGoWizard
 
 		private XmlDocument m_doc;
 		private int _textLength;
+		private string m_lastText;
 		private Regex m_dateRegex1;
 		private Regex m_dateRegex2;
 		private Regex m_dateRegex3;
@@ -1053,12 +1054,13 @@ namespace SitNGoWizard
 		
 		private bool LoadFile( string text )
 		{
-			// The document is reparsed only when nothing is cached or the text length differs from
-			// the last load. A different file of the same length reuses the cached document.
-			if ( null == m_doc || _textLength != text.Length )
+			// The document is reparsed only when nothing is cached or the text differs from the
+			// last load.
+			if ( null == m_doc || _textLength != text.Length || ! string.Equals( m_lastText, text ) )
 			{
 				try
 				{
+					m_lastText = text;
 					// A bare "&NZ" would be read as the start of an entity reference and fail the
 					// XML load, so the ampersand is removed first.
 					text = text.Replace( "&NZ", "NZ" );
