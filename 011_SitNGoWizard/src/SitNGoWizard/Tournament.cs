@@ -824,6 +824,13 @@ namespace SitNGoWizard
                 bool bUpdatedFileInfo = false;
                 Hashtable gameIDs = new Hashtable();
 
+                // A change to any file reparses all of them, so the combined list stays complete.
+                for (int n = 0; n < FileInfos.Count && !forceAnalysis; n++)
+                {
+                    FileInfo fi = (FileInfo)FileInfos[n];
+                    forceAnalysis = fi.LastWriteTime != new FileInfo(fi.FullName).LastWriteTime;
+                }
+
                 for (int n = 0; n < FileInfos.Count; n++)
                 {
                     FileInfo origFileInfo = (FileInfo)FileInfos[n];
@@ -831,6 +838,8 @@ namespace SitNGoWizard
                     if (forceAnalysis)
                     {
                         bUpdatedFileInfo = true;
+                        // The write time is read now, so the next check compares against this load.
+                        currFileInfo.Refresh();
                         FileInfos[n] = currFileInfo;
                         ArrayList parseGames = m_pokerSiteManager.ParseHandHistoryFile(Name, Options, currFileInfo.FullName, false);
                         if (null != parseGames)
@@ -1043,6 +1052,7 @@ namespace SitNGoWizard
             elemTournament.SetAttribute(Attr.buyIn.ToString(), BuyIn);
             elemTournament.SetAttribute(Attr.rake.ToString(), Rake);
             elemTournament.SetAttribute(Attr.startTime.ToString(), StartTime.ToString());
+            elemTournament.SetAttribute(Attr.tournamentStructure.ToString(), m_tournamentStructureID);
 
 			XmlElement elemGames = doc.CreateElement(Elem.Games.ToString());
             foreach (Game g in Games)
