@@ -272,6 +272,13 @@ namespace SitNGoWizard
                     else
                         lastNode.NextNode = node.NextNode;
 
+                    if (node.NextNode != null)
+                        node.NextNode.PreviousNode = lastNode;
+
+                    node.Parent = null;
+                    node.PreviousNode = null;
+                    node.NextNode = null;
+
                     return;
 
                 }
