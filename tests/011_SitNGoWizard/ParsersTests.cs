@@ -165,6 +165,26 @@ You finished in 3rd place.
         }
 
         [Fact]
+        public void An_ultimatebet_hand_right_after_a_walk_to_the_hero_parses()
+        {
+            // Hero is the big blind and everyone folds to him; the next hand follows on the next line.
+            const string Walk =
+@"UltimateBet Game #33333333-16: Tournament #55667788 $10+$1 - Hold'em No Limit - Blinds 100/200 - 2009/05/04 21:25:03
+Alice is in seat 1 with 3,100. Hero is in seat 2 with 1,900. Bob is in seat 3 with 5,000.
+The button is in seat 3.
+Alice posts the small blind of 100. Hero posts the big blind of 200.
+Hero is dealt [Kc 7s].
+Bob folds. Alice folds.
+Hero wins 300.
+";
+            var options = ParserOptions();
+            var manager = new PokerSiteManager(options);
+            string hand = File.ReadAllText(Path.Combine(Hands(), "UltimateBet.txt"));
+            var games = Assert.Single(manager.ParseHandHistoryText(options, Walk + hand, false)).Value.Games;
+            Assert.Equal(new[] { "33333333-16", "33333333-17" }, games.Cast<Game>().Select(g => g.Name));
+        }
+
+        [Fact]
         public void Antes_are_kept_per_player_and_the_largest_is_the_games()
         {
             var options = ParserOptions();

@@ -52,7 +52,8 @@ namespace SitNGoWizard
 
             using (StringReader reader = new StringReader(text))
             {
-                while (-1 != reader.Peek())
+                string pendingLine = null;
+                while (null != pendingLine || -1 != reader.Peek())
                 {
                     int lineCount = 0;
 
@@ -61,7 +62,8 @@ namespace SitNGoWizard
 
                     string hand = string.Empty;
 
-                    string line = reader.ReadLine();
+                    string line = (null != pendingLine) ? pendingLine : reader.ReadLine();
+                    pendingLine = null;
                     string nextLine = string.Empty;
                     // Reading for one game stops at end of text or once the hero has a recorded
                     // action other than None. Any remaining lines start the next game.
@@ -194,6 +196,9 @@ namespace SitNGoWizard
                             line = nextLine;
                         }
                     }
+
+                    // The line already read ahead belongs to the next game.
+                    pendingLine = line;
 
                     // Only games with a name, a description and a hero are kept. Partial games are
                     // dropped.
