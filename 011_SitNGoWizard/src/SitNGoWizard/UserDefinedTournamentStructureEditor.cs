@@ -600,10 +600,9 @@ namespace SitNGoWizard
 			}
 
 			int splitterLocation = SitNGoWizard.Properties.Settings.Default.UserDefinedTournamentStuctureEditorSplitterLocation;
-			// The divider is restored only between 50 and three quarters of the saved width; a
-			// saved width of 600 allows 50 to 449. The saved width is used here even when it was
-			// not applied to the form.
-			if (splitterLocation >= 50 && splitterLocation < (3 * size.Width / 4))
+			// The divider is restored only between 50 and three quarters of the form's width; a
+			// width of 600 allows 50 to 449.
+			if (splitterLocation >= 50 && splitterLocation < (3 * this.Size.Width / 4))
 			{
 				splitContainer.SplitterDistance = splitterLocation;
 			}
@@ -707,9 +706,9 @@ namespace SitNGoWizard
 				if ( null != row )
 				{
 					// Empty blind, big blind and ante cells are stored as 0.
-					structure.Levels[ index ].SmallBlind = ( null != row.Cells[ 0 ].Value ? int.Parse( row.Cells[ 0 ].Value.ToString() ) : 0 );
-					structure.Levels[ index ].BigBlind = ( null != row.Cells[ 1 ].Value ? int.Parse( row.Cells[ 1 ].Value.ToString() ) : 0 );
-					structure.Levels[ index ].Ante = ( null != row.Cells[ 2 ].Value ? int.Parse( row.Cells[ 2 ].Value.ToString() ) : 0 );
+					structure.Levels[ index ].SmallBlind = ( null != row.Cells[ 0 ].Value && !Convert.IsDBNull( row.Cells[ 0 ].Value ) ? int.Parse( row.Cells[ 0 ].Value.ToString() ) : 0 );
+					structure.Levels[ index ].BigBlind = ( null != row.Cells[ 1 ].Value && !Convert.IsDBNull( row.Cells[ 1 ].Value ) ? int.Parse( row.Cells[ 1 ].Value.ToString() ) : 0 );
+					structure.Levels[ index ].Ante = ( null != row.Cells[ 2 ].Value && !Convert.IsDBNull( row.Cells[ 2 ].Value ) ? int.Parse( row.Cells[ 2 ].Value.ToString() ) : 0 );
 				}
 			}
 		}
@@ -1068,6 +1067,7 @@ namespace SitNGoWizard
 		private void dataGridViewStructues_SelectionChanged(object sender, EventArgs e)
 		{
 			UpdateToolBar();
+			UpdateDetails();
 		}
 	}
 }
