@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using SitNGoWizard.General.Interfaces;
@@ -122,7 +123,7 @@ namespace SitNGoWizard.OpponentModel
 		}
 
 		/// <summary>
-		/// Parsing uses the current culture, as does ToString below.
+		/// Parsing uses the invariant culture, as does ToString below.
 		/// </summary>
 		public static List<Double> ToDoubleList(String str)
 		{
@@ -133,7 +134,7 @@ namespace SitNGoWizard.OpponentModel
 			foreach (String strVal in strArray )
 			{
 				temp = 0;
-				if (Double.TryParse(strVal, out temp))
+				if (Double.TryParse(strVal, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp))
 				{
 					dblList.Add(temp);
 				}
@@ -157,7 +158,7 @@ namespace SitNGoWizard.OpponentModel
 				{
 					output.Append(",");
 				}
-				output.Append(temp.ToString());
+				output.Append(temp.ToString(CultureInfo.InvariantCulture));
 			}
 
 			return output.ToString();

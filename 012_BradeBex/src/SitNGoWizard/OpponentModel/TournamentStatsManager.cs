@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -548,7 +549,7 @@ namespace SitNGoWizard.OpponentModel
       foreach (string prize in p1)
       {
         double pd = 0.0;
-        if (double.TryParse(prize, out pd))
+        if (double.TryParse(prize, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out pd))
         {
           p.Add(pd);
         }
