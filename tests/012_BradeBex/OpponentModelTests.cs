@@ -76,5 +76,16 @@ namespace Tests.BradeBex
             Assert.Equal(expected, EmpiricalOpponentModel.Instance.EstimateIncludeHandRange(game, 1));
             Assert.True(File.Exists(Path.Combine(global::SitNGoWizard.General.FileUtil.OpponentModelingFolder, "OpponentModel.db")));
         }
+
+        [Fact]
+        public void Empirical_model_on_a_full_table_where_all_have_bet_falls_back_to_the_default()
+        {
+            // Nine players who all put in chips: none can be dropped to fit the empirical model's table size.
+            var game = new EOMGame(1, 50, 100, 0, 8);
+            for (int i = 0; i < 9; i++)
+                game.Players.Add(new EOMPlayer(game, "Player" + i, 2000, i == 1 ? 50 : i == 2 ? 100 : 0, 100, ""));
+            double expected = OpponentModelManager.Instance.DefaultOpponentModel.EstimateIncludeHandRange(game, 7);
+            Assert.Equal(expected, EmpiricalOpponentModel.Instance.EstimateIncludeHandRange(game, 7));
+        }
     }
 }

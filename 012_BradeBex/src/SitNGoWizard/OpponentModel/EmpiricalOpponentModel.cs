@@ -108,12 +108,13 @@ namespace SitNGoWizard.OpponentModel
             {
                 // make eom game out of igame
                 game.PlayerToKeepIndex = playerIndex;
-                game = EOMGame.CreateReducedPlayerEOMGame(game);
-                if (game == null || !game.IsValid)
+                IGame reducedGame = EOMGame.CreateReducedPlayerEOMGame(game);
+                if (reducedGame == null || !reducedGame.IsValid)
                 {
                     return OpponentModelManager.Instance.DefaultOpponentModel.EstimateIncludeHandRange(game, playerIndex);
                 }
 
+                game = reducedGame;
                 playerIndex = game.PlayerToKeepIndex;
             }
 
