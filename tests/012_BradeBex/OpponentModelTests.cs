@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using SitNGoWizard.General.Interfaces;
 using SitNGoWizard.OpponentModel;
 using Xunit;
@@ -41,6 +43,35 @@ namespace Tests.BradeBex
             // Looseness 0.2 scales a value at or below one half linearly (2 * 0.2 * value).
             Assert.Equal(0.4 * average, tight, 2);
             Assert.Equal(0.1, new FixedOpponentModel().EstimateIncludeHandRange(game, 1));
+        }
+
+        [Fact]
+        public void A_looser_model_never_narrows_a_range_of_the_model_it_comes_from()
+        {
+            var models = OpponentModelManager.Instance.OpponentModels;
+            var average = ((RuleBasedOpponentModel)models["Average"]).HandRanges;
+            var loose = ((RuleBasedOpponentModel)models["Loose"]).HandRanges;
+            Assert.All(average.Keys, key => Assert.True(loose[key] >= average[key]));
+        }
+
+        [Fact]
+        public void Model_file_with_dot_decimals_loads_alike_under_a_comma_culture()
+        {
+            var average = (RuleBasedOpponentModel)OpponentModelManager.Instance.OpponentModels["Average"];
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                var doc = global::SitNGoWizard.General.XmlUtil.CreateXmlDocument();
+                average.Save(doc);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var loaded = new RuleBasedOpponentModel("Loaded", new StringReader(doc.OuterXml));
+                Assert.Equal(average.EstimateIncludeHandRange(PushedGame(2000), 1), loaded.EstimateIncludeHandRange(PushedGame(2000), 1), 3);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

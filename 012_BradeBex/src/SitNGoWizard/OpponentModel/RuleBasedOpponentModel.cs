@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using SitNGoWizard.General;
@@ -259,6 +260,9 @@ namespace SitNGoWizard.OpponentModel
         /// <param name="src"></param>
         public RuleBasedOpponentModel(string name, RuleBasedOpponentModel src) : this(name)
         {
+            _tournamentType = src.TournamentType;
+            _buyIn = src.BuyIn;
+            _opponentType = src.OpponentType;
             // The new dictionary holds the same double values, so later changes to src do not
             // affect this copy.
             _handRanges = new Dictionary<int, double>();
@@ -294,14 +298,14 @@ namespace SitNGoWizard.OpponentModel
                 // If either looseness or the old value is at most 0.5, the value is scaled
                 // linearly, so 0.5 keeps it and 0.0 gives zero. Example: looseness 0.25 on 0.4
                 // gives 0.2. Otherwise it is lifted toward looseness. Example: looseness 0.8 on
-                // 0.7 gives 0.8 + 0.8 * 0.2 = 0.96.
+                // 0.7 gives 0.8 + 0.8 * 0.2 = 0.96. The lifted value is never below the old value.
                 if (0.5 >= looseness || 0.5 >= oldValue)
                 {
                     newValue = 2.0 * looseness * oldValue;
                 }
                 else
                 {
-                    newValue = looseness + (looseness * (oldValue - 0.5));
+                    newValue = Math.Max(oldValue, looseness + (looseness * (oldValue - 0.5)));
                 }
                 // The loose branch can go above 1.0, so the result is capped at 1.0. Example:
                 // looseness 1.0 on 0.9 gives 1.4, stored as 1.0.
@@ -599,7 +603,7 @@ namespace SitNGoWizard.OpponentModel
                                 // A hand-range text that fails to parse is stored as 0.0. Because
                                 // Load still returns true, the defaults are not applied, but the
                                 // 0.0 can later be refilled.
-                                double.TryParse(child3.InnerText, out handRange);
+                                double.TryParse(child3.InnerText.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out handRange);
                                 HandRanges[key] = handRange;
                             }
                         }
