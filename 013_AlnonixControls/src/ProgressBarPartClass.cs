@@ -266,9 +266,9 @@ namespace Alnonix.Controls
 		[Description("Calculates the size of the part.")]
 		protected internal override Size CalcSize(PartsRenderingClass pr, System.Drawing.Graphics g, Rectangle rPartArea, CalcSizeEnum calc)
 		{
-			// Only the MinWidth/MinHeight box is reported. Rotation and rPartArea play no part in
-			// the size here.
-			return MeasureProgressBarBox(g, pr);
+			// The MinWidth/MinHeight box is reported, enlarged to hold the bar when rotated.
+			// rPartArea plays no part in the size here.
+			return MeasureProgressBarBoxWithAngle(g, pr);
 		}
 
 		[Description("Indicates whether the part is considered when calculating the outline rectangle of a cell.")]

@@ -43,6 +43,19 @@ namespace Tests.AlnonixControls
 		}
 
 		[Fact]
+		public void TurnedProgressBarIsLaidOutInTheBoxItIsDrawnIn()
+		{
+			var pr = new PartsRenderingClass(new AlnonixUserControl(), new Gadgets());
+			pr.SetEdges(0, 0, 0, 0);
+			ProgressBarPartClass bar = Bar(0, 100, 50);
+			bar.Angle = 90;
+			using (var bmp = new Bitmap(1, 1))
+			using (Graphics g = Graphics.FromImage(bmp)) {
+				Assert.Equal(new Size(10, 40), pr.CalcSize(g, new Rectangle(0, 0, 200, 100), Parts(bar), OrientationEnum.LeftToRight, CalcSizeEnum.Extent));
+			}
+		}
+
+		[Fact]
 		public void TextPartSizeGrowsWithItsText()
 		{
 			var pr = new PartsRenderingClass(new AlnonixUserControl(), new Gadgets()) { DefaultFont = SystemFonts.DefaultFont };
