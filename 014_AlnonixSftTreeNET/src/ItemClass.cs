@@ -2172,8 +2172,8 @@ namespace Alnonix.SftTreeNET {
       Item.Image                            =       Image;
       Item.m_ExpandCollapseButton           =       m_ExpandCollapseButton;
       Item.m_RowHeader                      =       RowHeader.Copy(Item);
-      // m_Cells is used directly and may not have been created yet.
-      Item.m_Cells                          =       m_Cells.Copy(Item);
+      // m_Cells may not have been created yet; the copy then creates its own cells on demand.
+      Item.m_Cells                          =       (m_Cells != null) ? m_Cells.Copy(Item) : null;
       if (TagObjects != null) {
         // Shallow clone: the array is new, but the tag objects are shared.
         Item.m_TagObjects                   =       (object[])TagObjects.Clone();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using Alnonix.Controls;
 using Alnonix.SftTreeNET;
 using Xunit;
@@ -54,6 +55,22 @@ namespace Tests.AlnonixSftTreeNET
 			a.Collapse(CollapseStyleEnum.All);
 			a1.Remove();
 			Assert.Equal(new[] { "expanded a", "collapsed a", "removed a1" }, seen);
+		}
+
+		[Fact]
+		public void CopyingAnItemWhoseCellsWereNeverUsedWorks()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.Size = new Size(200, 150);
+			tree.Columns.Count = 2;
+			for (int i = 0; i < 30; i++) {
+				tree.ItemCollection.Add("i" + i);
+			}
+			// A row below the visible page is never measured, so its cells are not made yet.
+			ItemClass below = tree.ItemCollection.Add();
+			ItemClass copy = below.Copy(tree.ItemCollection, false);
+			Assert.Equal(32, tree.TotalItems);
+			Assert.Equal(2, copy.Cells.Count);
 		}
 	}
 }
