@@ -150,11 +150,10 @@ namespace Alnonix.SftTreeNET {
       OwningControl.HandleSelection(OwningItem, null, fCtrlKey, fShiftKey);
       bool fIsSelectable =
         OwningItem.UsageLocation!=UsageLocationEnum.items || OwningControl.IsItemSelection;
+      // With multiple item selection, the rows merged beneath take on the item's new state.
       if(
         fIsSelectable && OwningControl.SelectionStyle==SelectionStyleEnum.MultipleItems) {
-        SetSelected(true);
-      } else {
-        OwningControl.HandleSelection(OwningItem, null, fCtrlKey, fShiftKey);
+        SetSelected(OwningItem.Selected);
       }
     }
 
@@ -331,6 +330,7 @@ namespace Alnonix.SftTreeNET {
             return true;
         }
         m_fHandleRelease = false;
+        bool fWasSelected = OwningItem.Selected;
         if(strat.evArgs.Button == MouseButtons.Left) {
           if(OwningItem.UsageLocation!=UsageLocationEnum.items || OwningControl.RowHeaders.SelectOnClick) {
             if(OwningControl.IsItemSelection) {
@@ -350,7 +350,7 @@ namespace Alnonix.SftTreeNET {
           m_fHandleRelease = false;
           if(OwningItem.UsageLocation!=UsageLocationEnum.items || OwningControl.RowHeaders.SelectOnClick) {
             if(OwningItem.UsageLocation != UsageLocationEnum.items || OwningControl.IsItemSelection) {
-              if(OwningItem.Selected) {
+              if(fWasSelected) {
                 m_fHandleRelease = true;
               }
             }
