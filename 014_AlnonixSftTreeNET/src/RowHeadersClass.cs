@@ -324,10 +324,11 @@ namespace Alnonix.SftTreeNET {
         internal int CalcWidth(Graphics g, ItemClass item, int MaxScan, bool VisibleOnly) {
 
             int width0 = 0;
+            bool fLimited = MaxScan != 0;
             while (item != null) {
 
                 // Only check the first MaxScan rows
-                if (MaxScan != 0) {
+                if (fLimited) {
                     if (MaxScan-- <= 0) {
                         break;
                     }
