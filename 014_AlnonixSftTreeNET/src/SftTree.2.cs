@@ -394,8 +394,8 @@ namespace Alnonix.SftTreeNET
                         ItemClass itemT = oldItem;
                         for (int i = oldIndex; i != newIndex; i += dir)
                         {
-                            width += itemT.RealHeight;
                             itemT = (dir > 0) ? itemT.NextVisible : itemT.PreviousVisible;
+                            width += itemT.RealHeight;
                         }
                     }
                 }
@@ -658,11 +658,10 @@ namespace Alnonix.SftTreeNET
                 if (height < i.RealHeight)
                     break;
                 newTop = i;
+                height -= i.RealHeight;
                 if (fUseTop && newTop == TopItem)
                     break;
                 i = i.PreviousVisible;
-                if (i != null)
-                    height -= i.RealHeight;
             }
             TopItem = newTop;
         }
@@ -878,7 +877,7 @@ namespace Alnonix.SftTreeNET
             pt = m_CoreLeft.PointToClient(pt);
             if (m_CoreLeft.ClientRectangle.Contains(pt))
             {
-                ItemClass idItemT = m_CoreLeft.ItemFromPoint(pt, true);
+                ItemClass idItemT = m_CoreLeft.ItemFromPoint(pt, fIgnoreX);
                 fLeft = true;
                 return idItemT;
             }
@@ -888,7 +887,7 @@ namespace Alnonix.SftTreeNET
                 pt = m_CoreRight.PointToClient(pt);
                 if (m_CoreRight.ClientRectangle.Contains(pt))
                 {
-                    ItemClass idItemT = m_CoreRight.ItemFromPoint(pt, true);
+                    ItemClass idItemT = m_CoreRight.ItemFromPoint(pt, fIgnoreX);
                     fLeft = false;
                     return idItemT;
                 }
@@ -933,9 +932,9 @@ namespace Alnonix.SftTreeNET
                 if (searchPoint.Y < rcColLeft.Y)
                     searchPoint.Y = rcColLeft.Y;
                 if (searchPoint.X >= rcColLeft.Right)
-                    searchPoint.X = rcColLeft.Right;
+                    searchPoint.X = rcColLeft.Right - 1;
                 if (searchPoint.Y >= rcColLeft.Bottom)
-                    searchPoint.Y = rcColLeft.Bottom;
+                    searchPoint.Y = rcColLeft.Bottom - 1;
             }
             return ColumnFromPoint(searchPoint);
         }
@@ -949,9 +948,9 @@ namespace Alnonix.SftTreeNET
                 if (searchPoint.Y < rcColRight.Y)
                     searchPoint.Y = rcColRight.Y;
                 if (searchPoint.X >= rcColRight.Right)
-                    searchPoint.X = rcColRight.Right;
+                    searchPoint.X = rcColRight.Right - 1;
                 if (searchPoint.Y >= rcColRight.Bottom)
-                    searchPoint.Y = rcColRight.Bottom;
+                    searchPoint.Y = rcColRight.Bottom - 1;
             }
             return ColumnFromPoint(searchPoint);
         }

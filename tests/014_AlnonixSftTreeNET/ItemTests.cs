@@ -72,5 +72,18 @@ namespace Tests.AlnonixSftTreeNET
 			Assert.Equal(32, tree.TotalItems);
 			Assert.Equal(2, copy.Cells.Count);
 		}
+
+		[Fact]
+		public void ASetBottomItemIsTheLastFullRowWhenRowHeightsDiffer()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.Size = new Size(200, 150);
+			for (int i = 0; i < 20; i++) {
+				tree.ItemCollection.Add("i" + i);
+			}
+			tree.ItemCollection[9].MinHeight = 100;
+			tree.BottomItem = tree.ItemCollection[10];
+			Assert.Same(tree.ItemCollection[10], tree.BottomItem);
+		}
 	}
 }
