@@ -1344,6 +1344,7 @@ namespace Alnonix.SftTreeNET
         CellClass c = cell.MainCell;
         if (c != null)
           cell = c;
+        FocusObject = cell;
         if (fSelect) {
           if (! fSelectCumulative  ||  IsSingleSelection) {
             ClearSelections();
