@@ -81,6 +81,7 @@ namespace Alnonix.SftTreeNET
                     {
                     cell = cell_main;
                     }
+                this.FocusObject = cell;
     
                 if (fSelect)
                     {
