@@ -879,13 +879,13 @@ namespace Alnonix.SftTreeNET
 				}
 				else
 				{
-					// In a prefix search the first item without a tag string ends the whole search
-					// with null, even when later items would match.
+					// In a prefix search items without a tag string are passed over, and the
+					// search continues with later items.
 					if (item.TagString == null)
 					{
-						if (Text.Length == 0) { return item; } else { return null; }
+						if (Text.Length == 0) { return item; }
 					}
-					if (Text.Length <= item.TagString.Length)
+					else if (Text.Length <= item.TagString.Length)
 					{
 						if (string.Compare(Text, 0, item.TagString, 0, Text.Length, IgnoreCase) == 0) { return item; }
 					}

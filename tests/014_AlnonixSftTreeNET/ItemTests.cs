@@ -85,5 +85,16 @@ namespace Tests.AlnonixSftTreeNET
 			tree.BottomItem = tree.ItemCollection[10];
 			Assert.Same(tree.ItemCollection[10], tree.BottomItem);
 		}
+
+		[Fact]
+		public void PrefixSearchPassesOverItemsWithoutTagString()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.ItemCollection.Add("a").TagString = "apple";
+			tree.ItemCollection.Add("b");
+			ItemClass c = tree.ItemCollection.Add("c");
+			c.TagString = "cherry";
+			Assert.Same(c, tree.FindItemTagString("ch", false, false, false, null, true, false));
+		}
 	}
 }
