@@ -64,9 +64,9 @@ namespace Alnonix.SftTreeNET
 					if (e.Part is CheckBoxPartClass)
 					{
 						e.Handled = true;
-						// For a check box in the row header the args carry the cell, otherwise
-						// they carry the item's row header; the other slot is null.
-						if (e.Area == ItemClickAreaEnum.RowHeader)
+						// For a check box in the row header the args carry the item's row header,
+						// otherwise they carry the cell; the other slot is null.
+						if (e.Area != ItemClickAreaEnum.RowHeader)
 						{
 							CellClass cell = (CellClass)e.Cell;
 							CallCheckBoxClicked(new PartEventArgs(e.Item, cell, null, p));
@@ -592,7 +592,7 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the MouseDown event.")]
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			bool called = true;
+			bool called = false;
 			base.UsePermitted(true, true);
 			if (!base.CaptureState.HaveCaptureObject())
 			{
