@@ -1211,6 +1211,7 @@ namespace Alnonix.SftTreeNET
 						{
 							// 0 1 - add range
                             this.SelectRange(tempC, cell, true);
+                            this.SelAnchorCell = tempC;
 						}
 					}
 					break;
