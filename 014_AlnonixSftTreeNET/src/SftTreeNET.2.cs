@@ -326,8 +326,8 @@ namespace Alnonix.SftTreeNET
                     return;
                 }
                 // Only one column may show the hierarchy, so turning it on clears the flag on all
-                // others, bypassing their setters. This also records Index as the hierarchy column
-                // when the flag is turned off.
+                // others, bypassing their setters. Turning the flag off clears the recorded
+                // hierarchy column.
                 if (value)
                 {
                     for (int pointer = 0; pointer < OwningControl.Columns.Count; pointer++)
@@ -336,7 +336,7 @@ namespace Alnonix.SftTreeNET
                     }
                 }
                 m_fHierarchy = value;
-                OwningControl.Columns.m_HierarchyColumn = Index;
+                OwningControl.Columns.m_HierarchyColumn = value ? Index : -1;
                 OwningControl.MarkInvalidOutsideIn(false);
             }
         }
@@ -381,9 +381,13 @@ namespace Alnonix.SftTreeNET
             get
             {
                 NeedsOwner();
-                // This compares against FirstDisplayedIndex, the same test as
-                // IsFirstDisplayedInRightPane.
-                return (Index == OwningControl.Splitter.Right.FirstDisplayedIndex);
+                // This starts at FirstDisplayedIndex and skips displayed columns whose width is 0.
+                int k = OwningControl.Splitter.Right.FirstDisplayedIndex;
+                while (k >= 0 && OwningControl.Columns[k].m_Width == 0)
+                {
+                    k = OwningControl.Columns[k].NextDisplayedIndex;
+                }
+                return (Index == k);
             }
         }
 
@@ -628,9 +632,12 @@ namespace Alnonix.SftTreeNET
             {
                 NeedsOwner();
                 value = Math.Max(0, value);
-                // MaxWidth is raised to at least MinWidth, so a nonzero MaxWidth never falls below
+                // A nonzero MaxWidth is raised to at least MinWidth, so it never falls below
                 // MinWidth.
-                value = Math.Max(value, MinWidth);
+                if (value > 0)
+                {
+                    value = Math.Max(value, MinWidth);
+                }
                 if (m_MaxWidth == value)
                 {
                     return;
@@ -916,9 +923,10 @@ namespace Alnonix.SftTreeNET
         internal int CalcWidth(Graphics g, ItemClass item, int MaxScan, bool VisibleOnly)
         {
             int Width = 0;
+            bool Limited = (MaxScan != 0);
             while (item != null)
             {
-                if (MaxScan != 0)
+                if (Limited)
                 {
                     // A post-decrement is used, so exactly MaxScan items are measured. Example:
                     // MaxScan 2 measures two items and breaks on the third.

@@ -37,5 +37,18 @@ namespace Tests.AlnonixSftTreeNET
 				Assert.True(top.Width > a.Cells[1].BestDimensions(g, 1000).Width);
 			}
 		}
+
+		[Fact]
+		public void OptimalColumnWidthMeasuresOnlyMaxScanItems()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.ItemCollection.Add("a");
+			tree.ItemCollection.Add("a");
+			tree.ItemCollection.Add("a text much wider than the first two");
+			ColumnClass col = tree.Columns[0];
+			int firstTwo = col.GetOptimalWidth(2, false, false, true, false);
+			Assert.Equal(col.GetOptimalWidth(1, false, false, true, false), firstTwo);
+			Assert.True(col.GetOptimalWidth(0, false, false, true, false) > firstTwo);
+		}
 	}
 }
