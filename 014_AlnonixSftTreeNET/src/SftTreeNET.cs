@@ -563,13 +563,6 @@ namespace Alnonix.SftTreeNET {
 
 		[Description("Releases unmanaged resources and performs other cleanup operations before the SftTree instance is reclaimed by garbage collection.")]
 		~SftTree() {
-			EndEdit(false, false);
-			m_AutoScrollTimer.Stop();
-			m_AutoScrollTimer.Dispose();
-			m_AutoScrollOnceTimer.Stop();
-			m_AutoScrollOnceTimer.Dispose();
-			m_DragDropHoverTimer.Stop();
-			m_DragDropHoverTimer.Dispose();
 		}
 
 		[Description("Cleans up any resources being used.")]
@@ -578,6 +571,16 @@ namespace Alnonix.SftTreeNET {
 			// finalizer-driven call (disposing false) never saves.
 			if (disposing && SaveSettings) {
 				SaveComponentSettings();
+			}
+
+			if (disposing) {
+				EndEdit(false, false);
+				m_AutoScrollTimer.Stop();
+				m_AutoScrollTimer.Dispose();
+				m_AutoScrollOnceTimer.Stop();
+				m_AutoScrollOnceTimer.Dispose();
+				m_DragDropHoverTimer.Stop();
+				m_DragDropHoverTimer.Dispose();
 			}
 
 			base.Dispose(disposing);
@@ -646,8 +649,6 @@ namespace Alnonix.SftTreeNET {
 		#region OnSizeChanged
 
 		protected override void OnSizeChanged(EventArgs e) {
-			base.OnSizeChanged(e);
-
 			// While this counter is above zero, repositioning is suppressed, so the work done
 			// during the resize cannot move child windows partway through. The single
 			// RepositionChildWindows call afterwards lays them out once.
