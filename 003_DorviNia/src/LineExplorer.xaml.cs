@@ -1597,8 +1597,8 @@ namespace DorviNia
 				string playerList = "";
 				foreach (string s in exclusions)
 				{
-					if (playerList.Length > 0)
-						playerList = playerList + " OR ";
+					if (playerList.Length > 0 && s.Length > 0)
+						playerList = playerList + " AND ";
 
 					// Cash games match player names exactly. Tournaments use PostgreSQL's
 					// case-insensitive regex operators (!~* and ~*). Single quotes are doubled in
@@ -1619,7 +1619,7 @@ namespace DorviNia
 				string playerList = "";
 				foreach (string s in inclusions)
 				{
-					if (playerList.Length > 0)
+					if (playerList.Length > 0 && s.Length > 0)
 						playerList = playerList + " OR ";
 
 					if (s.Length > 0 && gameType != GameType.HoldemTournament)
