@@ -624,7 +624,7 @@ namespace IxreTro
                 {
                     throw new Exception("Seat Not Found");
                 }
-                else if (PlayersAtSeats.ContainsKey(i))
+                if (PlayersAtSeats.ContainsKey(i))
                 {
                     return i;
                 }
