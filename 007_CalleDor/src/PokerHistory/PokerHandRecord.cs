@@ -433,8 +433,11 @@ namespace PokerHistory
             string dmlq = StringTable.a4hP92QMpn(251348) + GetOwner() + StringTable.a4hP92QMpn(253246) + GetOwner() + StringTable.a4hP92QMpn(253288) + GetSessionId() + StringTable.a4hP92QMpn(253334) + PokerHand_ID + StringTable.a4hP92QMpn(253380);
             dmlq = dmlq.Replace(StringTable.a4hP92QMpn(253550), "");
             var reader = sql.ExecuteReader(dmlq);
-            reader.Read();
-            var hh = ReadHand(reader);
+            var hh = new PokerHandRecord();
+            if (reader.Read())
+                hh = ReadHand(reader);
+            reader.Close();
+            sql.CloseConnection();
             return hh;
         }
 
