@@ -4,6 +4,7 @@ using DataReports;
 using Localization;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
@@ -70,10 +71,10 @@ namespace Advisor.Seats
                     {
                         ','
                     });
-                    double num = Math.Round(double.Parse(array[0]), 2);
-                    double num2 = Math.Round(double.Parse(array[1]), 2);
-                    double num3 = Math.Round(double.Parse(array[2]), 2);
-                    double num4 = Math.Round(double.Parse(array[3]), 2);
+                    double num = Math.Round(double.Parse(array[0], CultureInfo.InvariantCulture), 2);
+                    double num2 = Math.Round(double.Parse(array[1], CultureInfo.InvariantCulture), 2);
+                    double num3 = Math.Round(double.Parse(array[2], CultureInfo.InvariantCulture), 2);
+                    double num4 = Math.Round(double.Parse(array[3], CultureInfo.InvariantCulture), 2);
                     // array[3] is passed in the lostRatio position, so it becomes Extra. This
                     // keeps the read order the same as the write order in SaveSeat.
                     Seat seat = new Seat(int.Parse(xmlNode.Attributes[0].Value), num, num4, num2, num3, new List<StatisticsRecord>());
@@ -251,13 +252,13 @@ namespace Advisor.Seats
                         XmlAttribute xmlAttribute2 = document.CreateAttribute(StringTable.Get(676010));
                         xmlAttribute2.Value = string.Concat(new string[]
                         {
-                            cInfo.Delta.ToString(),
+                            cInfo.Delta.ToString(CultureInfo.InvariantCulture),
                             StringTable.Get(676032),
-                            cInfo.LowerBound.ToString(),
+                            cInfo.LowerBound.ToString(CultureInfo.InvariantCulture),
                             StringTable.Get(676038),
-                            cInfo.UpperBound.ToString(),
+                            cInfo.UpperBound.ToString(CultureInfo.InvariantCulture),
                             StringTable.Get(676044),
-                            cInfo.Extra.ToString()
+                            cInfo.Extra.ToString(CultureInfo.InvariantCulture)
                         });
                         xmlElement3.Attributes.Append(xmlAttribute2);
                         xmlElement2.AppendChild(xmlElement3);
@@ -267,13 +268,13 @@ namespace Advisor.Seats
                         XmlAttribute xmlAttribute3 = xmlElement3.Attributes[1];
                         xmlAttribute3.Value = string.Concat(new string[]
                         {
-                            cInfo.Delta.ToString(),
+                            cInfo.Delta.ToString(CultureInfo.InvariantCulture),
                             StringTable.Get(676050),
-                            cInfo.LowerBound.ToString(),
+                            cInfo.LowerBound.ToString(CultureInfo.InvariantCulture),
                             StringTable.Get(676056),
-                            cInfo.UpperBound.ToString(),
+                            cInfo.UpperBound.ToString(CultureInfo.InvariantCulture),
                             StringTable.Get(676062),
-                            cInfo.Extra.ToString()
+                            cInfo.Extra.ToString(CultureInfo.InvariantCulture)
                         });
                     }
                     ConfigXml.SaveDocument(document);
