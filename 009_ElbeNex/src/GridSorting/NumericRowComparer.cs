@@ -29,15 +29,15 @@ namespace GridSorting
 
                 // Rows whose cell is not a number go last in either order, and two such rows
                 // compare equal.
-                if (!double.TryParse(vDGVR1.Cells[Localization.StringTable.Get(545296)].Value.ToString(), out tmp) && !double.TryParse(vDGVR2.Cells[Localization.StringTable.Get(545312)].Value.ToString(), out tmp))
+                if (!double.TryParse(Convert.ToString(vDGVR1.Cells[Localization.StringTable.Get(545296)].Value), out tmp) && !double.TryParse(Convert.ToString(vDGVR2.Cells[Localization.StringTable.Get(545312)].Value), out tmp))
                 {
                     return 0;
                 }
-                else if (!double.TryParse(vDGVR1.Cells[Localization.StringTable.Get(545328)].Value.ToString(), out tmp))
+                else if (!double.TryParse(Convert.ToString(vDGVR1.Cells[Localization.StringTable.Get(545328)].Value), out tmp))
                 {
                     return 1;
                 }
-                else if (!double.TryParse(vDGVR2.Cells[Localization.StringTable.Get(545344)].Value.ToString(), out tmp))
+                else if (!double.TryParse(Convert.ToString(vDGVR2.Cells[Localization.StringTable.Get(545344)].Value), out tmp))
                 {
                     return -1;
                 }
@@ -64,8 +64,8 @@ namespace GridSorting
                 }
             }
             catch (Exception ex) { }
-            // Any exception lands here, including a null from the "as" casts or a missing cell or
-            // value, so the pair compares equal and the sort is not interrupted.
+            // Any exception lands here, including a null from the "as" casts or a missing
+            // cell, so the pair compares equal and the sort is not interrupted.
             return 0;
         }
     }
