@@ -222,12 +222,14 @@ namespace SitNGoWizard
 
             using (StringReader reader = new StringReader(text))
             {
-                while (-1 != reader.Peek())
+                string pendingLine = null;
+                while (null != pendingLine || -1 != reader.Peek())
                 {
                     int lineCount = 0;
                     Game game = new Game(PokerSiteManager, options);
                     game.SiteID = m_siteID;
-                    string thisLine = reader.ReadLine();
+                    string thisLine = pendingLine ?? reader.ReadLine();
+                    pendingLine = null;
                     string nextLine = string.Empty;
                     // One game is read until the hero has a real action, because later lines of
                     // the hand are not needed.
@@ -288,7 +290,12 @@ namespace SitNGoWizard
                                     break;
                                 }
                             }
-                            if (isGameEnd) break;
+                            if (isGameEnd)
+                            {
+                                // The line after the end may already be the next hand's header.
+                                pendingLine = nextLine;
+                                break;
+                            }
 
                             if (!ParseNonAction(game, thisLine, nextLine))
                             {
@@ -371,8 +378,8 @@ namespace SitNGoWizard
 
         private bool ValidateHeroHoleCards(Game game)
         {
-            // A blank rank becomes "A". Two cards that are already rank plus suit are kept;
-            // otherwise each card gets a random suit, and the two suits always differ.
+            // A blank rank becomes "A". Cards that are already rank plus suit are kept; a card
+            // without a suit gets a random one, and the two suits always differ.
             if (2 > game.HeroHoleCards.Length) return false;
 
             if (0 == game.HeroHoleCards[0].Length)
@@ -385,13 +392,20 @@ namespace SitNGoWizard
                 return true;
 
             // Next(Length - 1) never picks the last entry of DeckUtil.SUITS.
-            char suit1 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
-            char suit2 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
+            char suit1 = 2 == game.HeroHoleCards[0].Length ? game.HeroHoleCards[0][1] : DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
+            char suit2 = 2 == game.HeroHoleCards[1].Length ? game.HeroHoleCards[1][1] : DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
             while (suit1 == suit2)
-                suit2 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
+            {
+                if (2 == game.HeroHoleCards[1].Length)
+                    suit1 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
+                else
+                    suit2 = DeckUtil.SUITS[_random.Next(DeckUtil.SUITS.Length - 1)];
+            }
 
-            game.HeroHoleCards[0] = game.HeroHoleCards[0] + suit1;
-            game.HeroHoleCards[1] = game.HeroHoleCards[1] + suit2;
+            if (2 != game.HeroHoleCards[0].Length)
+                game.HeroHoleCards[0] = game.HeroHoleCards[0] + suit1;
+            if (2 != game.HeroHoleCards[1].Length)
+                game.HeroHoleCards[1] = game.HeroHoleCards[1] + suit2;
 
             return true;
         }
