@@ -27,23 +27,23 @@ namespace SitNGoWizard
 				{
 					case "MinimumOpponentOpenRange":
 					    // The stored partner is a fraction, so it is scaled to percent and
-					    // truncated: a stored 0.255 compares as 25.
-					    if (newRange > (int)(100 * (double)QuizOptions.StaticOptions["quizOpponentOpenRangeMax"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The minimum hand range cannot be greater than the maximum hand range."); }
+					    // rounded: a stored 0.29 compares as 29.
+					    if (newRange > (int)Math.Round(100 * (double)QuizOptions.StaticOptions["quizOpponentOpenRangeMax"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The minimum hand range cannot be greater than the maximum hand range."); }
 						break;
 					case "MaximumOpponentOpenRange":
-					    if (newRange < (int)(100 * (double)QuizOptions.StaticOptions["quizOpponentOpenRangeMin"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The maximum hand range cannot be less than the minimum hand range."); }
+					    if (newRange < (int)Math.Round(100 * (double)QuizOptions.StaticOptions["quizOpponentOpenRangeMin"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The maximum hand range cannot be less than the minimum hand range."); }
 						break;
 					case "MinimumOpponentCallRange":
-						if (newRange > (int)(100 * (double)QuizOptions.StaticOptions["quizOpponentCallRangeMax"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The minimum hand range cannot be greater than the maximum hand range."); }
+						if (newRange > (int)Math.Round(100 * (double)QuizOptions.StaticOptions["quizOpponentCallRangeMax"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The minimum hand range cannot be greater than the maximum hand range."); }
 						break;
 					case "MaximumOpponentCallRange":
-						if (newRange < (int)(100 * (double)QuizOptions.StaticOptions["quizOpponentCallRangeMin"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The maximum hand range cannot be less than the minimum hand range."); }
+						if (newRange < (int)Math.Round(100 * (double)QuizOptions.StaticOptions["quizOpponentCallRangeMin"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The maximum hand range cannot be less than the minimum hand range."); }
 						break;
 					case "MinimumOpponentOvercallRange":
-						if (newRange > (int)(100 * (double)QuizOptions.StaticOptions["quizOpponentOvercallRangeMax"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The minimum hand range cannot be greater than the maximum hand range."); }
+						if (newRange > (int)Math.Round(100 * (double)QuizOptions.StaticOptions["quizOpponentOvercallRangeMax"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The minimum hand range cannot be greater than the maximum hand range."); }
 						break;
 					case "MaximumOpponentOvercallRange":
-						if (newRange < (int)(100 * (double)QuizOptions.StaticOptions["quizOpponentOvercallRangeMin"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The maximum hand range cannot be less than the minimum hand range."); }
+						if (newRange < (int)Math.Round(100 * (double)QuizOptions.StaticOptions["quizOpponentOvercallRangeMin"])) { throw new ArgumentOutOfRangeException(context.PropertyDescriptor.Name, "The maximum hand range cannot be less than the minimum hand range."); }
 						break;
 					default:
 						break;
