@@ -133,8 +133,10 @@ namespace SitNGoWizard
 
         public void ResetData()
         {
-            // Only the simulator's game is detached. Cached series in _seriesDataModels are kept.
+            // The simulator's game is detached and the cached series, which hold its old
+            // accumulators, are dropped.
             GameSimulator.Instance.Game = null;
+            _seriesDataModels.Clear();
         }
 
         public override string ToString()
