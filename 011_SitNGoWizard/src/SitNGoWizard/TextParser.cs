@@ -627,7 +627,7 @@ namespace SitNGoWizard
 				m_chipMultiplier = 1.0;
 				if (handle.HasAttribute(Attr.chipMultiplier.ToString()))
 				{
-					m_chipMultiplier = double.Parse(handle.GetAttribute(Attr.chipMultiplier.ToString()));
+					m_chipMultiplier = double.Parse(handle.GetAttribute(Attr.chipMultiplier.ToString()), System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				if (handle.HasAttribute(Attr.stacksAfterPosting.ToString()))
