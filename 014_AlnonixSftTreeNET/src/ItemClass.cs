@@ -273,6 +273,7 @@ namespace Alnonix.SftTreeNET {
             }
 
             m_fHandleRelease = false;
+            bool fWasSelected = this.Selected;
             if (fCallHandleSelection && strat.evArgs.Button == MouseButtons.Left) {
               // Pressing an already selected item defers selection to mouse-up, so the press can
               // still start a drag of the whole selection.
@@ -283,11 +284,12 @@ namespace Alnonix.SftTreeNET {
               }
             }
 
-            // Recomputes the deferral flag. In this case only a selected body item under item
-            // selection defers, so header and footer items never select on release.
+            // Recomputes the deferral flag. In this case only a body item that was selected before
+            // the press defers under item selection, so header and footer items never select on
+            // release.
             if (fCallHandleSelection && strat.evArgs.Button == MouseButtons.Left) {
               m_fHandleRelease = false;
-              if (UsageLocation == UsageLocationEnum.items && OwningControl.IsItemSelection && this.Selected) {
+              if (UsageLocation == UsageLocationEnum.items && OwningControl.IsItemSelection && fWasSelected) {
                 m_fHandleRelease = true;
               }
 
