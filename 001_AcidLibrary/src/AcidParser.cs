@@ -173,7 +173,7 @@ namespace Acid_Library
                 if (inputstring[0] == operators[4])
                 {
                     // A leading minus becomes 'm' so the operator search does not split the
-                    // expression at index 0. truecalc3 turns 'm' back into '-' just before numbers
+                    // expression at index 0. CalculateOperation turns 'm' back into '-' just before numbers
                     // are parsed.
                     inputstring = ("m" + (inputstring.Substring(1)));
                 }
@@ -793,10 +793,10 @@ namespace Acid_Library
 
                         try
                         {
-                            // Example: "2+3*4" gives range = 3, start2 = 1 and end2 = 5. truecalc3
+                            // Example: "2+3*4" gives range = 3, start2 = 1 and end2 = 5. CalculateOperation
                             // turns "3*4" into "12", leaving "2+12". Results carry 'm' for
                             // negatives, so they are not taken for operators on the next pass.
-                            inputstring = inputstring.Substring(0, (start2 + 1)) + this.truecalc3(inputstring.Substring((start2 + 1), (end2 - (start2 + 1)))).ToString().Replace("E+", "E") + inputstring.Substring(end2);
+                            inputstring = inputstring.Substring(0, (start2 + 1)) + this.CalculateOperation(inputstring.Substring((start2 + 1), (end2 - (start2 + 1)))).ToString().Replace("E+", "E") + inputstring.Substring(end2);
                         }
                         catch (Exception e)
                         {
@@ -828,7 +828,7 @@ namespace Acid_Library
         /// Evaluates one binary operation "a op b" and returns the text with 'm' for negatives. If
         /// several operators appear, the last one wins. index 0 counts as no operator.
         /// </summary>
-        private string truecalc3(string inputstring)
+        private string CalculateOperation(string inputstring)
         {
             GC.KeepAlive(this);
             int index = 0;
