@@ -16,7 +16,7 @@ namespace Scanner
         private void bwScanIP_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
-            SortableBindingList<ScanProfile> ni = GetScanProfile(PokerRoom.iPoker);
+            SortableBindingList<ScanProfile> profiles = GetScanProfile(PokerRoom.iPoker);
             pbScanIPoker.BeginInvoke((MethodInvoker)delegate { pbScanIPoker.BackgroundImage = global::Scanner.Properties.Resources.stop; });
             StringBuilder m = new StringBuilder(500);
             PokerGame g = GetGame();
@@ -97,7 +97,7 @@ namespace Scanner
                                         k[6], g, k[7]);
                                 tx.Currency = k[8];
 
-                                if (!MeetScanFilter(ref tx, ref ni))
+                                if (!MeetScanFilter(ref tx, ref profiles))
                                     continue;
 
                                 try
@@ -236,7 +236,7 @@ namespace Scanner
 
                                 if (!tx.Players.StartsWith("0"))
                                 {
-                                    if (MeetScanFilter(ref tx, ref ni))
+                                    if (MeetScanFilter(ref tx, ref profiles))
                                     {
                                         try
                                         {
@@ -316,9 +316,9 @@ namespace Scanner
             try
             {
                 HEM_SERVER2.HEMService1 serve = new HEM_SERVER2.HEMService1();
-                for (int i = 0; i < ni.Count; i++)
+                for (int i = 0; i < profiles.Count; i++)
                 {
-                    ScanProfile sp = ni[i];
+                    ScanProfile sp = profiles[i];
 
                     // In wizard mode the profile decides the game, with Holdem first, then Omaha,
                     // then Omaha hi-lo.
@@ -404,7 +404,7 @@ namespace Scanner
                                     // Player names start at field 12 of the record.
                                     QueryForPlayer2(parts, 12, ref tx, PokerRoom.iPoker, false);
                                     worker.ReportProgress(j * 100 / lines.Length);
-                                    if (worker.CancellationPending) { e.Cancel = true; j = 9999999; i = ni.Count; }
+                                    if (worker.CancellationPending) { e.Cancel = true; j = 9999999; i = profiles.Count; }
                                 }
                                 catch (Exception ex) { Global.m_Log.AddToLog(ex.ToString(), true); }
                             }
@@ -456,17 +456,17 @@ namespace Scanner
         {
             CheckButtonStates();
         }
-        private delegate void fdb(OngameSkin os);
+        private delegate void InstallAccessBridgeHandler(OngameSkin os);
         /// <summary>
         /// Called from the worker thread, so the dialog is marshalled to the UI thread. Invoke
         /// blocks the worker until the dialog closes.
         /// </summary>
-        private void FDB(OngameSkin os)
+        private void AskFolderAndInstallAccessBridge(OngameSkin os)
         {
             if (dgvTables.InvokeRequired)
             {
-                fdb hm = new fdb(FDB);
-                this.Invoke(hm, new object[] { os });
+                InstallAccessBridgeHandler handler = new InstallAccessBridgeHandler(AskFolderAndInstallAccessBridge);
+                this.Invoke(handler, new object[] { os });
                 return;
             }
 
@@ -481,7 +481,7 @@ namespace Scanner
         private void bwScanOG_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
-            SortableBindingList<ScanProfile> ni = GetScanProfile(PokerRoom.Party);
+            SortableBindingList<ScanProfile> profiles = GetScanProfile(PokerRoom.Party);
             pbScanOngame.BeginInvoke((MethodInvoker)delegate { pbScanOngame.BackgroundImage = global::Scanner.Properties.Resources.stop; });
             StringBuilder m = new StringBuilder(500);
             PokerGame g = GetGame();
@@ -512,7 +512,7 @@ namespace Scanner
                         string dir = OnGame.OnGame.GetInstallFolder(osg);
                         if (dir == "")
                         {
-                            FDB(osg);
+                            AskFolderAndInstallAccessBridge(osg);
                         }
                         else
                             OnGame.OnGame.installAccessBridge(Path.Combine(Global.AppPath, "FishFinder/jab"), osg, dir);
@@ -524,9 +524,9 @@ namespace Scanner
                         MessageBox.Show("Ongame lobby not found.\nDid you run Ongame and BelteLin as admin?\n");
                         return;
                     }
-                    for (int i = 0; i < ni.Count; i++)
+                    for (int i = 0; i < profiles.Count; i++)
                     {
-                        ScanProfile sp = ni[i];
+                        ScanProfile sp = profiles[i];
 
                         if (m_Wizzard)
                         {
@@ -590,7 +590,7 @@ namespace Scanner
                                             "0", t[5], g, t[6]);
                                         tx.Currency = "$";
 
-                                        if (!MeetScanFilter(ref tx, ref ni))
+                                        if (!MeetScanFilter(ref tx, ref profiles))
                                             continue;
 
                                         try
@@ -651,7 +651,7 @@ namespace Scanner
                             
                             worker.ReportProgress(k * 100 / tablecount);
                             // Pushes k and i past the end, which ends the table loop and the profile loop.
-                            if (worker.CancellationPending) { e.Cancel = true; k = tablecount + 1; i = ni.Count; }
+                            if (worker.CancellationPending) { e.Cancel = true; k = tablecount + 1; i = profiles.Count; }
                         }
                     }
                     return;                    
