@@ -149,16 +149,14 @@ namespace SitNGoWizard.OpponentModel
 		public static String ToString(List<Double> values)
 		{
 			StringBuilder output = new StringBuilder();
-			Double temp;
 
 			foreach (Double val in values )
 			{
-				temp = (Double)val;
 				if (0 < output.Length)
 				{
 					output.Append(",");
 				}
-				output.Append(temp.ToString(CultureInfo.InvariantCulture));
+				output.Append(val.ToString(CultureInfo.InvariantCulture));
 			}
 
 			return output.ToString();

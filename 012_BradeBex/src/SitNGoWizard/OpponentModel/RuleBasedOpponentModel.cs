@@ -417,8 +417,7 @@ namespace SitNGoWizard.OpponentModel
                 int handRangeCount = 0;
                 foreach (double value in HandRanges.Values)
                 {
-                    double handRange = (double)value;
-                    if (0.0 <= handRange)
+                    if (0.0 <= value)
                     {
                         ++handRangeCount;
                     }
