@@ -301,23 +301,23 @@ namespace Replayer
         /// Returns the first entry of the given kind, or null when there is none. Operations must
         /// be set before this runs, because enumerating a null list throws.
         /// </summary>
-        internal OV0DXrTfy9XtsghYkw FindOperation(int kind)
+        internal Operation FindOperation(int kind)
         {
-            foreach (OV0DXrTfy9XtsghYkw t in this.operations)
+            foreach (Operation t in this.operations)
             {
                 // Date and ForMat entries never match any kind.
-                if (t.MXhFJpB5IL() == OV0DXrTfy9XtsghYkw.aOecHlGTPr7BmGpDAD.Date || t.MXhFJpB5IL() == OV0DXrTfy9XtsghYkw.aOecHlGTPr7BmGpDAD.ForMat)
+                if (t.GetOperationType() == Operation.OperationType.Date || t.GetOperationType() == Operation.OperationType.ForMat)
                 {
                     continue;
                 }
-                if (t.GTfF3cPRhw == kind)
+                if (t.Kind == kind)
                     return t;
             }
             return null;
         }
 
-        private List<OV0DXrTfy9XtsghYkw> operations;
-        internal List<OV0DXrTfy9XtsghYkw> Operations
+        private List<Operation> operations;
+        internal List<Operation> Operations
         {
             get { return this.operations; }
             set
@@ -440,7 +440,7 @@ namespace Replayer
             DevComponents.DotNetBar.PanelEx panel = (DevComponents.DotNetBar.PanelEx)sender;
             // Kind 0 maps to panelEx1, 1 to panelEx4, 2 to panelEx3 and 3 to panelEx2. This must
             // match the mapping in the Operations setter.
-            OV0DXrTfy9XtsghYkw selectedOperation = this.FindOperation(panel == panelEx1 ? 0 :
+            Operation selectedOperation = this.FindOperation(panel == panelEx1 ? 0 :
                                                                    panel == panelEx4 ? 1 :
                                                                    panel == panelEx3 ? 2 :
                                                                    3);

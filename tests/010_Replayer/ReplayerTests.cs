@@ -83,8 +83,8 @@ namespace Tests.Replayer
             Assert.Equal(3, r.CurrentValue);
         }
 
-        static OV0DXrTfy9XtsghYkw Op(int kind, OV0DXrTfy9XtsghYkw.aOecHlGTPr7BmGpDAD type = OV0DXrTfy9XtsghYkw.aOecHlGTPr7BmGpDAD.Action) =>
-            new OV0DXrTfy9XtsghYkw { GTfF3cPRhw = kind, Type = type };
+        static Operation Op(int kind, Operation.OperationType type = Operation.OperationType.Action) =>
+            new Operation { Kind = kind, Type = type };
 
         [Fact]
         public void Panels_jump_to_the_first_operation_of_their_kind()
@@ -92,7 +92,7 @@ namespace Tests.Replayer
             var (r, senders) = Remote();
             r.MaxValue = 10;
             // The Date entry has kind 2 too but never matches; the index still counts it.
-            r.Operations = new List<OV0DXrTfy9XtsghYkw> { Op(0), Op(2, OV0DXrTfy9XtsghYkw.aOecHlGTPr7BmGpDAD.Date), Op(0), Op(1), Op(2), Op(2) };
+            r.Operations = new List<Operation> { Op(0), Op(2, Operation.OperationType.Date), Op(0), Op(1), Op(2), Op(2) };
             Assert.True(Field<Control>(r, "panelEx1").Enabled);
             Assert.True(Field<Control>(r, "panelEx4").Enabled);
             Assert.True(Field<Control>(r, "panelEx3").Enabled);
@@ -113,9 +113,9 @@ namespace Tests.Replayer
         [Fact]
         public void ShowPlayers_lays_out_three_per_column()
         {
-            var game = new JfhChIq2h6VvE2lN6e();
+            var game = new Game();
             for (int i = 0; i < 4; i++)
-                game.zCPaXmLFIX.Add(new Player { aM4RIBkhg3 = "player" + i, IvyRuSXH8K = i == 1, Amount = 1.5m * i });
+                game.Players.Add(new Player { Name = "player" + i, IvyRuSXH8K = i == 1, Amount = 1.5m * i });
             var c = new PlayerSummaryControl();
             c.ShowPlayers(game);
 
@@ -137,7 +137,7 @@ namespace Tests.Replayer
         public void ShowPlayers_with_no_players_leaves_an_empty_3_by_50_panel()
         {
             var c = new PlayerSummaryControl();
-            c.ShowPlayers(new JfhChIq2h6VvE2lN6e());
+            c.ShowPlayers(new Game());
             Assert.Empty(c.Controls);
             Assert.Equal(new System.Drawing.Size(3, 50), c.Size);
         }

@@ -66,9 +66,9 @@ namespace Replayer.Controls
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal void ShowPlayers(No2MMDHRSNuZLlHfJo.JfhChIq2h6VvE2lN6e game)
+        internal void ShowPlayers(No2MMDHRSNuZLlHfJo.Game game)
         {
-            var players = game.zCPaXmLFIX;
+            var players = game.Players;
             // Clearing also removes the two template labels; after this they serve only as the
             // source of font and colour for the labels built below.
             var removed = Controls.Cast<Control>().ToArray();
@@ -97,7 +97,7 @@ namespace Replayer.Controls
                 amountLabel.ForeColor = amountTemplateLabel.ForeColor;
                 amountLabel.Location = new Point(left, top);
                 amountLabel.AutoSize = true;
-                amountLabel.Text = qD6RB9VrSmlQcSsnTO.ddMdojLR9RqlDH7T0x.NN6CeKo2M(player.hj0RxtuDGw(game));
+                amountLabel.Text = qD6RB9VrSmlQcSsnTO.AmountFormatter.Format(player.GetAmount(game));
                 Controls.Add(amountLabel);
 
                 Label nameLabel = new Label();
@@ -107,7 +107,7 @@ namespace Replayer.Controls
                 // width.
                 nameLabel.Location = new Point(left + 40, top);
                 nameLabel.AutoSize = true;
-                nameLabel.Text = string.Concat(player.aM4RIBkhg3, player.IvyRuSXH8K ? OmsjhG1tXKeicI0GF1.EI2Ov2jUywF7JerLaS.Rhgay2wmdX(876) : OmsjhG1tXKeicI0GF1.EI2Ov2jUywF7JerLaS.Rhgay2wmdX(910));
+                nameLabel.Text = string.Concat(player.Name, player.IvyRuSXH8K ? OmsjhG1tXKeicI0GF1.EI2Ov2jUywF7JerLaS.Rhgay2wmdX(876) : OmsjhG1tXKeicI0GF1.EI2Ov2jUywF7JerLaS.Rhgay2wmdX(910));
                 Controls.Add(nameLabel);
 
                 if (nameLabel.Right > Width)

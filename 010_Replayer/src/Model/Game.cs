@@ -5,39 +5,39 @@ using System.Globalization;
 
 namespace JkFZritol5ew5hunBL
 {
-    internal class OV0DXrTfy9XtsghYkw
+    internal class Operation
     {
-        internal enum aOecHlGTPr7BmGpDAD { Action, Date, ForMat }
+        internal enum OperationType { Action, Date, ForMat }
 
-        internal aOecHlGTPr7BmGpDAD Type;
+        internal OperationType Type;
         // The kind a remote panel jumps to (0 to 3).
-        internal int GTfF3cPRhw;
+        internal int Kind;
 
-        internal aOecHlGTPr7BmGpDAD MXhFJpB5IL() { return Type; }
+        internal OperationType GetOperationType() { return Type; }
     }
 }
 
 namespace No2MMDHRSNuZLlHfJo
 {
-    internal class JfhChIq2h6VvE2lN6e
+    internal class Game
     {
-        internal List<Player> zCPaXmLFIX = new List<Player>();
+        internal List<Player> Players = new List<Player>();
     }
 
     internal class Player
     {
-        internal string aM4RIBkhg3;
+        internal string Name;
         internal bool IvyRuSXH8K;
         internal decimal Amount;
 
-        internal decimal hj0RxtuDGw(JfhChIq2h6VvE2lN6e game) { return Amount; }
+        internal decimal GetAmount(Game game) { return Amount; }
     }
 }
 
 namespace qD6RB9VrSmlQcSsnTO
 {
-    internal static class ddMdojLR9RqlDH7T0x
+    internal static class AmountFormatter
     {
-        internal static string NN6CeKo2M(decimal amount) { return amount.ToString("0.##", CultureInfo.InvariantCulture); }
+        internal static string Format(decimal amount) { return amount.ToString("0.##", CultureInfo.InvariantCulture); }
     }
 }
