@@ -264,7 +264,7 @@ namespace DorviNia
         {
             string filter = "";
             List<string> filterList = new List<string>();
-            string orWhere;
+            string playerWhere;
             // A fixed en-US culture makes the numbers formatted into SQL always use '.' as the
             // decimal separator, whatever the user's locale.
             IFormatProvider culture = new System.Globalization.CultureInfo("en-US", true);
@@ -324,24 +324,24 @@ namespace DorviNia
             }
 
             // Users can search using custom player filters on players involved in the hand
-            List<string> tmp = CSVParser.Parser(PlayerSelection.ExcludePlayers.Text);
+            List<string> playerNames = CSVParser.Parser(PlayerSelection.ExcludePlayers.Text);
 
-            if (tmp.Count > 0)
+            if (playerNames.Count > 0)
             {
-                orWhere = "";
+                playerWhere = "";
 
-                foreach (string s in tmp)
+                foreach (string s in playerNames)
                 {
 
                     // Excluded names are ANDed together inside one parenthesised term, which is
                     // then ANDed with the rest.
-                    if (orWhere.Length > 0 && s.Length > 0) orWhere = orWhere + " AND ";
+                    if (playerWhere.Length > 0 && s.Length > 0) playerWhere = playerWhere + " AND ";
 
                     if (s.Length > 0 && gameType != GameType.HoldemTournament)
                     {
                         // Single quotes are doubled so a name containing ' stays inside the SQL
                         // string literal.
-                        orWhere = orWhere + "P.playername != '" + s.Trim().Replace("'", "''") + "'";
+                        playerWhere = playerWhere + "P.playername != '" + s.Trim().Replace("'", "''") + "'";
                     }
 
                     if (s.Length > 0 && gameType == GameType.HoldemTournament)
@@ -349,35 +349,35 @@ namespace DorviNia
                         // Tournament filters use PostgreSQL's case-insensitive regex operators
                         // (~*, !~*) instead of exact equality, so the text is treated as a
                         // pattern.
-                        orWhere = orWhere + "P.playername !~* '" + s.Trim().Replace("'", "''") + "'";
+                        playerWhere = playerWhere + "P.playername !~* '" + s.Trim().Replace("'", "''") + "'";
                     }
                 }
 
-                if (orWhere.Length > 0) filterList.Add("( " + orWhere + ") ");
+                if (playerWhere.Length > 0) filterList.Add("( " + playerWhere + ") ");
             }
 
-            tmp = CSVParser.Parser(PlayerSelection.IncludePlayers.Text);
+            playerNames = CSVParser.Parser(PlayerSelection.IncludePlayers.Text);
 
-            if (tmp.Count > 0)
+            if (playerNames.Count > 0)
             {
-                orWhere = "";
+                playerWhere = "";
 
-                foreach (string s in tmp)
+                foreach (string s in playerNames)
                 {
 
-                    if (orWhere.Length > 0 && s.Length > 0) orWhere = orWhere + " OR ";
+                    if (playerWhere.Length > 0 && s.Length > 0) playerWhere = playerWhere + " OR ";
 
                     if (s.Length > 0 && gameType != GameType.HoldemTournament)
                     {
-                        orWhere = orWhere + " P.playername = '" + s.Trim().Replace("'", "''") + "' ";
+                        playerWhere = playerWhere + " P.playername = '" + s.Trim().Replace("'", "''") + "' ";
                     }
                     if (s.Length > 0 && gameType == GameType.HoldemTournament)
                     {
-                        orWhere = orWhere + " P.playername ~* '" + s.Trim().Replace("'", "''") + "' ";
+                        playerWhere = playerWhere + " P.playername ~* '" + s.Trim().Replace("'", "''") + "' ";
                     }
                 }
 
-                if (orWhere.Length > 0) filterList.Add("( " + orWhere + ") ");
+                if (playerWhere.Length > 0) filterList.Add("( " + playerWhere + ") ");
             }
 
             if (PlayerSelection.PositionInHand.SelectedIndex > 0)
