@@ -49,7 +49,7 @@ namespace IxreTro
             // Line endings are normalised to '\n' so the split below handles both CRLF and LF
             // files. Blank lines are dropped by RemoveEmptyEntries.
             Hand = Hand.Replace("\r\n", "\n");
-            string[] lines = Hand.Split(new string[] { (@"" + ((char)(10))) }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = Hand.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
             string currentLine;
             string nextLine;
             int i = 0;
@@ -116,14 +116,14 @@ namespace IxreTro
                             // The euro sign is mapped to '$' so a single delimiter "- $" works for
                             // both currencies. The text between it and " - " is "small/big".
                             SmallBlindBigBlind = CommonFunctions.GetBetween(currentLine.Replace("€", "$"), "- $", " - ", false).Replace("$", "");
-                            handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[0]);
-                            handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[1]);
+                            handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[0]);
+                            handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[1]);
                             // For limit games the header gives the bet sizes, and halving them
                             // gives the blinds. For example, "$2/$4" is stored as SB 1 and BB 2.
                             if ((handDetails.ThePokerGameType == PokerGameType.LIMHoldem))
                             {
-                                handDetails.BigBlindAmount = (handDetails.BigBlindAmount / ((decimal)(2)));
-                                handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / ((decimal)(2)));
+                                handDetails.BigBlindAmount = (handDetails.BigBlindAmount / 2);
+                                handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / 2);
                             }
                         }
                         catch
@@ -137,8 +137,8 @@ namespace IxreTro
                         // "Holdem". It is expected as "h:m:s-y/m/d": the '-' split gives time then
                         // date.
                         string gameHandDate = CommonFunctions.GetBetween(currentLine, "em - ", "", true);
-                        string[] gDate = gameHandDate.Split(new char[] { (char)(45) })[1].Split(new char[] { (char)(47) });
-                        string[] gTime = gameHandDate.Split(new char[] { (char)(45) })[0].Split(new char[] { (char)(58) });
+                        string[] gDate = gameHandDate.Split(new char[] { '-' })[1].Split(new char[] { '/' });
+                        string[] gTime = gameHandDate.Split(new char[] { '-' })[0].Split(new char[] { ':' });
                         handDetails.HandDate = new DateTime(int.Parse(gDate[0]), int.Parse(gDate[1]), int.Parse(gDate[2]), int.Parse(gTime[0]), int.Parse(gTime[1]), int.Parse(gTime[2]));
                     }
                     else
@@ -148,12 +148,12 @@ namespace IxreTro
                         // signs are removed.
                         blindAmount = CommonFunctions.GetBetween(currentLine.Replace("€", "$"), "$", " ", false);
                         SmallBlindBigBlind = blindAmount.Replace("$", "");
-                        handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[0]);
-                        handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[1]);
+                        handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[0]);
+                        handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[1]);
                         if ((handDetails.ThePokerGameType == PokerGameType.LIMHoldem))
                         {
-                            handDetails.BigBlindAmount = (handDetails.BigBlindAmount / ((decimal)(2)));
-                            handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / ((decimal)(2)));
+                            handDetails.BigBlindAmount = (handDetails.BigBlindAmount / 2);
+                            handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / 2);
                         }
                         // Some exports put the table on its own line after the header, and that
                         // line is preferred. Otherwise the name is cut from "Table " up to " - $"
@@ -175,8 +175,8 @@ namespace IxreTro
                         // "Omaha" is rewritten to "Holdem" only so the "em - " date anchor is also
                         // found in Omaha headers.
                         string gameHandDate = CommonFunctions.GetBetween(currentLine.Replace("Omaha", "Holdem"), "em - ", "", true);
-                        gDate = gameHandDate.Split(new char[] { (char)(45) })[1].Split(new char[] { (char)(47) });
-                        gTime = gameHandDate.Split(new char[] { (char)(45) })[0].Split(new char[] { (char)(58) });
+                        gDate = gameHandDate.Split(new char[] { '-' })[1].Split(new char[] { '/' });
+                        gTime = gameHandDate.Split(new char[] { '-' })[0].Split(new char[] { ':' });
                         handDetails.HandDate = new DateTime(int.Parse(gDate[0]), int.Parse(gDate[1]), int.Parse(gDate[2]), int.Parse(gTime[0]), int.Parse(gTime[1]), int.Parse(gTime[2]));
                     }
                 }
@@ -219,15 +219,15 @@ namespace IxreTro
                                     // tournaments. For example, with a BB of 0.50 the cash stack
                                     // becomes 100. This relies on the header, and its blinds,
                                     // coming before the seats.
-                                    if ((stackSize == ((decimal)(10000000))))
+                                    if ((stackSize == 10000000))
                                     {
                                         if ((handDetails.IsTourney == false))
                                         {
-                                            stackSize = (handDetails.BigBlindAmount * ((decimal)(200)));
+                                            stackSize = (handDetails.BigBlindAmount * 200);
                                         }
                                         else
                                         {
-                                            stackSize = (handDetails.BigBlindAmount * ((decimal)(100)));
+                                            stackSize = (handDetails.BigBlindAmount * 100);
                                         }
                                     }
                                     sbDetailLines.Append((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Seat\" SeatNumber=\"" + seatNumber + "\" StackSize=\"" + stackSize + "\"/>\n"));
@@ -239,8 +239,8 @@ namespace IxreTro
                                     // Every seated player is given a zero entry here. The action
                                     // branches below index these dictionaries directly, so an
                                     // action by an unseated name throws KeyNotFoundException.
-                                    playerPutInThisStreet.Add(playerName, ((decimal)(0)));
-                                    playerPutInEntireHand.Add(playerName, ((decimal)(0)));
+                                    playerPutInThisStreet.Add(playerName, 0);
+                                    playerPutInEntireHand.Add(playerName, 0);
                                     startingStackMinusBets.Add(playerName, stackSize);
                                 }
                                 catch (Exception ex)
@@ -328,7 +328,7 @@ namespace IxreTro
                                                             // "10" is written as "T" so each rank is one
                                                             // character.
                                                             string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace("10", "T").Replace(" ", "");
-                                                            sbDetailLines.Append((@"<DetailLine Action=""DealingFlop"" Cards=""" + EscapeAttribute(cards) + @""" />" + (char)(10)));
+                                                            sbDetailLines.Append((@"<DetailLine Action=""DealingFlop"" Cards=""" + EscapeAttribute(cards) + @""" />" + '\n'));
                                                         }
                                                         else
                                                         {
@@ -340,7 +340,7 @@ namespace IxreTro
                                                                 }
                                                                 ZeroOutPlayerPutIn(playerPutInThisStreet);
                                                                 string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace("10", "T");
-                                                                sbDetailLines.Append((@"<DetailLine Action=""DealingTurn"" Cards=""" + EscapeAttribute(cards) + @""" />" + (char)(10)));
+                                                                sbDetailLines.Append((@"<DetailLine Action=""DealingTurn"" Cards=""" + EscapeAttribute(cards) + @""" />" + '\n'));
                                                             }
                                                             else
                                                             {
@@ -352,7 +352,7 @@ namespace IxreTro
                                                                     }
                                                                     ZeroOutPlayerPutIn(playerPutInThisStreet);
                                                                     string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace("10", "T");
-                                                                    sbDetailLines.Append((@"<DetailLine Action=""DealingRiver"" Cards=""" + EscapeAttribute(cards) + @""" />" + (char)(10)));
+                                                                    sbDetailLines.Append((@"<DetailLine Action=""DealingRiver"" Cards=""" + EscapeAttribute(cards) + @""" />" + '\n'));
                                                                 }
                                                                 else
                                                                 {
@@ -441,7 +441,7 @@ namespace IxreTro
                                                                                                 sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Wins\" Amount=\"" + amt) + "\"/>\n")));
                                                                                                 if ((playerWinnings.ContainsKey(playerName) == false))
                                                                                                 {
-                                                                                                    playerWinnings.Add(playerName, ((decimal)(0)));
+                                                                                                    playerWinnings.Add(playerName, 0);
                                                                                                 }
                                                                                                 playerWinnings[playerName] = (playerWinnings[playerName] + amt);
                                                                                             }
@@ -452,12 +452,12 @@ namespace IxreTro
                                                                                                     // The player name is everything after "returned to
                                                                                                     // ", which is 12 characters long. The name runs to
                                                                                                     // the end of the line.
-                                                                                                    string playerName = currentLine.Substring((currentLine.LastIndexOf("returned to ") + ((int)(12))));
+                                                                                                    string playerName = currentLine.Substring((currentLine.LastIndexOf("returned to ") + 12));
                                                                                                     decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, "Uncalled bet of ", " returned ", true).Replace("$", "").Replace("€", ""));
                                                                                                     sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Returned\" Amount=\"" + amt) + "\"/>\n")));
                                                                                                     if ((playerWinnings.ContainsKey(playerName) == false))
                                                                                                     {
-                                                                                                        playerWinnings.Add(playerName, ((decimal)(0)));
+                                                                                                        playerWinnings.Add(playerName, 0);
                                                                                                     }
                                                                                                     playerWinnings[playerName] = (playerWinnings[playerName] + amt);
                                                                                                 }
@@ -489,7 +489,7 @@ namespace IxreTro
                                                                                                         {
                                                                                                             if ((currentLine == "*** HOLE CARDS ***"))
                                                                                                             {
-                                                                                                                sbDetailLines.Append((@"<DetailLine Action=""DealingDownCards"" />" + (char)(10)));
+                                                                                                                sbDetailLines.Append((@"<DetailLine Action=""DealingDownCards"" />" + '\n'));
                                                                                                             }
                                                                                                             else
                                                                                                             {
@@ -500,7 +500,7 @@ namespace IxreTro
                                                                                                                     sbDetailLines.Append((((("<DetailLine PlayerName=\"" + EscapeAttribute(playerName)) + "\" Action=\"Wins\" Amount=\"" + amt) + "\"/>\n")));
                                                                                                                     if ((playerWinnings.ContainsKey(playerName) == false))
                                                                                                                     {
-                                                                                                                        playerWinnings.Add(playerName, ((decimal)(0)));
+                                                                                                                        playerWinnings.Add(playerName, 0);
                                                                                                                     }
                                                                                                                     playerWinnings[playerName] = (playerWinnings[playerName] + amt);
                                                                                                                     if (currentLine.Contains(", showed"))
@@ -526,7 +526,7 @@ namespace IxreTro
                                                                                                                     {
                                                                                                                         string playerName = currentLine.Substring(0, currentLine.IndexOf(" goes all-in "));
                                                                                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " goes all-in with ", "", true).Replace("$", "").Replace("€", ""));
-                                                                                                                        decimal highestAmountPutInThisStreet = ((decimal)(0));
+                                                                                                                        decimal highestAmountPutInThisStreet = 0;
                                                                                                                         foreach (KeyValuePair<string, decimal> pair in playerPutInThisStreet)
                                                                                                                         {
                                                                                                                             if ((pair.Value > highestAmountPutInThisStreet))
@@ -598,15 +598,15 @@ namespace IxreTro
             }
             // Missing blinds are derived from each other. For example, BB 2 gives SB 1, and SB 1
             // gives BB 2. If both are zero, the error check below catches it.
-            if ((handDetails.SmallBlindAmount == ((decimal)(0))))
+            if ((handDetails.SmallBlindAmount == 0))
             {
-                handDetails.SmallBlindAmount = (handDetails.BigBlindAmount / ((decimal)(2)));
+                handDetails.SmallBlindAmount = (handDetails.BigBlindAmount / 2);
             }
-            if ((handDetails.BigBlindAmount == ((decimal)(0))))
+            if ((handDetails.BigBlindAmount == 0))
             {
-                handDetails.BigBlindAmount = (handDetails.SmallBlindAmount * ((decimal)(2)));
+                handDetails.BigBlindAmount = (handDetails.SmallBlindAmount * 2);
             }
-            if (((handDetails.BigBlindAmount == ((decimal)(0))) || (handDetails.GameNumber == "")))
+            if (((handDetails.BigBlindAmount == 0) || (handDetails.GameNumber == "")))
             {
                 handDetails.IsError = true;
             }
@@ -645,7 +645,7 @@ namespace IxreTro
                                     }
                                     else
                                     {
-                                        sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + ((decimal)(0)) + "\"/>\n"))));
+                                        sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + 0 + "\"/>\n"))));
                                     }
                                 }
                             }
@@ -668,7 +668,7 @@ namespace IxreTro
                                     }
                                     else
                                     {
-                                        sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + ((decimal)(0)) + "\"/>\n"))));
+                                        sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + 0 + "\"/>\n"))));
                                     }
                                 }
                             }
@@ -678,14 +678,14 @@ namespace IxreTro
                                 {
                                     if ((finisher.Value == 1))
                                     {
-                                        sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + (handDetails.TourneyBuyin * ((decimal)(2))) + "\"/>\n"))));
+                                        sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + (handDetails.TourneyBuyin * 2) + "\"/>\n"))));
                                     }
                                 }
                                 else
                                 {
                                     // Finishers in any other size or place combination get a zero
                                     // TourneyWinnings line.
-                                    sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + ((decimal)(0)) + "\"/>\n"))));
+                                    sbDetailLines.Append((((("<DetailLine PlayerName=\"" + finisher.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"") + 0 + "\"/>\n"))));
                                 }
                             }
                         }
@@ -780,7 +780,7 @@ namespace IxreTro
             Dictionary<string, decimal> playerWinnings = new Dictionary<string, decimal>();
             List<string> playersThatShowed = new List<string>();
             Hand = Hand.Replace("\r\n", "\n");
-            string[] lines = Hand.Split(new string[] { (@"" + ((char)(10))) }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = Hand.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
             string currentLine;
             string nextLine;
             int i = 0;
@@ -839,12 +839,12 @@ namespace IxreTro
                             // A parse failure here is ignored. The blinds are recovered from posts
                             // or from each other after the loop.
                             SmallBlindBigBlind = CommonFunctions.GetBetween(currentLine.Replace("€", "$"), "- $", " - ", false).Replace("$", "");
-                            handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[0]);
-                            handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[1]);
+                            handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[0]);
+                            handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[1]);
                             if ((handDetails.ThePokerGameType == PokerGameType.LIMHoldem))
                             {
-                                handDetails.BigBlindAmount = (handDetails.BigBlindAmount / ((decimal)(2)));
-                                handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / ((decimal)(2)));
+                                handDetails.BigBlindAmount = (handDetails.BigBlindAmount / 2);
+                                handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / 2);
                             }
                         }
                         catch
@@ -855,8 +855,8 @@ namespace IxreTro
                         handDetails.TourneyTables = 1;
                         handDetails.TourneySpeed = 2;
                         string gameHandDate = CommonFunctions.GetBetween(currentLine, "em - ", "", true);
-                        string[] gDate = gameHandDate.Split(new char[] { (char)(45) })[1].Split(new char[] { (char)(47) });
-                        string[] gTime = gameHandDate.Split(new char[] { (char)(45) })[0].Split(new char[] { (char)(58) });
+                        string[] gDate = gameHandDate.Split(new char[] { '-' })[1].Split(new char[] { '/' });
+                        string[] gTime = gameHandDate.Split(new char[] { '-' })[0].Split(new char[] { ':' });
                         handDetails.HandDate = new DateTime(int.Parse(gDate[0]), int.Parse(gDate[1]), int.Parse(gDate[2]), int.Parse(gTime[0]), int.Parse(gTime[1]), int.Parse(gTime[2]));
                     }
                     else
@@ -865,12 +865,12 @@ namespace IxreTro
                         // '$' first so both currencies parse.
                         blindAmount = CommonFunctions.GetBetween(currentLine.Replace("€", "$"), "$", " ", false);
                         SmallBlindBigBlind = blindAmount.Replace("$", "");
-                        handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[0]);
-                        handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { (char)(47) })[1]);
+                        handDetails.SmallBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[0]);
+                        handDetails.BigBlindAmount = decimal.Parse(SmallBlindBigBlind.Split(new char[] { '/' })[1]);
                         if ((handDetails.ThePokerGameType == PokerGameType.LIMHoldem))
                         {
-                            handDetails.BigBlindAmount = (handDetails.BigBlindAmount / ((decimal)(2)));
-                            handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / ((decimal)(2)));
+                            handDetails.BigBlindAmount = (handDetails.BigBlindAmount / 2);
+                            handDetails.SmallBlindAmount = (handDetails.SmallBlindAmount / 2);
                         }
                         if (nextLine.StartsWith("Table "))
                         {
@@ -889,8 +889,8 @@ namespace IxreTro
                         // "Omaha" is rewritten so the "em - " date anchor also matches Omaha
                         // headers.
                         string gameHandDate = CommonFunctions.GetBetween(currentLine.Replace("Omaha", "Holdem"), "em - ", "", true);
-                        gDate = gameHandDate.Split(new char[] { (char)(45) })[1].Split(new char[] { (char)(47) });
-                        gTime = gameHandDate.Split(new char[] { (char)(45) })[0].Split(new char[] { (char)(58) });
+                        gDate = gameHandDate.Split(new char[] { '-' })[1].Split(new char[] { '/' });
+                        gTime = gameHandDate.Split(new char[] { '-' })[0].Split(new char[] { ':' });
                         handDetails.HandDate = new DateTime(int.Parse(gDate[0]), int.Parse(gDate[1]), int.Parse(gDate[2]), int.Parse(gTime[0]), int.Parse(gTime[1]), int.Parse(gTime[2]));
                     }
                 }
@@ -925,15 +925,15 @@ namespace IxreTro
                                     decimal stackSize = decimal.Parse(CommonFunctions.GetBetween(currentLine, "(", ")", false).Replace("$", "").Replace("€", "").Replace(" in chips", ""));
                                     // A 10,000,000 stack is a placeholder. It becomes 200 big
                                     // blinds for cash games or 100 for tournaments.
-                                    if ((stackSize == ((decimal)(10000000))))
+                                    if ((stackSize == 10000000))
                                     {
                                         if ((handDetails.IsTourney == false))
                                         {
-                                            stackSize = (handDetails.BigBlindAmount * ((decimal)(200)));
+                                            stackSize = (handDetails.BigBlindAmount * 200);
                                         }
                                         else
                                         {
-                                            stackSize = (handDetails.BigBlindAmount * ((decimal)(100)));
+                                            stackSize = (handDetails.BigBlindAmount * 100);
                                         }
                                     }
                                     handLines.Add(new HandLine(playerName, "Seat", seatNumber, stackSize.ToString()));
@@ -944,8 +944,8 @@ namespace IxreTro
                                     players.Add(seatNumber, newPlayerSeat);
                                     // Action branches index these by name, so only seated players
                                     // can act without throwing.
-                                    playerPutInThisStreet.Add(playerName, ((decimal)(0)));
-                                    playerPutInEntireHand.Add(playerName, ((decimal)(0)));
+                                    playerPutInThisStreet.Add(playerName, 0);
+                                    playerPutInEntireHand.Add(playerName, 0);
                                     startingStackMinusBets.Add(playerName, stackSize);
                                 }
                                 catch (Exception ex)
@@ -957,7 +957,7 @@ namespace IxreTro
                                 if (currentLine.EndsWith(" folds"))
                                 {
                                     string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" folds"));
-                                    handLines.Add(new HandLine(playerName, "Folds", ((decimal)(0)), ""));
+                                    handLines.Add(new HandLine(playerName, "Folds", 0, ""));
                                 }
                                 else
                                 {
@@ -974,7 +974,7 @@ namespace IxreTro
                                         if (currentLine.EndsWith(" checks"))
                                         {
                                             string playerName = currentLine.Substring(0, currentLine.LastIndexOf(" checks"));
-                                            handLines.Add(new HandLine(playerName, "Checks", ((decimal)(0)), ""));
+                                            handLines.Add(new HandLine(playerName, "Checks", 0, ""));
                                         }
                                         else
                                         {
@@ -1021,7 +1021,7 @@ namespace IxreTro
                                                             }
                                                             ZeroOutPlayerPutIn(playerPutInThisStreet);
                                                             string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace("10", "T").Replace(" ", "");
-                                                            handLines.Add(new HandLine("", "DealingFlop", ((decimal)(0)), cards));
+                                                            handLines.Add(new HandLine("", "DealingFlop", 0, cards));
                                                         }
                                                         else
                                                         {
@@ -1033,7 +1033,7 @@ namespace IxreTro
                                                                 }
                                                                 ZeroOutPlayerPutIn(playerPutInThisStreet);
                                                                 string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace("10", "T");
-                                                                handLines.Add(new HandLine("", "DealingTurn", ((decimal)(0)), cards));
+                                                                handLines.Add(new HandLine("", "DealingTurn", 0, cards));
                                                             }
                                                             else
                                                             {
@@ -1045,7 +1045,7 @@ namespace IxreTro
                                                                     }
                                                                     ZeroOutPlayerPutIn(playerPutInThisStreet);
                                                                     string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace("10", "T");
-                                                                    handLines.Add(new HandLine("", "DealingRiver", ((decimal)(0)), cards));
+                                                                    handLines.Add(new HandLine("", "DealingRiver", 0, cards));
                                                                 }
                                                                 else
                                                                 {
@@ -1121,7 +1121,7 @@ namespace IxreTro
                                                                                                 handLines.Add(new HandLine(playerName, "Wins", amt, ""));
                                                                                                 if ((playerWinnings.ContainsKey(playerName) == false))
                                                                                                 {
-                                                                                                    playerWinnings.Add(playerName, ((decimal)(0)));
+                                                                                                    playerWinnings.Add(playerName, 0);
                                                                                                 }
                                                                                                 playerWinnings[playerName] = (playerWinnings[playerName] + amt);
                                                                                             }
@@ -1129,12 +1129,12 @@ namespace IxreTro
                                                                                             {
                                                                                                 if (currentLine.Contains("Uncalled bet of "))
                                                                                                 {
-                                                                                                    string playerName = currentLine.Substring((currentLine.LastIndexOf("returned to ") + ((int)(12))));
+                                                                                                    string playerName = currentLine.Substring((currentLine.LastIndexOf("returned to ") + 12));
                                                                                                     decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, "Uncalled bet of ", " returned ", true).Replace("$", "").Replace("€", ""));
                                                                                                     handLines.Add(new HandLine(playerName, "Returned", amt, ""));
                                                                                                     if ((playerWinnings.ContainsKey(playerName) == false))
                                                                                                     {
-                                                                                                        playerWinnings.Add(playerName, ((decimal)(0)));
+                                                                                                        playerWinnings.Add(playerName, 0);
                                                                                                     }
                                                                                                     playerWinnings[playerName] = (playerWinnings[playerName] + amt);
                                                                                                 }
@@ -1144,7 +1144,7 @@ namespace IxreTro
                                                                                                     {
                                                                                                         string playerName = CommonFunctions.GetBetween(currentLine, "Dealt to ", "[", false);
                                                                                                         string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace(" ", "").Replace("10", "T");
-                                                                                                        handLines.Add(new HandLine(playerName, "HeroCards", ((decimal)(0)), cards));
+                                                                                                        handLines.Add(new HandLine(playerName, "HeroCards", 0, cards));
                                                                                                     }
                                                                                                     else
                                                                                                     {
@@ -1155,14 +1155,14 @@ namespace IxreTro
                                                                                                             {
                                                                                                                 playersThatShowed.Add(playerName);
                                                                                                                 string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace(" ", "").Replace(",", "");
-                                                                                                                handLines.Add(new HandLine(playerName, "Shows", ((decimal)(0)), cards));
+                                                                                                                handLines.Add(new HandLine(playerName, "Shows", 0, cards));
                                                                                                             }
                                                                                                         }
                                                                                                         else
                                                                                                         {
                                                                                                             if ((currentLine == "*** HOLE CARDS ***"))
                                                                                                             {
-                                                                                                                handLines.Add(new HandLine("", "DealingDownCards", ((decimal)(0)), ""));
+                                                                                                                handLines.Add(new HandLine("", "DealingDownCards", 0, ""));
                                                                                                             }
                                                                                                             else
                                                                                                             {
@@ -1173,7 +1173,7 @@ namespace IxreTro
                                                                                                                     handLines.Add(new HandLine(playerName, "Wins", amt, ""));
                                                                                                                     if ((playerWinnings.ContainsKey(playerName) == false))
                                                                                                                     {
-                                                                                                                        playerWinnings.Add(playerName, ((decimal)(0)));
+                                                                                                                        playerWinnings.Add(playerName, 0);
                                                                                                                     }
                                                                                                                     playerWinnings[playerName] = (playerWinnings[playerName] + amt);
                                                                                                                     if (currentLine.Contains(", showed"))
@@ -1182,7 +1182,7 @@ namespace IxreTro
                                                                                                                         {
                                                                                                                             playersThatShowed.Add(playerName);
                                                                                                                             string cards = CommonFunctions.GetBetween(currentLine, "[", "]", true).Replace(" ", "").Replace(",", "");
-                                                                                                                            handLines.Add(new HandLine(playerName, "Shows", ((decimal)(0)), cards));
+                                                                                                                            handLines.Add(new HandLine(playerName, "Shows", 0, cards));
                                                                                                                         }
                                                                                                                     }
                                                                                                                 }
@@ -1195,7 +1195,7 @@ namespace IxreTro
                                                                                                                     {
                                                                                                                         string playerName = currentLine.Substring(0, currentLine.IndexOf(" goes all-in "));
                                                                                                                         decimal amt = decimal.Parse(CommonFunctions.GetBetween(currentLine, " goes all-in with ", "", true).Replace("$", "").Replace("€", ""));
-                                                                                                                        decimal highestAmountPutInThisStreet = ((decimal)(0));
+                                                                                                                        decimal highestAmountPutInThisStreet = 0;
                                                                                                                         foreach (KeyValuePair<string, decimal> pair in playerPutInThisStreet)
                                                                                                                         {
                                                                                                                             if ((pair.Value > highestAmountPutInThisStreet))
@@ -1264,16 +1264,16 @@ namespace IxreTro
                 }
                 i = (i + 1);
             }
-            if ((handDetails.SmallBlindAmount == ((decimal)(0))))
+            if ((handDetails.SmallBlindAmount == 0))
             {
-                handDetails.SmallBlindAmount = (handDetails.BigBlindAmount / ((decimal)(2)));
+                handDetails.SmallBlindAmount = (handDetails.BigBlindAmount / 2);
             }
-            if ((handDetails.BigBlindAmount == ((decimal)(0))))
+            if ((handDetails.BigBlindAmount == 0))
             {
-                handDetails.BigBlindAmount = (handDetails.SmallBlindAmount * ((decimal)(2)));
+                handDetails.BigBlindAmount = (handDetails.SmallBlindAmount * 2);
             }
             // A missing game number or a zero big blind marks the hand as failed.
-            if (((handDetails.BigBlindAmount == ((decimal)(0))) || (handDetails.GameNumber == "")))
+            if (((handDetails.BigBlindAmount == 0) || (handDetails.GameNumber == "")))
             {
                 handDetails.IsError = true;
             }
@@ -1306,7 +1306,7 @@ namespace IxreTro
                                     }
                                     else
                                     {
-                                        handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", ((decimal)(0)), ""));
+                                        handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", 0, ""));
                                     }
                                 }
                             }
@@ -1327,7 +1327,7 @@ namespace IxreTro
                                     }
                                     else
                                     {
-                                        handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", ((decimal)(0)), ""));
+                                        handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", 0, ""));
                                     }
                                 }
                             }
@@ -1337,12 +1337,12 @@ namespace IxreTro
                                 {
                                     if ((finisher.Value == 1))
                                     {
-                                        handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", (handDetails.TourneyBuyin * ((decimal)(2))), ""));
+                                        handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", (handDetails.TourneyBuyin * 2), ""));
                                     }
                                 }
                                 else
                                 {
-                                    handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", ((decimal)(0)), ""));
+                                    handLines.Add(new HandLine(finisher.Key, "TourneyWinnings", 0, ""));
                                 }
                             }
                         }
@@ -1497,15 +1497,15 @@ namespace IxreTro
                 writer.WriteAttributeString("HandDate", (dtStartDate.ToString("MMM dd,yyyy HH:mm:ss") + ("|" + dtEndDate.ToString("MMM dd,yyyy HH:mm:ss"))));
                 writer.WriteAttributeString("RealMoney", "true");
                 writer.WriteAttributeString("IsTourney", "true");
-                decimal buyin = ((decimal)(0));
-                decimal fee = ((decimal)(0));
+                decimal buyin = 0;
+                decimal fee = 0;
                 string buyinString = CommonFunctions.GetBetween(Hand, "Buyin: ", "\n", false).Replace("$", "");
                 decimal.TryParse(buyinString, out buyin);
                 string feeString = CommonFunctions.GetBetween(Hand, "Fee: ", "\n", false).Replace("$", "");
                 decimal.TryParse(feeString, out fee);
                 // A zero or unparsable buy-in is stored as 0.01, so the result always carries a
                 // non-zero buy-in.
-                if ((buyin == ((decimal)(0))))
+                if ((buyin == 0))
                 {
                     buyin = ((decimal)(0.01));
                 }
@@ -1546,7 +1546,7 @@ namespace IxreTro
                 writer.WriteAttributeString("TourneySpeed", "2");
                 writer.WriteRaw("\n<DetailLines>\n");
                 StringBuilder sbDetails = new StringBuilder();
-                string[] ts = Hand.Split(new char[] { (char)(10) });
+                string[] ts = Hand.Split(new char[] { '\n' });
                 int index = 0;
                 while ((index < ts.Length))
                 {
@@ -1702,14 +1702,14 @@ namespace IxreTro
                 handDetails.HandDate = dtStartDate;
                 handDetails.IsRealMoney = true;
                 handDetails.IsTourney = true;
-                decimal buyin = ((decimal)(0));
-                decimal fee = ((decimal)(0));
+                decimal buyin = 0;
+                decimal fee = 0;
                 string buyinString = CommonFunctions.GetBetween(Hand, "Buyin: ", "\n", false).Replace("$", "");
                 decimal.TryParse(buyinString, out buyin);
                 string feeString = CommonFunctions.GetBetween(Hand, "Fee: ", "\n", false).Replace("$", "");
                 decimal.TryParse(feeString, out fee);
                 // A zero or unparsable buy-in becomes 0.01.
-                if ((buyin == ((decimal)(0))))
+                if ((buyin == 0))
                 {
                     buyin = ((decimal)(0.01));
                 }
@@ -1746,7 +1746,7 @@ namespace IxreTro
                 handDetails.TourneySize = playersInTourney;
                 handDetails.TourneyTables = tables;
                 handDetails.TourneySpeed = 2;
-                string[] ts = Hand.Split(new char[] { (char)(10) });
+                string[] ts = Hand.Split(new char[] { '\n' });
                 int index = 0;
                 while ((index < ts.Length))
                 {
@@ -1790,7 +1790,7 @@ namespace IxreTro
                 Hand = Hand.Replace("\r\n", "\n");
                 // The Substring starts at ": " itself, so the first field includes that prefix.
                 // Only fields from index 2 onwards are used.
-                string[] parts = Hand.Substring(Hand.IndexOf(": ")).Split(new char[] { (char)(44) });
+                string[] parts = Hand.Substring(Hand.IndexOf(": ")).Split(new char[] { ',' });
                 StringBuilder sb = new StringBuilder();
                 System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(sb);
                 writer.WriteStartDocument();
@@ -1830,8 +1830,8 @@ namespace IxreTro
                 int.TryParse(parts[20], out directPrize);
                 // The buy-in and fee are stored in cents and divided by 100. For example, 1050
                 // becomes "10.50".
-                writer.WriteAttributeString("TourneyBuyin", ((decimal.Parse(parts[3]) / ((decimal)(100))).ToString("0.00")));
-                writer.WriteAttributeString("TourneyEntryFee", ((decimal.Parse(parts[4]) / ((decimal)(100))).ToString("0.00")));
+                writer.WriteAttributeString("TourneyBuyin", ((decimal.Parse(parts[3]) / 100).ToString("0.00")));
+                writer.WriteAttributeString("TourneyEntryFee", ((decimal.Parse(parts[4]) / 100).ToString("0.00")));
                 writer.WriteAttributeString("TourneyNumber", parts[2]);
                 writer.WriteAttributeString("TourneySize", parts[12]);
                 writer.WriteAttributeString("TourneyTables", parts[11]);
@@ -1900,7 +1900,7 @@ namespace IxreTro
                 Hand = Hand.Replace("\r\n", "\n");
                 // Fields are read by position after the first ": ". A short row throws and returns
                 // an empty string.
-                string[] parts = Hand.Substring(Hand.IndexOf(": ")).Split(new char[] { (char)(44) });
+                string[] parts = Hand.Substring(Hand.IndexOf(": ")).Split(new char[] { ',' });
                 handDetails.SiteName = parts[9];
                 if ((parts[8] == "0"))
                 {
@@ -1932,8 +1932,8 @@ namespace IxreTro
                 int directPrize = 0;
                 int.TryParse(parts[20], out directPrize);
                 // Cents are divided by 100 to give currency units.
-                handDetails.TourneyBuyin = (decimal.Parse(parts[3]) / ((decimal)(100)));
-                handDetails.TourneyEntryFee = (decimal.Parse(parts[4]) / ((decimal)(100)));
+                handDetails.TourneyBuyin = (decimal.Parse(parts[3]) / 100);
+                handDetails.TourneyEntryFee = (decimal.Parse(parts[4]) / 100);
                 handDetails.TourneyNumber = parts[2];
                 // Unlike the XML version, the size, tables and speed must be integers here, or the
                 // method returns an empty string.
@@ -1983,8 +1983,8 @@ namespace IxreTro
         /// </summary>
         private static void ReturnUncalledBets(Dictionary<string, decimal> playerPutInThisStreet, StringBuilder detailLines)
         {
-            KeyValuePair<string, decimal> highestAmountPutInThisStreet = new KeyValuePair<string, decimal>("", ((decimal)(0)));
-            decimal secondHighestAmountPutInThisStreet = ((decimal)(0));
+            KeyValuePair<string, decimal> highestAmountPutInThisStreet = new KeyValuePair<string, decimal>("", 0);
+            decimal secondHighestAmountPutInThisStreet = 0;
             foreach (KeyValuePair<string, decimal> entry in playerPutInThisStreet)
             {
                 if ((entry.Value > highestAmountPutInThisStreet.Value))
@@ -2032,8 +2032,8 @@ namespace IxreTro
         /// </summary>
         private static void ReturnUncalledBetsVersion2(Dictionary<string, decimal> playerPutInThisStreet, List<HandLine> handLines)
         {
-            KeyValuePair<string, decimal> highestAmountPutInThisStreet = new KeyValuePair<string, decimal>("", ((decimal)(0)));
-            decimal secondHighestAmountPutInThisStreet = ((decimal)(0));
+            KeyValuePair<string, decimal> highestAmountPutInThisStreet = new KeyValuePair<string, decimal>("", 0);
+            decimal secondHighestAmountPutInThisStreet = 0;
             foreach (KeyValuePair<string, decimal> entry in playerPutInThisStreet)
             {
                 if ((entry.Value > highestAmountPutInThisStreet.Value))
@@ -2082,7 +2082,7 @@ namespace IxreTro
             int count = 0;
             while ((count < playerNames.Count))
             {
-                playerPutInThisStreet[playerNames[count]] = ((decimal)(0));
+                playerPutInThisStreet[playerNames[count]] = 0;
                 count = (count + 1);
             }
         }
