@@ -151,7 +151,7 @@ namespace HandHistoryViews
             catch (Exception exep)
             {
                 this.Cursor = Cursors.Default;
-                ErrorReporter.JvC7p28tAW(exep);
+                ErrorReporter.Report(exep);
             }
 
             this.Cursor = Cursors.Default;
@@ -159,7 +159,7 @@ namespace HandHistoryViews
 
         private void HandleVisibleChanged(object sender, EventArgs e)
         {
-            if (DesignModeChecker.FKus9E3fJc(this))
+            if (DesignModeChecker.IsDesignMode(this))
                 return;
 
             if (this.Visible && isInitializing)

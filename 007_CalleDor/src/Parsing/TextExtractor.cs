@@ -8,17 +8,14 @@ namespace Parsing
 {
     /// <summary>
     /// Reads the settings files: text between markers or tags, and values of XML elements and attributes.
-    /// The obfuscated names are the same calls under the names some callers use.
     /// </summary>
     internal static class TextExtractor
     {
         public static Encoding DefaultEncoding = Encoding.UTF8;
         public static Encoding TextEncoding { get { return DefaultEncoding; } }
-        public static Encoding g2EDPyQGnF { get { return DefaultEncoding; } }
 
         public static string ReadAllText(string path, Encoding encoding) { return File.ReadAllText(path, encoding); }
         public static string ReadText(string path, Encoding encoding) { return ReadAllText(path, encoding); }
-        public static string wGTDZ19Fxd(string path, Encoding encoding) { return ReadAllText(path, encoding); }
 
         /// <summary>Text between the first start marker and the next end marker (an empty end runs to the end);
         /// with includeMarkers the markers are kept. Null when the start marker is absent.</summary>
@@ -51,8 +48,6 @@ namespace Parsing
             return nodes.Count > 0 ? nodes[0].InnerText : defaultValue;
         }
 
-        public static string p2YDOGKExv(XmlDocument doc, string element, string defaultValue) { return GetValue(doc, element, defaultValue); }
-
         /// <summary>
         /// The attribute of the element whose name attribute is <paramref name="name"/>; the alternate set
         /// reads "attribute_alt" first. Empty when either is absent.
@@ -68,7 +63,6 @@ namespace Parsing
             return "";
         }
 
-        public static string ErvDGZsc8F(XmlDocument doc, string name, string attribute, bool alternate) { return ReadData(doc, name, attribute, alternate); }
         public static string GetAttributeStringFromXmlDoc(XmlDocument doc, string name, string attribute, bool alternate) { return ReadData(doc, name, attribute, alternate); }
 
         /// <summary>Names of the &lt;stat&gt; entries in the manifest (Databases.xml), in file order.</summary>

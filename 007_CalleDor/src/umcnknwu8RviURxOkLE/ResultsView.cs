@@ -849,7 +849,7 @@ namespace umcnknwu8RviURxOkLE {
             } catch(Exception e) {
                 // Errors whose text contains "unknown field" are not reported. All other errors
                 // are reported, and construction continues either way.
-                if(!e.ToString().Contains("unknown field")) Diagnostics2.ErrorReporter.JvC7p28tAW(e);
+                if(!e.ToString().Contains("unknown field")) Diagnostics2.ErrorReporter.Report(e);
             }
             detailPanel.IsShadowEnabled = false;
         }
@@ -876,7 +876,7 @@ namespace umcnknwu8RviURxOkLE {
 
             boldStyle.Font = new Font(statsGrid.ColumnHeadersDefaultCellStyle.Font, FontStyle.Bold);
 
-            string manifest = Parsing.TextExtractor.wGTDZ19Fxd(AppConfiguration.AppSettings.ManifestFilePath, Parsing.TextExtractor.g2EDPyQGnF);
+            string manifest = Parsing.TextExtractor.ReadAllText(AppConfiguration.AppSettings.ManifestFilePath, Parsing.TextExtractor.DefaultEncoding);
 
             System.Xml.XmlDocument document = new System.Xml.XmlDocument();
             // Leaving the resolver unset stops the document loader from resolving external
@@ -885,11 +885,11 @@ namespace umcnknwu8RviURxOkLE {
 
             document.LoadXml(manifest);
 
-            string rowList = Parsing.TextExtractor.p2YDOGKExv(document, "FORMAT_rows", "6DSeXGO6NL");
+            string rowList = Parsing.TextExtractor.GetValue(document, "FORMAT_rows", "6DSeXGO6NL");
 
             string[] rows = rowList.Split(',');
 
-            String[] columns = Parsing.TextExtractor.p2YDOGKExv(
+            String[] columns = Parsing.TextExtractor.GetValue(
               document,
               "FORMAT_cols",
               "rzV74xRDu6,RHyXWs4Tbh").Split(',');
@@ -915,56 +915,56 @@ namespace umcnknwu8RviURxOkLE {
 
                     String key = column + "," + rows[rowIndex];
 
-                    string value1 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "qsLrAKIwCj", useAlternateData);
-                    string value2 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "KSmrqNUt1x", useAlternateData);
-                    string value3 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "r2IrFpnj9Q", useAlternateData);
-                    string value4 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "UStrI5Lt5j", useAlternateData);
+                    string value1 = Parsing.TextExtractor.ReadData(document, key, "qsLrAKIwCj", useAlternateData);
+                    string value2 = Parsing.TextExtractor.ReadData(document, key, "KSmrqNUt1x", useAlternateData);
+                    string value3 = Parsing.TextExtractor.ReadData(document, key, "r2IrFpnj9Q", useAlternateData);
+                    string value4 = Parsing.TextExtractor.ReadData(document, key, "UStrI5Lt5j", useAlternateData);
 
-                    string value5 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245156), useAlternateData);
+                    string value5 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245156), useAlternateData);
                     // An empty value in the second set falls back to the matching first-set value.
                     // value5 to value8 fall back to value1 to value4.
                     if(value5 == "")
                         value5 = value1;
 
-                    string value6 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245178), useAlternateData);
+                    string value6 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245178), useAlternateData);
                     if(value6 == "")
                         value6 = value2;
 
-                    string value7 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245198), useAlternateData);
+                    string value7 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245198), useAlternateData);
                     if(value7 == "")
                         value7 = value3;
 
-                    string value8 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245220), useAlternateData);
+                    string value8 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245220), useAlternateData);
                     if(value8 == "")
                         value8 = value4;
 
-                    string value9 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245240), useAlternateData);
-                    string value10 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245262), useAlternateData);
-                    string value11 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245282), useAlternateData);
-                    string value12 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245304), useAlternateData);
+                    string value9 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245240), useAlternateData);
+                    string value10 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245262), useAlternateData);
+                    string value11 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245282), useAlternateData);
+                    string value12 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245304), useAlternateData);
 
-                    string pair1 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245324), useAlternateData) +
+                    string pair1 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245324), useAlternateData) +
                         "," +
-                        Parsing.TextExtractor.ErvDGZsc8F(
+                        Parsing.TextExtractor.ReadData(
                           document,
                           key,
                           StringTable.a4hP92QMpn(245348),
                           useAlternateData);
 
-                    string pair2 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245366), useAlternateData) +
+                    string pair2 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245366), useAlternateData) +
                         "," +
-                        Parsing.TextExtractor.ErvDGZsc8F(
+                        Parsing.TextExtractor.ReadData(
                           document,
                           key,
                           StringTable.a4hP92QMpn(245390),
                           useAlternateData);
 
-                    string lowComment = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245408), useAlternateData);
-                    string lowLinkText = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245434), useAlternateData);
-                    string lowLink = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245472), useAlternateData);
-                    string highComment = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245508), useAlternateData);
-                    string highLinkText = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245532), useAlternateData);
-                    string highLink = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(245568), useAlternateData);
+                    string lowComment = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245408), useAlternateData);
+                    string lowLinkText = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245434), useAlternateData);
+                    string lowLink = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245472), useAlternateData);
+                    string highComment = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245508), useAlternateData);
+                    string highLinkText = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245532), useAlternateData);
+                    string highLink = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(245568), useAlternateData);
 
                     string[] lowTexts = new string[3] { lowComment, lowLinkText, lowLink };
                     string[] highTexts = new string[3] { highComment, highLinkText, highLink };
@@ -1123,18 +1123,18 @@ namespace umcnknwu8RviURxOkLE {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RefreshGrid(bool keepLayout) {
 
-            string manifest = Parsing.TextExtractor.wGTDZ19Fxd(AppConfiguration.AppSettings.ManifestFilePath, Parsing.TextExtractor.g2EDPyQGnF);
+            string manifest = Parsing.TextExtractor.ReadAllText(AppConfiguration.AppSettings.ManifestFilePath, Parsing.TextExtractor.DefaultEncoding);
 
             System.Xml.XmlDocument document = new System.Xml.XmlDocument();
             document.XmlResolver = null;
 
             document.LoadXml(manifest);
 
-            string rowList = Parsing.TextExtractor.p2YDOGKExv(document, "FORMAT_rows", "TxHAdv4AC3");
+            string rowList = Parsing.TextExtractor.GetValue(document, "FORMAT_rows", "TxHAdv4AC3");
 
             string[] rows = rowList.Split(',');
 
-            string columnList = Parsing.TextExtractor.p2YDOGKExv(document, "FORMAT_cols", "fRENttL43I");
+            string columnList = Parsing.TextExtractor.GetValue(document, "FORMAT_cols", "fRENttL43I");
 
             string[] columns = columnList.Split(',');
 
@@ -1210,65 +1210,65 @@ namespace umcnknwu8RviURxOkLE {
 
                     string key = column + "," + rows[r];
 
-                    string value1 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "H9V2SOU4LJ", useAlternateData);
+                    string value1 = Parsing.TextExtractor.ReadData(document, key, "H9V2SOU4LJ", useAlternateData);
 
-                    string value2 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "9PlZlCDZkP", useAlternateData);
+                    string value2 = Parsing.TextExtractor.ReadData(document, key, "9PlZlCDZkP", useAlternateData);
 
-                    string value3 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "MuNlVNgzSp", useAlternateData);
+                    string value3 = Parsing.TextExtractor.ReadData(document, key, "MuNlVNgzSp", useAlternateData);
 
-                    string value4 = Parsing.TextExtractor.ErvDGZsc8F(document, key, "QFXl5arTzi", useAlternateData);
+                    string value4 = Parsing.TextExtractor.ReadData(document, key, "QFXl5arTzi", useAlternateData);
 
-                    string value5 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246424), useAlternateData);
+                    string value5 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246424), useAlternateData);
                     if(value5 == "")
                         value5 = value1;
 
-                    string value6 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246446), useAlternateData);
+                    string value6 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246446), useAlternateData);
                     if(value6 == "")
                         value6 = value2;
 
-                    string value7 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246466), useAlternateData);
+                    string value7 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246466), useAlternateData);
                     if(value7 == "")
                         value7 = value3;
 
-                    string value8 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246488), useAlternateData);
+                    string value8 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246488), useAlternateData);
                     if(value8 == "")
                         value8 = value4;
 
-                    string value9 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246508), useAlternateData);
+                    string value9 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246508), useAlternateData);
 
-                    string value10 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246530), useAlternateData);
+                    string value10 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246530), useAlternateData);
 
-                    string value11 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246550), useAlternateData);
+                    string value11 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246550), useAlternateData);
 
-                    string value12 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246572), useAlternateData);
+                    string value12 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246572), useAlternateData);
 
-                    string pair1 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246592), useAlternateData) +
+                    string pair1 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246592), useAlternateData) +
                        StringTable.a4hP92QMpn(246610) +
-                       Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246616), useAlternateData);
+                       Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246616), useAlternateData);
 
-                    string pair2 = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246634), useAlternateData) +
+                    string pair2 = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246634), useAlternateData) +
                        StringTable.a4hP92QMpn(246652) +
-                       Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246658), useAlternateData);
+                       Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246658), useAlternateData);
 
-                    string lowComment = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246676), useAlternateData);
+                    string lowComment = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246676), useAlternateData);
 
-                    string lowLinkText = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246702), useAlternateData);
+                    string lowLinkText = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246702), useAlternateData);
 
-                    string lowLink = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246740), useAlternateData);
+                    string lowLink = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246740), useAlternateData);
 
-                    string highComment = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246776), useAlternateData);
+                    string highComment = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246776), useAlternateData);
 
-                    string highLinkText = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246800), useAlternateData);
+                    string highLinkText = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246800), useAlternateData);
 
-                    string highLink = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246836), useAlternateData);
+                    string highLink = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246836), useAlternateData);
 
                     string[] lowTexts = new String[] { lowComment, lowLinkText, lowLink };
 
                     string[] highTexts = new String[] { highComment, highLinkText, highLink };
 
-                    string firstFilters = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246870), useAlternateData);
+                    string firstFilters = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246870), useAlternateData);
 
-                    string secondFilters = Parsing.TextExtractor.ErvDGZsc8F(document, key, StringTable.a4hP92QMpn(246898), useAlternateData);
+                    string secondFilters = Parsing.TextExtractor.ReadData(document, key, StringTable.a4hP92QMpn(246898), useAlternateData);
 
                     string rangeText = value2 + StringTable.a4hP92QMpn(246924) + value1;
 
@@ -1360,7 +1360,7 @@ namespace umcnknwu8RviURxOkLE {
         private void statsGrid_Paint(object sender, PaintEventArgs e) {
 
             // The designer check skips drawing, since the grid has no data at design time.
-            if(Diagnostics2.DesignModeChecker.FKus9E3fJc(this)) {
+            if(Diagnostics2.DesignModeChecker.IsDesignMode(this)) {
             } else {
 
                 Rectangle unusedBounds = new Rectangle();
@@ -2070,7 +2070,7 @@ namespace umcnknwu8RviURxOkLE {
 
                 isBusy = false;
 
-                Diagnostics2.ErrorReporter.JvC7p28tAW(e);
+                Diagnostics2.ErrorReporter.Report(e);
             }
 
             isBusy = false;
@@ -2173,7 +2173,7 @@ namespace umcnknwu8RviURxOkLE {
                 @"/Hud_Layout_File.xml");
 
             string[] allowed =
-                Parsing.TextExtractor.p2YDOGKExv(
+                Parsing.TextExtractor.GetValue(
                   layout,
                   "col_filter",
                   "8YtiNXIbte").Split(

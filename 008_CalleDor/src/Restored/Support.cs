@@ -73,7 +73,6 @@ namespace Diagnostics2
         internal static void Handle(Exception ex) { Report(ex, ""); }
         // The forms shared with 007 (CalleDor.5Limit) report this way.
         internal static void Report(Exception ex) { Report(ex, ""); }
-        internal static void JvC7p28tAW(Exception ex) { Report(ex, ""); }
     }
 }
 
