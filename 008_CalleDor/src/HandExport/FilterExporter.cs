@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using AFy9ypRxdhDHY81lq77;
-using dVB9jQRqgF9kHQUx8U4;
 using PokerHandHistory;
-using u6DQ26GO1L7GTcS6aTX;
-using xbs4Z5G3ARUWbZgI054;
 
 namespace HandExport
 {

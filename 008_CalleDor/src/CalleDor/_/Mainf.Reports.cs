@@ -9,10 +9,6 @@ namespace CalleDor._
 	using System.IO;
 	using System.Windows.Forms;
 	using AFy9ypRxdhDHY81lq77;
-	using CI3G82RfhiVb6LGE7kP;
-	using IwQR4tRbEunISvONcNW;
-	using VVTVopRAKkea9mvdw44;
-	using fs34XfufoX1H9tDH16;
 
 	public partial class Mainf : UserControl
 	{
