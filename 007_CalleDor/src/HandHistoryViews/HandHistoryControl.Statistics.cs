@@ -17,69 +17,69 @@ namespace HandHistoryViews
         /// <summary>
         /// Sums the totals of the cells with the given texts.
         /// </summary>
-        /// <param name="e">The e.</param>
+        /// <param name="texts">The cell texts.</param>
         /// <returns>System.Double.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        double SumPlayerTotals(string[] e)
+        double SumPlayerTotals(string[] texts)
         {
-            double o = 0;
+            double total = 0;
 
-            foreach (string v in e)
+            foreach (string text in texts)
             {
-                o += GetPlayerTotal(v);
+                total += GetPlayerTotal(text);
             }
-            return o;
+            return total;
         }
 
         /// <summary>
         /// Sums the stakes of the hands under the given cells that match the chosen flags.
         /// </summary>
-        /// <param name="e">The e.</param>
-        /// <param name="o">if set to <c>true</c> [o].</param>
-        /// <param name="v">if set to <c>true</c> [v].</param>
-        /// <param name="w">if set to <c>true</c> [w].</param>
-        /// <param name="x">if set to <c>true</c> [x].</param>
-        /// <param name="y">if set to <c>true</c> [y].</param>
+        /// <param name="texts">The cell texts.</param>
+        /// <param name="raised">if set to <c>true</c>, adds the stakes of raised hands.</param>
+        /// <param name="flopSeen">if set to <c>true</c>, adds the stakes of hands that saw the flop.</param>
+        /// <param name="showdown">if set to <c>true</c>, adds the stakes of hands that went to showdown.</param>
+        /// <param name="smallBlindPosted">if set to <c>true</c>, adds the stakes of hands with the small blind posted.</param>
+        /// <param name="buttonOnly">if set to <c>true</c>, counts only hands on the button.</param>
         /// <returns>System.Double.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        double SumFilteredAmounts(string[] e, bool o, bool v, bool w, bool x, bool y)
+        double SumFilteredAmounts(string[] texts, bool raised, bool flopSeen, bool showdown, bool smallBlindPosted, bool buttonOnly)
         {
-            double z = 0;
-            foreach (string aa in e)
+            double sum = 0;
+            foreach (string text in texts)
             {
-                Statistics.PlayerButtonTag ab = FindPlayerStats(aa);
-                if (ab != null)
-                    foreach (PokerHistory.PokerHandRecord ac in ab.Hands)
+                Statistics.PlayerButtonTag stats = FindPlayerStats(text);
+                if (stats != null)
+                    foreach (PokerHistory.PokerHandRecord hand in stats.Hands)
                     {
-                        // When y is set, hands not on the button are skipped before any other flag
-                        // is checked.
-                        if (y && !ac.isButton) continue;
+                        // When buttonOnly is set, hands not on the button are skipped before any
+                        // other flag is checked.
+                        if (buttonOnly && !hand.isButton) continue;
                         // The flags are checked separately, so a hand matching several flags adds
                         // its stake once for each flag it matches.
-                        if (o && ac.isRaised) z += ac.stake;
-                        if (v && ac.isFlopSeen) z += ac.stake;
-                        if (w && ac.isShowdown) z += ac.stake;
-                        if (x && ac.isSmallBlindPosted) z += ac.stake;
+                        if (raised && hand.isRaised) sum += hand.stake;
+                        if (flopSeen && hand.isFlopSeen) sum += hand.stake;
+                        if (showdown && hand.isShowdown) sum += hand.stake;
+                        if (smallBlindPosted && hand.isSmallBlindPosted) sum += hand.stake;
                     }
             }
 
-            return z;
+            return sum;
         }
 
         /// <summary>
         /// Gets the statistics attached to the cell with the given text.
         /// </summary>
-        /// <param name="e">The e.</param>
+        /// <param name="text">The cell text.</param>
         /// <returns>Statistics.PlayerButtonTag.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        Statistics.PlayerButtonTag FindPlayerStats(string e)
+        Statistics.PlayerButtonTag FindPlayerStats(string text)
         {
-            int o = -1;
+            int index = -1;
             // cellTexts must stay index-aligned with cellLabels. A text that is not found gives
             // null here, and 0 in the two methods below.
-            if ((o = cellTexts.IndexOf(e)) != -1)
+            if ((index = cellTexts.IndexOf(text)) != -1)
             {
-                return (cellLabels[o].Tag as Statistics.PlayerButtonTag);
+                return (cellLabels[index].Tag as Statistics.PlayerButtonTag);
             }
             else
                 return null;
@@ -89,17 +89,17 @@ namespace HandHistoryViews
         /// <summary>
         /// Gets the total of the cell with the given text.
         /// </summary>
-        /// <param name="e">The e.</param>
+        /// <param name="text">The cell text.</param>
         /// <returns>System.Double.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        double GetPlayerTotal(string e)
+        double GetPlayerTotal(string text)
         {
-            int o = -1;
-            if ((o = cellTexts.IndexOf(e)) != -1)
+            int index = -1;
+            if ((index = cellTexts.IndexOf(text)) != -1)
             {
                 // A label whose Tag is not a PlayerButtonTag makes this throw a
                 // NullReferenceException.
-                return (cellLabels[o].Tag as Statistics.PlayerButtonTag).Total;
+                return (cellLabels[index].Tag as Statistics.PlayerButtonTag).Total;
             }
             else
                 return 0;
@@ -109,15 +109,15 @@ namespace HandHistoryViews
         /// <summary>
         /// Gets the hand count of the cell with the given text.
         /// </summary>
-        /// <param name="e">The e.</param>
+        /// <param name="text">The cell text.</param>
         /// <returns>System.Int32.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        int GetPlayerHandCount(string e)
+        int GetPlayerHandCount(string text)
         {
-            int o = -1;
-            if ((o = cellTexts.IndexOf(e)) != -1)
+            int index = -1;
+            if ((index = cellTexts.IndexOf(text)) != -1)
             {
-                return (cellLabels[o].Tag as Statistics.PlayerButtonTag).HandCount;
+                return (cellLabels[index].Tag as Statistics.PlayerButtonTag).HandCount;
             }
             else
                 return 0;
