@@ -148,29 +148,29 @@ namespace HandHistoryViews
         /// <summary>
         /// Selects the clicked cell and lists its hands in the grid.
         /// </summary>
-        /// <param name="e">The e.</param>
-        /// <param name="o">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
+        /// <param name="sender">The cell.</param>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnSeatClick(object e, MouseEventArgs o)
+        void OnSeatClick(object sender, MouseEventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
             // Every cell is cleared first, so only the clicked cell ends up selected.
-            foreach (Widgets.PlayerButton v in cellLabels)
+            foreach (Widgets.PlayerButton cell in cellLabels)
             {
-                v.IsSelected = false;
-                v.Refresh();
+                cell.IsSelected = false;
+                cell.Refresh();
 
             }
-            (e as Widgets.PlayerButton).IsSelected = true;
-            (e as Widgets.PlayerButton).Refresh();
+            (sender as Widgets.PlayerButton).IsSelected = true;
+            (sender as Widgets.PlayerButton).Refresh();
 
             // The cell's HandKey limits the loaded hands to the clicked cell.
-            Statistics.PlayerButtonTag w = ((e as Widgets.PlayerButton).Tag as Statistics.PlayerButtonTag);
+            Statistics.PlayerButtonTag cellTag = ((sender as Widgets.PlayerButton).Tag as Statistics.PlayerButtonTag);
 
             List<PokerHistory.PokerHandRecord> hands = PokerHistory.PokerHandRecord.LoadFilteredHands(RadioOtherGames.Checked, RadioCashGames.Checked, RadioTournamentGames.Checked,
                                 RadioSitAndGoGames.Checked, RadioSpinGames.Checked, RadioTurboGames.Checked, RadioHoldemGames.Checked,
                                 RadioOmahaGames.Checked, RadioAllHands.Checked, RadioBreakEvenHands.Checked, RadioLosingHands.Checked,
-                                RadioWinningHands.Checked, w.HandKey, ModeComboBox.Text.Equals("USD"), PlayerComboBox.Text);
+                                RadioWinningHands.Checked, cellTag.HandKey, ModeComboBox.Text.Equals("USD"), PlayerComboBox.Text);
 
             handGrid.EnableHeadersVisualStyles = false;
             handGrid.Rows.Clear();
@@ -179,32 +179,32 @@ namespace HandHistoryViews
             // stay in the grid.
             try
             {
-                Image i;
-                Image j, k, l, m;
-                foreach (PokerHistory.PokerHandRecord x in hands)
+                Image holeCardsImage;
+                Image tableImage, flopImage, riverImage, turnImage;
+                foreach (PokerHistory.PokerHandRecord hand in hands)
                 {
 
-                    i = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { x.GetHoleCardOne(), x.GetHoleCardTwo() });
-                    j = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { x.GetTableName(), x.GetSeatNumber() });
-                    k = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { x.FlopCard1int, x.GetFlopCardTwo(), x.GetFlopCardThree() });
-                    l = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { x.RiverCardint });
-                    m = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { x.TurnCardint });
+                    holeCardsImage = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { hand.GetHoleCardOne(), hand.GetHoleCardTwo() });
+                    tableImage = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { hand.GetTableName(), hand.GetSeatNumber() });
+                    flopImage = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { hand.FlopCard1int, hand.GetFlopCardTwo(), hand.GetFlopCardThree() });
+                    riverImage = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { hand.RiverCardint });
+                    turnImage = PokerHistory.PokerHandRecord.BuildHandImage(new string[] { hand.TurnCardint });
 
 
                     // Amounts are stored in hundredths, so 1234 shows as 12.34. EquityPct is
                     // stored in tenths, so 455 shows as 45.5, and an empty value leaves the cell
                     // blank. Any StreetWentAllin value not matched here is shown as "Turn".
-                    int n = handGrid.Rows.Add(x.HandTimeStamp, x.GameTypeDescription, i, x.PreFlopPlayerActionType, k, x.FlopplayerActionType, m, x.TurnplayerActionType, l, x.RiverplayerActionType, (double.Parse(x.NetAmountWon) / 100d), (double.Parse(x.NetAmountWon) / 100d), x.GetProfit(), x.PositionType, x.Preflopaction, x.Action, x.StreetWentAllin.Equals("TurnFlopAllin") ? "" : (x.StreetWentAllin.Equals("PreFlopAllin") ? "PreFlop" : (x.StreetWentAllin.Equals("FlopAllin") ? "Flop" : (x.StreetWentAllin.Equals("RiverAllin") ? "River" : "Turn"))), (x.EquityPct.Equals("") ? null : (object)(double.Parse(x.EquityPct) / 10d)), x.GetHandText().Contains("-cbet") ? x.GetHandText().Substring(0, x.GetHandText().IndexOf("-")) : "", j, x.GetPotSize() != null ? (object)((double.Parse(x.GetPotSize())) / 100d) : null);
+                    int rowIndex = handGrid.Rows.Add(hand.HandTimeStamp, hand.GameTypeDescription, holeCardsImage, hand.PreFlopPlayerActionType, flopImage, hand.FlopplayerActionType, turnImage, hand.TurnplayerActionType, riverImage, hand.RiverplayerActionType, (double.Parse(hand.NetAmountWon) / 100d), (double.Parse(hand.NetAmountWon) / 100d), hand.GetProfit(), hand.PositionType, hand.Preflopaction, hand.Action, hand.StreetWentAllin.Equals("TurnFlopAllin") ? "" : (hand.StreetWentAllin.Equals("PreFlopAllin") ? "PreFlop" : (hand.StreetWentAllin.Equals("FlopAllin") ? "Flop" : (hand.StreetWentAllin.Equals("RiverAllin") ? "River" : "Turn"))), (hand.EquityPct.Equals("") ? null : (object)(double.Parse(hand.EquityPct) / 10d)), hand.GetHandText().Contains("-cbet") ? hand.GetHandText().Substring(0, hand.GetHandText().IndexOf("-")) : "", tableImage, hand.GetPotSize() != null ? (object)((double.Parse(hand.GetPotSize())) / 100d) : null);
 
                     // A row is drawn red only when the net amount is below zero, so a break-even
                     // hand is drawn green.
-                    handGrid.Rows[n].DefaultCellStyle.BackColor = double.Parse(x.NetAmountWon) < 0 ? System.Drawing.Color.FromArgb(247, 143, 143) : System.Drawing.Color.FromArgb(170, 215, 189);
-                    handGrid.Rows[n].Cells["NetAmountWon"].Style.ForeColor = double.Parse(x.NetAmountWon) < 0 ? System.Drawing.Color.DarkRed : System.Drawing.Color.DarkGreen;
+                    handGrid.Rows[rowIndex].DefaultCellStyle.BackColor = double.Parse(hand.NetAmountWon) < 0 ? System.Drawing.Color.FromArgb(247, 143, 143) : System.Drawing.Color.FromArgb(170, 215, 189);
+                    handGrid.Rows[rowIndex].Cells["NetAmountWon"].Style.ForeColor = double.Parse(hand.NetAmountWon) < 0 ? System.Drawing.Color.DarkRed : System.Drawing.Color.DarkGreen;
 
 
-                    handGrid.Rows[n].Tag = x;
+                    handGrid.Rows[rowIndex].Tag = hand;
 
-                    handGrid.Rows[n].Selected = false;
+                    handGrid.Rows[rowIndex].Selected = false;
                 }
             }
             catch (Exception ex)
@@ -219,10 +219,10 @@ namespace HandHistoryViews
         /// <summary>
         /// Handles a mouse button press on a cell.
         /// </summary>
-        /// <param name="e">The e.</param>
-        /// <param name="o">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
+        /// <param name="sender">The cell.</param>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnSeatMouseDown(object e, MouseEventArgs o)
+        void OnSeatMouseDown(object sender, MouseEventArgs e)
         {
 
         }
