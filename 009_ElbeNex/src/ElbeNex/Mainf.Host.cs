@@ -17,7 +17,7 @@ namespace ElbeNex
     /// <summary>
     /// The part the sources lack: the constructor that runs the designer, the start-up the host
     /// triggers (InitializeZalvoTra), the fields of the designer's controls, and the old control
-    /// names Mainf.2 still uses, joined to the designer's controls.
+    /// names Mainf.Handlers still uses, joined to the designer's controls.
     /// </summary>
     public partial class Mainf : UserControl
     {
@@ -52,7 +52,7 @@ namespace ElbeNex
         private string[] MenuList = new string[10];
         private string dataCondition;
 
-        // Controls created by InitializeComponent (Mainf.xap.cs).
+        // Controls created by InitializeComponent (Mainf.Designer.cs).
         private GroupPanel mainGroupPanel, resultGroupPanel, optionsGroupPanel, menuGroupPanel, contentGroupPanel, messageGroupPanel;
         private ButtonX actionButton1, actionButton2, actionButton3;
         private ResultPanel resultView;
@@ -84,7 +84,7 @@ namespace ElbeNex
         private ComboBox cbTableView = new ComboBox();
         private GroupBox gbTableView = new GroupBox();
 
-        // Mainf.2's older names for the designer's controls.
+        // Mainf.Handlers' older names for the designer's controls.
         private HostControl label12 => tabButton1;
         private HostControl label13 => tabButton2;
         private HostControl label14 => tabButton3;
