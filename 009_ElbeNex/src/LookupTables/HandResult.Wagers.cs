@@ -15,72 +15,72 @@ namespace LookupTables
 
         /// <summary>
         /// Builds one query for the chosen site, game format, seat and date range and returns one
-        /// HandResult per row. The site is chosen in precedence order (er, then ohm, else the
+        /// HandResult per row. The site is chosen in precedence order (fullHistory, then wsop, else the
         /// ipoker tables), and allIn picks the "_allin" variant of each table.
         /// </summary>
-        public static List<HandResult> LoadWagersForPeriod(bool er, bool ohm,
-            bool omg, bool lmao, bool dlol, string mg,
-            DateTime dat, DateTime date,
+        public static List<HandResult> LoadWagersForPeriod(bool fullHistory, bool wsop,
+            bool excludeAllIn, bool omaha, bool plo5, string position,
+            DateTime startDate, DateTime endDate,
             BreachRecord game, bool allIn)
         {
             List<HandResult> list = new List<HandResult>();
 
-            string teblae = "";
+            string tablename = "";
 
-            if (er)
+            if (fullHistory)
             {
                 if (!allIn)
-                    teblae = "full_hand_history_events";
+                    tablename = "full_hand_history_events";
                 else
-                    teblae = "full_hand_history_events_allin";
+                    tablename = "full_hand_history_events_allin";
             }
-            else if (ohm)
+            else if (wsop)
             {
                 if (!allIn)
-                    teblae = "wsop_full_hand_history_events";
+                    tablename = "wsop_full_hand_history_events";
                 else
-                    teblae = "wsop_full_hand_history_events_allin";
+                    tablename = "wsop_full_hand_history_events_allin";
             }
             else
             {
                 if (!allIn)
-                    teblae = "ipoker_full_hand_history_events";
+                    tablename = "ipoker_full_hand_history_events";
                 else
-                    teblae = "ipoker_full_hand_history_events_allin";
+                    tablename = "ipoker_full_hand_history_events_allin";
             }
 
-            if (teblae.EndsWith("_noter"))
-                teblae = teblae.Substring(0, teblae.Length - 4);
+            if (tablename.EndsWith("_noter"))
+                tablename = tablename.Substring(0, tablename.Length - 4);
 
-            string betingat = "";
-            if (omg)
-                betingat += " and gh.gh_allin_indicator < 1 and 5=6";
-            string nonserietelado;
-            // The NLHE filter applies unless the game is verified, or no game is given and lmao is
-            // set. Otherwise dlol chooses between PLO5 and PLHE.
-            if ((game == null || !game.IsVerified) && (game != null || !lmao))
-                nonserietelado = " and gh.game_type like '%NLHE%' and gh.game_format = 'NLHE'";
+            string betting = "";
+            if (excludeAllIn)
+                betting += " and gh.gh_allin_indicator < 1 and 5=6";
+            string gameFilter;
+            // The NLHE filter applies unless the game is verified, or no game is given and omaha is
+            // set. Otherwise plo5 chooses between PLO5 and PLHE.
+            if ((game == null || !game.IsVerified) && (game != null || !omaha))
+                gameFilter = " and gh.game_type like '%NLHE%' and gh.game_format = 'NLHE'";
             else
-                nonserietelado =  dlol ? " and gh.game_format = 'PLO5'" : " and gh.game_format = 'PLHE'";
+                gameFilter =  plo5 ? " and gh.game_format = 'PLO5'" : " and gh.game_format = 'PLHE'";
 
-            string nutstripperonmymotorboat = "";
-            if (mg.Equals("Button"))
-                nutstripperonmymotorboat = " and hp.hp_position_index = 0 "; //0 for button
-            else if (mg.Equals("Cut-Off"))
-                nutstripperonmymotorboat = " and hp.hp_position_index = 1 ";
-            else if (mg.Equals("Blinds"))
-                nutstripperonmymotorboat = " and ((hp.hp_position_index = 4 and cl.class_of_play_id <= 3)  or (hp.hp_position_index in (7,8,9) and cl.class_of_play_id = 4))";
+            string positionFilter = "";
+            if (position.Equals("Button"))
+                positionFilter = " and hp.hp_position_index = 0 "; //0 for button
+            else if (position.Equals("Cut-Off"))
+                positionFilter = " and hp.hp_position_index = 1 ";
+            else if (position.Equals("Blinds"))
+                positionFilter = " and ((hp.hp_position_index = 4 and cl.class_of_play_id <= 3)  or (hp.hp_position_index in (7,8,9) and cl.class_of_play_id = 4))";
 
             // The data-set filter is added only when a game is supplied.
-            nutstripperonmymotorboat += game == null ? "" : " and cl.datasetid = " + game.Source + " ";
+            positionFilter += game == null ? "" : " and cl.datasetid = " + game.Source + " ";
 
             string[] parts = new string[5];
             parts[0] = " and gh.gh_start_date_time_game::date >= '";
             // Both bounds are compared as ::date in yyyy-MM-dd form, so the time of day is ignored
             // and both ends are inclusive.
-            parts[1] = string.Format("{0:yyyy-MM-dd}", dat);
+            parts[1] = string.Format("{0:yyyy-MM-dd}", startDate);
             parts[2] = "'::date and gh.gh_start_date_time_game::date <= '";
-            parts[3] = string.Format("{0:yyyy-MM-dd}", date);
+            parts[3] = string.Format("{0:yyyy-MM-dd}", endDate);
             parts[4] = "'::date";
             string period = string.Concat(parts);
 
@@ -90,21 +90,21 @@ namespace LookupTables
             // The fragments are wrapped in PostgreSQL $q$ dollar quotes so their own single-quoted
             // literals ('NLHE', dates) pass through without escaping.
             parts[0] = "select hand_number, game_number, hero_position, original_position_index, class_of_play_id, net_won, calc_rake from f_hero_hand_results($q$";
-            parts[1] = betingat;
+            parts[1] = betting;
             parts[2] = "$q$, '";
             // The licence key sits inside a plain single-quoted literal, so its quotes must be
             // doubled.
             parts[3] = QuoteLiteral(RegistrationState.GetLicenseKey());
             parts[4] = "', $q$";
-            parts[5] = nutstripperonmymotorboat;
+            parts[5] = positionFilter;
             parts[6] = "$q$, $q$";
             // "full" is sent only when the copy is registered and not expired. Otherwise an empty
             // string is sent.
             parts[7] = !(!RegistrationState.Registered || RegistrationState.GetExpired()) ? "full" : "";
             parts[8] = "$q$, '";
-            parts[9] = teblae;
+            parts[9] = tablename;
             parts[10] = "', $q$";
-            parts[11] = nonserietelado;
+            parts[11] = gameFilter;
             parts[12] = period;
             parts[13] = "$q$) limit 500";
             string cmd = string.Concat(parts);
