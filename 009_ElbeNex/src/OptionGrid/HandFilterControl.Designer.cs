@@ -43,7 +43,7 @@ namespace OptionGrid
         private Panel resultsPopup = new Panel { Left = 670, Top = 110, Width = 260, Height = 200, Visible = false };
         private ToolTip panelToolTip = new ToolTip();
         private List<CoverageNode> entries = new List<CoverageNode>();
-        private BreachReports.BreachRecord N5PisnVo30;   // the record the selection was loaded for
+        private BreachReports.BreachRecord loadedRecord;   // the record the selection was loaded for
         private int jo0iEdodK1;                          // the selected source index
         private DateRangeState dateRangeState = new DateRangeState();
         private bool isRefreshing;

@@ -202,7 +202,7 @@ namespace OptionGrid
             // Index 2 means a record is supplied, otherwise index 0 or 1 chooses between the two
             // sources.
             filterCombo.SelectedIndex = record != null ? 2 : (useFirstSource ? 0 : 1);
-            N5PisnVo30 = record;
+            loadedRecord = record;
             jo0iEdodK1 = filterCombo.SelectedIndex;
             filterCombo.SelectedIndexChanged += OnFilterComboChanged;
 
@@ -251,7 +251,7 @@ namespace OptionGrid
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RefreshSecondaryResults()
         {
-            LoadSecondaryGroupResults(false, N5PisnVo30, filterCombo.Text.Equals(Localization.Strings.Get(171070)), dateRangeState.UseDateRange, dateRangeState.Filter, dateRangeState.From, dateRangeState.To);
+            LoadSecondaryGroupResults(false, loadedRecord, filterCombo.Text.Equals(Localization.Strings.Get(171070)), dateRangeState.UseDateRange, dateRangeState.Filter, dateRangeState.From, dateRangeState.To);
             // The flag is set after the reload and is cleared again by ResetPrimaryResults.
             isRefreshing = true;
         }
@@ -286,8 +286,8 @@ namespace OptionGrid
                 ResetEntries();
                 // Two loads are concatenated: the last argument false, then true, so the tile
                 // totals cover both sets of hands.
-                List<HandResult> results = HandResult.LoadWagersForPeriod(radioModeFirst.Checked, radioModeSecond.Checked, radioAllHands.Checked, useFirstSource, useDateRange, filterText, fromDate, toDate, N5PisnVo30, false);
-                results.AddRange(HandResult.LoadWagersForPeriod(radioModeFirst.Checked, radioModeSecond.Checked, radioAllHands.Checked, useFirstSource, useDateRange, filterText, fromDate, toDate, N5PisnVo30, true));
+                List<HandResult> results = HandResult.LoadWagersForPeriod(radioModeFirst.Checked, radioModeSecond.Checked, radioAllHands.Checked, useFirstSource, useDateRange, filterText, fromDate, toDate, loadedRecord, false);
+                results.AddRange(HandResult.LoadWagersForPeriod(radioModeFirst.Checked, radioModeSecond.Checked, radioAllHands.Checked, useFirstSource, useDateRange, filterText, fromDate, toDate, loadedRecord, true));
                 DeselectAllPanels();
                 foreach (HandResult hand in results)
                 {
@@ -377,7 +377,7 @@ namespace OptionGrid
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResetPrimaryResults()
         {
-            LoadPrimaryGroupResults(false, N5PisnVo30, filterCombo.Text.Equals(Localization.Strings.Get(171142)), dateRangeState.UseDateRange, dateRangeState.Filter, dateRangeState.From, dateRangeState.To);
+            LoadPrimaryGroupResults(false, loadedRecord, filterCombo.Text.Equals(Localization.Strings.Get(171142)), dateRangeState.UseDateRange, dateRangeState.Filter, dateRangeState.From, dateRangeState.To);
             isRefreshing = false;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
