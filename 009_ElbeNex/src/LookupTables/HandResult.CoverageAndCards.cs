@@ -52,7 +52,6 @@ namespace LookupTables
             for (int pass = 0; pass < 2; pass++)
             {
                 string select = "SELECT *, (pp.SeatNumber-gph.HeroPosition) as PositionDiff, ";
-                int columnCount = 0;
                 List<string> positions = new List<string> { "EC1", "EC2", "MP1", "MP2", "MP3", "OS1", "OS2", "OS3", "CO", "SB", "BB",
                                                             "POSITION_12", "POSITION_13", "POSITION_14", "POSITION_15", "POSITION_16", "POSITION_17" };
                 foreach (string position in positions)
@@ -67,7 +66,6 @@ namespace LookupTables
                         }
                         select = select + "(select vppfsd.NetAmountWon from Public.View_PokerHandPositionFoldStateDetail vppfsd WHERE vppfsd.PokerHand_ID = gph.PokerHand_ID AND Position = '" +
                               cachedText + "' LIMIT 1) as \"" + (pass == 0 ? fieldName : position) + "\", ";
-                        columnCount++;
                     }
 
                 }
