@@ -225,9 +225,9 @@ namespace SitNGoWizard
             this.Name = "ChartForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Charts";
-            this.Load += new System.EventHandler(this.GameSimulationForm_Load);
+            this.Load += new System.EventHandler(this.ChartForm_Load);
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.OnHelpButtonClicked);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GameSimulationForm_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ChartForm_FormClosing);
             this.splitContainer.Panel1.ResumeLayout(false);
             this.splitContainer.Panel2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer)).EndInit();

@@ -735,7 +735,7 @@ namespace SitNGoWizard
             ProgressChanged(percentDone);
         }
 
-        private void GameSimulationForm_Load(object sender, EventArgs e)
+        private void ChartForm_Load(object sender, EventArgs e)
         {
             Point location = Properties.Settings.Default.GameSimulationLocation;
             Size size = Properties.Settings.Default.GameSimulationSize;
@@ -780,7 +780,7 @@ namespace SitNGoWizard
                         
         }
 
-        private void GameSimulationForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void ChartForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The worker is stopped before the settings are saved and the form goes away.
             KillThread();
