@@ -75,8 +75,7 @@ namespace SitNGoWizard
 					return 0.0;
 				}
 
-				double mean = _sumDiff / _diffCount;
-				return mean;
+				return _sumDiff / _diffCount;
 			}
 		}
 

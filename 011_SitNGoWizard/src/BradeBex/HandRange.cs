@@ -157,7 +157,7 @@ namespace SitNGoWizard
         {
             get
             {
-                return m_excludeHandRange; ;
+                return m_excludeHandRange;
             }
             set
             {
@@ -331,7 +331,7 @@ namespace SitNGoWizard
             // Normally hand counts are probabilities and require dividing by a constant, but we need to divide by the number
             // of pre-flop hands exactly so instead of passing in a double and calculating a number we just pass in the hand
             // count directly and do the division. The goal is to convert all hands into the proper probabilities.
-            return Math.Round((double)handCount / 1326.0, 3);
+            return Math.Round(handCount / 1326.0, 3);
         }
 
         // Helper method to convert the hand rank to a hand range
@@ -380,7 +380,7 @@ namespace SitNGoWizard
                 s_rangeToHandRank[999] = currentRank;
             }
 
-            // Index bsack into the hand ranking from the hand rank
+            // Index back into the hand ranking from the hand rank
             if (null == s_handRankToHandCount)
             {
                 // Adds one extra entry so index 0 means zero hands. After that, entry N is the
