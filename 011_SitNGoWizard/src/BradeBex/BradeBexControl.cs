@@ -1678,8 +1678,8 @@ namespace SitNGoWizard
             // Every page receives the data folder, which lets the templates locate resources
             // stored there.
             args.AddParam("data-folder", "", Util.GetDataFolder());
-            // The ternary passes the four-colour deck option to the template as a plain boolean.
-            args.AddParam("four-color-deck", "", ((bool)_appOptions["fourColorDeck"]) ? true : false);
+            // The four-colour deck option goes to the template as a plain boolean.
+            args.AddParam("four-color-deck", "", (bool)_appOptions["fourColorDeck"]);
             XmlDocument gameDoc = null;
             bool graphicGameView = (bool)_appOptions["graphicGameView"];
             log.DebugFormat("_quizMode={0}", _quizMode.ToString());
