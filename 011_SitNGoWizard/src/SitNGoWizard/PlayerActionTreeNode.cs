@@ -1180,13 +1180,12 @@ namespace SitNGoWizard
 			// flagged.
 			if (2 < allInOpponents.Count)
 			{
-				PlayerActionTreeNode heroNode = this as PlayerActionTreeNode;
-				if (0.1 <= heroNode.GlobalProbability)
+				if (0.1 <= GlobalProbability)
 				{
 					PlayerActionTree.SignificantBranchPruned = true;
 				}
 
-				heroNode.Pruned = true;
+				Pruned = true;
 			}
 		}
 
