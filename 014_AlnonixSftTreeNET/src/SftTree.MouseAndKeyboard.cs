@@ -153,11 +153,11 @@ namespace Alnonix.SftTreeNET
 			// Mouse down and all other reasons raise separate host events.
 			if (reason == StrategyReasonEnum.MouseDown)
 			{
-				if (a != null) a(this, e);
+				if (m_ItemClickHandler != null) m_ItemClickHandler(this, e);
 			}
 			else
 			{
-				if (b != null) b(this, e);
+				if (m_ItemDoubleClickHandler != null) m_ItemDoubleClickHandler(this, e);
 			}
 			// A handler that cancels through HandleCancel marks the click as handled.
 			if (handle.Cancelled)
@@ -179,7 +179,7 @@ namespace Alnonix.SftTreeNET
 				GenericPartClass p = e.Part;
 			}
 			HandleCancel handle = new HandleCancel(this as AlnonixUserControl);
-			if (d != null) d(this, e);
+			if (m_ItemReleasedHandler != null) m_ItemReleasedHandler(this, e);
 			if (handle.Cancelled)
 			{
 				e.Handled = true;
@@ -194,9 +194,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemExpanded event.")]
 		protected virtual void OnItemExpanded(ItemExpandedEventArgs e)
 		{
-			if (f != null)
+			if (m_ItemExpandedHandler != null)
 			{
-				f(this, e);
+				m_ItemExpandedHandler(this, e);
 			}
 		}
 		internal void CallItemExpanded(ItemExpandedEventArgs e)
@@ -208,9 +208,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemCollapsed event.")]
 		protected virtual void OnItemCollapsed(ItemCollapsedEventArgs e)
 		{
-			if (h != null)
+			if (m_ItemCollapsedHandler != null)
 			{
-				h(this, e);
+				m_ItemCollapsedHandler(this, e);
 			}
 		}
 		internal void CallItemCollapsed(ItemCollapsedEventArgs e)
@@ -222,9 +222,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the TopItemChanged event.")]
 		protected virtual void OnTopItemChanged(EventArgs e)
 		{
-			if (i != null)
+			if (m_TopItemChangedHandler != null)
 			{
-				i(this, e);
+				m_TopItemChangedHandler(this, e);
 			}
 		}
 		internal void CallTopItemChanged(EventArgs e)
@@ -241,9 +241,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the HorizontalOffsetChanged event.")]
 		protected virtual void OnHorizontalOffsetChanged(HorizontalOffsetChangedEventArgs e)
 		{
-			if (j != null)
+			if (m_HorizontalOffsetChangedHandler != null)
 			{
-				j(this, e);
+				m_HorizontalOffsetChangedHandler(this, e);
 			}
 		}
 		internal void CallHorizontalOffsetChanged(bool fFakeMouseMove, HorizontalOffsetChangedEventArgs e)
@@ -263,9 +263,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the DragDetected event.")]
 		protected virtual void OnDragDetected(DragDetectedEventArgs e)
 		{
-			if (k != null)
+			if (m_DragDetectedHandler != null)
 			{
-				k(this, e);
+				m_DragDetectedHandler(this, e);
 			}
 		}
 		internal void CallDragDetected(DragDetectedEventArgs e)
@@ -277,9 +277,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ColumnResized event.")]
 		protected virtual void OnColumnResized(ColumnResizedEventArgs e)
 		{
-			if (r != null)
+			if (m_ColumnResizedHandler != null)
 			{
-				r(this, e);
+				m_ColumnResizedHandler(this, e);
 			}
 		}
 		internal void CallColumnResized(ColumnResizedEventArgs e)
@@ -292,9 +292,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ColumnReordered event.")]
 		protected virtual void OnColumnReordered(ColumnReorderedEventArgs e)
 		{
-			if (ae != null)
+			if (m_ColumnReorderedHandler != null)
 			{
-				ae(this, e);
+				m_ColumnReorderedHandler(this, e);
 			}
 		}
 		internal void CallColumnReordered(ColumnReorderedEventArgs e)
@@ -306,9 +306,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the CheckBoxClicked event.")]
 		protected virtual void OnCheckBoxClicked(PartEventArgs e)
 		{
-			if (v != null)
+			if (m_CheckBoxHandler != null)
 			{
-				v(this, e);
+				m_CheckBoxHandler(this, e);
 			}
 		}
 		internal void CallCheckBoxClicked(PartEventArgs e)
@@ -320,9 +320,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the RadioButtonClicked event.")]
 		protected virtual void OnRadioButtonClicked(PartEventArgs e)
 		{
-			if (w != null)
+			if (m_RadioButtonHandler != null)
 			{
-				w(this, e);
+				m_RadioButtonHandler(this, e);
 			}
 		}
 		internal void CallRadioButtonClicked(PartEventArgs e)
@@ -334,9 +334,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the HeaderClicked event.")]
 		protected virtual void OnHeaderClicked(HeaderClickedEventArgs e)
 		{
-			if (z != null)
+			if (m_HeaderClickedHandler != null)
 			{
-				z(this, e);
+				m_HeaderClickedHandler(this, e);
 			}
 		}
 		internal void CallHeaderClicked(HeaderClickedEventArgs e)
@@ -348,9 +348,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the FooterClicked event.")]
 		protected virtual void OnFooterClicked(FooterClickedEventArgs e)
 		{
-			if (aa != null)
+			if (m_FooterClickedHandler != null)
 			{
-				aa(this, e);
+				m_FooterClickedHandler(this, e);
 			}
 		}
 		internal void CallFooterClicked(FooterClickedEventArgs e)
@@ -362,9 +362,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the HeaderDoubleClicked event.")]
 		protected virtual void OnHeaderDoubleClicked(HeaderClickedEventArgs e)
 		{
-			if (ab != null)
+			if (m_HeaderDoubleClickedHandler != null)
 			{
-				ab(this, e);
+				m_HeaderDoubleClickedHandler(this, e);
 			}
 		}
 		internal void CallHeaderDoubleClicked(HeaderClickedEventArgs e)
@@ -376,9 +376,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the FooterDoubleClicked event.")]
 		protected virtual void OnFooterDoubleClicked(FooterClickedEventArgs e)
 		{
-			if (ac != null)
+			if (m_FooterDoubleClickedHandler != null)
 			{
-				ac(this, e);
+				m_FooterDoubleClickedHandler(this, e);
 			}
 		}
 		internal void CallFooterDoubleClicked(FooterClickedEventArgs e)
@@ -390,9 +390,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the SplitterOffsetChanged event.")]
 		protected virtual void OnSplitterOffsetChanged(EventArgs e)
 		{
-			if (ad != null)
+			if (m_SplitterOffsetChangedHandler != null)
 			{
-				ad(this, e);
+				m_SplitterOffsetChangedHandler(this, e);
 			}
 		}
 		internal void CallSplitterOffsetChanged(EventArgs e)
@@ -404,9 +404,9 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemRemoved event.")]
 		protected virtual void OnItemRemoved(ItemRemovedEventArgs e)
 		{
-			if (af != null)
+			if (m_ItemRemovedHandler != null)
 			{
-				af(this, e);
+				m_ItemRemovedHandler(this, e);
 			}
 		}
 		internal void CallItemRemoved(ItemRemovedEventArgs e)

@@ -399,9 +399,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnSelectionChanged(EventArgs e)
         {
-            if (l != null)
+            if (m_SelectionChangedHandler != null)
             {
-                l(this, e);
+                m_SelectionChangedHandler(this, e);
             }
         }
 
@@ -425,9 +425,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnFocusObjectChanged(EventArgs e)
         {
-            if (n != null)
+            if (m_FocusObjectChangedHandler != null)
             {
-                n(this, e);
+                m_FocusObjectChangedHandler(this, e);
             }
         }
 
@@ -447,9 +447,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnHeaderHeightChanged(EventArgs e)
         {
-            if (t != null)
+            if (m_HeaderHeightChangedHandler != null)
             {
-                t(this, e);
+                m_HeaderHeightChangedHandler(this, e);
             }
         }
 
@@ -469,9 +469,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnFooterHeightChanged(EventArgs e)
         {
-            if (u != null)
+            if (m_FooterHeightChangedHandler != null)
             {
-                u(this, e);
+                m_FooterHeightChangedHandler(this, e);
             }
         }
 
@@ -589,9 +589,9 @@ namespace Alnonix.SftTreeNET
             ToolTipEventArgs EventArgs = new ToolTipEventArgs(ReactToObject as CellClass, ReactToObject as RowHeaderClass, 
                                                               ReactToItem.UsageLocation, this.ToolTip.Style, 
                                                               m_ToolTip.ToolTipTitle, m_ToolTip.ToolTipIcon, ReactToObject.Text);
-            if (p != null)
+            if (m_ShowToolTipHandler != null)
             {
-                p(this, EventArgs);
+                m_ShowToolTipHandler(this, EventArgs);
             }
             // A handler can clear ToolTipText to suppress the tooltip for this cell only.
             if (EventArgs.ToolTipText == "")
@@ -827,9 +827,9 @@ namespace Alnonix.SftTreeNET
                     TopItem.UsageLocation, this.ScrollTip.Style, 
                     this.ScrollTip.ToolTipTitle, this.ScrollTip.ToolTipIcon,
                     InitialText);
-            if (q != null)
+            if (m_ShowScrollTipHandler != null)
             {
-                q(this, EventArgs);
+                m_ShowScrollTipHandler(this, EventArgs);
             }
             // A handler can clear ToolTipText to suppress the scroll tip. Any scroll tip already
             // showing is then hidden.
@@ -878,12 +878,12 @@ namespace Alnonix.SftTreeNET
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                ar += value;
+                m_EditAllowedHandler += value;
             }
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                ar -= value;
+                m_EditAllowedHandler -= value;
             }
         }
     
@@ -895,9 +895,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnEditAllowed(EditAllowedEventArgs e)
         {
-            if (ar != null)
+            if (m_EditAllowedHandler != null)
             {
-                ar(this, e);
+                m_EditAllowedHandler(this, e);
             }
         }
 
@@ -918,12 +918,12 @@ namespace Alnonix.SftTreeNET
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                at += value;
+                m_EditSetupHandler += value;
             }
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                at -= value;
+                m_EditSetupHandler -= value;
             }
         }
     
@@ -935,9 +935,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnEditSetup(EditSetupEventArgs e)
         {
-            if (at != null)
+            if (m_EditSetupHandler != null)
             {
-                at(this, e);
+                m_EditSetupHandler(this, e);
             }
         }
 
@@ -958,12 +958,12 @@ namespace Alnonix.SftTreeNET
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                au += value;
+                m_EditEndedHandler += value;
             }
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                au -= value;
+                m_EditEndedHandler -= value;
             }
         }
     
@@ -975,9 +975,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnEditEnded(EditEndedEventArgs e)
         {
-            if (au != null)
+            if (m_EditEndedHandler != null)
             {
-                au(this, e);
+                m_EditEndedHandler(this, e);
             }
         }
 
@@ -998,12 +998,12 @@ namespace Alnonix.SftTreeNET
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                av += value;
+                m_EditValidateHandler += value;
             }
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                av -= value;
+                m_EditValidateHandler -= value;
             }
         }
     
@@ -1015,9 +1015,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnEditValidate(EditValidateEventArgs e)
         {
-            if (av != null)
+            if (m_EditValidateHandler != null)
             {
-                av(this, e);
+                m_EditValidateHandler(this, e);
             }
         }
 
@@ -1038,12 +1038,12 @@ namespace Alnonix.SftTreeNET
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                aw += value;
+                m_EditClickOutsideHandler += value;
             }
             [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                aw -= value;
+                m_EditClickOutsideHandler -= value;
             }
         }
     
@@ -1055,9 +1055,9 @@ namespace Alnonix.SftTreeNET
         ]
         protected virtual void OnEditClickOutside(EditClickOutsideEventArgs e)
         {
-            if (aw != null)
+            if (m_EditClickOutsideHandler != null)
             {
-                aw(this, e);
+                m_EditClickOutsideHandler(this, e);
             }
         }
 
