@@ -55,7 +55,7 @@ namespace Alnonix.SftTreeNET
 				{
 					GenericPartClass p = e.Part;
 					// Call part event.
-					bool cancelled = e.Part.ClickAction(this as AlnonixUserControl, reason);
+					bool cancelled = e.Part.ClickAction(this, reason);
 					if (cancelled)
 					{
 						return;
@@ -149,7 +149,7 @@ namespace Alnonix.SftTreeNET
 			}
 			#endregion
 			// Raise main event.
-			HandleCancel handle = new HandleCancel(this as AlnonixUserControl);
+			HandleCancel handle = new HandleCancel(this);
 			// Mouse down and all other reasons raise separate host events.
 			if (reason == StrategyReasonEnum.MouseDown)
 			{
@@ -174,11 +174,7 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemReleased event.")]
 		protected virtual void OnItemReleased(StrategyReasonEnum reason, ItemClickEventArgs e)
 		{
-			if (e.Part != null)
-			{
-				GenericPartClass p = e.Part;
-			}
-			HandleCancel handle = new HandleCancel(this as AlnonixUserControl);
+			HandleCancel handle = new HandleCancel(this);
 			if (m_ItemReleasedHandler != null) m_ItemReleasedHandler(this, e);
 			if (handle.Cancelled)
 			{
