@@ -20,14 +20,14 @@ namespace Tests.SitNGoWizard
     /// is answered by a timer, as a user would.
     /// </summary>
     [Collection("011 MainForm")]
-    public class Issue6Tests : IDisposable
+    public class GameViewCommandTests : IDisposable
     {
         static readonly string Samples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleHandHistories");
 
         static readonly string NotesFile = Path.Combine(Util.GetDataFolder(), "..", "PokerStars", "notes.txt");
 
         // The poker client's notes file is looked for once per site, when the first game is shown.
-        static Issue6Tests()
+        static GameViewCommandTests()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(NotesFile));
             File.WriteAllText(NotesFile, string.Empty);
@@ -35,7 +35,7 @@ namespace Tests.SitNGoWizard
 
         readonly MainForm form = new MainForm(new string[0]);
 
-        public Issue6Tests()
+        public GameViewCommandTests()
         {
             Call("OpenFile", Samples);
             Call("OpenGame", "30000000001");
@@ -306,7 +306,7 @@ namespace Tests.SitNGoWizard
                 DataGridView grid = (DataGridView)typeof(UserDefinedTournamentStructureEditor).GetField("dataGridViewStructues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
                 int before = grid.Rows.Count;
                 Answer<NewTournamentStructureDialog>(() => typeof(UserDefinedTournamentStructureEditor).GetMethod("toolStripButtonNew_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty }),
-                    d => { d.SiteID = G.SiteID; d.Description = "Issue 6 structure"; Ok(d); });
+                    d => { d.SiteID = G.SiteID; d.Description = "Copied structure"; Ok(d); });
                 rows = grid.Rows.Count - before;
                 editor.DialogResult = DialogResult.Cancel;
             });

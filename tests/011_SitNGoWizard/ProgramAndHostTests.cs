@@ -22,7 +22,7 @@ namespace Tests.SitNGoWizard
     /// the build do their work.
     /// </summary>
     [Collection("011 MainForm")]
-    public class Issue20Tests
+    public class ProgramAndHostTests
     {
         static string Hands([CallerFilePath] string source = "") => Path.Combine(Path.GetDirectoryName(source), "hands");
 
@@ -150,7 +150,7 @@ namespace Tests.SitNGoWizard
             MainForm form = new MainForm(new string[0]);
             try
             {
-                Issue6Tests.Answer<QuizOptionsDialog>(() => Go(form, "quiz:start"), Issue6Tests.Ok);
+                GameViewCommandTests.Answer<QuizOptionsDialog>(() => Go(form, "quiz:start"), GameViewCommandTests.Ok);
                 // The deals are random: on to a question the analysis answers.
                 for (int i = 0; i < 20 && !form.CurrentGame.CanAnalyze; i++)
                     Go(form, "quiz:Fold");
@@ -173,7 +173,7 @@ namespace Tests.SitNGoWizard
             MainForm form = new MainForm(new string[0]);
             try
             {
-                Issue6Tests.Answer<QuizOptionsDialog>(() => Go(form, "quiz:start"), Issue6Tests.Ok);
+                GameViewCommandTests.Answer<QuizOptionsDialog>(() => Go(form, "quiz:start"), GameViewCommandTests.Ok);
                 Go(form, "quiz:Fold");
                 Game first = (Game)form.CurrentTournament.Games[0], second = (Game)form.CurrentTournament.Games[1];
                 Go(form, "quiz:Fold");
