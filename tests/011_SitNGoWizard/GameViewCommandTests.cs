@@ -82,6 +82,7 @@ namespace Tests.SitNGoWizard
             string id = Opponent.ID;
             HandPicker picker = Application.OpenForms.OfType<HandPicker>().Single();
             picker.Close();
+            Application.DoEvents();   // Mono would end the next dialog's loop with the closed picker's pending messages
             Assert.Equal(id, G.Hero.ID);
             Assert.Equal(global::SitNGoWizard.Action.ActionType.Push, G.Hero.Action.Type);
             Assert.NotEqual(old, DeckUtil.CardsToString(G.HeroHoleCards));
