@@ -92,8 +92,7 @@ namespace DorviNia
         }
 
         /// <summary>
-        /// Upper AF bound; an empty or unparsable box yields 0, not an open upper limit, because AF
-        /// has no fixed maximum like the percentage stats.
+        /// Upper AF bound; an empty or unparsable box yields 100, leaving the range open.
         /// </summary>
         public double MaxAF
         {
@@ -103,7 +102,7 @@ namespace DorviNia
                 if (Double.TryParse(MaxAFTextBox.Text, out vpipVal))
                     return vpipVal;
                 else
-                    return 0;
+                    return 100;
             }
         }
         /// <summary>
