@@ -39,6 +39,17 @@ namespace Tests.CalleDor5
         }
 
         [Fact]
+        public void A_hand_load_that_fails_on_a_label_click_is_reported_and_the_panel_recovers()
+        {
+            AlertPanel p = Panel();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var label = Priv.Get<List<App.Controls.BorderedLabel>>(p, "playerButtons")[0];
+            Priv.Call(p, "OnPlayerClick", label, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)); // no database here
+            Assert.Same(Cursors.Default, p.Cursor);
+            Assert.Same(culture, System.Threading.Thread.CurrentThread.CurrentCulture);
+        }
+
+        [Fact]
         public void Alerts_follow_the_rules_of_the_checked_view()
         {
             Assert.Equal(new[] { "str402948" }, Alerts(Panel(), "allPlayersRadio", 1499, 5, 0, 0, 0)); // too few hands

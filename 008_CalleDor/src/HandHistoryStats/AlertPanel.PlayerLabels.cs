@@ -72,22 +72,22 @@ namespace HandHistoryStats
                 (sender as App.Controls.BorderedLabel).Tag as
                 DataAccess.RecordLookup;
 
-            // The grid is loaded with the same view, filter and date settings that produced the
-            // label totals.
-            System.Collections.Generic.List<PokerHandHistory.PokerHand> hands = PokerHandHistory.PokerHand.LoadPlayerHands(
-                anyHandRadio.Checked, allPlayersRadio.Checked, registeredAllRadio.Checked,
-                playerGroupRadio.Checked, fullRingRadio.Checked, shortHandedRadio.Checked,
-                tableSizeRadio.Checked, sixMaxRadio.Checked, filterRadioA.Checked,
-                filterRadioB.Checked, filterRadioC.Checked, filterRadioD.Checked,
-                record.Label, filterCombo.Text.Equals(
-                StringLookup.StringTable.Get(405314)),
-                dateRangeDialog.UseDateRange, dateRangeDialog.PeriodName,
-                dateRangeDialog.StartDate, dateRangeDialog.EndDate, customFilter);
-
-            (handGrid as System.Windows.Forms.DataGridView).EnableHeadersVisualStyles = false;
-            (handGrid as System.Windows.Forms.DataGridView).Rows.Clear();
             try
             {
+                // The grid is loaded with the same view, filter and date settings that produced the
+                // label totals.
+                System.Collections.Generic.List<PokerHandHistory.PokerHand> hands = PokerHandHistory.PokerHand.LoadPlayerHands(
+                    anyHandRadio.Checked, allPlayersRadio.Checked, registeredAllRadio.Checked,
+                    playerGroupRadio.Checked, fullRingRadio.Checked, shortHandedRadio.Checked,
+                    tableSizeRadio.Checked, sixMaxRadio.Checked, filterRadioA.Checked,
+                    filterRadioB.Checked, filterRadioC.Checked, filterRadioD.Checked,
+                    record.Label, filterCombo.Text.Equals(
+                    StringLookup.StringTable.Get(405314)),
+                    dateRangeDialog.UseDateRange, dateRangeDialog.PeriodName,
+                    dateRangeDialog.StartDate, dateRangeDialog.EndDate, customFilter);
+
+                (handGrid as System.Windows.Forms.DataGridView).EnableHeadersVisualStyles = false;
+                (handGrid as System.Windows.Forms.DataGridView).Rows.Clear();
                 System.Drawing.Image holeImage = null;
                 System.Drawing.Image stackImage = PokerHandHistory.PokerHand.RenderHandImage(new string[] { StringLookup.StringTable.Get(405328) });
                 System.Drawing.Image flopImage = PokerHandHistory.PokerHand.RenderHandImage(new string[] { StringLookup.StringTable.Get(405336), StringLookup.StringTable.Get(405342), StringLookup.StringTable.Get(405348) });
