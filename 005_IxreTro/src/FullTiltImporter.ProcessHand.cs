@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using System.Security;
 using System.Threading;
 using System.Globalization;
 using BelteLin.Infrastructure;
@@ -553,7 +554,7 @@ namespace IxreTro
                                     int SeatNumber = int.Parse(CommonFunctions.GetBetween(strSeat, " ", ":", false));
                                     decimal StackSize = CurrentHand.BigBlindAmount * 100;
 
-                                    DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Seat\" SeatNumber=\"" + SeatNumber.ToString() + "\" StackSize=\"" + StackSize.ToString() + "\"/>\n");
+                                    DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Seat\" SeatNumber=\"" + SeatNumber.ToString() + "\" StackSize=\"" + StackSize.ToString() + "\"/>\n");
 
                                     PlayerSeat ThisSeat = new PlayerSeat();
                                     ThisSeat.PlayerName = PlayerName;
@@ -624,7 +625,7 @@ namespace IxreTro
                             if (PostAmount > Players[SBSeat].StackSize)
                                 PostAmount = Players[SBSeat].StackSize;
 
-                            DetailLine.Append("<DetailLine PlayerName=\"" + Players[SBSeat].PlayerName + "\" Action=\"PostedSB\" Amount=\"" + PostAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Players[SBSeat].PlayerName) + "\" Action=\"PostedSB\" Amount=\"" + PostAmount.ToString() + "\"/>\n");
                             PlayerPutIn[Players[SBSeat].PlayerName] += PostAmount;
                             LastPlayerPutIn[Players[SBSeat].PlayerName] += PostAmount;
                         }
@@ -633,7 +634,7 @@ namespace IxreTro
                         if (PostAmount > Players[BBSeat].StackSize)
                             PostAmount = Players[BBSeat].StackSize;
 
-                        DetailLine.Append("<DetailLine PlayerName=\"" + Players[BBSeat].PlayerName + "\" Action=\"PostedBB\" Amount=\"" + PostAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Players[BBSeat].PlayerName) + "\" Action=\"PostedBB\" Amount=\"" + PostAmount.ToString() + "\"/>\n");
                         PlayerPutIn[Players[BBSeat].PlayerName] += PostAmount;
                         LastPlayerPutIn[Players[BBSeat].PlayerName] += PostAmount;
                     }
@@ -661,7 +662,7 @@ namespace IxreTro
                                 if( HoleCardsText.Contains(aryPlayers[i]))
                                 {
                                     LastPlayerPutIn[aryPlayers[i]] += AmountPosted;
-                                    DetailLine.Append("<DetailLine PlayerName=\"" + aryPlayers[i] + "\" Action=\"PostedAnte\" Amount=\"" + AmountPosted.ToString() + "\"/>\n");
+                                    DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(aryPlayers[i]) + "\" Action=\"PostedAnte\" Amount=\"" + AmountPosted.ToString() + "\"/>\n");
                                 }
                             }
                         }
@@ -673,7 +674,7 @@ namespace IxreTro
                 {
                     string sPlayer = CommonFunctions.GetBetween(strLine, "Dealt to ", "[", true);
                     string sCard = CommonFunctions.GetBetween(strLine, "[", "]", true).Replace(" ", "").Replace(",", "");
-                    DetailLine.Append("<DetailLine PlayerName=\"" + sPlayer + "\" Action=\"HeroCards\" Cards=\"" + sCard + "\" />\n");
+                    DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(sPlayer) + "\" Action=\"HeroCards\" Cards=\"" + sCard + "\" />\n");
                 }
                 else if (strLine.StartsWith("Seat ") && strLine.Contains(": ") && strLine.Contains("(") && !HasShowdown)
                 {
@@ -683,7 +684,7 @@ namespace IxreTro
                         int SeatNumber = int.Parse(CommonFunctions.GetBetween(strLine, " ", ":", false));
                         decimal StackSize = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", false).Replace("$", ""));
 
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Seat\" SeatNumber=\"" + SeatNumber.ToString() + "\" StackSize=\"" + StackSize.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Seat\" SeatNumber=\"" + SeatNumber.ToString() + "\" StackSize=\"" + StackSize.ToString() + "\"/>\n");
 
                         PlayerSeat ThisSeat = new PlayerSeat();
                         ThisSeat.PlayerName = PlayerName;
@@ -776,7 +777,7 @@ namespace IxreTro
                                         LastPlayerPutIn.Add(PlayerName, LastPlayerPutIn[player.Key]);
                                         PlayerStack.Remove(player.Key);
                                         PlayerPutIn.Remove(player.Key);
-                                        DetailLine.Replace("PlayerName=\"" + player.Key + "\" Action=\"Seat\"", "PlayerName=\"" + PlayerName + "\" Action=\"Seat\"");
+                                        DetailLine.Replace("PlayerName=\"" + SecurityElement.Escape(player.Key) + "\" Action=\"Seat\"", "PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Seat\"");
                                         break;
                                     }
                                 }
@@ -789,10 +790,10 @@ namespace IxreTro
                             if (!strLine.Contains("dead small blind"))
                             {
                                 PlayerPutIn[PlayerName] += PosedAmount;
-                                DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"PostedSB\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"PostedSB\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
                             }
                             else
-                                DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"PostedDead\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"PostedDead\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
 
                             LastPlayerPutIn[PlayerName] += PosedAmount;
                             HasPostedBlind = true;
@@ -820,12 +821,12 @@ namespace IxreTro
                                         LastPlayerPutIn.Add(PlayerName, LastPlayerPutIn[player.Key]);
                                         PlayerStack.Remove(player.Key);
                                         PlayerPutIn.Remove(player.Key);
-                                        DetailLine.Replace("PlayerName=\"" + player.Key + "\" Action=\"Seat\"", "PlayerName=\"" + PlayerName + "\" Action=\"Seat\"");
+                                        DetailLine.Replace("PlayerName=\"" + SecurityElement.Escape(player.Key) + "\" Action=\"Seat\"", "PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Seat\"");
                                         break;
                                     }
                                 }
                             }
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"PostedBB\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"PostedBB\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
 
                             PlayerPutIn[PlayerName] += PosedAmount;
                             LastPlayerPutIn[PlayerName] += PosedAmount;
@@ -839,7 +840,7 @@ namespace IxreTro
                         strLine = strLine.Replace(", and is capped", "");
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" posts ")).Trim();
                         decimal PosedAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "posts ", "", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"PostedBlind\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"PostedBlind\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
 
                         PlayerPutIn[PlayerName] += PosedAmount;
                         LastPlayerPutIn[PlayerName] += PosedAmount;
@@ -856,13 +857,13 @@ namespace IxreTro
                         if (PosedAmount > CurrentHand.Ante)
                             CurrentHand.Ante = PosedAmount;
 
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"PostedAnte\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"PostedAnte\" Amount=\"" + PosedAmount.ToString() + "\"/>\n");
                         LastPlayerPutIn[PlayerName] += PosedAmount;
                     }
                     else if (strLine.EndsWith(" folds"))
                     {
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" folds"));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Folds\" />\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Folds\" />\n");
                     }
                     else if (strLine.IndexOf(" calls $") > 0)
                     {
@@ -872,7 +873,7 @@ namespace IxreTro
                         decimal CallAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "$", "", true).Replace("$", ""));
                         PlayerPutIn[PlayerName] += CallAmount;
                         LastPlayerPutIn[PlayerName] += CallAmount;
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Calls\" Amount=\"" + CallAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Calls\" Amount=\"" + CallAmount.ToString() + "\"/>\n");
                     }
                     else if (strLine.IndexOf(" calls ") > 0)
                     {
@@ -884,14 +885,14 @@ namespace IxreTro
                             decimal CallAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "calls ", "", true));
                             PlayerPutIn[PlayerName] += CallAmount;
                             LastPlayerPutIn[PlayerName] += CallAmount;
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Calls\" Amount=\"" + CallAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Calls\" Amount=\"" + CallAmount.ToString() + "\"/>\n");
                         }
                         catch { }
                     }
                     else if (strLine.EndsWith(" checks"))
                     {
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" checks"));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Checks\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Checks\"/>\n");
                     }
                     else if (strLine.IndexOf(" raises to $") > 0)
                     {
@@ -902,7 +903,7 @@ namespace IxreTro
                         decimal RaiseAmount = RaiseTotal - PlayerPutIn[PlayerName];
                         PlayerPutIn[PlayerName] += RaiseAmount;
                         LastPlayerPutIn[PlayerName] += RaiseAmount;
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Raises\" Amount=\"" + RaiseAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Raises\" Amount=\"" + RaiseAmount.ToString() + "\"/>\n");
                     }
                     else if (strLine.IndexOf(" raises to ") > 0)
                     {
@@ -915,7 +916,7 @@ namespace IxreTro
                             decimal RaiseAmount = RaiseTotal - PlayerPutIn[PlayerName];
                             PlayerPutIn[PlayerName] += RaiseAmount;
                             LastPlayerPutIn[PlayerName] += RaiseAmount;
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Raises\" Amount=\"" + RaiseAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Raises\" Amount=\"" + RaiseAmount.ToString() + "\"/>\n");
                         }
                     }
                     else if (strLine.IndexOf(" bets $") > 0)
@@ -926,7 +927,7 @@ namespace IxreTro
                         decimal BetAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "$", "", true).Replace("$", ""));
                         PlayerPutIn[PlayerName] += BetAmount;
                         LastPlayerPutIn[PlayerName] += BetAmount;
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Bets\" Amount=\"" + BetAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Bets\" Amount=\"" + BetAmount.ToString() + "\"/>\n");
                     }
                     else if (strLine.IndexOf(" bets ") > 0)
                     {
@@ -938,7 +939,7 @@ namespace IxreTro
                             decimal BetAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "bets ", "", true));
                             PlayerPutIn[PlayerName] += BetAmount;
                             LastPlayerPutIn[PlayerName] += BetAmount;
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Bets\" Amount=\"" + BetAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Bets\" Amount=\"" + BetAmount.ToString() + "\"/>\n");
                         }
                         catch { }
                     }
@@ -947,7 +948,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins pot 1 "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -957,7 +958,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins pot 2 "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -967,7 +968,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for pot 1 "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -977,7 +978,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for pot 2 "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -987,7 +988,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -997,7 +998,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the high pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1007,7 +1008,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the low pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1017,7 +1018,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1027,7 +1028,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the high side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1037,7 +1038,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the high main pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1047,7 +1048,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the low main pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1057,7 +1058,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the low side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1067,7 +1068,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins high side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1077,7 +1078,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins low side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1087,7 +1088,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1097,7 +1098,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" wins the main pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1107,7 +1108,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the main pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1117,7 +1118,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1127,7 +1128,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the high pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1137,7 +1138,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the low pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1147,7 +1148,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the low main pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1157,7 +1158,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the low side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1167,7 +1168,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the high side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1177,7 +1178,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for low side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1187,7 +1188,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for high side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1197,7 +1198,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1207,7 +1208,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the high main pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1217,7 +1218,7 @@ namespace IxreTro
                         AwardedPots = true;
                         string PlayerName = strLine.Substring(0, strLine.LastIndexOf(" ties for the side pot "));
                         decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += WinAmount;
@@ -1226,7 +1227,7 @@ namespace IxreTro
                     {
                         string PlayerName = CommonFunctions.GetBetween(strLine, "returned to ", "", true);
                         decimal TotalAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "bet of ", " ", true).Replace("$", ""));
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Returned\" Amount=\"" + TotalAmount.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Returned\" Amount=\"" + TotalAmount.ToString() + "\"/>\n");
                         if (!WinningsTotal.ContainsKey(PlayerName))
                             WinningsTotal.Add(PlayerName, 0);
                         WinningsTotal[PlayerName] += TotalAmount;
@@ -1237,7 +1238,7 @@ namespace IxreTro
                     {
                         string PlayerName = strLine.Substring(0, strLine.IndexOf(" shows ["));
                         string sCards = CommonFunctions.GetBetween(strLine, "[", "]", true).Replace(" ", "").Replace(",", "");
-                        DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Shows\" Cards=\"" + sCards + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Shows\" Cards=\"" + sCards + "\"/>\n");
                     }
                     else if (HasShowdown && strLine.IndexOf(" collected ") > 0)
                     {
@@ -1246,7 +1247,7 @@ namespace IxreTro
                         if( !AwardedPots)
                         { 
                             decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "(", ")", true).Replace("$", ""));
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                             if (!WinningsTotal.ContainsKey(PlayerName))
                                 WinningsTotal.Add(PlayerName, 0);
                             WinningsTotal[PlayerName] += WinAmount;
@@ -1260,7 +1261,7 @@ namespace IxreTro
                         if( !AwardedPots)
                         { 
                             decimal WinAmount = decimal.Parse(CommonFunctions.GetBetween(strLine, "and won (", ")", true).Replace("$", ""));
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Wins\" Amount=\"" + WinAmount.ToString() + "\"/>\n");
                             if (!WinningsTotal.ContainsKey(PlayerName))
                                 WinningsTotal.Add(PlayerName, 0);
                             WinningsTotal[PlayerName] += WinAmount;
@@ -1281,7 +1282,7 @@ namespace IxreTro
                                         PlayerName = pairPlayerStack.Key;
                                 }
                             }
-                            DetailLine.Append("<DetailLine PlayerName=\"" + PlayerName + "\" Action=\"Mucks\" Cards=\"" + sCards + "\"/>\n");
+                            DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(PlayerName) + "\" Action=\"Mucks\" Cards=\"" + sCards + "\"/>\n");
                         }
                         catch { }
                     }
@@ -1348,7 +1349,7 @@ namespace IxreTro
                 if (maxPlayer.Value > maxPlayer2.Value)
                 {
                     CurrentRake = maxPlayer.Value - maxPlayer2.Value;
-                    DetailLine.Append("<DetailLine PlayerName=\"" + maxPlayer.Key + "\" Action=\"Returned\" Amount=\"" + CurrentRake.ToString() + "\"/>\n");
+                    DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(maxPlayer.Key) + "\" Action=\"Returned\" Amount=\"" + CurrentRake.ToString() + "\"/>\n");
                     if (!WinningsTotal.ContainsKey(maxPlayer.Key))
                         WinningsTotal.Add(maxPlayer.Key, 0);
                     WinningsTotal[maxPlayer.Key] += CurrentRake;
@@ -1582,7 +1583,7 @@ namespace IxreTro
 
                     foreach (KeyValuePair<string, int> Winner in Winners)
                     {
-                        DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyFinished\" Amount=\"" + Winner.Value.ToString() + "\"/>\n");
+                        DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyFinished\" Amount=\"" + Winner.Value.ToString() + "\"/>\n");
 
                         if (CurrentHand.TourneyType != null  && CurrentHand.TourneyType.StartsWith("Step "))
                         {
@@ -1590,39 +1591,39 @@ namespace IxreTro
                             decimal tempWinnings = GetStepsWinnings(Step, Winner.Value, CurrentHand.TourneySpeed, CurrentHand.TourneySize);
 
                             if (tempWinnings != 0)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + tempWinnings.ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + tempWinnings.ToString() + "\"/>\n");
                         }
                         else if (CurrentHand.TourneyTables == 1 && Winner.Value < 4 && CurrentHand.TourneySize == 9)
                         {
                             decimal BuyIn = CurrentHand.TourneyBuyin;
 
                             if (Winner.Value == 1)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (BuyIn * ((decimal)4.5)).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (BuyIn * ((decimal)4.5)).ToString() + "\"/>\n");
                             else if (Winner.Value == 2)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (BuyIn * ((decimal)2.7)).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (BuyIn * ((decimal)2.7)).ToString() + "\"/>\n");
                             else if (Winner.Value == 3)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (BuyIn * ((decimal)1.8)).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (BuyIn * ((decimal)1.8)).ToString() + "\"/>\n");
                             else
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
                         }
                         else if (CurrentHand.TourneyTables == 1 && Winner.Value < 3 && CurrentHand.TourneySize == 6)
                         {
                             if (Winner.Value == 1)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * ((decimal)3.9)).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * ((decimal)3.9)).ToString() + "\"/>\n");
                             else if (Winner.Value == 2)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * ((decimal)2.1)).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * ((decimal)2.1)).ToString() + "\"/>\n");
                             else
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
                         }
                         else if (CurrentHand.TourneySize == 2 )
                         {
                             if (Winner.Value == 1)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * 2).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * 2).ToString() + "\"/>\n");
                         }
                         else if (CurrentHand.TourneySize == 4)
                         {
                             if (Winner.Value == 1)
-                                DetailLine.Append("<DetailLine PlayerName=\"" + Winner.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * 4).ToString() + "\"/>\n");
+                                DetailLine.Append("<DetailLine PlayerName=\"" + SecurityElement.Escape(Winner.Key) + "\" Action=\"TourneyWinnings\" Amount=\"" + (CurrentHand.TourneyBuyin * 4).ToString() + "\"/>\n");
 
 
                         }

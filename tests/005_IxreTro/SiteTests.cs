@@ -55,6 +55,16 @@ namespace Tests.IxreTro
             Assert.Equal("RB", anna.PreflopAction + anna.FlopAction);
         }
 
+        // SiteParsers.ParseHand takes the older Full Tilt parser, which builds the detail lines as raw XML text.
+        [Fact]
+        public void A_FullTilt_name_with_XML_characters_is_written_as_the_same_name()
+        {
+            string text = File.ReadAllText(ImportTests.Data(Path.Combine("sites", "fulltilt.txt"))).Replace("Anna", "A&n<n\"a");
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml(SiteParsers.ParseHand(text, "fulltilt.txt"));
+            Assert.Equal(6, xml.SelectNodes("//DetailLine[@PlayerName='A&n<n\"a']").Count);
+        }
+
         // The text form is cut from its file at "GAME #" and read like the XML form, with the table size.
         [Theory]
         [InlineData("ipoker.txt")]
