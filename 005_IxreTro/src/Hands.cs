@@ -596,7 +596,7 @@ namespace IxreTro
                 int DealerPlayerChairNo = int.Parse(DR["DealerPosition"].ToString());
                 string tableid = DR["TableID"].ToString();
 
-                Mono.Data.Sqlite.SqliteConnection con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Filename + ";Version=3;");
+                using Mono.Data.Sqlite.SqliteConnection con = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(CommonFunctions.AppDataImportingWorkFolderPath(), System.IO.Path.GetFileName(Filename)) + ";Version=3;");
                 con.Open();
                 string TableName = "";
                 int CurGame = 0;

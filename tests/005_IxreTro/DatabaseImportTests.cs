@@ -43,27 +43,29 @@ namespace Tests.IxreTro
             File.Delete(dat);
         }
 
+        // An Ongame client database holding one hand (7, at table t1).
+        const string OngameSql = "CREATE TABLE hand (id INTEGER, TableID TEXT, SessionID INTEGER, DealerPosition INTEGER, StartedAtYear, StartedAtMonth, StartedAtDay, StartedAtHour, StartedAtMinute, StartedAtSecond, EndedAtYear, EndedAtMonth, EndedAtDay, EndedAtHour, EndedAtMinute, EndedAtSecond);"
+            + "INSERT INTO hand VALUES (7, 't1', 1, 1, 2010, 3, 5, 21, 7, 33, 2010, 3, 5, 21, 8, 0);"
+            + "CREATE TABLE PokerTable (ID TEXT, Name TEXT, GameType INTEGER, IsHiLoTable INTEGER);"
+            + "INSERT INTO PokerTable VALUES ('t1', 'Aqua', 0, 0);"
+            + "CREATE TABLE LimitInfo (tableID TEXT, lowLimit INTEGER, highLimit INTEGER, isPotLimit INTEGER, isNoLimit INTEGER);"
+            + "INSERT INTO LimitInfo VALUES ('t1', 10, 20, 0, 1);"
+            + "CREATE TABLE Tournament (id INTEGER, sessionID INTEGER);"
+            + "CREATE TABLE Player (handid INTEGER, name TEXT, position INTEGER, cash INTEGER, potshare INTEGER);"
+            + "INSERT INTO Player VALUES (7, 'Anna', 0, 1000, 105), (7, 'Bert', 1, 1000, 0), (7, 'Carl', 2, 1000, 0);"
+            + "CREATE TABLE Action (handid INTEGER, Phase INTEGER, Counter INTEGER, playername TEXT, action INTEGER, amount INTEGER);"
+            + "INSERT INTO Action VALUES (7, 0, 1, 'Bert', 4, 5), (7, 0, 2, 'Carl', 4, 10),"
+            + " (7, 1, 3, 'Anna', 7, 30), (7, 1, 4, 'Bert', 0, 0), (7, 1, 5, 'Carl', 2, 20),"
+            + " (7, 2, 6, 'Carl', 1, 0), (7, 2, 7, 'Anna', 3, 40), (7, 2, 8, 'Carl', 0, 0);"
+            + "CREATE TABLE CommunityCard (handid INTEGER, counter INTEGER, cardvalue INTEGER, cardColor INTEGER);"
+            + "INSERT INTO CommunityCard VALUES (7, 1, 0, 0), (7, 2, 5, 3), (7, 3, 7, 2);"
+            + "CREATE TABLE PlayerCard (handid INTEGER, playername TEXT, round INTEGER, cardisshown INTEGER, cardValue INTEGER, cardColor INTEGER);"
+            + "INSERT INTO PlayerCard VALUES (7, 'Anna', 0, 1, 12, 2), (7, 'Anna', 0, 1, 11, 3);";
+
         [Fact]
         public void An_Ongame_DB_file_is_rebuilt_as_text_and_parsed()
         {
-            string db = Create(".DB",
-                "CREATE TABLE hand (id INTEGER, TableID TEXT, SessionID INTEGER, DealerPosition INTEGER, StartedAtYear, StartedAtMonth, StartedAtDay, StartedAtHour, StartedAtMinute, StartedAtSecond, EndedAtYear, EndedAtMonth, EndedAtDay, EndedAtHour, EndedAtMinute, EndedAtSecond);"
-                + "INSERT INTO hand VALUES (7, 't1', 1, 1, 2010, 3, 5, 21, 7, 33, 2010, 3, 5, 21, 8, 0);"
-                + "CREATE TABLE PokerTable (ID TEXT, Name TEXT, GameType INTEGER, IsHiLoTable INTEGER);"
-                + "INSERT INTO PokerTable VALUES ('t1', 'Aqua', 0, 0);"
-                + "CREATE TABLE LimitInfo (tableID TEXT, lowLimit INTEGER, highLimit INTEGER, isPotLimit INTEGER, isNoLimit INTEGER);"
-                + "INSERT INTO LimitInfo VALUES ('t1', 10, 20, 0, 1);"
-                + "CREATE TABLE Tournament (id INTEGER, sessionID INTEGER);"
-                + "CREATE TABLE Player (handid INTEGER, name TEXT, position INTEGER, cash INTEGER, potshare INTEGER);"
-                + "INSERT INTO Player VALUES (7, 'Anna', 0, 1000, 105), (7, 'Bert', 1, 1000, 0), (7, 'Carl', 2, 1000, 0);"
-                + "CREATE TABLE Action (handid INTEGER, Phase INTEGER, Counter INTEGER, playername TEXT, action INTEGER, amount INTEGER);"
-                + "INSERT INTO Action VALUES (7, 0, 1, 'Bert', 4, 5), (7, 0, 2, 'Carl', 4, 10),"
-                + " (7, 1, 3, 'Anna', 7, 30), (7, 1, 4, 'Bert', 0, 0), (7, 1, 5, 'Carl', 2, 20),"
-                + " (7, 2, 6, 'Carl', 1, 0), (7, 2, 7, 'Anna', 3, 40), (7, 2, 8, 'Carl', 0, 0);"
-                + "CREATE TABLE CommunityCard (handid INTEGER, counter INTEGER, cardvalue INTEGER, cardColor INTEGER);"
-                + "INSERT INTO CommunityCard VALUES (7, 1, 0, 0), (7, 2, 5, 3), (7, 3, 7, 2);"
-                + "CREATE TABLE PlayerCard (handid INTEGER, playername TEXT, round INTEGER, cardisshown INTEGER, cardValue INTEGER, cardColor INTEGER);"
-                + "INSERT INTO PlayerCard VALUES (7, 'Anna', 0, 1, 12, 2), (7, 'Anna', 0, 1, 11, 3);");
+            string db = Create(".DB", OngameSql);
             Hands hands = new Hands(db, false);
             Assert.Equal(1, hands.HandCount);
             Assert.Equal((int)global::IxreTro.Parsers.SitesType.OnGame, hands[0].SiteID);
@@ -71,6 +73,22 @@ namespace Tests.IxreTro
             Assert.Equal(new DateTime(2010, 3, 5, 21, 7, 33), hands[0].StartDate);
             Assert.Equal(0.10m, hands[0].BigBlindAmount);
             AssertTheHand(hands[0]);
+            File.Delete(db);
+        }
+
+        // The client holds its database locked while it plays; the hands are read from the copy in the work folder.
+        [Fact]
+        public void An_Ongame_DB_file_locked_by_the_client_is_read_from_its_copy()
+        {
+            string db = Create(".DB", OngameSql);
+            using (var client = new SqliteConnection("Data Source=" + db + ";Version=3;"))
+            {
+                client.Open();
+                using (var cmd = new SqliteCommand("BEGIN EXCLUSIVE", client)) cmd.ExecuteNonQuery();
+                Hands hands = new Hands(db, false);
+                Assert.Equal(1, hands.HandCount);
+                AssertTheHand(hands[0]);
+            }
             File.Delete(db);
         }
     }
