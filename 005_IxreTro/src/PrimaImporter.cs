@@ -1034,6 +1034,8 @@ namespace IxreTro
 
 				// Finishing places come from the starting stacks, each player's total put-in and
 				// the winnings.
+				// The names are the aliases as they stand in the XML text, already escaped, like
+				// those on the seat lines.
 				Dictionary<string, int> ResultTable = CommonFunctions.GetCalculatedFinishes(PlayerFiguredStackAmounts, PlayerPutInThisHand, TotalWinnings);
 
 				if (ResultTable.Count > 0)
@@ -1047,46 +1049,46 @@ namespace IxreTro
 						{
 							if (!ResultTable.ContainsKey(kvp.Key))
 							{
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyFinished\" Amount=\"1\"/>\n");
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * 2).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyFinished\" Amount=\"1\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * 2).ToString()+"\"/>\n");
 							}
 						}
 					}
 
 					foreach (KeyValuePair<string, int> kvp in ResultTable)
 					{
-						SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyFinished\" Amount=\"" + kvp.Value.ToString()+"\"/>\n");
+						SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyFinished\" Amount=\"" + kvp.Value.ToString()+"\"/>\n");
 
 						// A single 9-player table pays 4.5, 2.7 and 1.8 buy-ins, which sum to the
 						// full 9 buy-ins. Places 4 and lower get 0.
 						if (TheHandDetails.TourneyTables == 1 && kvp.Value < 4 && TheHandDetails.TourneySize == 9) // 9-seat dedicated table gives the tourney bucks in a certain proportion.
 						{
 							if (kvp.Value == 1)
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(4.5)).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(4.5)).ToString()+"\"/>\n");
 							else if (kvp.Value == 2)
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(2.7)).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(2.7)).ToString()+"\"/>\n");
 							else if (kvp.Value == 3)
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(1.8)).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(1.8)).ToString()+"\"/>\n");
 							else
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
 						}
 						else if (TheHandDetails.TourneyTables == 1 && kvp.Value < 3 && TheHandDetails.TourneySize == 6) // 6-seat dedicated table gives the tourney bucks in a certain proportion.
 						{
 							if (kvp.Value == 1)
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(4.2)).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(4.2)).ToString()+"\"/>\n");
 							else if (kvp.Value == 2)
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(1.8)).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * (Decimal)(1.8)).ToString()+"\"/>\n");
 							else
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
 						}
 						else if (TheHandDetails.TourneySize == 2) // Heads Up
 						{
 							if (kvp.Value == 1)
-								SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * 2).ToString()+"\"/>\n");
+								SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"" + (TheHandDetails.TourneyBuyin * 2).ToString()+"\"/>\n");
 						}
 						else // default results
 						{
-							SB.Append("<DetailLine PlayerName=\"" + kvp.Key.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;") + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
+							SB.Append("<DetailLine PlayerName=\"" + kvp.Key + "\" Action=\"TourneyWinnings\" Amount=\"0\"/>\n");
 						}
 
 					}

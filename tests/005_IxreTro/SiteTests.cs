@@ -65,6 +65,16 @@ namespace Tests.IxreTro
             Assert.Equal(6, xml.SelectNodes("//DetailLine[@PlayerName='A&n<n\"a']").Count);
         }
 
+        // A sit-and-go hand of a Prima database: "A&nna" goes all in and loses to Bert, so she is out second.
+        [Fact]
+        public void A_Prima_tourney_place_goes_to_the_player_named_on_the_seat()
+        {
+            Hand hand = Parse("prima_tourney.txt");
+            Assert.True(hand.IsTourney);
+            Assert.Equal(new[] { 2, 1 }, hand.Players.Player.Select(p => p.StatedTourneyFinishPosition).ToArray());
+            Assert.Equal("A&nna", hand.Players[0].PlayerName);
+        }
+
         // The text form is cut from its file at "GAME #" and read like the XML form, with the table size.
         [Theory]
         [InlineData("ipoker.txt")]
