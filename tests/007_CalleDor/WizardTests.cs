@@ -52,5 +52,24 @@ namespace Tests.CalleDorLimit
             }
             finally { AppSettings.IsExtended = false; }
         }
+
+        [Fact]
+        public void Step_5_keeps_the_chosen_hand_type_when_a_game_type_reloads_the_hands()
+        {
+            AppSettings.IsExtended = true;
+            var m = Ui.ShownAdvisor();
+            try
+            {
+                var hands = Ui.Get<Control>(m, "licensePanel");
+                RadioButton Radio(string name) => Ui.Get<RadioButton>(hands, name);
+                Ui.Call(hands, "HandleHandTypeChanged", Radio("RadioWinningHands"), System.EventArgs.Empty);
+                Ui.Call(hands, "HandleGameTypeChanged", Radio("RadioTournamentGames"), System.EventArgs.Empty);
+
+                Assert.True(Radio("RadioTournamentGames").Checked);
+                Assert.False(Radio("RadioCashGames").Checked);
+                Assert.True(Radio("RadioWinningHands").Checked);
+            }
+            finally { AppSettings.IsExtended = false; m.FindForm().Dispose(); }
+        }
     }
 }

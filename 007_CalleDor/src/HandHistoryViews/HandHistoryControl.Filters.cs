@@ -32,9 +32,6 @@ namespace HandHistoryViews
                 // refreshing the statistics.
                 isLoaded = false;
                 ((DataGridView)handGrid).Rows.Clear();
-                // The hand-type radios are unchecked here, before their Checked values are read as
-                // arguments to the query below.
-                ClearHandTypeFilters();
                 ResetCells();
 
                 List<PokerHandRecord> hands = PokerHandRecord.LoadPositionHands(
