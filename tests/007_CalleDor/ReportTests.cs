@@ -2,8 +2,10 @@ extern alias Limit;
 using System;
 using System.IO;
 using System.Reflection;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Npgsql;
 using Xunit;
 using Limit::CalleDor._;
 using Limit::AppConfiguration;
@@ -49,6 +51,31 @@ namespace Tests.CalleDorLimit
                 logPath.SetValue(null, oldLog);
                 AppSettings.ManifestFilePath = manifest;
                 advisor.FindForm().Dispose();
+            }
+        }
+
+        [Fact]
+        public void A_read_hand_keeps_the_player_apart_from_the_seat_and_sees_the_hero_win()
+        {
+            // The PostgreSQL server the data-access tests use (see .ci/run); a row of every column ReadHand reads.
+            string Env(string name, string fallback) => Environment.GetEnvironmentVariable(name) ?? fallback;
+            string[] columns = { "PokerHand_ID", "Room", "Username", "TablePositionType_ID", "SeatNumber", "PreFlopPlayerActionType_ID", "StreetWentAllin",
+                "HandTimeStamp", "GameTypeDescription", "PokerGame", "HomeCard1", "HomeCard2", "HomeCard3", "HomeCard4", "FlopCard1int", "FlopCard2int",
+                "FlopCard3int", "TurnCardint", "RiverCardint", "showedHand", "shownString", "winningString", "NetAmountWon", "BigBlind", "PositionType_ID",
+                "PreFlopPositionType", "FlopPositionType", "EquityBucketBackup", "SklanskyBucks", "EquityPct", "ShowedString" };
+            string Value(string column) => column == "Username" ? "Ann" : column == "SeatNumber" ? "3" : column == "ShowedString" ? "ann (wins with a pair)" : "7";
+            using (var db = new NpgsqlConnection(string.Format("Host={0};Port={1};Username={2};Password={3};Database=postgres;Pooling=false",
+                Env("DORVINIA_PGHOST", "127.0.0.1"), Env("DORVINIA_PGPORT", "5433"), Env("DORVINIA_PGUSER", "postgres"), Env("DORVINIA_PGPASSWORD", ""))))
+            {
+                db.Open();
+                using (var reader = new NpgsqlCommand("select " + string.Join(", ", columns.Select(c => "'" + Value(c) + "' as \"" + c + "\"")), db).ExecuteReader())
+                {
+                    reader.Read();
+                    var hand = Limit::PokerHistory.PokerHandRecord.ReadHand(reader);
+                    Assert.Equal("Ann", hand.GetPlayerName());
+                    Assert.Equal("3", hand.GetSeatNumber());
+                    Assert.True(hand.GetIsHeroWinner());
+                }
             }
         }
     }

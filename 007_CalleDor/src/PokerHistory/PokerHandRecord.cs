@@ -468,7 +468,7 @@ namespace PokerHistory
             }
             try
             {
-                hn.SetPlayerName(reader["SeatNumber"].ToString());
+                hn.SetSeatNumber(reader["SeatNumber"].ToString());
             }
             catch
             {
@@ -635,6 +635,9 @@ namespace PokerHistory
                     catch (Exception ex)
                     { }
                 }
+                // Each hand's query runs on the same connection, which takes no new query while
+                // this reader is open.
+                reader.Close();
             }
             try
             {
