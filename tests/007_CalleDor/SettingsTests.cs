@@ -63,7 +63,7 @@ namespace Tests.CalleDorLimit
             string key = "p" + Guid.NewGuid().ToString("N");
             new XElement("Updates", Product("old" + key, "true", "60"), Product("off" + key, "false", "99"), Product(key, "true", "61")).Save(Path.Combine(folder, "UpdatesInfo.xml"));
 
-            Assert.Equal(folder + key + ".exe", UpdateChecker.FindUpdate(key).FullPath);
+            Assert.Equal(Path.Combine(folder, key + ".exe"), UpdateChecker.FindUpdate(key).FullPath);
             Assert.False(UpdateChecker.IsReminderDue("old" + key, false));
             Assert.False(UpdateChecker.IsReminderDue("off" + key, false));
 

@@ -24,7 +24,7 @@ namespace RegistryUpdates
             // parses.
             document.XmlResolver = null;
 
-            // FullPath below adds the file name to UpdateFolder with no separator.
+            // FullPath below joins the file name to UpdateFolder the same way.
             document.Load(System.IO.Path.Combine(UpdateFolder, "UpdatesInfo.xml"));
             XmlNodeList products = document.GetElementsByTagName("Product");
             foreach (XmlNode product in products)
@@ -40,7 +40,7 @@ namespace RegistryUpdates
                 if (!update.IsAvailable)
                     continue;
                 update.FileName = product.ChildNodes[1].InnerText;
-                update.FullPath = UpdateFolder + update.FileName;
+                update.FullPath = System.IO.Path.Combine(UpdateFolder, update.FileName);
                 update.ProductKey = productKey;
                 update.Version = product.ChildNodes[2].InnerText;
                 int version = -1;
