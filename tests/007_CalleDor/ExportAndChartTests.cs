@@ -70,18 +70,31 @@ namespace Tests.CalleDorLimit
             Assert.Equal(2, form.GetRowsByKey("CASH NL").Count + form.GetRowsByKey("tourney").Count);
         }
 
+        static string Label(System.DateTime d) => d.ToString("d/M/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+        // The date of the last 365 days that falls on this day and month, as the chart labels it.
+        static string Dated(int day, int month) =>
+            Label(Enumerable.Range(0, 365).Select(i => System.DateTime.Today.AddDays(-i)).First(d => d.Day == day && d.Month == month));
+
         [Fact]
-        public void Chart_plots_both_amounts_per_period_in_month_and_day_order()
+        public void Chart_plots_both_amounts_per_period_in_month_and_day_order_dated_within_the_last_365_days()
         {
             var rows = new List<string[]> { new[] { "30", "3", "2", "5" }, new[] { "10", "1", "1", "5" }, new[] { "20", "2", "1", "6" } };
             var chart = new ChartForm(rows, true, "Year");
             var pane = Ui.Get<ZedGraph.ZedGraphControl>(chart, "zedGraphControl1").GraphPane;
 
             Assert.Equal("Graphs of Account changes over the last 365 Days", pane.Title.Text);
-            Assert.Equal(new[] { "1/5/2008", "2/5/2008", "1/6/2008" }, pane.XAxis.Scale.TextLabels);
+            Assert.Equal(new[] { Dated(1, 5), Dated(2, 5), Dated(1, 6) }, pane.XAxis.Scale.TextLabels);
             Assert.Equal(new[] { 10.0, 30, 20 }, Enumerable.Range(0, 3).Select(i => pane.CurveList["MTTs"].Points[i].Y));
             Assert.Equal(new[] { 1.0, 3, 2 }, Enumerable.Range(0, 3).Select(i => pane.CurveList["Midstakes"].Points[i].Y));
+            Assert.Equal(new[] { "9", "10" }, chart.SortRows(new List<string[]> { new[] { "1", "1", "1", "10" }, new[] { "1", "1", "1", "9" } }).Select(r => r[3]));
             Assert.Equal("Graphs of Account changes over the last Month - NL", Ui.Get<ZedGraph.ZedGraphControl>(new ChartForm(rows, false, "NL"), "zedGraphControl1").GraphPane.Title.Text);
+
+            // A day and month later in the year than today falls in the year before.
+            var days = new[] { System.DateTime.Today, System.DateTime.Today.AddDays(-100), System.DateTime.Today.AddDays(-364) };
+            var dayRows = days.Select(d => new[] { "1", "1", d.Day.ToString(), d.Month.ToString() }).ToList();
+            var labels = Ui.Get<ZedGraph.ZedGraphControl>(new ChartForm(dayRows, true, "Year"), "zedGraphControl1").GraphPane.XAxis.Scale.TextLabels;
+            Assert.Equal(days.Select(Label).OrderBy(s => s), labels.OrderBy(s => s));
         }
     }
 }

@@ -12,9 +12,10 @@ namespace ChartViews
         List<string[]> gggdata;
         #region Public Functions
         /// <summary>
-        /// Selection sort in place, ascending by columns 3 and 2 joined with "|" plus a suffix. The
-        /// comparison is ordinal, so "10" sorts before "9". It returns the same list it was given,
-        /// and an empty or one-row list comes back unchanged.
+        /// Selection sort in place, ascending by columns 3 and 2 (month and day) joined with "|" plus
+        /// a suffix. The comparison is ordinal, so both are padded to two digits first, putting "9"
+        /// before "10". It returns the same list it was given, and an empty or one-row list comes
+        /// back unchanged.
         /// </summary>
         public List<string[]> SortRows(List<string[]> allData)
         {
@@ -24,8 +25,8 @@ namespace ChartViews
                 for (int j = i + 1; j < allData.Count; j++)
                 {
                     if (string.CompareOrdinal(
-                        allData[j][3] + "|" + allData[j][2] + StringTable.a4hP92QMpn(94058),
-                        allData[min][3] + "|" + allData[min][2] + StringTable.a4hP92QMpn(94072)) < 0)
+                        allData[j][3].PadLeft(2, '0') + "|" + allData[j][2].PadLeft(2, '0') + StringTable.a4hP92QMpn(94058),
+                        allData[min][3].PadLeft(2, '0') + "|" + allData[min][2].PadLeft(2, '0') + StringTable.a4hP92QMpn(94072)) < 0)
                     {
                         min = j;
                     }
@@ -86,14 +87,17 @@ namespace ChartViews
             List<double> midstakesList = new List<double>();
 
             // Each row needs at least four columns. Columns 0 and 1 must parse as doubles under
-            // the current culture, or the constructor throws.
+            // the current culture, and columns 2 and 3 as integers, or the constructor throws.
             foreach (string[] singleAccountData in allData)
             {
                 string total = singleAccountData[0];
                 string midstakes = singleAccountData[1];
                 string day = singleAccountData[2];
                 string month = singleAccountData[3];
-                dates.Add(day + "/" + month + "/2008");
+                // The rows carry no year, and every period ends today, so a date takes the latest
+                // year that does not put it after today.
+                int year = int.Parse(month) * 100 + int.Parse(day) > DateTime.Today.Month * 100 + DateTime.Today.Day ? DateTime.Today.Year - 1 : DateTime.Today.Year;
+                dates.Add(day + "/" + month + "/" + year);
                 totalList.Add(double.Parse(total));
                 midstakesList.Add(double.Parse(midstakes));
 
