@@ -2,8 +2,10 @@ extern alias Limit;
 using System;
 using System.IO;
 using System.Reflection;
+using System.ComponentModel;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using Npgsql;
 using Xunit;
@@ -50,6 +52,31 @@ namespace Tests.CalleDorLimit
             {
                 logPath.SetValue(null, oldLog);
                 AppSettings.ManifestFilePath = manifest;
+                advisor.FindForm().Dispose();
+            }
+        }
+
+        [Fact]
+        public void Loading_forms_of_the_report_and_the_step_8_view_touch_no_control_from_their_worker()
+        {
+            var advisor = Ui.ShownAdvisor();
+            bool checks = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                // Each worker runs as its view starts it, with the load already over, so it shows its form and closes it.
+                foreach (var (panel, work, argument) in new[] { ("reportPanel", "ShowLoadingForm", (object)null), ("movieListPanel", "busyWorker_DoWork", true) })
+                {
+                    Exception error = null;
+                    var worker = new Thread(() => { try { Ui.Call(Ui.Get<object>(advisor, panel), work, null, new DoWorkEventArgs(argument)); } catch (Exception e) { error = e.InnerException ?? e; } });
+                    worker.Start();
+                    worker.Join();
+                    Assert.Null(error);
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = checks;
                 advisor.FindForm().Dispose();
             }
         }

@@ -5,6 +5,8 @@ namespace HandHistoryViewer {
         private System.DateTime startDate;
         private System.DateTime endDate;
         private System.DateTime referenceDate;
+        // Where ShowLoadingForm centres its form, read on the UI thread.
+        private System.Drawing.Rectangle loadingArea;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public HandHistoryView() {
@@ -42,10 +44,13 @@ namespace HandHistoryViewer {
                 System.Windows.Forms.Application.DoEvents();
                 System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
                 worker.DoWork += new System.ComponentModel.DoWorkEventHandler(ShowLoadingForm);
-                worker.RunWorkerAsync();
-                // The flag is set after RunWorkerAsync, so the worker may test it while it is
-                // still false, leave its loop at once and close the loading form.
+                // The worker may not touch this control, so the area its form centres over (the
+                // grid's origin on screen, the control's width, the grid's height) is read here.
+                loadingArea = new System.Drawing.Rectangle(this.PointToScreen(((System.Windows.Forms.DataGridView)reportsGrid).Location), new System.Drawing.Size(this.Width, ((System.Windows.Forms.DataGridView)reportsGrid).Height));
+                // The flag is set before RunWorkerAsync, so the worker's loop cannot end before
+                // the load has begun.
                 isLoading = true;
+                worker.RunWorkerAsync();
                 this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
                 // The range choice and the dates are stored in fields because
                 // OnReportSelectionChanged reads them later to fetch the hands of a report.
@@ -65,20 +70,20 @@ namespace HandHistoryViewer {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowLoadingForm(object sender, System.ComponentModel.DoWorkEventArgs e) {
             Progress.LoadingForm loadingForm = new Progress.LoadingForm(true);
-            System.Drawing.Point gridOrigin = this.PointToScreen(((System.Windows.Forms.DataGridView)reportsGrid).Location);
+            System.Drawing.Point gridOrigin = loadingArea.Location;
             // Centres the form over the reports grid: half the control's width across, half the
             // grid's height down. For example, a grid origin of (100, 200), width 933, height 397
             // and a 200x100 form gives (100 + 466 - 100, 200 + 198 - 50) = (466, 348).
-            loadingForm.Location = new System.Drawing.Point(gridOrigin.X + (this.Width / 2) - (loadingForm.Width / 2), gridOrigin.Y + (((System.Windows.Forms.DataGridView)reportsGrid).Height / 2) - (loadingForm.Height / 2));
+            loadingForm.Location = new System.Drawing.Point(gridOrigin.X + (loadingArea.Width / 2) - (loadingForm.Width / 2), gridOrigin.Y + (loadingArea.Height / 2) - (loadingForm.Height / 2));
             loadingForm.SetBusy(true);
             loadingForm.Show();
             // The position is set again after Show, because showing the form can move it.
-            loadingForm.Location = new System.Drawing.Point(gridOrigin.X + (this.Width / 2) - (loadingForm.Width / 2), gridOrigin.Y + (((System.Windows.Forms.DataGridView)reportsGrid).Height / 2) - (loadingForm.Height / 2));
+            loadingForm.Location = new System.Drawing.Point(gridOrigin.X + (loadingArea.Width / 2) - (loadingForm.Width / 2), gridOrigin.Y + (loadingArea.Height / 2) - (loadingForm.Height / 2));
             // The loop runs until isLoading turns false, recentring the form each pass. The
             // worker's form has no message loop of its own, so DoEvents keeps it drawn and
             // responsive.
             while (isLoading) {
-                loadingForm.Location = new System.Drawing.Point(gridOrigin.X + (this.Width / 2) - (loadingForm.Width / 2), gridOrigin.Y + (((System.Windows.Forms.DataGridView)reportsGrid).Height / 2) - (loadingForm.Height / 2));
+                loadingForm.Location = new System.Drawing.Point(gridOrigin.X + (loadingArea.Width / 2) - (loadingForm.Width / 2), gridOrigin.Y + (loadingArea.Height / 2) - (loadingForm.Height / 2));
                 System.Windows.Forms.Application.DoEvents();
             }
             loadingForm.Close();

@@ -66,6 +66,8 @@ namespace umcnknwu8RviURxOkLE {
         private Filters.CriteriaDialog criteriaDialog;
         private bool hasResults;
         private bool isBusy;
+        // Where busyWorker_DoWork centres its loading form, read on the UI thread.
+        private Rectangle busyArea;
         private bool useAlternateData;
         public ExportTool.ExportForm summaryWindow;
         private bool videoMode;
@@ -1959,6 +1961,12 @@ namespace umcnknwu8RviURxOkLE {
 
             worker.DoWork += new DoWorkEventHandler(busyWorker_DoWork);
 
+            // The worker may not touch this control, so the place its form centres over is read
+            // here. isBusy is set before it starts, so its loop cannot end before RunReport begins.
+            busyArea = new Rectangle(this.PointToScreen(this.Location), this.Size);
+
+            isBusy = true;
+
             worker.RunWorkerAsync(reverseOrder);
 
             // The order is stored before running the report because UpdateDetailPanel picks its
@@ -1979,6 +1987,9 @@ namespace umcnknwu8RviURxOkLE {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void busyWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
 
+            // A failure of the worker, which only shows the loading form, is reported here.
+            if(e.Error != null)
+                Diagnostics2.ErrorReporter.Report(e.Error);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2083,12 +2094,12 @@ namespace umcnknwu8RviURxOkLE {
                 new Progress.LoadingForm(false);
 
             Point origin =
-                this.PointToScreen(this.Location);
+                busyArea.Location;
 
             loading.Location =
                 new System.Drawing.Point(
-                  origin.X + (this.Width / 2) - (loading.Width / 2),
-                  origin.Y + (this.Height / 2) - (loading.Height / 2));
+                  origin.X + (busyArea.Width / 2) - (loading.Width / 2),
+                  origin.Y + (busyArea.Height / 2) - (loading.Height / 2));
 
             // The chosen table order is passed through to the loading form as the worker argument.
             loading.SetBusy((bool)e.Argument);
@@ -2097,8 +2108,8 @@ namespace umcnknwu8RviURxOkLE {
 
             loading.Location =
                 new System.Drawing.Point(
-                  origin.X + (this.Width / 2) - (loading.Width / 2),
-                  origin.Y + (this.Height / 2) - (loading.Height / 2));
+                  origin.X + (busyArea.Width / 2) - (loading.Width / 2),
+                  origin.Y + (busyArea.Height / 2) - (loading.Height / 2));
 
             // This spins until RunReport finishes. DoEvents keeps the loading form responsive.
             while(isBusy)
