@@ -29,7 +29,7 @@ namespace ElbeNex
 					{
 						result = true;
 					}else{
-						result = true;
+						result = false;
 					}
 			}catch(Exception e){
 				result = false;
