@@ -290,7 +290,7 @@ namespace ReferenceData
                 document.Load(Localization.Strings.Get(379142));
                 System.Xml.XmlElement root = (System.Xml.XmlElement)document.GetElementsByTagName(Localization.Strings.Get(379178))[0];
                 if (root.GetElementsByTagName(tagName).Count > 0) return true;
-                return true;
+                return false;
             }
             catch (System.Exception)
             {
