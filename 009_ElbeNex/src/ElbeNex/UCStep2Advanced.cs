@@ -528,7 +528,7 @@ namespace ElbeNex
                 for (int j = i + 1; j < lst.Count; j++)
                 {
 
-                    if (lst[j].bij < lst[i].bij)
+                    if (lst[j].bij < lst[farthest].bij)
                         farthest = j;
                 }
                 //swap the values here
