@@ -209,9 +209,10 @@ namespace HandHistory {
 					}
 
 					ConfigXml.SaveDocument(doc);
-				} catch (Exception) {
-					if (attempt == 2) throw;
-					// Rebuilding discards everything in the file before the single retry.
+				} catch (Exception ex) {
+					// Only a file that no longer parses is rebuilt, discarding it, before the single
+					// retry; any other failure is rethrown and leaves the stored file as it is.
+					if (attempt == 2 || !(ex is XmlException)) throw;
 					ConfigXml.CreateDefaultDocument();
 					continue;
 				}
