@@ -92,8 +92,8 @@ namespace Storage {
 		}
 
 		internal static void SaveRecord(LevelRecord record, List<object[]> allAdvices, bool primary, BreachRecord breach) {
-			// The first failure rebuilds a default document and retries once; a second failure is
-			// rethrown.
+			// A first failure from a file that no longer parses rebuilds a default document and
+			// retries once; any other failure, and a second one, is rethrown.
 			for (int attempt = 1; attempt <= 2; attempt++) {
 				try {
 					// The breach entry is ensured before loading so that the section lookup can
@@ -144,8 +144,8 @@ namespace Storage {
 					}
 
 					ConfigXml.SaveDocument(doc);
-				} catch (Exception) {
-					if (attempt == 2) throw;
+				} catch (Exception ex) {
+					if (attempt == 2 || !(ex is XmlException)) throw;
 					ConfigXml.CreateDefaultDocument();
 					continue;
 				}
