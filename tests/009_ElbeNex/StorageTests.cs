@@ -6,6 +6,9 @@ using Advisor.Seats;
 using BreachReports;
 using Configuration;
 using DataReports;
+using HandHistory;
+using LookupTables;
+using Storage;
 using UpdateCheck;
 using Xunit;
 
@@ -33,7 +36,7 @@ namespace Tests.ElbeNex
         }
 
         // The advice store works (one entry per database record); the seat's own element names
-        // are hidden strings, so saving stops there after one retry on a fresh document.
+        // are hidden strings, so saving stops there on a fresh document.
         [Fact]
         public void SeatAdviceIsStoredUnderItsRecordUpToTheHiddenTags()
         {
@@ -46,6 +49,28 @@ namespace Tests.ElbeNex
             XmlDocument saved = ConfigXml.LoadDocument();
             Assert.NotNull(ConfigXml.FindEntry(saved, record));
             Assert.Null(Seat.FindSeat(3, true, record));
+            File.Delete(ConfigXml.FilePath);
+        }
+
+        // A save that fails on a file that still reads (here at the hidden tags) leaves the
+        // records already stored in it.
+        [Fact]
+        public void FailedSavesKeepTheOtherStoredRecords()
+        {
+            ConfigXml.FilePath = Path.GetTempFileName();
+            File.WriteAllText(ConfigXml.FilePath, "<Config><Entry name=\"db0\"><Advice>kept</Advice></Entry></Config>");
+            BreachRecord record = new BreachRecord("db1");
+            Action[] saves = {
+                () => HandSummary.SaveSession(new List<HandSummary>(), new List<HandResult>(), new List<string>(), true, record, true, DateTime.Today, DateTime.Today, "", true),
+                () => LevelRecord.SaveRecord(new LevelRecord(1, 2.5, 0.5), new List<object[]>(), true, record),
+                () => Seat.SaveSeat(new Seat(3, 1.5, 0.25, 10, 20, new List<StatisticsRecord>()), true, record),
+            };
+            foreach (Action save in saves)
+            {
+                Assert.Throws<NullReferenceException>(save);
+                XmlDocument saved = ConfigXml.LoadDocument();
+                Assert.Equal("kept", ConfigXml.FindEntry(saved, new BreachRecord("db0")).InnerText);
+            }
             File.Delete(ConfigXml.FilePath);
         }
     }

@@ -126,8 +126,8 @@ namespace Stats
 
 		internal static void SaveStatInfos(List<Options.TableOptions> allStatInfos, bool useAlternate, int count, BreachReports.BreachRecord record)
 		{
-			// The retry is the same as in WriteProfile: one reset to defaults, then any second
-			// failure propagates.
+			// The retry is the same as in WriteProfile: one reset to defaults when the file no
+			// longer parses, then any second failure propagates.
 			for (int attempt = 1; attempt <= 2; ++attempt)
 			{
 				try
@@ -166,7 +166,7 @@ namespace Stats
 				}
 				catch (Exception ex)
 				{
-					if (attempt == 2)
+					if (attempt == 2 || !(ex is XmlException))
 						throw ex;
 					Configuration.ConfigXml.CreateDefaultDocument();
 					continue;
@@ -653,9 +653,9 @@ namespace Stats
 		internal static void WriteProfile(ProfileRecord profile, bool secondSection, bool useAlternate, bool enabled, BreachReports.BreachRecord record)
 		{
 			Logger.LogAdvanced(Localization.StringTable.Get(665302) + (secondSection ? Localization.StringTable.Get(665336) : Localization.StringTable.Get(665330)) + Localization.StringTable.Get(665342));
-			// On the first failure the store is reset to the default document and the write is
-			// tried once more. A second failure is rethrown, so a corrupt store is overwritten
-			// rather than kept.
+			// When the first failure is a store that no longer parses, it is reset to the default
+			// document and the write is tried once more, so a corrupt store is overwritten rather
+			// than kept. Any other failure, and a second one, is rethrown.
 			for (int attempt = 1; attempt <= 2; ++attempt)
 			{
 				try
@@ -762,7 +762,7 @@ namespace Stats
 				catch (Exception ex)
 				{
 					Logger.LogAdvanced(ex.ToString());
-					if (attempt == 2)
+					if (attempt == 2 || !(ex is XmlException))
 						throw ex;
 					Configuration.ConfigXml.CreateDefaultDocument();
 					continue;

@@ -207,7 +207,8 @@ namespace Advisor.Seats
 
         /// <summary>
         /// Updates the seat whose first attribute equals the Id, or appends a new seat element. It
-        /// makes two attempts, recreating the default document after a first failure.
+        /// makes two attempts, recreating the default document after a first failure from a file
+        /// that no longer parses; any other failure is rethrown.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SaveSeat(Seat cInfo, bool msFile, BreachRecord currentActionType)
@@ -282,7 +283,7 @@ namespace Advisor.Seats
                 }
                 catch (Exception ex)
                 {
-                    if (i == 2)
+                    if (i == 2 || !(ex is XmlException))
                     {
                         throw ex;
                     }

@@ -52,9 +52,9 @@ namespace Advisor.Steps
         }
 
         /// <summary>
-        /// Writes the value in two attempts. If the first attempt fails, the default document is
-        /// recreated and the write is tried once more. A failure on the second attempt is rethrown
-        /// to the caller.
+        /// Writes the value in two attempts. If the first attempt fails because the file no longer
+        /// parses, the default document is recreated and the write is tried once more. Any other
+        /// failure, and a failure on the second attempt, is rethrown to the caller.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void WriteValue(bool msFlag, string allinDefaultValue, BreachRecord currentActionType)
@@ -87,7 +87,7 @@ namespace Advisor.Steps
                 }
                 catch (Exception ex)
                 {
-                    if (i == 2)
+                    if (i == 2 || !(ex is XmlException))
                     {
                         throw ex;
                     }
@@ -298,7 +298,7 @@ namespace Advisor.Steps
                 catch (Exception ex)
                 {
                     Logger.LogAdvanced(ex.ToString());
-                    if (i == 2)
+                    if (i == 2 || !(ex is XmlException))
                     {
                         throw ex;
                     }
