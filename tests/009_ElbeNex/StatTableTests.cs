@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ConfigModels;
 using DesignTimeSupport;
+using ElbeNex;
 using GradeMeter;
 using Registration;
 using StatViews;
@@ -89,6 +90,23 @@ namespace Tests.ElbeNex
             Ui.Call(meter, "radioDecrease_Click", null, null);
             Assert.Equal(100, bar.Value);
             host.Dispose();
+        }
+
+        // The labelled grid moves its row labels with the rows: one row down per vertical step,
+        // not at all when it scrolls sideways by pixels.
+        [Fact]
+        public void RowLabelsFollowOnlyVerticalScrolling()
+        {
+            LBGrid grid = new LBGrid();
+            grid.Columns.Add("c0", "");
+            grid.Rows.Add(3);
+            Label label = new Label { Tag = "01", Top = 60 };
+            grid.Controls.Add(label);
+            Ui.Call(grid, "LBGrid_Scroll", grid, new ScrollEventArgs(ScrollEventType.ThumbPosition, 0, 40, ScrollOrientation.HorizontalScroll));
+            Assert.Equal(60, label.Top);
+            Ui.Call(grid, "LBGrid_Scroll", grid, new ScrollEventArgs(ScrollEventType.SmallIncrement, 0, 1, ScrollOrientation.VerticalScroll));
+            Assert.Equal(60 - grid.Rows[0].Height, label.Top);
+            grid.Dispose();
         }
     }
 }

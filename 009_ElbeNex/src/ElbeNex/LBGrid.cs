@@ -35,7 +35,7 @@ namespace ElbeNex
         private void LBGrid_Scroll(object sender, ScrollEventArgs e)
         {
             foreach (Control c in Controls)
-                if (c is Label && c.Tag != null && c.Tag.ToString()[0] == '0' && c.Tag.ToString()[1] != '-')
+                if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && c is Label && c.Tag != null && c.Tag.ToString()[0] == '0' && c.Tag.ToString()[1] != '-')
                 {
                     Label l = c as Label;
                     l.Location = new Point(l.Left, l.Top - Rows[0].Height * (e.NewValue - e.OldValue));
