@@ -82,6 +82,14 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void Raise_and_raise_to_are_named_apart_and_read_back()
+        {
+            foreach (Action.ActionType type in new[] { Action.ActionType.Raise, Action.ActionType.RaiseTo })
+                Assert.Equal(type, Action.TypeFromString(new Action(type).TypeString));
+            Assert.Equal("Raise 600", new Action(Action.ActionType.Raise, 0, 600).ToString());
+        }
+
+        [Fact]
         public void Seven_card_evaluation_ranks_the_hand_categories()
         {
             ulong Cards(string s) => DeckUtil.StringToCards(s).Aggregate(0UL, (m, c) => m | 1UL << DeckUtil.CardToInt(c));

@@ -232,10 +232,11 @@ namespace SitNGoWizard
                 case ActionType.Bet:
                     typeStr = "Bet";
                     break;
-                // RaiseTo is written as "Raise", so parsing this text gives back Raise, not
-                // RaiseTo. Raise itself has no case and falls through to "None".
-                case ActionType.RaiseTo:
+                case ActionType.Raise:
                     typeStr = "Raise";
+                    break;
+                case ActionType.RaiseTo:
+                    typeStr = "RaiseTo";
                     break;
                 case ActionType.Reraise:
                     typeStr = "Reraise";
@@ -290,7 +291,7 @@ namespace SitNGoWizard
         }
 
         /// <summary>
-        /// Unlike GetTypeString, this keeps Raise and RaiseTo apart, so the localized form
+        /// Like GetTypeString, this keeps Raise and RaiseTo apart, so the localized form
         /// round-trips through TypeFromLocalizedString.
         /// </summary>
         public static string GetLocalizedString(ActionType type)
