@@ -223,6 +223,16 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void The_minimum_blind_level_choices_end_at_the_maximum_level()
+        {
+            QuizOptions quiz = new QuizOptions(form.PokerSiteManager, form.AppOptions);
+            string[] levels = quiz.CurrentTournamentStruture.Levels.Select(l => l.ToString()).ToArray();
+            quiz.MaximumBlindLevel = levels[2];
+            Assert.Equal(new[] { "Any", levels[0], levels[1], levels[2] },
+                new MinimumBlindLevelConverter().GetStandardValues(null).Cast<string>());
+        }
+
+        [Fact]
         public void Charts_open_on_the_game()
         {
             Go("chart:Diff:");

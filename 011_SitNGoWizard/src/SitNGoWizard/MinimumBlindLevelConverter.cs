@@ -35,7 +35,7 @@ namespace SitNGoWizard
 				res.Add(lvl.ToString());
 
 				// or if it's the max level
-				if (lvl.ToString() == "quizBlindLevelMax") { break; }
+				if (lvl.ToString() == QuizOptions.StaticOptions.MaximumBlindLevel) { break; }
 			}
 
 			return new StandardValuesCollection(res.ToArray(typeof(string)) as string[]);
