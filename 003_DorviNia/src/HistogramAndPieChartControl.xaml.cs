@@ -297,13 +297,13 @@ namespace DorviNia
         #endregion
 
         /// <summary>
-        /// Makes both charts visible at once. Checking the histogram button then runs its handler,
-        /// which collapses the pie again if it was not already checked.
+        /// Shows the histogram and collapses the pie here, since checking a histogram button that
+        /// is already checked raises no Checked event.
         /// </summary>
         public void ResetView()
         {
             this.Histogram.Visibility = Visibility.Visible;
-            this.PieChart.Visibility = Visibility.Visible;
+            this.PieChart.Visibility = Visibility.Collapsed;
             this.HistogramButton.IsChecked = true;
             this.PieButton.IsChecked = false;
         }
