@@ -1588,7 +1588,7 @@ namespace Alnonix.SftTreeNET {
 							clrFg = fSelected? OwningControl.Columns[ColumnIndex].ForeColorSelected: OwningControl.Columns[ColumnIndex].ForeColor;
 						}
 						if(clrFg.IsEmpty) {
-							if(fSelected && OwningControl.SelectionOutlineStyle == SelectionOutlineStyleEnum.None) {
+							if(fSelected && !fFocus && OwningControl.SelectionOutlineStyle == SelectionOutlineStyleEnum.None) {
 								clrFg = OwningControl.ForeColorSelectedNoFocus;
 							}
 						}

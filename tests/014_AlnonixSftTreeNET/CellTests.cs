@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using Alnonix.Controls;
 using Alnonix.SftTreeNET;
 using Xunit;
@@ -49,6 +50,19 @@ namespace Tests.AlnonixSftTreeNET
 			int firstTwo = col.GetOptimalWidth(2, false, false, true, false);
 			Assert.Equal(col.GetOptimalWidth(1, false, false, true, false), firstTwo);
 			Assert.True(col.GetOptimalWidth(0, false, false, true, false) > firstTwo);
+		}
+
+		[Fact]
+		public void SelectedItemTextTakesTheFocusColourOnlyWithFocus()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.ForeColorSelected = Color.White;
+			tree.ForeColorSelectedNoFocus = Color.Red;
+			CellClass cell = tree.ItemCollection.Add("a").Cells[0];
+			MethodInfo fg = typeof(CellClass).GetMethod("GetPartsFgColor", BindingFlags.Instance | BindingFlags.NonPublic);
+			tree.SelectionOutlineStyle = SelectionOutlineStyleEnum.None;
+			Assert.Equal(Color.White, fg.Invoke(cell, new object[] { true, true, true }));
+			Assert.Equal(Color.Red, fg.Invoke(cell, new object[] { true, false, true }));
 		}
 	}
 }
