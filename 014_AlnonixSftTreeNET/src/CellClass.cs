@@ -2451,7 +2451,7 @@ namespace Alnonix.SftTreeNET {
 		[Browsable(false)]
 		public bool IsFirstDisplayedAndVisibleInRightPane {
 			get {
-				return ColumnIndex == OwningControl.Splitter.Left.LastDisplayedAndVisibleIndex;
+				return ColumnIndex == OwningControl.Splitter.Right.FirstDisplayedAndVisibleIndex;
 			}
 		}
 		/// <summary>

@@ -53,6 +53,21 @@ namespace Tests.AlnonixSftTreeNET
 		}
 
 		[Fact]
+		public void FirstVisibleCellInRightPaneIsTheOneAfterTheSplitter()
+		{
+			SftTree tree = TreeBehindLicence.Create();
+			tree.Columns.Count = 3;
+			ItemClass item = tree.ItemCollection.Add(new[] { "a", "b", "c" });
+			tree.Splitter.Visible = true;
+			tree.Splitter.Left.Columns = 1;
+			Assert.False(item.Cells[0].IsFirstDisplayedAndVisibleInRightPane);
+			Assert.True(item.Cells[1].IsFirstDisplayedAndVisibleInRightPane);
+			tree.Columns[1].Width = 0;
+			Assert.False(item.Cells[1].IsFirstDisplayedAndVisibleInRightPane);
+			Assert.True(item.Cells[2].IsFirstDisplayedAndVisibleInRightPane);
+		}
+
+		[Fact]
 		public void SelectedItemTextTakesTheFocusColourOnlyWithFocus()
 		{
 			SftTree tree = TreeBehindLicence.Create();
