@@ -256,8 +256,8 @@ namespace LookupTables
 
                 int b = int.Parse(r["calc_rake"].ToString());
 
-                m -= (int)Math.Round(h.PositionType.Equals("Blinds") ? 0.5 * b :
-                    h.PositionType.Equals("CO") ? b : 0);
+                m -= (int)Math.Round(h.PositionCode.Equals("Blinds") ? 0.5 * b :
+                    h.PositionCode.Equals("CO") ? b : 0);
                 h.NetAmountWon = m.ToString();
 
                 h.HandAmount = (double)m / (double)b;
