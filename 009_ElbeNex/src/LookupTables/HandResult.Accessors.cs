@@ -211,7 +211,10 @@ namespace LookupTables
             query = query.Replace(Localization.UmnBl9NowZL9VDBifPl.AkAcWh3SMH(41364), "");
             NpgsqlDataReader reader = connection.ExecuteReader(query);
             reader.Read();
-            return FromReader(reader);
+            HandResult hand = FromReader(reader);
+            reader.Close();
+            connection.CloseConnection();
+            return hand;
         }
     }
 }
