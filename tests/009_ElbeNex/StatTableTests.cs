@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using ConfigModels;
 using DesignTimeSupport;
@@ -107,6 +108,47 @@ namespace Tests.ElbeNex
             Ui.Call(grid, "LBGrid_Scroll", grid, new ScrollEventArgs(ScrollEventType.SmallIncrement, 0, 1, ScrollOrientation.VerticalScroll));
             Assert.Equal(60 - grid.Rows[0].Height, label.Top);
             grid.Dispose();
+        }
+
+        // A header cell's text is drawn in the middle of its cell, wherever the grid is scrolled.
+        [Fact]
+        public void HeaderTextStaysInItsCellWhenScrolled()
+        {
+            bool designMode = DesignModeHelper.DesignModeEnabled;
+            DesignModeHelper.DesignModeEnabled = true;
+            try
+            {
+                LBGrid grid = new LBGrid { FirstColHeader = true };
+                grid.Columns.Add("c0", "");
+                grid.Rows.Add(100);
+                Form host = Ui.Host(grid);
+                int atTop = HeaderTextTop(grid, 0);
+                grid.FirstDisplayedScrollingRowIndex = 20;
+                Assert.True(atTop >= 0);
+                Assert.Equal(atTop, HeaderTextTop(grid, 20));
+                host.Dispose();
+            }
+            finally { DesignModeHelper.DesignModeEnabled = designMode; }
+        }
+
+        // Paints row's first cell (a header cell) on black and returns the first pixel row holding text, or -1.
+        static int HeaderTextTop(LBGrid grid, int row)
+        {
+            using (Bitmap bitmap = new Bitmap(60, 24))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Black);
+                    Rectangle cell = new Rectangle(0, 0, 60, 24);
+                    Ui.Call(grid, "OnCellPainting", new DataGridViewCellPaintingEventArgs(grid, g, cell, cell, row, 0, DataGridViewElementStates.None,
+                        "W", "W", "", grid.DefaultCellStyle, new DataGridViewAdvancedBorderStyle(), DataGridViewPaintParts.All));
+                }
+                for (int y = 0; y < bitmap.Height; y++)
+                    for (int x = 0; x < bitmap.Width; x++)
+                        if (bitmap.GetPixel(x, y).R > 128)
+                            return y;
+                return -1;
+            }
         }
     }
 }

@@ -66,7 +66,7 @@ namespace ElbeNex
                     g.DrawString(e.Value.ToString(), font,
                        Brushes.White,
                        new PointF(e.CellBounds.Left + (AlignCenter ?
-                       (e.CellBounds.Width / 2 - size.Width / 2) : 2), FirstDisplayedScrollingRowIndex + e.CellBounds.Top +
+                       (e.CellBounds.Width / 2 - size.Width / 2) : 2), e.CellBounds.Top +
                        e.CellBounds.Height / 2 - size.Height / 2));
                 }
                 if ((e.RowIndex == -1 || e.ColumnIndex == 0) && UseLabels)
