@@ -354,7 +354,7 @@ namespace ElbeNex
             if (score <= ind)
                 a3 = 12;
 
-            if (score < ind + 10)
+            else if (score < ind + 10)
                 a3 = 11;
             else if (score < ind + 20)
                 a3 = 10;
