@@ -92,8 +92,8 @@ namespace SitNGoWizard.Localization
                 {
                     _languageName = value;
                     // For any language other than English, the application file is loaded, or
-                    // fetched from the server when absent. The user file is reloaded and every
-                    // registered item is relocalized.
+                    // fetched from the server when absent, and the user file is reloaded. English
+                    // drops both tables. Every registered item is relocalized.
                     if ("en" != _languageName)
                     {
                         if (File.Exists(ApplicationLanguageFile))
@@ -102,8 +102,13 @@ namespace SitNGoWizard.Localization
                             DownloadAppStrings();
 
                         LocalizedStringTable[CultureLevel.User] = LoadContexts(UserLanguageFile);
-                        LocalizeItems();
                     }
+                    else
+                    {
+                        LocalizedStringTable.Remove(CultureLevel.Application);
+                        LocalizedStringTable.Remove(CultureLevel.User);
+                    }
+                    LocalizeItems();
                 }
             }
         }

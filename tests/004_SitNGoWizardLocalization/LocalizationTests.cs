@@ -79,6 +79,11 @@ namespace Tests.SitNGoWizardLocalization
                 File.WriteAllText(src, "<h1>{SampleViewStrings.Title}</h1>\n<p>{Unknown.Key} {SampleViewStrings.FoldButton}</p>\n");
                 m.LocalizeFile(src, dst);
                 Assert.Equal("<h1>Beispiel</h1>\n<p>{Unknown.Key} Fold</p>\n", File.ReadAllText(dst).Replace("\r", ""));
+
+                // Back to English: the German table is dropped and the items show the defaults again.
+                m.LanguageName = "en";
+                Assert.Equal("Sample title", strings.Title);
+                Assert.Equal("Sample title", m.GetLocalizedString("SampleViewStrings", "Title"));
             }
             finally
             {
