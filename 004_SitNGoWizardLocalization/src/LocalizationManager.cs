@@ -92,14 +92,15 @@ namespace SitNGoWizard.Localization
                 {
                     _languageName = value;
                     // For any language other than English, the application file is loaded, or
-                    // fetched from the server when absent, and the user file is reloaded. English
-                    // drops both tables. Every registered item is relocalized.
+                    // fetched from the server when absent (without it, the previous language's
+                    // table is dropped), and the user file is reloaded. English drops both tables.
+                    // Every registered item is relocalized.
                     if ("en" != _languageName)
                     {
                         if (File.Exists(ApplicationLanguageFile))
                             LocalizedStringTable[CultureLevel.Application] = LoadContexts(ApplicationLanguageFile);
-                        else
-                            DownloadAppStrings();
+                        else if (!DownloadAppStrings())
+                            LocalizedStringTable.Remove(CultureLevel.Application);
 
                         LocalizedStringTable[CultureLevel.User] = LoadContexts(UserLanguageFile);
                     }

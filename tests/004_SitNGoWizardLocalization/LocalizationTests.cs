@@ -80,6 +80,13 @@ namespace Tests.SitNGoWizardLocalization
                 m.LocalizeFile(src, dst);
                 Assert.Equal("<h1>Beispiel</h1>\n<p>{Unknown.Key} Fold</p>\n", File.ReadAllText(dst).Replace("\r", ""));
 
+                // French has no application file and no download server answers: no German is left.
+                Assert.False(File.Exists(Path.Combine(folder, "AppStrings_fr.xml")));
+                m.LanguageName = "fr";
+                Assert.Equal("Sample title", strings.Title);
+                m.LanguageName = "de";
+                Assert.Equal("Beispiel", strings.Title);
+
                 // Back to English: the German table is dropped and the items show the defaults again.
                 m.LanguageName = "en";
                 Assert.Equal("Sample title", strings.Title);
