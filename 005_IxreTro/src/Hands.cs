@@ -509,15 +509,15 @@ namespace IxreTro
                                     System.Data.DataRow dataRow = dtHand.Rows[i];
                                     string hand = ProcessOnGameHand(dataRow, Filename);
                                     if (hand != "") sb.Append(hand + "\n\n");
-                                    // The test uses the row index, skipped rows included, so
-                                    // chunks can hold fewer than 2000 hands. If the last row is
-                                    // skipped, hands after the last full chunk are never written.
-                                    if ((i + 1) % 2000 == 0 || i == dtHand.Rows.Count - 1)
-                                    {
-                                        CommonFunctions.Log(CommonFunctions.ApplicationPath() + "\\Importing\\Work Folder\\" + System.IO.Path.GetFileName(Filename.Substring(0, Filename.Length - 4) + "_" + fileCounter.ToString() + ".txt"), sb.ToString());
-                                        fileCounter++;
-                                        sb = new StringBuilder();
-                                    }
+                                }
+                                // The test uses the row index, skipped rows included, so chunks
+                                // can hold fewer than 2000 hands; a skipped last row still writes
+                                // the final chunk.
+                                if ((i + 1) % 2000 == 0 || i == dtHand.Rows.Count - 1)
+                                {
+                                    CommonFunctions.Log(CommonFunctions.ApplicationPath() + "\\Importing\\Work Folder\\" + System.IO.Path.GetFileName(Filename.Substring(0, Filename.Length - 4) + "_" + fileCounter.ToString() + ".txt"), sb.ToString());
+                                    fileCounter++;
+                                    sb = new StringBuilder();
                                 }
                             }
                             fileSplitCount = fileCounter;

@@ -76,6 +76,34 @@ namespace Tests.IxreTro
             File.Delete(db);
         }
 
+        // An auto-import of 2003 hands: the last one (the only one ending a second later) is in the skip
+        // list, so the 2002 others go to work files of up to 2000 hands each.
+        [Fact]
+        public void A_large_Ongame_auto_import_writes_every_hand_not_skipped_to_its_work_files()
+        {
+            string db = Create(".DB", OngameSql.Replace("(7, 't1', 1, 1, 2010, 3, 5, 21, 7, 33, 2010, 3, 5, 21, 8, 0)", "(7, 't1', 1, 1, 2012, 3, 5, 21, 7, 33, 2012, 3, 5, 21, 8, 0)")
+                + "INSERT INTO hand SELECT 7 + n.i, TableID, SessionID, DealerPosition, StartedAtYear, StartedAtMonth, StartedAtDay, StartedAtHour, StartedAtMinute, StartedAtSecond, EndedAtYear, EndedAtMonth, EndedAtDay, EndedAtHour, EndedAtMinute, EndedAtSecond + (n.i = 2002)"
+                + " FROM hand, (WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 2002) SELECT i FROM n) AS n WHERE id = 7;"
+                + "INSERT INTO Player SELECT h.id, name, position, cash, potshare FROM hand h, Player p WHERE p.handid = 7 AND h.id > 7;"
+                + "INSERT INTO Action SELECT h.id, Phase, Counter, playername, action, amount FROM hand h, Action a WHERE a.handid = 7 AND h.id > 7;"
+                + "INSERT INTO CommunityCard SELECT h.id, counter, cardvalue, cardColor FROM hand h, CommunityCard c WHERE c.handid = 7 AND h.id > 7;"
+                + "INSERT INTO PlayerCard SELECT h.id, playername, round, cardisshown, cardValue, cardColor FROM hand h, PlayerCard c WHERE c.handid = 7 AND h.id > 7;"
+                + "CREATE INDEX hi ON hand (id); CREATE INDEX pi ON Player (handid); CREATE INDEX ai ON Action (handid); CREATE INDEX ci ON CommunityCard (handid); CREATE INDEX ki ON PlayerCard (handid);");
+            Directory.CreateDirectory(Path.Combine(CommonFunctions.ApplicationPath(), "Importing", "Work Folder"));
+            Hands hands = new Hands(db, new System.Collections.Generic.List<string> { "2009" }, true);
+            Assert.True(hands.IsOngameSplit);
+            Assert.Equal(2, hands.FileSplitCount);
+            int written = 0;
+            for (int i = 0; i < hands.FileSplitCount; i++)
+            {
+                string part = CommonFunctions.ApplicationPath() + "\\Importing\\Work Folder\\" + Path.GetFileName(db.Substring(0, db.Length - 4) + "_" + i + ".txt");
+                written += File.ReadAllText(part).Split(new[] { "\nHand #" }, StringSplitOptions.None).Length - 1;
+                File.Delete(part);
+            }
+            Assert.Equal(2002, written);
+            File.Delete(db);
+        }
+
         // The client holds its database locked while it plays; the hands are read from the copy in the work folder.
         [Fact]
         public void An_Ongame_DB_file_locked_by_the_client_is_read_from_its_copy()
