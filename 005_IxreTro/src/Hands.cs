@@ -221,7 +221,7 @@ namespace IxreTro
                 fileSplitCount = counter;
             }
             catch (Exception)
-            { }
+            { return false; }
             return true;
         }
 

@@ -40,6 +40,14 @@ namespace Tests.IxreTro
             Assert.Equal(0.20m, second.Players[2].NetAmountWon);
         }
 
+        // A file that can no longer be read is not reported as split, so the caller does not skip parsing it.
+        [Fact]
+        public void A_split_that_fails_to_read_its_file_is_not_reported_as_done()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ixretro_" + Guid.NewGuid().ToString("N") + ".txt");
+            Assert.False(new Hands().SplitLargeFile(path));
+        }
+
         [Fact]
         public void Split_markers_cut_a_file_into_hands()
         {
