@@ -3041,9 +3041,7 @@ namespace IxreTro
 						{
 							if (!ResultTable.ContainsKey(kvp.Key))
 							{
-								// The Double or Nothing winners get place 0 here, where the XML
-								// version writes 1.
-								handLines.Add(new HandLine(kvp.Key, "TourneyFinished", 0, ""));
+								handLines.Add(new HandLine(kvp.Key, "TourneyFinished", 1, ""));
 								handLines.Add(new HandLine(kvp.Key, "TourneyWinnings", TheHandDetails.TourneyBuyin * 2, ""));
 							}
 						}

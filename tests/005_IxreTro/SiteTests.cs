@@ -75,6 +75,18 @@ namespace Tests.IxreTro
             Assert.Equal("A&nna", hand.Players[0].PlayerName);
         }
 
+        // A Double Up sit-and-go of four (6000 chips): Carl busts third, so Anna and Bert both win; the
+        // version-2 parse gives the same places as the XML parse.
+        [Fact]
+        public void A_Prima_double_or_nothing_gives_its_survivors_first_place_in_both_parses()
+        {
+            string text = File.ReadAllText(ImportTests.Data(Path.Combine("sites", "prima_double_up.txt")));
+            Hand hand = new Hand(text, "prima_double_up.txt");
+            Assert.Equal(new[] { 1, 1, 3 }, hand.Players.Player.Select(p => p.StatedTourneyFinishPosition).ToArray());
+            Assert.Equal("Parser_Version_2", PrimaImporter.ProcessHandVersion2(text, "prima_double_up.txt", out var lines, out _));
+            Assert.Equal(new[] { "Anna 1", "Bert 1", "Carl 3" }, lines.Where(l => l.Action == "TourneyFinished").Select(l => l.PlayerName + " " + l.Amount).OrderBy(s => s).ToArray());
+        }
+
         // The text form is cut from its file at "GAME #" and read like the XML form, with the table size.
         [Theory]
         [InlineData("ipoker.txt")]
