@@ -90,6 +90,16 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void A_saved_action_reads_back_its_type_position_and_amount()
+        {
+            var saved = new Action(Action.ActionType.Call, 3, 400).ToElement(new System.Xml.XmlDocument());
+            Action read = new Action(saved);
+            Assert.Equal(Action.ActionType.Call, read.Type);
+            Assert.Equal(3, read.Index);
+            Assert.Equal(400, read.Amount);
+        }
+
+        [Fact]
         public void Seven_card_evaluation_ranks_the_hand_categories()
         {
             ulong Cards(string s) => DeckUtil.StringToCards(s).Aggregate(0UL, (m, c) => m | 1UL << DeckUtil.CardToInt(c));

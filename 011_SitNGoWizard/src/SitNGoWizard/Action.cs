@@ -147,9 +147,10 @@ namespace SitNGoWizard
         public XmlElement ToElement(XmlDocument doc)
         {
             XmlElement elem = doc.CreateElement(Elem.Action.ToString());
-            // Writes the enum name, which TypeFromString reads back case-insensitively. The index
-            // is never written, so a reloaded element gets index 0.
+            // Writes the enum name, which TypeFromString reads back case-insensitively, and the
+            // index, which the element constructor reads back.
             elem.SetAttribute(Attr.type.ToString(), Type.ToString());
+            elem.SetAttribute(Attr.index.ToString(), Index.ToString());
 
             // Zero or negative amounts are left out; reading such an element back gives amount 0.
             if (0 < Amount)
