@@ -208,6 +208,20 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void Cancelling_the_options_dialog_drops_its_edits_for_the_quiz_too()
+        {
+            bool saved = (bool)form.AppOptions["caseInsensitiveParser"];
+            GameViewCommandTests.Answer<OptionsDialog>(() => Call("OptionsCommand"), dialog =>
+            {
+                ((AppOptions)((PropertyGrid)dialog.Controls.Find("propertyGridOptions", true)[0]).SelectedObject)["caseInsensitiveParser"] = !saved;
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal(saved, (bool)form.AppOptions["caseInsensitiveParser"]);
+            GameViewCommandTests.Answer<QuizOptionsDialog>(() => Call("OnWebBrowserNavigating", null, new WebBrowserNavigatingEventArgs(new Uri("quiz:start"), string.Empty)), GameViewCommandTests.Ok);
+            Assert.Equal(saved, (bool)form.CurrentGame.Options["caseInsensitiveParser"]);
+        }
+
+        [Fact]
         public void About_and_licence_management_show_the_trial()
         {
             using (AboutDialog about = new AboutDialog(form))

@@ -145,6 +145,37 @@ namespace Tests.SitNGoWizard
         }
 
         [Fact]
+        public void Cancelling_the_controls_options_dialog_drops_its_edits_for_the_quiz_too()
+        {
+            Form host = new Form { Text = "BradeBex host" };
+            BradeBexControl control = new BradeBexControl { Dock = DockStyle.Fill };
+            host.Controls.Add(control);
+            try
+            {
+                host.Show();
+                using (Timer boxes = new Timer { Interval = 300 })   // an error box would wait for a click
+                {
+                    boxes.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host).ToList()) f.Close(); };
+                    boxes.Start();
+                    control.Initialize();
+                }
+                bool saved = (bool)control.AppOptions["caseInsensitiveParser"];
+                GameViewCommandTests.Answer<OptionsDialog>(() => typeof(BradeBexControl).GetMethod("OptionsCommand", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null), dialog =>
+                {
+                    ((AppOptions)((PropertyGrid)dialog.Controls.Find("propertyGridOptions", true)[0]).SelectedObject)["caseInsensitiveParser"] = !saved;
+                    dialog.DialogResult = DialogResult.Cancel;
+                });
+                object quiz = typeof(BradeBexControl).GetField("_quizManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                Options quizAppOptions = (Options)typeof(QuizManager).GetField("m_appOptions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(quiz);
+                Assert.Equal(saved, (bool)quizAppOptions["caseInsensitiveParser"]);
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        [Fact]
         public void A_quiz_question_page_holds_no_answer()
         {
             MainForm form = new MainForm(new string[0]);

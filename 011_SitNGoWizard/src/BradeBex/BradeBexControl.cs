@@ -643,9 +643,10 @@ namespace SitNGoWizard
          }
          else
          {
-            // Cancelling the dialog reloads options into a new AppOptions, which discards any
-            // in-memory edits the dialog made.
-            _appOptions = new AppOptions();
+            // Cancelling the dialog reloads the saved options into the same AppOptions, which the
+            // site and quiz managers share, so the dialog's in-memory edits are discarded there too.
+            _appOptions.Clear();
+            foreach (KeyValuePair<string, object> option in new AppOptions()) _appOptions[option.Key] = option.Value;
             return false;
          }
          return true;

@@ -297,8 +297,9 @@ namespace SitNGoWizard
                 }
                 else
                 {
-                    //restore to old options
-                    m_appOptions = new AppOptions();
+                    //restore to old options, in the object the site and quiz managers share
+                    m_appOptions.Clear();
+                    foreach (KeyValuePair<string, object> option in new AppOptions()) m_appOptions[option.Key] = option.Value;
                     return false;
                 }
             }
