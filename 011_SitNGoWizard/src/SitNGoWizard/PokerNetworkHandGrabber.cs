@@ -82,7 +82,7 @@ namespace SitNGoWizard
             if (ReadHandHistory(m_lastGameID))
             {
                 System.Console.WriteLine("Writing hand history");
-                WriteHandHistories(HAND_HISTORY_FOLDER + m_tournamentID + ".txt");
+                WriteHandHistories(Path.Combine(Directory.Exists(HAND_HISTORY_FOLDER) ? HAND_HISTORY_FOLDER : Util.GetDataFolder(), m_tournamentID + ".txt"));
                 return true;
             }
             return false;
