@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace CalleDor._5
 {
-	internal class VideoControl : UserControl
+	internal partial class VideoControl : UserControl
 	{
 		private sealed class VideoState
 		{

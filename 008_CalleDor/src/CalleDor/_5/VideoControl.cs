@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace CalleDor._5
 {
-    class VideoControl : UserControl
+    partial class VideoControl : UserControl
     {
     }
 }

@@ -2,7 +2,7 @@ using System.Configuration;
 
 namespace CalleDor._5.Properties
 {
-    internal sealed class Settings : ApplicationSettingsBase
+    internal sealed partial class Settings : ApplicationSettingsBase
     {
         public Settings()
         {
